@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using System.IO.Pipes;
+using System.Security.AccessControl;
+using System.Security.Principal;
+using Selnevel.IJ.Common.Utility;
+using Selnevel.IJ.Setup.Core.ICoreHandlers;
+using Selnevel.IJ.Setup.Core.Properties;
+
+namespace Selnevel.IJ.Setup.Core.CoreHandlers {
+    public class NamedPipeServerHandler : NamedPipeHandlerBase, INamedPipeServerHandler {
+        #region PUBLIC
+
+        /// <summary>
+        /// Create the server
+        /// </summary>
+        public bool CreateServer(string pipeName) {
+            if (Stream != null)
+                return false;
+            try {
+                var identity = new SecurityIdentifier(
+                    WellKnownSidType.WorldSid, null);
+                var security = new PipeSecurity();
+                security.AddAccessRule(
+                    new PipeAccessRule(
+                        identity, PipeAccessRights.FullControl,
+                        AccessControlType.Allow
+                    )
+                );
+
+                Stream = new NamedPipeServerStream(
+                    pipeName,
+                    PipeDirection.InOut,
+                    1,
+                    PipeTransmissionMode.Byte,
+                    PipeOptions.Asynchronous,
+                    CoreConstants.PipeMaxBufferSize,
+                    CoreConstants.PipeMaxBufferSize,
+                    security
+                );
+
+                ConnectTask = (Stream as NamedPipeServerStream)?.WaitForConnectionAsync();
+            }
+            catch (System.Exception e) {
+                CrossModelHandler.TraceLog(e.Message);
+                return false;
+            }
+
+            return true;
+        }
+
+        public bool IsCommEndRequest(IReadOnlyDictionary<string, object> request) {
+            return request != null && request.ContainsKey(CoreConstants.ProcessCommEnd);
+        }
+
+        #endregion PUBLIC
+    }
+}

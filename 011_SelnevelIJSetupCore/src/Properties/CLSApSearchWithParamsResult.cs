@@ -1,0 +1,14 @@
+namespace Selnevel.IJ.Setup.Core.Properties
+{
+    /// <summary>
+    /// Outcome of an AP search done with parameters; NotSupportSearch means the printer cannot
+    /// perform it.
+    /// </summary>
+    public enum CLSApSearchWithParamsResult
+    {
+        Empty,
+        Success,
+        Failed,
+        NotSupportSearch,
+    }
+}

@@ -1,0 +1,27 @@
+namespace Selnevel.IJ.Setup.Core.Properties
+{
+    /// <summary>
+    /// Outcome of DisconnectClsAndReconnectAp. The failure values say which step failed, the
+    /// disconnect or the reconnect to the access point.
+    /// </summary>
+    public enum CLSDisconnectResult
+    {
+        Empty,
+        /// <summary>
+        /// 切断処理実行によるCLS接続状態の解除に失敗した
+        /// </summary>
+        DiconnectionFailed,
+        /// <summary>
+        /// CLSから切り替えて接続し直したAPに再接続することに失敗した
+        /// </summary>
+        ReconnectApFailed,
+        /// <summary>
+        /// CLSから切り替えて接続し直したAPに再接続することに成功した
+        /// </summary>
+        ReconnectApSuccess,
+        /// <summary>
+        /// CLSのインフラ切断を実施しserialのプリンターに対しCLS実施前のインフラ回線に復帰する処理が成功した
+        /// </summary>
+        DisconnectionSuccess,
+    }
+}

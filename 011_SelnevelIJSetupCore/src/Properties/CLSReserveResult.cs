@@ -1,0 +1,16 @@
+namespace Selnevel.IJ.Setup.Core.Properties
+{
+    /// <summary>
+    /// Outcome of storing network information in the printer; the skip and unsupported values are
+    /// not communication errors.
+    /// </summary>
+    public enum CLSReserveResult
+    {
+        Empty,
+        CommunicationFailed,
+        SkipReserveInfo,
+        UnsupportReserveInfo,
+        UnsupportAuth,
+        Success,
+    }
+}

@@ -1,0 +1,14 @@
+namespace Selnevel.IJ.Setup.Core.Properties
+{
+    /// <summary>
+    /// Tags read from a printer device ID string.
+    /// </summary>
+    public enum DeviceIDTagType
+    {
+        MDL,
+        PSE,
+        SOJ,
+        PDR,
+        CID,
+    }
+}

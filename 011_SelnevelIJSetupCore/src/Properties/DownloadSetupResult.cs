@@ -1,0 +1,13 @@
+namespace Selnevel.IJ.Setup.Core.Properties
+{
+    /// <summary>
+    /// Overall outcome of a download and setup process.
+    /// </summary>
+    public enum DownloadSetupResult
+    {
+        Empty,
+        Completed,
+        Error,
+        Canceled,
+    }
+}

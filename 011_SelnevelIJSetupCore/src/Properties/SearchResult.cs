@@ -1,0 +1,25 @@
+namespace Selnevel.IJ.Setup.Core.Properties
+{
+    /// <summary>
+    /// 探索オペレーションの結果
+    /// </summary>
+    public enum SearchResult
+    {
+        /// <summary>
+        /// 未定義
+        /// </summary>
+        Empty,
+        /// <summary>
+        /// 探索成功
+        /// </summary>
+        Completed,
+        /// <summary>
+        /// 探索失敗
+        /// </summary>
+        Error,
+        /// <summary>
+        /// 探索中断
+        /// </summary>
+        Canceled
+    }
+}

@@ -1,0 +1,18 @@
+using Selnevel.IJ.USetup.ViewModel;
+// ReSharper disable once RedundantUsingDirective
+using Selnevel.IJ.MSetup.WPF.ViewModel.NavigatorResult;
+
+namespace Selnevel.IJ.USetup.Route.RouteNavigators
+{
+    /// <summary>
+    /// This class defines the transition of this screen
+    /// </summary>
+    public class UsQueueCreatingRouteNavigator : USetupRouteNavigatorBase
+    {
+        internal override string GetNextViewModelNameBase()
+        {
+            // Every command leads to the first device status screen.
+            return "GetDeviceStatusFirstViewModel";
+        }
+    }
+}
