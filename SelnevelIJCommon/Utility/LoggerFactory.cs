@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 
 namespace Selnevel.IJ.Common.Utility
 {
@@ -30,6 +33,73 @@ namespace Selnevel.IJ.Common.Utility
         {
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(logFilePath)));
             logger = new FileLogger(logFilePath);
+        }
+
+        /// <summary>
+        /// Wraps an object in a proxy of type T (an interface, or a class deriving from MarshalByRefObject) that
+        /// traces the start and end of each call and hands the call on to the object. Other types and null are
+        /// given back as they are.
+        /// </summary>
+        public static T CreateAutoLogger<T>(T target) where T : class
+        {
+            if (target == null || !(typeof(T).IsInterface || typeof(MarshalByRefObject).IsAssignableFrom(typeof(T))))
+            {
+                return target;
+            }
+
+            return (T)new AutoLoggerProxy(typeof(T), target).GetTransparentProxy();
+        }
+
+        /// <summary>
+        /// Traces each call made through the proxy and invokes it on the target.
+        /// </summary>
+        private sealed class AutoLoggerProxy : RealProxy
+        {
+            private readonly object target;
+
+            public AutoLoggerProxy(Type type, object target)
+                : base(type)
+            {
+                this.target = target;
+            }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                var method = GetTargetMethod(call.MethodBase);
+                var name = $"{target.GetType().Name}.{call.MethodName}";
+                var args = call.Args;
+                logger?.TraceLog($"{name} start");
+                try
+                {
+                    var result = method.Invoke(target, args);
+                    logger?.TraceLog($"{name} end");
+                    return new ReturnMessage(result, args, args.Length, call.LogicalCallContext, call);
+                }
+                catch (TargetInvocationException ex)
+                {
+                    logger?.TraceLog($"{name} {ex.InnerException?.GetType().Name}: {ex.InnerException?.Message}");
+                    return new ReturnMessage(ex.InnerException, call);
+                }
+            }
+
+            /// <summary>
+            /// The target's own method for an interface method (Mono cannot invoke an interface method on a
+            /// context-bound object by reflection).
+            /// </summary>
+            private MethodBase GetTargetMethod(MethodBase method)
+            {
+                if (!method.DeclaringType.IsInterface)
+                {
+                    return method;
+                }
+
+                var info = (MethodInfo)method;
+                var definition = info.IsGenericMethod ? info.GetGenericMethodDefinition() : info;
+                var map = target.GetType().GetInterfaceMap(method.DeclaringType);
+                var implementation = map.TargetMethods[Array.IndexOf(map.InterfaceMethods, definition)];
+                return info.IsGenericMethod ? implementation.MakeGenericMethod(info.GetGenericArguments()) : implementation;
+            }
         }
 
         /// <summary>
