@@ -38,7 +38,7 @@ namespace Selnevel.IJ.Setup.Net.Cnwidcs
             // A null or empty list fails before any native call, so the packet is left untouched.
             if (oidStrings == null || oidStrings.Count <= 0)
             {
-                return CNWIDCS_ERROR_CODE.CNWIDCS_ERR_NULL_PTR;
+                return CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_CODE_PARAM;
             }
 
             foreach (var oidStr in oidStrings)
@@ -49,7 +49,7 @@ namespace Selnevel.IJ.Setup.Net.Cnwidcs
 
                 // This code is kept only if the native call is never reached; an exception
                 // propagates out of the try anyway.
-                var code = CNWIDCS_ERROR_CODE.CNWIDCS_ERR_PTR_NON_ALLOCATED;
+                var code = CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_CODE_OTHER;
                 try
                 {
                     // Each identifier gets its own zero-filled unmanaged block, which is freed
@@ -79,13 +79,13 @@ namespace Selnevel.IJ.Setup.Net.Cnwidcs
 
                 // The loop stops at the first failure, so earlier identifiers stay in the packet
                 // and later ones are never added.
-                if (code != CNWIDCS_ERROR_CODE.CNWIDCS_OK)
+                if (code != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_CODE_SUCCESS)
                 {
                     return code;
                 }
             }
 
-            return CNWIDCS_ERROR_CODE.CNWIDCS_OK;
+            return CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_CODE_SUCCESS;
         }
 
         /// <summary>
@@ -250,7 +250,7 @@ namespace Selnevel.IJ.Setup.Net.Cnwidcs
                 code = Properties.NativeMethods.CnwidcsGetOid(packetInstance, index, out outOidValue);
             }
 
-            if (code != CNWIDCS_ERROR_CODE.CNWIDCS_OK)
+            if (code != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_CODE_SUCCESS)
             {
                 return code;
             }
@@ -260,7 +260,7 @@ namespace Selnevel.IJ.Setup.Net.Cnwidcs
             var tagSnmpOidValue = Marshal.PtrToStructure<CnwidcsStructure.TagSnmpOidValue>(outOidValue);
             cnwidcsSnmpOidValue = new CnwidcsSnmpOidValue(tagSnmpOidValue);
 
-            return CNWIDCS_ERROR_CODE.CNWIDCS_OK;
+            return CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_CODE_SUCCESS;
         }
 
         /// <summary>

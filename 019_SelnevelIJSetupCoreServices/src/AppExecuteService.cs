@@ -240,7 +240,7 @@ namespace Selnevel.IJ.Setup.Core.Services
             // Any wrapper error code becomes false; the exit code is passed out but the callers
             // discard it.
             var retEnum = cnwwapiWrapper.CnwwapiCreateProcess(cmdLine, null, out exitCode, timeout);
-            if (retEnum != CnwwapiError.CNWWAPI_NOERROR)
+            if (retEnum != CnwwapiError.CNWWAPI_ERROR_CODE_SUCCESS)
             {
                 return false;
             }
@@ -250,7 +250,7 @@ namespace Selnevel.IJ.Setup.Core.Services
         private bool ExecuteCommandLine(string cmdLine, out uint exitCode)
         {
             var retEnum = cnwwapiWrapper.CnwwapiCreateProcess(cmdLine, null, out exitCode, 0);
-            if (retEnum != CnwwapiError.CNWWAPI_NOERROR)
+            if (retEnum != CnwwapiError.CNWWAPI_ERROR_CODE_SUCCESS)
             {
                 return false;
             }
@@ -261,7 +261,7 @@ namespace Selnevel.IJ.Setup.Core.Services
         private bool ExecuteCommandLineForLongTime(string cmdLine, out uint exitCode, uint timeout)
         {
             var retEnum = cnwwapiWrapper.CnwwapiCreateProcessForLongTime(cmdLine, null, out exitCode, timeout);
-            if (retEnum != CnwwapiError.CNWWAPI_NOERROR)
+            if (retEnum != CnwwapiError.CNWWAPI_ERROR_CODE_SUCCESS)
             {
                 return false;
             }

@@ -1429,7 +1429,7 @@ namespace Selnevel.IJ.Setup.Core.Services
             this.cnwidssWrapper.EnumNicInfo(out var nicInfos);
 
             // The scan timeout is 10000 ms and is set before any NIC is scanned.
-            this.cnwidifWrapper.SetTimeout(10000, CnwidifTimeoutCode.SCAN);
+            this.cnwidifWrapper.SetTimeout(10000, CnwidifTimeoutCode.CNWIDIF_TIMEOUT_CODE_SCANAP);
 
             List<int> signalLevel = null;
             foreach (var nic in nicList)
@@ -1783,7 +1783,7 @@ namespace Selnevel.IJ.Setup.Core.Services
                      password, 
                      isTemporary);
                 // The first successful attempt ends the loop. Only failures are logged.
-                if (result == CnwidifError.Cnwidif_E_OK)
+                if (result == CnwidifError.CnwidifError_CODE_SUCCESS)
                 {
                     return true;
                 }
@@ -1814,7 +1814,7 @@ namespace Selnevel.IJ.Setup.Core.Services
 
             // A lease is waited for only on a DHCP-enabled NIC. A NIC with a static address counts
             // as ready at once.
-            if (this.ExecuteClsNic.IsDhcpEnable && (this.cnwidifWrapper.DhcpV4LeaseObtain(this.ExecuteClsNic.NicIndex) != CnwidifError.Cnwidif_E_OK))
+            if (this.ExecuteClsNic.IsDhcpEnable && (this.cnwidifWrapper.DhcpV4LeaseObtain(this.ExecuteClsNic.NicIndex) != CnwidifError.CnwidifError_CODE_SUCCESS))
             {
                 return false;
             }

@@ -402,7 +402,7 @@ namespace Selnevel.IJ.Setup.Core.Services
         /// <returns>The <see cref="bool"/></returns>
         private bool ConvertToBoolean(CnwiimmErrorCode errorCode)
         {
-            if (errorCode == CnwiimmErrorCode.NoError)
+            if (errorCode == CnwiimmErrorCode.Ok)
             {
                 return true;
             }

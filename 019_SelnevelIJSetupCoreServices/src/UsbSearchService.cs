@@ -199,7 +199,7 @@ namespace Selnevel.IJ.Setup.Core.Services
                         }
 
                         // Devices are limited to those matching CoreConstants.ManufactureStr.
-                        if (this.cnwiiusWrapper.QueryDeviceList(null, CoreConstants.ManufactureStr, out List<ICnwiiusConnectDeviceInfo> queryList) == CnwiiusError.CnwiiusErrorSuccess)
+                        if (this.cnwiiusWrapper.QueryDeviceList(null, CoreConstants.ManufactureStr, out List<ICnwiiusConnectDeviceInfo> queryList) == CnwiiusError.CNWIIUS_ERROR_SUCCESS)
                         {
                             isSuccess = true;
                             isDetect = queryList?.Count > 0;

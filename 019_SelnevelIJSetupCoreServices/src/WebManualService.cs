@@ -62,7 +62,7 @@ namespace Selnevel.IJ.Setup.Core.Services
             // The browser starts with the signed-in user's rights rather than the installer's.
             // Only the result code is checked, and processId is not used.
             var result = this.cnwwapiWrapper.CnwwapiCreateProcessUserAuthority(cmdLine, null, out processId, 0);
-            if (result != CnwwapiError.Success)
+            if (result != CnwwapiError.CNWWAPI_ERROR_CODE_SUCCESS)
             {
                 CrossModelHandler.TraceLog(string.Format(CultureInfo.InvariantCulture, "OpenWebManualViaBrowser CreateProcessError: {0}.", result));
             }

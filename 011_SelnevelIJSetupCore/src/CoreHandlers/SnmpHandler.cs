@@ -61,7 +61,7 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers
                 }
 
                 CNWIDCS_ERROR_CODE dRet = this.cnwidcsWrapper.SetCommand(sendPacketInstance, CoreConstants.Pdu_GetRequest);
-                if (dRet != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_NONE)
+                if (dRet != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_CODE_SUCCESS)
                 {
                     CrossModelHandler.TraceLog("GetOid:SetCommand is Failed", "GetInitSetupStateOidInfoBySNMPV3");
                     return null;
@@ -74,7 +74,7 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers
                 };
 
                 dRet = this.cnwidcsWrapper.AddOid(sendPacketInstance, listOid);
-                if (dRet != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_NONE)
+                if (dRet != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_CODE_SUCCESS)
                 {
                     CrossModelHandler.TraceLog("GetOid:AddOid is Failed", "GetInitSetupStateOidInfoBySNMPV3");
                     return null;
@@ -96,7 +96,7 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers
                 if (supportAuthBySNMPv1 == CNWIDCS_AUTH_ALG.CNWIDCS_AUTH_ALG_SHA2)
                 {
                     dRet = this.cnwidcsWrapper.SetUsmWithInitSetupAndSHA2(commInstance);
-                    if (dRet != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_NONE)
+                    if (dRet != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_CODE_SUCCESS)
                     {
                         CrossModelHandler.TraceLog("SetUsm:" + dRet.ToString(), "GetInitSetupStateOidInfoBySNMPV3");
                         return null;
@@ -107,13 +107,13 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers
                 for (int i = 0; i < 2; i++)
                 {
                     dRet = this.cnwidcsWrapper.DiscoveryV3(commInstance);
-                    if (dRet == CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_NONE)
+                    if (dRet == CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_CODE_SUCCESS)
                     {
                         break;
                     }
                 }
 
-                if (dRet != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_NONE)
+                if (dRet != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_CODE_SUCCESS)
                 {
                     CrossModelHandler.TraceLog("DiscoveryV3:" + dRet.ToString(), "GetInitSetupStateOidInfoBySNMPV3");
                     return null;
@@ -123,13 +123,13 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers
                 for (int i = 0; i < 2; i++)
                 {
                     dRet = this.cnwidcsWrapper.Comm(commInstance, sendPacketInstance, recvPacketInstance);
-                    if (dRet == CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_NONE)
+                    if (dRet == CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_CODE_SUCCESS)
                     {
                         break;
                     }
                 }
 
-                if (dRet != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_NONE)
+                if (dRet != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_CODE_SUCCESS)
                 {
                     CrossModelHandler.TraceLog("GetOid:Comm:" + dRet.ToString(), "GetInitSetupStateOidInfoBySNMPV3");
                     return null;
@@ -146,7 +146,7 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers
                 // Only one OID was requested, so only index 0 is read. oidCount above 1 is
                 // ignored.
                 dRet = this.cnwidcsWrapper.GetOid(recvPacketInstance, 0, out snmpOidValue);
-                if (dRet != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_NONE)
+                if (dRet != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_CODE_SUCCESS)
                 {
                     CrossModelHandler.TraceLog("GetOid:GetOid:" + dRet.ToString(), "GetInitSetupStateOidInfoBySNMPV3");
                     return null;
@@ -160,7 +160,7 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers
                     // The octet string is turned into an int. If the conversion fails the result
                     // is null rather than a partial value.
                     if (this.cnwidcsWrapper.OctetsToInt(IntPtr.Zero, snmpOidValue?.Value, out initSetupStateData) !=
-                        CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_NONE)
+                        CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_CODE_SUCCESS)
                     {
                         return null;
                     }
@@ -214,14 +214,14 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers
                 }
 
                 CNWIDCS_ERROR_CODE dRet = this.cnwidcsWrapper.SetCommunityName(sendPacketInstance, communityName);
-                if (dRet != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_NONE)
+                if (dRet != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_CODE_SUCCESS)
                 {
                     CrossModelHandler.TraceLog("GetSupportAuthBySNMPv1:SetCommnutityName is Failed", "GetSNMPV3SupportAuthBySNMPv1");
                     return CNWIDCS_AUTH_ALG.CNWIDCS_AUTH_ALG_SHA1;
                 }
 
                 dRet = this.cnwidcsWrapper.SetCommand(sendPacketInstance, CoreConstants.Pdu_GetRequest);
-                if (dRet != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_NONE)
+                if (dRet != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_CODE_SUCCESS)
                 {
                     CrossModelHandler.TraceLog("GetSupportAuthBySNMPv1:SetCommand is Failed", "GetSNMPV3SupportAuthBySNMPv1");
                     return CNWIDCS_AUTH_ALG.CNWIDCS_AUTH_ALG_SHA1;
@@ -234,7 +234,7 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers
                 };
 
                 dRet = this.cnwidcsWrapper.AddOid(sendPacketInstance, listOid);
-                if (dRet != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_NONE)
+                if (dRet != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_CODE_SUCCESS)
                 {
                     CrossModelHandler.TraceLog("GetSupportAuthBySNMPv1:AddOid is Failed", "GetSNMPV3SupportAuthBySNMPv1");
                     return CNWIDCS_AUTH_ALG.CNWIDCS_AUTH_ALG_SHA1;
@@ -253,13 +253,13 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers
                 for (int i = 0; i < 2; i++)
                 {
                     dRet = this.cnwidcsWrapper.Comm(commInstance, sendPacketInstance, recvPacketInstance);
-                    if (dRet == CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_NONE)
+                    if (dRet == CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_CODE_SUCCESS)
                     {
                         break;
                     }
                 }
 
-                if (dRet != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_NONE)
+                if (dRet != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_CODE_SUCCESS)
                 {
                     CrossModelHandler.TraceLog("GetSupportAuthBySNMPv1:Comm:" + dRet.ToString(), "GetSNMPV3SupportAuthBySNMPv1");
                     return CNWIDCS_AUTH_ALG.CNWIDCS_AUTH_ALG_SHA1;
@@ -281,7 +281,7 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers
                 {
                     ICnwidcsSnmpOidValue snmpOidValue;
                     dRet = this.cnwidcsWrapper.GetOid(recvPacketInstance, (uint)i, out snmpOidValue);
-                    if (dRet != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_NONE)
+                    if (dRet != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_CODE_SUCCESS)
                     {
                         CrossModelHandler.TraceLog("GetSupportAuthBySNMPv1:GetOid:" + dRet.ToString(), "GetSNMPV3SupportAuthBySNMPv1");
                         return CNWIDCS_AUTH_ALG.CNWIDCS_AUTH_ALG_SHA1;

@@ -24,7 +24,11 @@ namespace Selnevel.IJ.Setup.Core.IDllWrappers
         /// <summary>
         /// Timed out
         /// </summary>
-        CNWWAPI_ERROR_CODE_TIMEOUT = -4
+        CNWWAPI_ERROR_CODE_TIMEOUT = -4,
+        /// <summary>
+        /// The elevated setup helper gave no result (set by the setup helper, not by the DLL)
+        /// </summary>
+        CNWWAPI_ERROR_EXTERNAL = -100
     }
 
     /// <summary>

@@ -1,4 +1,3 @@
-using Selnevel.Security;
 
 namespace Selnevel.IJ.Setup.Core.IDllWrappers
 {

@@ -1,4 +1,3 @@
-using Selnevel.Security;
 using System.Collections.Generic;
 
 namespace Selnevel.IJ.Setup.Core.IDllWrappers

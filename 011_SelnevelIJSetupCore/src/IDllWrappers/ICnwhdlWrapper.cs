@@ -1,5 +1,4 @@
 using System;
-using Common.Url;
 
 namespace Selnevel.IJ.Setup.Core.IDllWrappers
 {

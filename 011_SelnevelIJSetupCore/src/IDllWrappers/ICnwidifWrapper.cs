@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Selnevel.IJ.Utility;
 
 namespace Selnevel.IJ.Setup.Core.IDllWrappers
 {

@@ -1,4 +1,3 @@
-using Common.Collection;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
