@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
-using Selnevel.IJ.Setup.Core;
+using IDllWrappers = Selnevel.IJ.Setup.Core.IDllWrappers;
 
 namespace Selnevel.IJ.Setup.Net.Cnwidcs.Properties
 {
