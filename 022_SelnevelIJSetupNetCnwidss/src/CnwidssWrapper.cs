@@ -289,3 +289,247 @@ namespace Selnevel.IJ.Setup.Net.Cnwidss
         }
     }
 }
+
+namespace Selnevel.IJ.Setup.Net.Cnwidss
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Runtime.InteropServices;
+    using Selnevel.IJ.Common.Core.ModelBase;
+    using Selnevel.IJ.Setup.Core.IDllWrappers;
+    using Selnevel.IJ.Setup.Core.Properties;
+    using Selnevel.IJ.Setup.Net.Cnwidss.Properties;
+
+    /// <summary>
+    /// Wraps cnwidss.dll: the printer's advanced settings, cableless setup, and this PC's network
+    /// interfaces, access points and profiles.
+    /// </summary>
+    public class CnwidssWrapper : DllWrapperBase, ICnwidssWrapper
+    {
+        public CnwidssError OptSetting(CnwidssSettingFlag settingFlags, uint settingInfo)
+        {
+            return NativeMethods.CNWIDSS_OptSetting((int)settingFlags, settingInfo);
+        }
+
+        public CnwidssError GetInfo<T>(string ipAddressStr, string macAddressStr, out T oInfo) where T : class
+        {
+            return this.GetInfo(ipAddressStr, macAddressStr, 0, out oInfo);
+        }
+
+        public CnwidssError GetInfo<T>(string ipAddressStr, string macAddressStr, uint nicIndex, out T oInfo) where T : class
+        {
+            return GetInfoCore(ipAddressStr, macAddressStr, nicIndex, false, out oInfo);
+        }
+
+        public CnwidssError GetInfoByIpv6<T>(string ipAddressStr, string macAddressStr, out T oInfo) where T : class
+        {
+            return this.GetInfoByIpv6(ipAddressStr, macAddressStr, 0, out oInfo);
+        }
+
+        public CnwidssError GetInfoByIpv6<T>(string ipAddressStr, string macAddressStr, uint nicIndex, out T oInfo) where T : class
+        {
+            return GetInfoCore(ipAddressStr, macAddressStr, nicIndex, true, out oInfo);
+        }
+
+        public CnwidssError SetInfo<T>(string ipAddressStr, string macAddressStr, int currentConnectMode, T iCnwidssInfo, uint nicIndex) where T : class
+        {
+            return NativeMethods.CNWIDSS_SetInfo(ipAddressStr, macAddressStr, currentConnectMode, InfoName(typeof(T)), CnwidssMethod.ToText(iCnwidssInfo, typeof(T)), nicIndex, false);
+        }
+
+        public CnwidssError SetInfoByIpv6<T>(string ipAddressStr, string macAddressStr, int currentConnectMode, T iCnwidssInfo, uint nicIndex) where T : class
+        {
+            return NativeMethods.CNWIDSS_SetInfo(ipAddressStr, macAddressStr, currentConnectMode, InfoName(typeof(T)), CnwidssMethod.ToText(iCnwidssInfo, typeof(T)), nicIndex, true);
+        }
+
+        public CnwidssError GetApSearchInfoList(string ipAddressStr, string macAddressStr, uint count, uint nicIndex, out List<ICnwidssSetupApSearchResultInfo> apSearchResultInfoList)
+        {
+            return GetApSearchInfoListCore(ipAddressStr, macAddressStr, count, nicIndex, false, out apSearchResultInfoList);
+        }
+
+        public CnwidssError GetApSearchInfoListByIpv6(string ipAddressStr, string macAddressStr, uint count, uint nicIndex, out List<ICnwidssSetupApSearchResultInfo> apSearchResultInfoList)
+        {
+            return GetApSearchInfoListCore(ipAddressStr, macAddressStr, count, nicIndex, true, out apSearchResultInfoList);
+        }
+
+        public CnwidssError ApSearchExecuteWithParams(string ipAddressStr, string macAddressStr, string ssid, string bSsid, int? channel, SupportFrequencyBand supportFrequencyBand, uint nicIndex)
+        {
+            // No channel means every channel of the band (-1).
+            return NativeMethods.CNWIDSS_ApSearchExecuteWithParams(ipAddressStr, macAddressStr, ssid, bSsid, channel ?? -1, (int)supportFrequencyBand, nicIndex, false);
+        }
+
+        public CnwidssError ApSearchExecuteWithParamsByIpv6(string ipAddressStr, string macAddressStr, string ssid, string bSsid, int? channel, SupportFrequencyBand supportFrequencyBand, uint nicIndex)
+        {
+            return NativeMethods.CNWIDSS_ApSearchExecuteWithParams(ipAddressStr, macAddressStr, ssid, bSsid, channel ?? -1, (int)supportFrequencyBand, nicIndex, true);
+        }
+
+        public CnwidssError ConnectCLS(int nicIndex, string ssid, string bssid, out string oIpAddress)
+        {
+            var result = NativeMethods.CNWIDSS_ConnectCLS(nicIndex, ssid, bssid, false, out var ipAddress);
+            oIpAddress = TakeText(ipAddress);
+            return result;
+        }
+
+        public CnwidssError ConnectCLSWithoutDhcpChange(int nicIndex, string ssid, string bssid, out string oIpAddress)
+        {
+            var result = NativeMethods.CNWIDSS_ConnectCLS(nicIndex, ssid, bssid, true, out var ipAddress);
+            oIpAddress = TakeText(ipAddress);
+            return result;
+        }
+
+        /// <summary>
+        /// A null connect info returns to the access point the PC was connected to before ConnectCLS.
+        /// </summary>
+        public CnwidssError DisConnectCLS(ICnwidssSetupClsConnectInfo clsConnectInfo)
+        {
+            return NativeMethods.CNWIDSS_DisConnectCLS(CnwidssMethod.ToText(clsConnectInfo, typeof(ICnwidssSetupClsConnectInfo)), false);
+        }
+
+        public CnwidssError DisConnectCLSWithoutDhcpChange(ICnwidssSetupClsConnectInfo clsConnectInfo)
+        {
+            return NativeMethods.CNWIDSS_DisConnectCLS(CnwidssMethod.ToText(clsConnectInfo, typeof(ICnwidssSetupClsConnectInfo)), true);
+        }
+
+        public CnwidssError ExecuteCablelessSetup(int nicIndex, string ssid, string bssid, CnwidssCablelessSetupConnectType type, ICnwidssSetupInfraInfo cnwidssInfraInfo)
+        {
+            return NativeMethods.CNWIDSS_ExecuteCablelessSetup(nicIndex, ssid, bssid, (int)type, CnwidssMethod.ToText(cnwidssInfraInfo, typeof(ICnwidssSetupInfraInfo)));
+        }
+
+        public int EnumNicInfo(out List<ICnwidssSetupNicInfo> oCnwidssInfoList)
+        {
+            var count = NativeMethods.CNWIDSS_EnumNicInfo(out var text);
+            oCnwidssInfoList = CnwidssMethod.ParseRecords(TakeText(text))
+                .Select(r => (ICnwidssSetupNicInfo)CnwidssMethod.Fill(new CnwidssSetupNicInfo(), r)).ToList();
+            return count;
+        }
+
+        public bool ScanAps(uint timeout, uint pollingWaitTime)
+        {
+            return NativeMethods.CNWIDSS_ScanAps(timeout, pollingWaitTime);
+        }
+
+        public int EnumApInfo(out List<ICnwidssSetupApInfo> oCnwidssInfoList)
+        {
+            var count = NativeMethods.CNWIDSS_EnumApInfo(out var text);
+            oCnwidssInfoList = CnwidssMethod.ParseRecords(TakeText(text))
+                .Select(r => (ICnwidssSetupApInfo)CnwidssMethod.Fill(new CnwidssSetupApInfo(), r)).ToList();
+            return count;
+        }
+
+        public int EnumProfileInfo(out List<ICnwidssSetupProfileInfo> oCnwidssInfoList)
+        {
+            return EnumProfileInfoCore(0, out oCnwidssInfoList);
+        }
+
+        public bool EnumProfileInfoForAdminOnly(out List<ICnwidssSetupProfileInfo> oCnwidssInfoList)
+        {
+            return EnumProfileInfoCore(1, out oCnwidssInfoList) >= 0;
+        }
+
+        public int EnumProfileInfoWithoutPassword(out List<ICnwidssSetupProfileInfo> oCnwidssInfoList)
+        {
+            return EnumProfileInfoCore(2, out oCnwidssInfoList);
+        }
+
+        public int Ping(string ipAddressStr)
+        {
+            return NativeMethods.CNWIDSS_Ping(ipAddressStr);
+        }
+
+        public CnwidssError SaveConnectInfo(string ipAddressStr, string macAddressStr, string serialNumberStr, string modelName)
+        {
+            return this.SaveConnectInfo(ipAddressStr, macAddressStr, serialNumberStr, modelName, 0);
+        }
+
+        public CnwidssError SaveConnectInfo(string ipAddressStr, string macAddressStr, string serialNumberStr, string modelName, uint nicIndex)
+        {
+            return NativeMethods.CNWIDSS_SaveConnectInfo(ipAddressStr, macAddressStr, serialNumberStr, modelName, nicIndex, false);
+        }
+
+        public CnwidssError SaveConnectInfoByIpv6(string ipAddressStr, string macAddressStr, string serialNumberStr, string modelName)
+        {
+            return this.SaveConnectInfoByIpv6(ipAddressStr, macAddressStr, serialNumberStr, modelName, 0);
+        }
+
+        public CnwidssError SaveConnectInfoByIpv6(string ipAddressStr, string macAddressStr, string serialNumberStr, string modelName, uint nicIndex)
+        {
+            return NativeMethods.CNWIDSS_SaveConnectInfo(ipAddressStr, macAddressStr, serialNumberStr, modelName, nicIndex, true);
+        }
+
+        public int GetSetupVersion(string model)
+        {
+            return NativeMethods.CNWIDSS_GetSetupVersion(model);
+        }
+
+        /// <summary>
+        /// The record name of a settings interface: its name without "ICnwidssSetup".
+        /// </summary>
+        private static string InfoName(Type type)
+        {
+            return type.Name.StartsWith("ICnwidssSetup", StringComparison.Ordinal) ? type.Name.Substring("ICnwidssSetup".Length) : type.Name;
+        }
+
+        /// <summary>
+        /// Copies the text the DLL returned and releases it; IntPtr.Zero gives null.
+        /// </summary>
+        private static string TakeText(IntPtr text)
+        {
+            if (text == IntPtr.Zero)
+            {
+                return null;
+            }
+
+            var str = Marshal.PtrToStringUni(text);
+            NativeMethods.CNWIDSS_FreeText(text);
+            return str;
+        }
+
+        private static CnwidssError GetInfoCore<T>(string ipAddressStr, string macAddressStr, uint nicIndex, bool isIpv6, out T oInfo) where T : class
+        {
+            oInfo = null;
+            var result = NativeMethods.CNWIDSS_GetInfo(ipAddressStr, macAddressStr, nicIndex, isIpv6, InfoName(typeof(T)), out var text);
+            if (result != CnwidssError.Cnwidss_E_OK)
+            {
+                return result;
+            }
+
+            var record = CnwidssMethod.ParseRecords(TakeText(text)).FirstOrDefault() ?? new Dictionary<string, string>();
+            object info;
+            if (typeof(T) == typeof(ICnwidssSetupDot11SupportInfo))
+            {
+                info = new CnwidssSetupDot11SupportInfo(CnwidssMethod.Fill(new CnwidssMethod.TagSetupDot11SupportInfo(), record));
+            }
+            else if (typeof(T) == typeof(ICnwidssSetupInfraReservedSsidInfo))
+            {
+                info = new CnwidssSetupInfraReservedSsidInfo(CnwidssMethod.Fill(new CnwidssMethod.TagSetupInfraReservedSsidInfo(), record));
+            }
+            else if (typeof(T) == typeof(ICnwidssSetupInfraModeWithReservedInfo))
+            {
+                info = new CnwidssSetupInfraModeWithReservedInfo(CnwidssMethod.Fill(new CnwidssMethod.TagSetupInfraModeWithReservedInfo(), record));
+            }
+            else
+            {
+                info = CnwidssMethod.Fill(new CnwidssSetupInfo(), record);
+            }
+
+            oInfo = info as T;
+            return oInfo == null ? CnwidssError.NotSupported_CnwIdSS : result;
+        }
+
+        private static CnwidssError GetApSearchInfoListCore(string ipAddressStr, string macAddressStr, uint count, uint nicIndex, bool isIpv6, out List<ICnwidssSetupApSearchResultInfo> apSearchResultInfoList)
+        {
+            var result = NativeMethods.CNWIDSS_GetApSearchInfoList(ipAddressStr, macAddressStr, count, nicIndex, isIpv6, out var text);
+            apSearchResultInfoList = CnwidssMethod.ParseRecords(TakeText(text))
+                .Select(r => (ICnwidssSetupApSearchResultInfo)CnwidssMethod.Fill(new CnwidssSetupApSearchResultInfo(), r)).ToList();
+            return result;
+        }
+
+        private static int EnumProfileInfoCore(int kind, out List<ICnwidssSetupProfileInfo> oCnwidssInfoList)
+        {
+            var count = NativeMethods.CNWIDSS_EnumProfileInfo(kind, out var text);
+            oCnwidssInfoList = CnwidssMethod.ParseRecords(TakeText(text))
+                .Select(r => (ICnwidssSetupProfileInfo)new CnwidssSetupProfileInfo(CnwidssMethod.Fill(new CnwidssMethod.TagSetupProfileInfo(), r))).ToList();
+            return count;
+        }
+    }
+}

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
-using Selnevel.IJ.Setup.Core.Helpers;
 
 namespace Selnevel.IJ.Setup.Core.Properties
 {
