@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO.Pipes;
 using System.Security.AccessControl;
@@ -35,7 +36,7 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers {
                     PipeOptions.Asynchronous,
                     CoreConstants.PipeMaxBufferSize,
                     CoreConstants.PipeMaxBufferSize,
-                    security
+                    Environment.OSVersion.Platform == PlatformID.Win32NT ? security : null // pipe ACLs exist on Windows only
                 );
 
                 ConnectTask = (Stream as NamedPipeServerStream)?.WaitForConnectionAsync();

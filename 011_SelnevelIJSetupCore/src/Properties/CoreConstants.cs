@@ -126,6 +126,21 @@ namespace Selnevel.IJ.Setup.Core.Properties
         public static int SnmpVersionV3 { get; } = 3;
 
         /// <summary>
+        /// SNMP GetRequest PDU
+        /// </summary>
+        public static byte Pdu_GetRequest { get; } = 0xA0;
+
+        /// <summary>
+        /// SNMP syntax of a varbind the agent has no object for
+        /// </summary>
+        public static byte SnmpNoSuchObject { get; } = 0x80;
+
+        /// <summary>
+        /// SNMP syntax of a varbind the agent has no instance for
+        /// </summary>
+        public static byte SnmpNoSuchInstance { get; } = 0x81;
+
+        /// <summary>
         /// Oid for setup permit info
         /// </summary>
         public static string OID_canNetAdptInitialSetupState { get; } = "1.3.6.1.4.1.1602.1.3.1.2.0";

@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+
+namespace Selnevel.IJ.Setup.Core.Properties
+{
+    /// <summary>
+    /// Tables shared by the core layer.
+    /// </summary>
+    public static class CoreDictionaries
+    {
+        /// <summary>
+        /// User defined table provider
+        /// </summary>
+        public static ICoreDictionaries Dictionaries { get; set; }
+
+        /// <summary>
+        /// The key of each tag in a printer's device ID string (IEEE 1284), e.g. "MDL:" in "MFG:Vendor;MDL:X1;".
+        /// </summary>
+        public static IReadOnlyDictionary<DeviceIDTagType, string> DeviceIDTagDictionary { get; } = new Dictionary<DeviceIDTagType, string>
+        {
+            { DeviceIDTagType.MDL, "MDL:" },
+            { DeviceIDTagType.PSE, "PSE:" },
+            { DeviceIDTagType.SOJ, "SOJ:" },
+            { DeviceIDTagType.PDR, "PDR:" },
+            { DeviceIDTagType.CID, "CID:" },
+        };
+    }
+}
