@@ -1,3 +1,6 @@
+using System;
+using System.Runtime.InteropServices;
+
 namespace Selnevel.IJ.SmartConnect.FullTrust.Library
 {
     public enum CNWIDCS_ERROR_CODE
@@ -13,6 +16,7 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
 
     public enum CNWIDCS_PRIV_ALG
     {
+        CNWIDCS_PRIV_ALG_NONE = 1,
         CNWIDCS_PRIV_ALG_AES = 2,
     }
 
@@ -74,5 +78,56 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
         CNWIDCS_SNMP_STATUS_AUTHORIZATION_ERROR = 22,
         CNWIDCS_SNMP_STATUS_NOT_WRITEABLE = 23,
         CNWIDCS_SNMP_STATUS_INCONSISTENT_NAME = 24,
+    }
+
+    /// <summary>
+    /// Syntax of a value in a packet (the tags of CNWIDCS_SNMP_SYNTAX).
+    /// </summary>
+    public enum CNWIDCS_SNMP_VALUE_SYNTAX
+    {
+        CNWIDCS_SNMP_VALUE_SYNTAX_INTEGER = 0x02,
+        CNWIDCS_SNMP_VALUE_SYNTAX_OCTETSTRING = 0x04,
+        CNWIDCS_SNMP_VALUE_SYNTAX_NULL = 0x05,
+        CNWIDCS_SNMP_VALUE_SYNTAX_UINTEGER = 0x47,
+        CNWIDCS_SNMP_VALUE_SYNTAX_NOSUCHOBJECT = 0x80,
+        CNWIDCS_SNMP_VALUE_SYNTAX_NOSUCHINSTANCE = 0x81,
+    }
+
+    /// <summary>
+    /// SNMP version of a packet, as CNWIDCS_CreatePacket takes it (1 for SNMPv1, as the v1 queries pass).
+    /// </summary>
+    public enum CNWIDCS_SNMP_VERSION
+    {
+        CNWIDCS_SNMP_VERSION_3 = 3,
+    }
+
+    public enum CNWIDCS_SNMP_V3_COMMAND
+    {
+        CNWIDCS_SNMP_V3_COMMAND_GET_REQUEST = 0xA0,
+    }
+
+    /// <summary>
+    /// An octet string of a packet: its length and a pointer to its bytes in native memory.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public class TagSmnpOctets
+    {
+        public uint _len;
+
+        public IntPtr _ptr;
+    }
+
+    /// <summary>
+    /// One OID of a packet with the syntax and value of its answer. The value is laid out inline.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct TagSnmpOidValue
+    {
+        [MarshalAs(UnmanagedType.LPStr)]
+        public string _oidStr;
+
+        public int _syntax;
+
+        public TagSmnpOctets _value;
     }
 }

@@ -58,6 +58,7 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.APIService
         {
             FullTrustTrace.TraceInfo("Start");
             bool ret = false;
+            _condition = condition;
             try
             {
                 var current = System.Diagnostics.Process.GetCurrentProcess();
@@ -67,7 +68,6 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.APIService
                 await client.ConnectAsync();
                 _reader = new BinaryReader(client);
                 _writer = new BinaryWriter(client);
-                _condition = condition;
 
                 // Process requests.
                 while (true)
@@ -87,9 +87,8 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.APIService
                         _writer.Write(response.Length);
                         _writer.Write(response);
                         _writer.Flush();
-                        // signal that the connection was closed
-                        _condition.Signal();
                         _writerSemaphore.Release();
+                        // finally signals that the connection was closed
                         return;
                     }
 
@@ -108,8 +107,8 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.APIService
             }
             finally
             {
-                _reader.Dispose();
-                _writer.Dispose();
+                _reader?.Dispose();
+                _writer?.Dispose();
                 await ExecuteMethod("AppAnalyze", "Terminate", null, null);
                 await ExecuteMethod("SCAN", "Terminate", null, null);
                 _condition.Signal();
