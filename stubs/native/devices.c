@@ -167,6 +167,17 @@ const char *dev_key_at(const char *kind, int index, int n) { return entry_at(kin
 
 const char *dev_value_at(const char *kind, int index, int n) { return entry_at(kind, index, n, 1); }
 
+const char *dev_ivec_answer(int index, const char *request)
+{
+    char key[256] = "ivec.";
+    const char *op = request ? strstr(request, "<ivec:operation>") : NULL, *end;
+    if (op == NULL || (end = strstr(op, "</ivec:operation>")) == NULL) return NULL;
+    op += strlen("<ivec:operation>");
+    if (end - op > 200) return NULL;
+    strncat(key, op, (size_t)(end - op));
+    return dev_get("printer", index, key);
+}
+
 size_t u16_len(const uint16_t *s)
 {
     size_t n = 0;

@@ -11,6 +11,24 @@
  *   name=Office printer
  *   ip=127.0.0.2
  *   oid.1.3.6.1.2.1.1.5.0=Office printer
+ *
+ * [printer] keys read by the stubs of the full-trust process's DLLs (006):
+ *   name              print queue name (winspool, cnmpu, cnmbidi64, CRGCollector, EISRegistration, cnmhttpusb)
+ *   ip                IPv4 address (the IJScanLib stand-in)
+ *   port              port name; a port named "USB..." is on USB (cnmpu, cnwidus, winspool's EnumPorts)
+ *   deviceid          IEEE 1284 device ID (winspool's CnmLM_DeviceIDCache, cnmpu, cnmbidi64, cnwidus)
+ *   serial            serial number (EISRegistration)
+ *   driver, driverversion, inf   the queue's driver name, version (default 3) and INF path (winspool)
+ *   attributes, status   PRINTER_INFO_2 values (winspool; attribute 0x400 or status 0x80: offline)
+ *   spool             directory where the raw jobs printed to the queue are written, one file a job (winspool)
+ *   data.<name>       further printer data values (winspool's GetPrinterData)
+ *   ivec.<operation>  the printer's answer to a command whose <ivec:operation> is <operation> (cnmpu, cnmbidi64)
+ *   bidi.<schema>     the answer to any other bidi schema (cnmbidi64)
+ *   oid.<oid>         SNMP value: "int:<n>" an INTEGER, "hex:<hex digits>" octets, other text an octet string (cnwidus)
+ *   ink.<color>       remaining ink in percent (CRGCollector)
+ *   eisurl            URL the registration service answers with, before its query (EISRegistration)
+ *   scanimage, adf, adf_pages, adf_direction, fb_origin, fb_size_type   the scanner (the IJScanLib stand-in)
+ * [session] admin=1|0: whether the session's account is an administrator (SessionInfo; default: euid 0)
  */
 #ifndef SELNEVEL_DEVICES_H
 #define SELNEVEL_DEVICES_H
@@ -34,6 +52,10 @@ int dev_find(const char *kind, const char *key, const char *value);
 int dev_key_count(const char *kind, int index);
 const char *dev_key_at(const char *kind, int index, int n);
 const char *dev_value_at(const char *kind, int index, int n);
+
+/* The answer of the index-th printer to an IVEC command: the value of its key "ivec.<operation>", where
+   <operation> is the text of the request's <ivec:operation> element; NULL when there is none. */
+const char *dev_ivec_answer(int index, const char *request);
 
 /* UTF-16 strings, as Windows DLLs take and give them (CharSet.Unicode under Mono). */
 size_t u16_len(const uint16_t *s);
