@@ -3,7 +3,6 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Setup.Core.ICoreHandlers;
 using Selnevel.IJ.Setup.Core.ICoreObjects;
@@ -26,7 +25,6 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers
         private readonly ICnwhdlWrapper cnwhdlWrapper;
         private readonly IGetApplicationUniqueInfoHandler getApplicationUniqueInfoHandler;
         private readonly object syncObject = new object();
-        private readonly ManualResetEventSlim finished = new ManualResetEventSlim();
         private nint instance;
         private bool isCanceled;
         private bool isTotalSizeReported;
@@ -81,15 +79,10 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers
                     error = cnwhdlWrapper.SetCredential(instance, proxyInfo.Identification, proxyInfo.Password);
                 }
 
+                // StartDownload returns when the download has ended.
                 if (error == CnwhdlError.None)
                 {
                     error = cnwhdlWrapper.StartDownload(instance, getApplicationUniqueInfoHandler?.GetApplicationProxyName(), url, path, OnDownloadStateChanged);
-                }
-
-                // The download ends with a Completed, Cancelled or Failed notification.
-                if (error == CnwhdlError.None)
-                {
-                    finished.Wait();
                 }
 
                 ReportTotalSize(null);
@@ -160,11 +153,6 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers
                 NewlyDownloadedSize = info.CurrentSize - reportedSize;
                 reportedSize = info.CurrentSize;
                 PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(NewlyDownloadedSize)));
-            }
-
-            if (state != CnwhdlDownloadState.Downloading)
-            {
-                finished.Set();
             }
         }
 
