@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -37,6 +38,24 @@ eisurl=http://127.0.0.1/eis
         private const string GetStatus = "<cmd><ivec:contents><ivec:operation>GetStatus</ivec:operation></ivec:contents></cmd>";
 
         public void Dispose() => Directory.Delete(_dir, true);
+
+        [Fact]
+        public void Main_WithRedirect_OpensTheLinkOfTheTappedNotification()
+        {
+            string link = Path.Combine(_dir, "link.sh"), opened = Path.Combine(_dir, "opened");
+            File.WriteAllText(link, $"#!/bin/sh\necho opened > {opened}\n");
+            Process.Start("chmod", $"+x {link}").WaitForExit();
+            Windows.Storage.ApplicationData.Current.LocalSettings.Values["NotifURI"] = link;
+
+            Assert.True(System.Threading.Tasks.Task.Run(() => ProgramRunner.Run("Selnevel.IJ.SmartConnect.FullTrust.Library", "Redirect")).Wait(30000));
+
+            for (int i = 0; i < 100 && !File.Exists(opened); i++)
+            {
+                Thread.Sleep(50);
+            }
+            Thread.Sleep(50);
+            Assert.Equal("opened", File.ReadAllText(opened).Trim());
+        }
 
         [Fact]
         public void Usb_CommandChannel_AnswersTheCommandWritten()
