@@ -14,14 +14,15 @@ namespace Selnevel.Tests.FullTrust
     internal sealed class FullTrustSession : IDisposable
     {
         private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(30);
-        private readonly string _devices = Path.GetTempFileName();
+        private readonly string _folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
         private readonly PortalPipe _pipe = new PortalPipe();
         private readonly Task _main;
 
         public FullTrustSession(string devices = "")
         {
-            File.WriteAllText(_devices, devices);
-            Environment.SetEnvironmentVariable("SELNEVEL_DEVICES", _devices);
+            // The stand-ins keep their state beside the description file.
+            File.WriteAllText(Path.Combine(_folder, "devices.txt"), devices);
+            Environment.SetEnvironmentVariable("SELNEVEL_DEVICES", Path.Combine(_folder, "devices.txt"));
             _main = Task.Run(() => Assembly.Load("Selnevel.IJ.SmartConnect.FullTrust.Library").EntryPoint.Invoke(null, new object[] { new string[0] }));
             _pipe.WaitForConnection(Timeout);
         }
@@ -50,7 +51,7 @@ namespace Selnevel.Tests.FullTrust
                 Close();
             }
             _pipe.Dispose();
-            File.Delete(_devices);
+            Directory.Delete(_folder, true);
         }
 
         public static Dictionary<string, object> Input(params (string Key, object Value)[] items)
