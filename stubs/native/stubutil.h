@@ -9,6 +9,8 @@
 
 #include "devices.h"
 
+#include <pthread.h>
+
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
@@ -46,5 +48,9 @@ void free_keys(char **keys, int n);
 const char *nic_ssid(int index, char *buf, size_t cap);
 /* Position of the [nic] whose index key is ifindex, or -1. */
 int nic_by_index(unsigned ifindex);
+
+/* The answer of the index-th [printer] to an IVEC request: its key "ivec.<operation>" (the
+   request's <ivec:operation>), text or "@<file>" for a file's content; malloc'd, NULL for none. */
+char *ivec_answer(int printer, const char *request, size_t len);
 
 #endif

@@ -1,0 +1,143 @@
+/*
+ * Stand-in for evroro.dll (CNWNSCH_*: the printer search on the LAN), P/Invoked by the setup
+ * wizard (023) and the full-trust library (006). A search reports the [printer] sections that have
+ * an ip (CNWNSCH_Search) or an ipv6 (CNWNSCH_SearchByIpv6) - only the one with the given address
+ * when an address is given - through the callback, and keeps them for CNWNSCH_EnumSearchInfo.
+ * Keys read: ip, ipv6, mac, serial, model (else name), devicetype (4 = IJ, 3 = EP; default 4),
+ * connection (wired 3, wireless 5, ap 6, direct 7, wiredap 8; default wireless) or mode (number),
+ * deviceid, bonjour (else name), nic (default 1), samesegment (default 1).
+ */
+#include "stubutil.h"
+
+enum { ERR_SUCCESS = 0, ERR_PARAM = -1 };
+
+#pragma pack(push, 4)
+typedef struct {
+    int32_t nicIndex;
+    char ip[46], mac[13], serial[65], model[256];
+    int32_t deviceType, currentConnectMode;
+    char deviceId[1024], bonjour[256];
+    int32_t isUnicast, isSameSegment;
+} search_info_t; /* TagSearchPrinterInfo */
+#pragma pack(pop)
+
+typedef void (*search_cb)(void *arg, search_info_t *info);
+
+typedef struct {
+    volatile int cancel;
+    int n;
+    search_info_t *found;
+    uint32_t settings[9];
+    char community[64];
+} instance_t;
+
+static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
+
+static void copy(char *dst, size_t cap, const char *src)
+{
+    snprintf(dst, cap, "%s", src ? src : "");
+}
+
+/* Current connect mode of the printer (the values of CnwiimmModeType). */
+static int printer_mode(int i)
+{
+    static const char *names[] = { "wired", "wireless", "ap", "direct", "wiredap" };
+    static const int modes[] = { 3, 5, 6, 7, 8 };
+    const char *c = dev_get("printer", i, "connection");
+    if (dev_get("printer", i, "mode")) return (int)dev_get_int("printer", i, "mode", 5);
+    for (int k = 0; c && k < 5; k++) if (strcasecmp(c, names[k]) == 0) return modes[k];
+    return 5;
+}
+
+void *CNWNSCH_CreateInstance(void)
+{
+    instance_t *in = calloc(1, sizeof *in);
+    copy(in->community, sizeof in->community, "public");
+    return in;
+}
+
+void *CNWNSCH_DestroyInstance(void *instance)
+{
+    if (instance) { free(((instance_t *)instance)->found); free(instance); }
+    return NULL;
+}
+
+int CNWNSCH_OptSetting(void *instance, int flag, uint32_t value)
+{
+    if (!instance || flag < 1 || flag > 8 || flag == 2) return ERR_PARAM;
+    ((instance_t *)instance)->settings[flag] = value;
+    return ERR_SUCCESS;
+}
+
+int CNWNSCH_SetCommunityName(void *instance, const char *name)
+{
+    if (!instance || !name) return ERR_PARAM;
+    copy(((instance_t *)instance)->community, sizeof ((instance_t *)instance)->community, name);
+    return ERR_SUCCESS;
+}
+
+int CNWNSCH_SetCommunityNameByFile(void *instance)
+{
+    return instance ? ERR_SUCCESS : ERR_PARAM;
+}
+
+static int search(instance_t *in, const char *address, search_cb cb, void *arg, const char *family)
+{
+    int n = dev_count("printer");
+    if (!in) return ERR_PARAM;
+    in->cancel = 0;
+    for (int i = 0; i < n && !in->cancel; i++) {
+        const char *ip = dev_get("printer", i, family);
+        const char *name = dev_get("printer", i, "name");
+        search_info_t info;
+        if (!ip || (address && *address && strcasecmp(address, ip) != 0)) continue;
+        memset(&info, 0, sizeof info);
+        info.nicIndex = (int32_t)dev_get_int("printer", i, "nic", 1);
+        copy(info.ip, sizeof info.ip, ip);
+        copy(info.mac, sizeof info.mac, dev_get("printer", i, "mac"));
+        copy(info.serial, sizeof info.serial, dev_get("printer", i, "serial"));
+        copy(info.model, sizeof info.model, dev_get("printer", i, "model") ? dev_get("printer", i, "model") : name);
+        info.deviceType = (int32_t)dev_get_int("printer", i, "devicetype", 4);
+        info.currentConnectMode = printer_mode(i);
+        copy(info.deviceId, sizeof info.deviceId, dev_get("printer", i, "deviceid"));
+        copy(info.bonjour, sizeof info.bonjour, dev_get("printer", i, "bonjour") ? dev_get("printer", i, "bonjour") : name);
+        info.isUnicast = address && *address;
+        info.isSameSegment = (int32_t)dev_get_int("printer", i, "samesegment", 1);
+        pthread_mutex_lock(&lock);
+        in->found = realloc(in->found, sizeof *in->found * (in->n + 1));
+        in->found[in->n++] = info;
+        pthread_mutex_unlock(&lock);
+        if (cb) cb(arg, &info);
+    }
+    return ERR_SUCCESS;
+}
+
+int CNWNSCH_Search(void *instance, const char *ipv4Address, search_cb cb, void *arg)
+{
+    return search(instance, ipv4Address, cb, arg, "ip");
+}
+
+int CNWNSCH_SearchByIpv6(void *instance, const char *ipv6Address, search_cb cb, void *arg)
+{
+    return search(instance, ipv6Address, cb, arg, "ipv6");
+}
+
+void CNWNSCH_CancelSearch(void *instance)
+{
+    if (instance) ((instance_t *)instance)->cancel = 1;
+}
+
+int CNWNSCH_EnumSearchInfo(void *instance, void *list, uint32_t *ioSize)
+{
+    instance_t *in = instance;
+    uint32_t need;
+    int result = ERR_SUCCESS;
+    if (!in || !ioSize) return ERR_PARAM;
+    pthread_mutex_lock(&lock);
+    need = (uint32_t)(in->n * sizeof(search_info_t));
+    if (!list || *ioSize < need) result = need ? ERR_PARAM : ERR_SUCCESS;
+    else memcpy(list, in->found, need);
+    *ioSize = need;
+    pthread_mutex_unlock(&lock);
+    return result;
+}
