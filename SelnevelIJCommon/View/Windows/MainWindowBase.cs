@@ -131,11 +131,11 @@ namespace Selnevel.IJ.Common.View.Windows
 
         /// <summary>
         /// Goes to the screen the current screen's route navigator names; a screen whose row names no
-        /// navigator closes the window.
+        /// navigator closes the window. Queued on the window's thread; the caller goes on at once.
         /// </summary>
         public void GoToNext()
         {
-            RunOnUIThread(() =>
+            Dispatcher.BeginInvoke(new Action(() =>
             {
                 var navigator = viewModelFactory.CreateRouteNavigator(currentViewModelName);
                 if (navigator == null)
@@ -152,15 +152,16 @@ namespace Selnevel.IJ.Common.View.Windows
                 }
 
                 Navigate(nextViewModelName);
-            });
+            }));
         }
 
         /// <summary>
         /// Goes back to the last screen before the current one that going back does not pass over.
+        /// Queued on the window's thread; the caller goes on at once.
         /// </summary>
         public void GoBack()
         {
-            RunOnUIThread(() =>
+            Dispatcher.BeginInvoke(new Action(() =>
             {
                 var previousIndex = backStack.Count < 2 ? -1 : backStack.FindLastIndex(backStack.Count - 2, backStack.Count - 1, entry => !entry.Value);
                 if (previousIndex < 0)
@@ -171,7 +172,7 @@ namespace Selnevel.IJ.Common.View.Windows
                 var previousViewModelName = backStack[previousIndex].Key;
                 backStack.RemoveRange(previousIndex, backStack.Count - previousIndex);
                 Navigate(previousViewModelName);
-            });
+            }));
         }
 
         /// <summary>
