@@ -68,6 +68,7 @@ int pu2SetPrinterName(void *handle, const uint16_t *printerName)
 int pu2Write(void *handle, const char *buffer, int size, int needContinue)
 {
     pu_t *h = handle;
+    const char *answer;
     int printer;
     if (!h || !buffer || size < 0) return PU_FATAL;
     if ((printer = pu_printer(h)) < 0) return PU_FATAL;
@@ -75,7 +76,8 @@ int pu2Write(void *handle, const char *buffer, int size, int needContinue)
     h->sent = 1;
     if (!needContinue) {
         free(h->answer);
-        h->answer = ivec_answer(printer, h->request.s, h->request.n);
+        answer = dev_ivec_answer(printer, h->request.s);
+        h->answer = answer ? strdup(answer) : NULL;
         h->answer_len = h->answer ? strlen(h->answer) : 0;
         h->answer_pos = 0;
         h->request.n = 0;

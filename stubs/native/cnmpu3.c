@@ -1,7 +1,7 @@
 /*
  * Stand-in for cnmpu3.dll (pu3*: IVEC exchanges with a printer on USB), P/Invoked by the setup
- * wizard (SelnevelIJSetupNetCnmpu3). USB printers are the [printer] sections with a usbport
- * (port name, e.g. USB001); keys read also: model (else name), usbparent, usbinstance, deviceid,
+ * wizard (SelnevelIJSetupNetCnmpu3). USB printers are the [printer] sections whose port is named
+ * "USB..." (e.g. USB001); keys read also: model (else name), usbparent, usbinstance, deviceid,
  * ivec.<operation> (as for cnmpu2). pu3SetPortName, pu3SetDeviceInfo and pu3SetPrinterName give
  * Fatal (-1) for a printer that is not there. Result codes: 0 success, -1 fatal, -2 no content.
  */
@@ -31,7 +31,7 @@ static int usb_printer(const char *key, const uint16_t *value)
     if (!value) return -1;
     u16_to_utf8(v, sizeof v, value);
     i = printer_by(key, v);
-    return i >= 0 && dev_get("printer", i, "usbport") ? i : -1;
+    return i >= 0 && usb_port(i) ? i : -1;
 }
 
 void *pu3Open(void)
@@ -58,7 +58,7 @@ static int select_printer(pu3_t *h, int printer)
     return PU_OK;
 }
 
-int pu3SetPortName(void *handle, const uint16_t *port) { return select_printer(handle, usb_printer("usbport", port)); }
+int pu3SetPortName(void *handle, const uint16_t *port) { return select_printer(handle, usb_printer("port", port)); }
 int pu3SetPrinterName(void *handle, const uint16_t *name) { return select_printer(handle, usb_printer("name", name)); }
 
 int pu3SetDeviceInfo(void *handle, const uint16_t *model, const uint16_t *instanceId)
@@ -80,12 +80,12 @@ int pu3EnumDeviceInfo(pu3if_t *list, int *count)
     if (!count) return PU_FATAL;
     for (int i = 0; i < n; i++) {
         const char *model = dev_get("printer", i, "model") ? dev_get("printer", i, "model") : dev_get("printer", i, "name");
-        if (!dev_get("printer", i, "usbport")) continue;
+        if (!usb_port(i)) continue;
         if (list && k < *count) {
             memset(&list[k], 0, sizeof list[k]);
             u16_from_utf8(list[k].model, NAME_LEN, model);
             u16_from_utf8(list[k].parent, NAME_LEN, dev_get("printer", i, "usbparent"));
-            u16_from_utf8(list[k].path, PATH_LEN, dev_get("printer", i, "usbport"));
+            u16_from_utf8(list[k].path, PATH_LEN, usb_port(i));
             u16_from_utf8(list[k].instance, PATH_LEN, dev_get("printer", i, "usbinstance"));
         }
         k++;
@@ -98,11 +98,13 @@ int pu3EnumDeviceInfo(pu3if_t *list, int *count)
 int pu3Write(void *handle, const char *buffer, int size, int needContinue)
 {
     pu3_t *h = handle;
+    const char *answer;
     if (!h || !buffer || size < 0 || h->printer < 0) return PU_FATAL;
     sb_add(&h->request, "%.*s", size, buffer);
     if (!needContinue) {
         free(h->answer);
-        h->answer = ivec_answer(h->printer, h->request.s, h->request.n);
+        answer = dev_ivec_answer(h->printer, h->request.s);
+        h->answer = answer ? strdup(answer) : NULL;
         h->answer_len = h->answer ? strlen(h->answer) : 0;
         h->answer_pos = 0;
         h->request.n = 0;

@@ -9,10 +9,12 @@
  * and gives the printer's ip; DisConnectCLS returns the interface to its earlier SSID.
  * [nic], [ap] and [profile] as for cnwidif, plus: [nic] name, dns, phy, auth, enc, signal;
  * [ap] phy, auth, enc, frequency; [profile] name, auth, enc, passphrase (1), keysize.
- * [pc] admin=0 makes the profile keys unreadable (EnumProfileInfoForAdminOnly fails).
+ * The profile keys are readable by an administrator only ([session] admin=1|0; default: euid 0).
  * Results: 0 OK, -1 failed (no such printer), -5 not supported.
  */
 #include "stubutil.h"
+
+#include <unistd.h>
 
 enum { DSS_OK = 0, DSS_FAIL = -1 };
 
@@ -202,7 +204,7 @@ int CNWIDSS_EnumProfileInfo(int kind, uint16_t **text)
     int n = dev_count("profile");
     sbuf_t b = { 0 };
     *text = NULL;
-    if (kind == 1 && dev_get_int("pc", 0, "admin", 1) == 0) return -1;
+    if (kind == 1 && !(dev_get("session", 0, "admin") ? dev_get_int("session", 0, "admin", 0) != 0 : geteuid() == 0)) return -1;
     for (int i = 0; i < n; i++) {
         const char *key = kind == 2 ? "" : get("profile", i, "key", "");
         sb_add(&b, "HostNicIndex=%s\nProfileName=%s\nDot11Ssid=%s\nDot11Authentication=%s\nDot11Encryption=%s\n",

@@ -5,9 +5,9 @@
  * maps them): LoadLibraryEx gives this library for an existing file named cnwiimm.dll or
  * cnwiimm6.dll (Windows '\' separators taken as '/'), and fails like Windows for a missing file.
  * A driver installs for the instance's model when the driver folder exists. A network port is
- * named "IP_<address>"; without one, a connected USB printer of the model ([printer] with usbport)
- * gives its port. The queues created are kept in the state file (name, port, driver version from
- * the printer's key driverversion, default 1) and listed by CNWIIMM_ExecuteAfterInstallAndCreatePort;
+ * named "IP_<address>"; without one, a connected USB printer of the model ([printer] with a port
+ * named "USB...") gives its port. The queues created are kept in the state file (name, port, driver version from
+ * the printer's key driverversion, default 3) and listed by CNWIIMM_ExecuteAfterInstallAndCreatePort;
  * a second queue of a model on another port is named "<model> (Copy n)".
  * Results: 0 Ok, -1 UnKnown. [pc] reboot=1 asks for a restart; the printer's key pnp gives the
  * plug and play type.
@@ -111,8 +111,8 @@ int CNWIIMM_ExecuteAfterInstallAndCreatePort(void *instance, int connected, queu
     if (!m || !infos || m->cancel || !installed(m)) return IMM_UNKNOWN;
     *infos = NULL;
     if (printer < 0) printer = printer_by("name", m->model);
-    if (!m->port[0] && connected && printer >= 0 && dev_get("printer", printer, "usbport")) {
-        snprintf(m->port, sizeof m->port, "%s", dev_get("printer", printer, "usbport"));
+    if (!m->port[0] && connected && printer >= 0 && usb_port(printer)) {
+        snprintf(m->port, sizeof m->port, "%s", usb_port(printer));
     }
 
     /* The queue of this model on this port, or a new one. */
@@ -129,7 +129,7 @@ int CNWIIMM_ExecuteAfterInstallAndCreatePort(void *instance, int connected, queu
         if (copies) snprintf(name, sizeof name, "%s (Copy %d)", m->model, copies);
         else snprintf(name, sizeof name, "%s", m->model);
         snprintf(value, sizeof value, "%s|%s|%llu", m->model, m->port,
-                 (unsigned long long)(printer >= 0 ? dev_get_int("printer", printer, "driverversion", 1) : 1));
+                 (unsigned long long)(printer >= 0 ? dev_get_int("printer", printer, "driverversion", 3) : 3));
         state_set("queue", name, value);
         free_keys(names, n);
         n = state_keys("queue", &names);

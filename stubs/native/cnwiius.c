@@ -1,9 +1,10 @@
 /*
  * Stand-in for cnwiius.dll (CNWIIUS_*: the USB devices connected to this PC), P/Invoked by the
- * setup wizard (SelnevelIJSetupNetCnwiius). The devices are the [printer] sections with a usbport;
+ * setup wizard (SelnevelIJSetupNetCnwiius). The devices are the [printer] sections whose port is
+ * named "USB...";
  * keys read: usbvid, usbpid (numbers), manufacturer (default "Vendor"), serial, model (else name)
  * as the product name, usbinstance (device instance ID), usbpath (interface device path; default
- * usbport). Each device has one interface, of the USB printing class.
+ * the port). Each device has one interface, of the USB printing class.
  * Results: 0 success, -2 insufficient buffer, -3 invalid parameter.
  */
 #include "stubutil.h"
@@ -33,7 +34,7 @@ int CNWIIUS_QueryDeviceList(const uint16_t *deviceName, const uint16_t *manufact
     u16_to_utf8(name, sizeof name, deviceName);
     u16_to_utf8(maker, sizeof maker, manufacturer);
     for (int i = 0; i < n; i++) {
-        const char *port = dev_get("printer", i, "usbport");
+        const char *port = usb_port(i);
         const char *product = dev_get("printer", i, "model") ? dev_get("printer", i, "model") : dev_get("printer", i, "name");
         const char *made = dev_get("printer", i, "manufacturer") ? dev_get("printer", i, "manufacturer") : "Vendor";
         if (!port || (*name && (!product || !strstr(product, name))) || (*maker && strcasecmp(made, maker) != 0)) continue;

@@ -4,7 +4,7 @@
  * INI files, internet shortcuts, the system time. Kept in the state file: registry values,
  * proxy credentials, firewall exceptions, the default printer, test prints (of the queues
  * cnwiimm created). From the description: adapters ([nic] with an ip: index, name, description,
- * wlan, ssid, connected (default 1), gateway), ports (the printers' usbport, besides the queues'
+ * wlan, ssid, connected (default 1), gateway), ports (the printers' USB ports, besides the queues'
  * ports), [proxy] user/password/save (what the proxy dialog answers; no section = cancelled),
  * [pc] browser, internet (1), osdefaultprinter (1), locationdenied (0), locationdeniedother (0).
  * Results of process creation: 0 success, -1 other, -2 parameter, -4 timeout.
@@ -272,7 +272,7 @@ int CNWWAPI_EnumPorts(uint16_t **portNames)
     char **keys;
     int n = dev_count("printer");
     sb_add(&b, "LPT1:,COM1:,FILE:");
-    for (int i = 0; i < n; i++) if (dev_get("printer", i, "usbport")) sb_add(&b, ",%s", dev_get("printer", i, "usbport"));
+    for (int i = 0; i < n; i++) if (usb_port(i)) sb_add(&b, ",%s", usb_port(i));
     n = state_keys("port", &keys);
     for (int i = 0; i < n; i++) sb_add(&b, ",%s", keys[i]);
     free_keys(keys, n);

@@ -29,6 +29,38 @@
  *   eisurl            URL the registration service answers with, before its query (EISRegistration)
  *   scanimage, adf, adf_pages, adf_direction, fb_origin, fb_size_type   the scanner (the IJScanLib stand-in)
  * [session] admin=1|0: whether the session's account is an administrator (SessionInfo; default: euid 0)
+ *
+ * Keys read by the stubs of the setup wizard's DLLs (and of the four 006 shares: cnwidcs, cnwidif,
+ * evroro, cnmpu2):
+ * [printer]
+ *   name, model       queue/product name; model defaults to name (evroro, cnwiimm, cnmpu3, cnwiius, cnwidss)
+ *   ip, ipv6          addresses: SNMP (cnwidcs), LAN search (evroro), IVEC (cnmpu2), Ping (cnwidif, cnwidss),
+ *                     advanced settings (cnwidss); a printer without one is not on the LAN
+ *   mac, serial, deviceid, bonjour, nic (default 1), devicetype (4 IJ, 3 EP; default 4), samesegment (1)
+ *                     what the LAN search reports (evroro); deviceid also cnmpu2 (master port read), cnmpu3
+ *   connection        wired | wireless | ap | direct | wiredap (current connect mode 3, 5, 6, 7, 8; default
+ *                     wireless), or mode=<number> (evroro)
+ *   port              a port named "USB..." puts the printer on USB: cnmpu3 (pu3SetPortName, pu3EnumDeviceInfo),
+ *                     cnwiius (device list), cnwwapi (EnumPorts), cnwiimm (queue of a connected USB printer)
+ *   usbvid, usbpid, manufacturer (default "Vendor"), usbinstance, usbparent, usbpath   USB device (cnwiius, cnmpu3)
+ *   community         the v1 community it answers (cnwidcs; default: any)
+ *   oid.<oid>         SNMP value (cnwidcs, as above); ivec.<operation> the IVEC answer (cnmpu2, cnmpu3)
+ *   driverversion     version of the queues cnwiimm creates (default 3); pnp (plug and play type, 0)
+ *   cnwidss.<Name>    the printer's advanced settings by ICnwidssSetup* member name (cnwidss), e.g.
+ *                     cnwidss.Dot11InfraSupportFrequencyBand=3; byte arrays "hex:<hex digits>"
+ *   cls.ssid          the SSID of the printer in cableless setup mode (cnwidss ConnectCLS)
+ *   setupversion      cnwidss GetSetupVersion (default 1)
+ * [nic]  index (default position + 1), name, description, mac, enabled (1), ip, mask, gateway, dns, dhcp (1),
+ *        ipv6, wlan (0), power (1), ssid (the Wi-Fi it is connected to), channel, bluetooth (0),
+ *        connected (wired; 1), phy, auth, enc, signal   (cnwidif, cnwidss, cnwwapi GetAdaptersInfo)
+ * [ap]   ssid, bssid, channel, rssi, noise, signal (0-100), security (none|wep|wpa|wpa3), password (needed to
+ *        connect when set), nic (the one interface that sees it), phy, auth, enc, frequency   (cnwidif, cnwidss)
+ * [profile]  name, ssid, key, passphrase (1), keysize, wepkeypid, auth, enc, nic   stored Wi-Fi keys (cnwidif, cnwidss)
+ * [proxy]    user, password, save: what the proxy dialog answers; no section: cancelled (cnwwapi)
+ * [pc]       browser, internet (1), osdefaultprinter (1), locationdenied (0), locationdeniedother (0), reboot (0)
+ *            (cnwwapi, cnwiimm)
+ * What the stubs change (Wi-Fi connections, registry, queues, proxy credentials, firewall exceptions, the default
+ * printer, settings sent to printers) is kept in "<description file>.state" beside it (stubutil.c).
  */
 #ifndef SELNEVEL_DEVICES_H
 #define SELNEVEL_DEVICES_H

@@ -250,30 +250,8 @@ int nic_by_index(unsigned ifindex)
     return -1;
 }
 
-char *ivec_answer(int printer, const char *request, size_t len)
+const char *usb_port(int index)
 {
-    static const char open_tag[] = "<ivec:operation>";
-    char *req = strndup(request ? request : "", len), *start, *end, key[300];
-    const char *value;
-    char *answer = NULL;
-    if ((start = strstr(req, open_tag)) != NULL && (end = strstr(start, "</ivec:operation>")) != NULL) {
-        *end = '\0';
-        snprintf(key, sizeof key, "ivec.%s", start + sizeof open_tag - 1);
-        if ((value = dev_get("printer", printer, key)) != NULL && value[0] == '@') {
-            FILE *f = fopen(value + 1, "rb");
-            if (f) {
-                sbuf_t b = { 0 };
-                char chunk[4096];
-                size_t n;
-                sb_add(&b, "%s", "");
-                while ((n = fread(chunk, 1, sizeof chunk, f)) > 0) sb_add(&b, "%.*s", (int)n, chunk);
-                fclose(f);
-                answer = b.s;
-            }
-        } else if (value) {
-            answer = strdup(value);
-        }
-    }
-    free(req);
-    return answer;
+    const char *port = dev_get("printer", index, "port");
+    return port && strncmp(port, "USB", 3) == 0 ? port : NULL;
 }

@@ -49,8 +49,7 @@ const char *nic_ssid(int index, char *buf, size_t cap);
 /* Position of the [nic] whose index key is ifindex, or -1. */
 int nic_by_index(unsigned ifindex);
 
-/* The answer of the index-th [printer] to an IVEC request: its key "ivec.<operation>" (the
-   request's <ivec:operation>), text or "@<file>" for a file's content; malloc'd, NULL for none. */
-char *ivec_answer(int printer, const char *request, size_t len);
+/* The port of the index-th [printer] when it is on USB (its port is named "USB..."), else NULL. */
+const char *usb_port(int index);
 
 #endif
