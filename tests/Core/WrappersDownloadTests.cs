@@ -46,7 +46,7 @@ namespace Selnevel.Tests.Core
         }
 
         [Fact]
-        public void StartDownload_FromALocalServer_WritesTheFileAndReportsCompletion()
+        public async Task StartDownload_FromALocalServer_WritesTheFileAndReportsCompletion()
         {
             using (var devices = new WrappersDevices(string.Empty))
             {
@@ -64,10 +64,12 @@ namespace Selnevel.Tests.Core
                     Assert.Equal(CnwhdlError.None, cnwhdl.SetCredential(instance, "user", "secret"));
                     var result = cnwhdl.StartDownload(instance, "Setup", $"http://127.0.0.1:{port}/files/latest.xml", output, (s, e) => states.Add((ICnwhdlDownloadStateInfo)e.NewItems[0]));
 
+                    var request = await server;
+
                     Assert.Equal(CnwhdlError.None, result);
                     Assert.Equal(body, File.ReadAllBytes(output));
-                    Assert.StartsWith("GET /files/latest.xml HTTP/1.0", server.Result);
-                    Assert.Contains("Authorization: Basic dXNlcjpzZWNyZXQ=", server.Result);
+                    Assert.StartsWith("GET /files/latest.xml HTTP/1.0", request);
+                    Assert.Contains("Authorization: Basic dXNlcjpzZWNyZXQ=", request);
                     Assert.Equal(CnwhdlDownloadState.Completed, states.Last().DownloadState);
                     Assert.Equal(200u, states.Last().HttpStateCode);
                     Assert.Equal((ulong)body.Length, states.Last().CurrentSize);
@@ -82,7 +84,7 @@ namespace Selnevel.Tests.Core
         }
 
         [Fact]
-        public void StartDownload_OfAMissingFile_GivesTheHttpStatus()
+        public async Task StartDownload_OfAMissingFile_GivesTheHttpStatus()
         {
             using (var devices = new WrappersDevices(string.Empty))
             {
@@ -97,7 +99,7 @@ namespace Selnevel.Tests.Core
                 try
                 {
                     var result = cnwhdl.StartDownload(instance, "Setup", $"http://127.0.0.1:{port}/missing.zip", output, (s, e) => last = (ICnwhdlDownloadStateInfo)e.NewItems[0]);
-                    server.Wait();
+                    await server;
 
                     Assert.Equal(CnwhdlError.HttpError, result);
                     Assert.Equal(CnwhdlDownloadState.Failed, last.DownloadState);
