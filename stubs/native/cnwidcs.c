@@ -46,6 +46,7 @@ static void add_var(packet_t *p, const char *oid, uint8_t syntax, const uint8_t 
     oidval_t *v;
     p->vars = realloc(p->vars, sizeof *p->vars * (p->nvars + 1));
     v = &p->vars[p->nvars++];
+    memset(v, 0, sizeof *v); /* 006 reads the syntax as a 32-bit int: the padding after it must be 0 */
     v->oid = strdup(oid ? oid : "");
     v->syntax = syntax;
     v->value.len = len;
