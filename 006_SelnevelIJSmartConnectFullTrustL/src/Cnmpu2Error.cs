@@ -12,7 +12,7 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
 
         private static readonly Cnmpu2Error success = new Cnmpu2Error("CNMPU2_ERROR_SUCCESS", 0);
         private static readonly Cnmpu2Error fatal = new Cnmpu2Error("CNMPU2_ERROR_FATAL", -1);
-        private static readonly Cnmpu2Error noContent = new Cnmpu2Error("CNMPU2_ERROR_NO_CONTENT", -9);
+        private static readonly Cnmpu2Error noContent = new Cnmpu2Error("CNMPU2_ERROR_NO_CONTENT", -2);
 
         public static Cnmpu2Error Success => success;
 

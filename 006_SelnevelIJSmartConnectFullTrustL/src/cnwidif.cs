@@ -686,7 +686,7 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
                     var printer = new Dictionary<string, object>();
 
                     var apInfos = new List<CnwidifApInfo>();
-                    var count = GetApInfo(_activeInterfaces[i].IfIndex, new byte[0] { }, out apInfos);
+                    var count = GetApInfo(_activeInterfaces[i].IfIndex, new byte[1], out apInfos);
 
                     if (count == 0)
                     {
@@ -761,7 +761,7 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
                 if (ifIndex == "" || ssidStr == "") return maxSignalQuality;
 
                 var signalQualityList = new List<int>();
-                byte[] ssid = Encoding.UTF8.GetBytes(ssidStr);
+                byte[] ssid = Encoding.UTF8.GetBytes(ssidStr + "\0");
                 // A non-numeric or negative ifIndex makes uint.Parse throw. The catch below then
                 // leaves the result at 0.
                 int result = GetSignalQuality(uint.Parse(ifIndex), ssid, out signalQualityList);
@@ -841,9 +841,10 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
                 }
 
                 var apInfos = new List<CnwidifApInfo>();
-                // The empty SSID array is passed to ask for every visible access point, not one
-                // SSID. GetApInfo makes and destroys its own native instance.
-                var count = GetApInfo(uint.Parse(ifIndex.ToString()), new byte[0] { }, out apInfos);
+                // The empty SSID (a lone NUL: the library reads an SSID up to its NUL) is passed to
+                // ask for every visible access point, not one SSID. GetApInfo makes and destroys its
+                // own native instance.
+                var count = GetApInfo(uint.Parse(ifIndex.ToString()), new byte[1], out apInfos);
 
                 if (count == 0)
                 {
@@ -872,7 +873,7 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
                 // The SSID is re-encoded as UTF-8 from the decoded string, not passed as the raw
                 // 32 bytes. Bytes that do not survive the UTF-8 round trip can make the native
                 // lookup miss.
-                byte[] ssid = Encoding.UTF8.GetBytes(apInfos[subScript].GetSsidString());
+                byte[] ssid = Encoding.UTF8.GetBytes(apInfos[subScript].GetSsidString() + "\0");
                 int detailCount = GetSecurity(uint.Parse(ifIndex), ssid, out securityCodeArray);
 
                 if (detailCount <= 0)

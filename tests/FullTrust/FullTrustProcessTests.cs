@@ -71,13 +71,37 @@ eisurl=http://127.0.0.1/eis
         }
 
         [Fact]
-        public void DeviceId_AddsTheDriverVersionToTheCachedAndTheUsbDeviceId()
+        public void Chmp_CommandChannel_AnswersTheCommandWritten()
+        {
+            using (var session = new FullTrustSession(Devices()))
+            {
+                var handle = (IntPtr)session.Call("CHMP", "Open", Input(("PrinterName", ""), ("IPAddress", "127.0.0.2"), ("URL", "/selnevel/ij/command2/port1")));
+
+                Assert.Equal(0, session.Call("CHMP", "Write", Input(("handle", handle), ("request", GetStatus))));
+                Assert.Equal("<ivec:response>OK</ivec:response>", Encoding.ASCII.GetString((byte[])session.Call("CHMP", "Read", handle)));
+                Assert.Equal(0, session.Call("CHMP", "Close", handle));
+            }
+        }
+
+        [Fact]
+        public void DeviceId_AddsTheDriverVersionToTheCachedDeviceId()
         {
             using (var session = new FullTrustSession(Devices()))
             {
                 Assert.Equal("MFG:Selnevel;MDL:TS7430;DRVVER:4;", session.Call("DeviceID", "GetDeviceID", Input(("PrinterName", Printer))));
-                Assert.Equal("MFG:Selnevel;MDL:TS7430;DRVVER:4;",
-                    session.Call("DeviceID", "RawGetDeviceID", Input(("PrinterName", Printer), ("PortName", "USB001"), ("CHMPUSB", false))));
+            }
+        }
+
+        [Theory]
+        [InlineData("USB001", false)]
+        [InlineData("USB001", true)]
+        [InlineData("IP_127.0.0.2", false)]
+        public void DeviceId_ReadsTheDeviceIdOverTheQueuesPort(string port, bool chmpUsb)
+        {
+            using (var session = new FullTrustSession(Devices()))
+            {
+                Assert.Equal("MFG:Selnevel;MDL:TS7430;DRVVER:4;", session.Call("DeviceID", "RawGetDeviceID", Input(("PrinterName", Printer), ("PortName", port),
+                    ("CHMPUSB", chmpUsb), ("IPAddress", "127.0.0.2"), ("URL", "/selnevel/ij/command1/port1"))));
             }
         }
 
@@ -116,6 +140,53 @@ eisurl=http://127.0.0.1/eis
                     Assert.Equal(new Size(30, 40), rotated.Size);
                 }
                 Assert.True(File.Exists(page));
+            }
+        }
+
+        [Fact]
+        public void Cnwidif_ReportsTheInterfacesAndTheCableLessPrintersInReach()
+        {
+            using (var session = new FullTrustSession("[nic]\nindex=3\nmac=00:11:22:33:44:55\nip=127.0.0.5\nwlan=1\nssid=Home\n"
+                + "[ap]\nssid=Home\nrssi=-50\n[ap]\nssid=Selnevel_ij_TS7430\nrssi=-40\n"))
+            {
+                var nic = ((List<Dictionary<string, object>>)session.Call("Cnwidif", "GetIfInfo")).Single();
+                var printers = (Dictionary<string, Dictionary<string, object>>)session.Call("Cnwidif", "SearchClsModePrinter");
+
+                Assert.Equal(3u, nic["IfIndex"]);
+                Assert.Equal("127.0.0.5", nic["Ipv4AddressList[0]_Ipv4AddressStr"]);
+                Assert.Equal(1, session.Call("Cnwidif", "GetWiFiInfo"));
+                Assert.Equal(-40, printers["3"]["Selnevel_ij_TS7430"]);
+                Assert.Single(printers["3"]);
+            }
+        }
+
+        [Fact]
+        public void Cnwidcs_ReadsThePrintersSnmpValues()
+        {
+            var ip = Input(("sendAddrSrt", "127.0.0.2"), ("hostAddrSrt", "127.0.0.1"), ("hostNicIndex", "1"), ("useSnmpV3", false));
+            using (var session = new FullTrustSession(Devices("oid.1.3.6.1.2.1.2.2.1.6.1=hex:001A2B3C4D5E\noid.1.3.6.1.4.1.1602.1.3.1.12.0=int:2")))
+            {
+                var serial = (Dictionary<string, string>)session.Call("Cnwidcs", "GetSerialNumAndFirmVersion", ip);
+                var connectivity = (Dictionary<string, object>)session.Call("Cnwidcs", "GetPrinterConnectivityInfo", ip);
+
+                Assert.Equal("1.050", serial["1.3.6.1.4.1.1602.1.1.1.4.0"]);
+                Assert.Equal("AB123456", serial["1.3.6.1.2.1.43.5.1.1.17.1"]);
+                Assert.Equal("00:1A:2B:3C:4D:5E", session.Call("Cnwidcs", "GetMacAddress", ip));
+                Assert.Equal((byte)2, connectivity["1.3.6.1.4.1.1602.1.3.1.12.0"]);
+            }
+        }
+
+        [Fact]
+        public void Evroro_FindsThePrintersOnTheLan()
+        {
+            var target = new Dictionary<string, string> { ["ModelName"] = "TS7430", ["SerialNumber"] = "AB123456", ["SearchVersion"] = "IPv4" };
+            using (var session = new FullTrustSession(Devices("model=TS7430\n") + "[printer]\nname=Other\nip=127.0.0.3\nserial=CD7890\nmodel=TS7430\n"))
+            {
+                var found = (List<Dictionary<string, object>>)session.Call("Evroro", "SearchPrinter");
+                var printer = (Dictionary<string, object>)session.Call("Evroro", "GetTargetPrinterInfoWithSNMPSearch", target);
+
+                Assert.Equal(new[] { "127.0.0.2", "127.0.0.3" }, found.Select(p => (string)p["IpAddressStr"]).OrderBy(a => a));
+                Assert.Equal("127.0.0.2", printer["IpAddressStr"]);
             }
         }
 
