@@ -114,7 +114,8 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers
         /// <summary>
         /// The arguments of a wrapper API from the parameter string made by GeneralPurposeOperator.JoinString:
         /// arguments split by the first of CoreConstants.ApiArgsDelimiters, the items of an array argument by the
-        /// second. Each is converted to its parameter's type (genericType for a generic one).
+        /// second. Each is converted to its parameter's type (genericType for a generic one). The API is one of
+        /// those the setup helper serves (the interfaces of ISetupHelperWrapper).
         /// </summary>
         public static object[] ConvertParamStrToObject(string apiName, string paramStr)
         {
@@ -125,8 +126,7 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers
         {
             var delimiters = CoreConstants.ApiArgsDelimiters.ToArray();
             var values = string.IsNullOrEmpty(paramStr) ? new string[0] : paramStr.Split(new[] { delimiters[0] }, StringSplitOptions.None);
-            var method = typeof(ICnwwapiWrapper).Assembly.GetTypes()
-                .Where(t => t.IsInterface && t.Namespace == typeof(ICnwwapiWrapper).Namespace)
+            var method = typeof(ISetupHelperWrapper).GetInterfaces()
                 .Select(t => FindMethod(t, apiName, null, genericType, values.Length))
                 .FirstOrDefault(m => m != null);
             if (method == null)
