@@ -161,8 +161,8 @@ namespace Selnevel.IJ.Setup.UseCase.AddonPreparation
             uint runTypeValue;
             // Both values must be read. The && skips the RunType read when MSetupRun cannot be
             // read, and a failed read of either value means no run is needed.
-            if (this.appExecuteService.GetOtherAppRegistry(ReadOnlyRegistrySubKey.EIR, "MSetupRun", out setupRunValue)
-                && this.appExecuteService.GetOtherAppRegistry(ReadOnlyRegistrySubKey.EIR, "RunType", out runTypeValue))
+            if (this.appExecuteService.GetOtherAppRegistry(ReadOnlyRegistrySubKey.READREG_EIR, "MSetupRun", out setupRunValue)
+                && this.appExecuteService.GetOtherAppRegistry(ReadOnlyRegistrySubKey.READREG_EIR, "RunType", out runTypeValue))
             {
                 // A run is needed only when both values equal 1. Any other pair, such as MSetupRun
                 // 1 with RunType 0, returns false.
@@ -186,7 +186,7 @@ namespace Selnevel.IJ.Setup.UseCase.AddonPreparation
             // than an unassigned value on failure.
             path = string.Empty;
             string appPath;
-            if (!this.appExecuteService.GetOtherAppRegistry(ReadOnlyRegistrySubKey.EIR, "AppPath", out appPath))
+            if (!this.appExecuteService.GetOtherAppRegistry(ReadOnlyRegistrySubKey.READREG_EIR, "AppPath", out appPath))
             {
                 return false;
             }

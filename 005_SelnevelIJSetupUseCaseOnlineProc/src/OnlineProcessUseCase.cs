@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Selnevel.IJ.Common.Core.Constants;
 using Selnevel.IJ.Common.Core.ModelBase;
 using Selnevel.IJ.Common.Core.Storage;
 using Selnevel.IJ.Common.Utility;
@@ -699,7 +698,7 @@ namespace Selnevel.IJ.Setup.UseCase.OnlineProcess
 
                 //// Acquisition of the XML URL / local storage destination of download source
                 string latestXmlUrl = null;
-                if (!this.latestProcessService.GetSrcDstForLatestXML(latestType, ref latestXmlUrl, ref latestFullPath))
+                if (!this.latestProcessService.GetSrcDstForLatestXML(latestType, out latestXmlUrl, out latestFullPath))
                 {
                     return null;
                 }
@@ -718,7 +717,7 @@ namespace Selnevel.IJ.Setup.UseCase.OnlineProcess
                 bool isProxyDlgExecute = false;
 
                 //// In case of Forbidden
-                if (ret == DownloadResult.FirmwareProcessST14002)
+                if (ret == DownloadResult.ProxyError)
                 {
                     //// Proxy authentication processing is required. (Authentication is necessary although proxy connection setting has not been set yet)
                     isProxyDlgExecute = true;
@@ -740,7 +739,7 @@ namespace Selnevel.IJ.Setup.UseCase.OnlineProcess
                         ret = this.latestProcessService.ExecuteObtainFile(latestXmlUrl, latestFullPath, this.proxyInfo);
 
                         //// If forbidden occurs again, next processing
-                        if (ret == DownloadResult.FirmwareProcessST14002)
+                        if (ret == DownloadResult.ProxyError)
                         {
                             // Another sign-in request shows the dialog again for the next attempt.
                             continue;
@@ -801,7 +800,7 @@ namespace Selnevel.IJ.Setup.UseCase.OnlineProcess
                 // Parsing runs whenever either saved result is missing. This includes a reused
                 // path after an earlier parse or CreateAppDownloadInfo call failed; the file on
                 // disk is then parsed again instead of fetched.
-                if (!this.latestProcessService.LatestXMLParse(latestFullPath, ref xmlInfo))
+                if (!this.latestProcessService.LatestXMLParse(latestFullPath, out xmlInfo))
                 {
                     return null;
                 }
@@ -894,7 +893,7 @@ namespace Selnevel.IJ.Setup.UseCase.OnlineProcess
 
                 //// Acquisition of the XML URL / local storage destination of download source
                 string latestXmlUrl = null;
-                if (!this.latestProcessService.GetSrcDstForLatestXML(ref latestXmlUrl, ref latestFullPath, deviceID))
+                if (!this.latestProcessService.GetSrcDstForLatestXML(out latestXmlUrl, out latestFullPath, deviceID))
                 {
                     return null;
                 }
@@ -913,7 +912,7 @@ namespace Selnevel.IJ.Setup.UseCase.OnlineProcess
                 bool isProxyDlgExecute = false;
 
                 //// In case of Forbidden
-                if (ret == DownloadResult.FirmwareProcessST14002)
+                if (ret == DownloadResult.ProxyError)
                 {
                     //// Proxy authentication processing is required. (Authentication is necessary although proxy connection setting has not been set yet)
                     isProxyDlgExecute = true;
@@ -932,7 +931,7 @@ namespace Selnevel.IJ.Setup.UseCase.OnlineProcess
 
                         //// Retry the download
                         ret = this.latestProcessService.ExecuteObtainFile(latestXmlUrl, latestFullPath, this.proxyInfo);
-                        if (ret == DownloadResult.FirmwareProcessST14002)
+                        if (ret == DownloadResult.ProxyError)
                         {
                             continue;
                         }
@@ -972,7 +971,7 @@ namespace Selnevel.IJ.Setup.UseCase.OnlineProcess
             {
                 //// Parse the products firmware XML file
                 LatestXMLInfo xmlInfo = null;
-                if (!this.latestProcessService.LatestXMLParse(latestFullPath, ref xmlInfo))
+                if (!this.latestProcessService.LatestXMLParse(latestFullPath, out xmlInfo))
                 {
                     return null;
                 }

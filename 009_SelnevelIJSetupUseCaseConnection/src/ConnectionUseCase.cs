@@ -35,19 +35,19 @@ namespace Selnevel.IJ.Setup.UseCase.Connection
         /// </summary>
         public IUsageInfo WirelessNicCount { get; } = new UsageInfo((object arg) =>
         {
-            return (arg as IConnectionUseCase)?.AllNics.FindAll((INic n) => n.NicType == NicType.WirelessLan)?.Count;
+            return (arg as IConnectionUseCase)?.AllNics.FindAll((INic n) => n.NicType == NicType.NicTypeWireless)?.Count;
         }, nameof(WirelessNicCount));
 
         public IUsageInfo IsExistIpv4EnableNic { get; } = new UsageInfo((object arg) =>
         {
-            return (arg as IConnectionUseCase)?.AllNics.Exists((INic n) => n.IsIpv4Enable && n.NicType == NicType.WirelessLan);
+            return (arg as IConnectionUseCase)?.AllNics.Exists((INic n) => n.IsIpv4Enable && n.NicType == NicType.NicTypeWireless);
         }, nameof(IsExistIpv4EnableNic));
 
         public IUsageInfo IsDhcpEnableNic { get; } = new UsageInfo(nameof(IsDhcpEnableNic));
 
         public IUsageInfo WiredNicCount { get; } = new UsageInfo((object arg) =>
         {
-            return (arg as IConnectionUseCase)?.AllNics.FindAll((INic n) => n.NicType == NicType.WiredLan)?.Count;
+            return (arg as IConnectionUseCase)?.AllNics.FindAll((INic n) => n.NicType == NicType.NicTypeWired)?.Count;
         }, nameof(WiredNicCount));
 
         public IUsageInfo LatestNicList { get; } = new UsageInfo(nameof(LatestNicList));
@@ -734,16 +734,16 @@ namespace Selnevel.IJ.Setup.UseCase.Connection
                             this.clsService.ApMatchedWithPcConnected = matchedAP;
                             return CLSProcessResult.Success;
                         }
-                        else if (designatedAPSearchResult == DesignatedCLSApSearchResult.Timeout)
+                        else if (designatedAPSearchResult == DesignatedCLSApSearchResult.FrequencyMismatched)
                         {
                             // A timeout ends CLS setup at once and skips the full AP search below.
                             return CLSProcessResult.SearchApFailed;
                         }
-                        else if (designatedAPSearchResult == DesignatedCLSApSearchResult.AuthenticationError)
+                        else if (designatedAPSearchResult == DesignatedCLSApSearchResult.Failed)
                         {
                             // Coninue to search with other access point information.
                         }
-                        else if (designatedAPSearchResult == DesignatedCLSApSearchResult.ErrorPrinterState)
+                        else if (designatedAPSearchResult == DesignatedCLSApSearchResult.UnsupportedForTargetApSearch)
                         {
                             // A printer state error only stops the designated search; the full AP
                             // search below still runs.
@@ -974,7 +974,7 @@ namespace Selnevel.IJ.Setup.UseCase.Connection
                 return CLSInductionResultReason.NicNoConnect;
             }
 
-            var nicList = inputNicList?.FindAll(n => ((n.NicType == NicType.WirelessLan) && n.IsEnabled));
+            var nicList = inputNicList?.FindAll(n => ((n.NicType == NicType.NicTypeWireless) && n.IsEnabled));
             if (nicList == null || nicList?.Count == 0)
             {
                 CrossModelHandler.TraceLog("CheckCommonTermsForManualCLS：CLSInductionResult.WirelessNicDisable");
@@ -1036,19 +1036,19 @@ namespace Selnevel.IJ.Setup.UseCase.Connection
             switch (cLSInductionResultReason)
             {
                 case CLSInductionResultReason.EnableCLS:
-                    return CLSInductionResult.EnableCLS;
+                    return CLSInductionResult.Success;
                 case CLSInductionResultReason.ProfileNoSave:
-                    return CLSInductionResult.UnableCLS;
+                    return CLSInductionResult.Cancel;
                 case CLSInductionResultReason.WirelessNicNoConnect:
                 case CLSInductionResultReason.IPv4Disabled:
                 case CLSInductionResultReason.NicNoConnect:
                 case CLSInductionResultReason.WirelessNicDisable:
                 case CLSInductionResultReason.DhcpEnable:
-                    return CLSInductionResult.Error;
+                    return CLSInductionResult.Failure;
             }
 
-            // Any reason not listed above maps to None.
-            return CLSInductionResult.None;
+            // Any reason not listed above maps to Empty.
+            return CLSInductionResult.Empty;
         }
 
         private bool IsMatchAuthentication(IAccessPoint apDetectedByPrinter)
@@ -1076,26 +1076,26 @@ namespace Selnevel.IJ.Setup.UseCase.Connection
                     }
 
                     break;
-                case ApPassAuthentication.TKIP:
-                    if (apDetectedByPrinter.Authentication == ApPassAuthentication.TKIP ||
-                        apDetectedByPrinter.Authentication == ApPassAuthentication.MixedWPAandWPA2)
+                case ApPassAuthentication.WpaPsk:
+                    if (apDetectedByPrinter.Authentication == ApPassAuthentication.WpaPsk ||
+                        apDetectedByPrinter.Authentication == ApPassAuthentication.WpaWpa2mixPsk)
                     {
                         return true;
                     }
 
                     break;
-                case ApPassAuthentication.WPA:
-                    if (apDetectedByPrinter.Authentication == ApPassAuthentication.MixedWPAandWPA2 ||
-                        apDetectedByPrinter.Authentication == ApPassAuthentication.WPA ||
-                        apDetectedByPrinter.Authentication == ApPassAuthentication.WPA_SHA256)
+                case ApPassAuthentication.Wpa2Psk:
+                    if (apDetectedByPrinter.Authentication == ApPassAuthentication.WpaWpa2mixPsk ||
+                        apDetectedByPrinter.Authentication == ApPassAuthentication.Wpa2Psk ||
+                        apDetectedByPrinter.Authentication == ApPassAuthentication.Wpa2Wpa3mixPsk)
                     {
                         return true;
                     }
 
                     break;
-                case ApPassAuthentication.Mixed:
-                    if (apDetectedByPrinter.Authentication == ApPassAuthentication.WPA_SHA256 ||
-                        apDetectedByPrinter.Authentication == ApPassAuthentication.Mixed)
+                case ApPassAuthentication.Wpa3Sae:
+                    if (apDetectedByPrinter.Authentication == ApPassAuthentication.Wpa2Wpa3mixPsk ||
+                        apDetectedByPrinter.Authentication == ApPassAuthentication.Wpa3Sae)
                     {
                         return true;
                     }

@@ -35,6 +35,29 @@ namespace Selnevel.IJ.Setup.UseCase.InitialSetup
 
         #endregion
 
+        #region Constructor
+
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        /// <param name="serviceList">サービスリスト</param>
+        public InitialSetupUseCase(IEnumerable<object> serviceList) : base(serviceList)
+        {
+            this.smartGSDLProcessService = LoggerFactory.CreateAutoLogger(this.ExtractService(typeof(ISmartGSDLProcessService)) as ISmartGSDLProcessService);
+            this.smartGSService = LoggerFactory.CreateAutoLogger(this.ExtractService(typeof(ISmartGSService)) as ISmartGSService);
+            this.printerCommutioncationService = LoggerFactory.CreateAutoLogger(this.ExtractService(typeof(IPrinterCommunicationService)) as IPrinterCommunicationService);
+            this.webManualService = LoggerFactory.CreateAutoLogger(this.ExtractService(typeof(IWebManualService)) as IWebManualService);
+
+            this.SmartGsStatusInfo = new ObservableCollection<IParamSmartGsStatus>();
+            this.smartGSService.PropertyChanged += this.SmartGSService_PropertyChanged;
+            this.smartGSService.ParamReciveFromPrinterInfoList.CollectionChanged += this.ParamReciveFromPrinterInfoList_CollectionChanged;
+
+            // The use case is created when first asked for, after the printer has been chosen.
+            this.TargetPrinter = StorageFactory.GetSharedInstance<IPrinter>().ListAllAsReadOnly().FirstOrDefault();
+        }
+
+        #endregion
+
         #region Event
 
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
@@ -124,15 +147,15 @@ namespace Selnevel.IJ.Setup.UseCase.InitialSetup
             {
                 // Every failing step maps to Network, so callers cannot tell which stage failed.
                 // Nothing is written to shared storage before the parse succeeds.
-                return DownloadSetupResult.Network;
+                return DownloadSetupResult.Failure;
             }
 
             string srcPath = null;
             string dstPath = null;
             // ファイル名取得
-            if (!this.smartGSDLProcessService.GetSrcDstForSmartGS(ref srcPath, ref dstPath, TargetPrinter?.DeviceID, TargetPrinter?.Pdr))
+            if (!this.smartGSDLProcessService.GetSrcDstForSmartGS(out srcPath, out dstPath, TargetPrinter?.DeviceID, TargetPrinter?.Pdr))
             {
-                return DownloadSetupResult.Network;
+                return DownloadSetupResult.Failure;
             }
 
             // Null when no proxy has been stored, and passed on unchanged.
@@ -140,21 +163,21 @@ namespace Selnevel.IJ.Setup.UseCase.InitialSetup
             // SmartGSのNW-Reflectionを取得する
             if (!this.smartGSDLProcessService.ExecuteObtainFile(srcPath, dstPath, proxyInfo))
             {
-                return DownloadSetupResult.Network;
+                return DownloadSetupResult.Failure;
             }
 
             // SmartGSのNW-Reflection解凍
             var smartGsUnzipPath = this.smartGSDLProcessService.ExecuteSmartGSUnZip(dstPath);
             if (smartGsUnzipPath == null)
             {
-                return DownloadSetupResult.Network;
+                return DownloadSetupResult.Failure;
             }
 
             // SmartGSのNW-ReflectionのXML解析結果を一時保存
             var smartGsInfo = this.smartGSDLProcessService.SmartGSXMLParse(smartGsUnzipPath, langID);
             if (smartGsInfo == null)
             {
-                return DownloadSetupResult.Network;
+                return DownloadSetupResult.Failure;
             }
             // InitializeForSmartGS reads this storage back with FirstOrDefault, so StartSmartGS
             // returns false until a download has reached this point.

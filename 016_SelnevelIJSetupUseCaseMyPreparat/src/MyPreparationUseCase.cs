@@ -4,14 +4,12 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using Selnevel.IJ.Common.Core.Storage;
-using Selnevel.IJ.Common.Core.UseCaseLogger;
 using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Common.Core.ModelBase;
 using Selnevel.IJ.Setup.Core.ICoreObjects.IAppExecutes;
 using Selnevel.IJ.Setup.Core.ICoreObjects.IDLFileFullPathInfos;
 using Selnevel.IJ.Setup.Core.ICoreObjects.IInstallers;
 using Selnevel.IJ.Setup.Core.ICoreObjects.IXMLInfos;
-using Selnevel.IJ.Setup.Core.IContainers;
 using Selnevel.IJ.Setup.Core.IServices;
 using Selnevel.IJ.Setup.Core.IUseCases;
 using Selnevel.IJ.Setup.Core.Properties;
@@ -143,7 +141,7 @@ namespace Selnevel.IJ.Setup.UseCase.MyPreparation
                 // The stored age-verification value decides whether to ask. Only 1 counts as
                 // already verified; 0, any other number, or a value the service could not read all
                 // lead to asking again.
-                this.registerService.GetRegistryValueSendInfoAgree(Core.Properties.SendInfoAgreeType.VerifyAge, out verifyAgeResult);
+                this.registerService.GetRegistryValueSendInfoAgree(Core.Properties.SendInfoAgreeType.SENDINFO_VERIFY_AGE_OVER14, out verifyAgeResult);
                 if (verifyAgeResult == 1u)
                 {
                     ret = false;

@@ -148,7 +148,7 @@ namespace Selnevel.IJ.Setup.Core.Services
         /// <returns>Is success or not</returns>
         public virtual bool GetSrcDstForAppXML(IAppDownloadInfo appDownloadInfo, LatestType latestType, out string src, out string dst)
         {
-            if (latestType == LatestType.Model)
+            if (latestType == LatestType.New)
             {
                 // Model level
                 src = appDownloadInfo?.AppXMLURL;
@@ -187,7 +187,7 @@ namespace Selnevel.IJ.Setup.Core.Services
         /// <returns>Is success or not</returns>
         public virtual bool GetSrcDstForAppModule(IAppDownloadInfo appDownloadInfo, LatestType latestType, out string src, out string dst)
         {
-            if (latestType == LatestType.Model)
+            if (latestType == LatestType.New)
             {
                 // Model level
                 src = appDownloadInfo?.AppModuleURL;
@@ -384,9 +384,9 @@ namespace Selnevel.IJ.Setup.Core.Services
                 isDownloadSuccess = true;
             }
 
-            // Only these three results are recorded as failures. Any other non-success result
+            // Only these results are recorded as failures. Any other non-success result
             // returns false without an entry.
-            if (dlResult == DownloadResult.FailDirectory || dlResult == DownloadResult.ParameterError || dlResult == DownloadResult.OccurError)
+            if (dlResult == DownloadResult.TimeoutError || dlResult == DownloadResult.OtherError)
             {
                 // Dictionary.Add throws ArgumentException if this URL is already recorded, so each
                 // URL can be logged as failed only once until the dictionary is replaced. The

@@ -337,7 +337,7 @@ namespace Selnevel.IJ.Setup.Core.Services
             var nicList = this.GetAllNics();
 
             // Check execute flag
-            if (nicList.ToList().Exists(n => (n.NicType == NicType.WLAN) && n.IsEnabled))
+            if (nicList.ToList().Exists(n => (n.NicType == NicType.NicTypeWireless) && n.IsEnabled))
             {
                 this.SearchAllApAndClsPrinters(nicList);
                 return true;
@@ -1035,18 +1035,18 @@ namespace Selnevel.IJ.Setup.Core.Services
             switch (authentication)
             {
                 case ApPassAuthentication.WpaPsk:
-                case ApPassAuthentication.WpaEnterprise:
-                case ApPassAuthentication.Wpa2Only:
-                case ApPassAuthentication.Wpa2Enterprise:
-                case ApPassAuthentication.AutoSelectWpaPskEnterprise:
-                case ApPassAuthentication.Wpa2Wpa2Mixed:
+                case ApPassAuthentication.WpaEap:
+                case ApPassAuthentication.Wpa2Psk:
+                case ApPassAuthentication.Wpa2Eap:
+                case ApPassAuthentication.WpaWpa2mixEap:
+                case ApPassAuthentication.WpaWpa2mixPsk:
                     return this.CheckWpaWpa2Wpa2Wpa3PasswordFormat(apPassword);
-                case ApPassAuthentication.Wpa3OnlySae:
-                case ApPassAuthentication.Wpa3Enterprise:
-                case ApPassAuthentication.Wpa3EnterpriseSuiteB:
+                case ApPassAuthentication.Wpa3Sae:
+                case ApPassAuthentication.Wpa3Eap:
+                case ApPassAuthentication.Wpa3192Eap:
                     return this.CheckWpa3PasswordFormat(apPassword);
-                case ApPassAuthentication.WpaPskWpa2:
-                case ApPassAuthentication.Wpa2Wpa3Mixed:
+                case ApPassAuthentication.Wpa2Wpa3mixEap:
+                case ApPassAuthentication.Wpa2Wpa3mixPsk:
                     return this.CheckWpaWpa2Wpa2Wpa3PasswordFormat(apPassword);
                 default:
                     // WepOpen, Unknown and any other value are not accepted here and throw instead
@@ -1413,7 +1413,7 @@ namespace Selnevel.IJ.Setup.Core.Services
             var result = this.cnwidssWrapper.EnumProfileInfoForAdminOnly(out var profileInfos);
             if (!result)
             {
-                this.cnwidssWrapper.EnumProfileInfoWithoutPassword(ref profileInfos);
+                this.cnwidssWrapper.EnumProfileInfoWithoutPassword(out profileInfos);
             }
 
             CrossModelHandler.TraceLog(string.Format(
@@ -1434,7 +1434,7 @@ namespace Selnevel.IJ.Setup.Core.Services
             List<int> signalLevel = null;
             foreach (var nic in nicList)
             {
-                if (nic.NicType == NicType.WLAN)
+                if (nic.NicType == NicType.NicTypeWireless)
                 {
                     this.cnwidifWrapper.GetApInfo(nic.NicIndex, string.Empty, out var objectKeyValuePairList);
                     // The AP list is read through Count, so it is expected to be non-null even
@@ -1468,7 +1468,7 @@ namespace Selnevel.IJ.Setup.Core.Services
                             // Only the first reported signal value is kept. The list is reused
                             // across iterations, and the value is read only when the call returns
                             // a positive count.
-                            if (this.cnwidifWrapper.GetSignalQuality(nic.NicIndex, ap.Ssid, ref signalLevel) > 0)
+                            if (this.cnwidifWrapper.GetSignalQuality(nic.NicIndex, ap.Ssid, out signalLevel) > 0)
                             {
                                 if (signalLevel != null)
                                 {
@@ -1515,22 +1515,22 @@ namespace Selnevel.IJ.Setup.Core.Services
             switch (this.FrequencyOfPrinter)
             {
                 case SupportFrequencyBand.FrequencyAll:
-                    if (frequency == WifiFrequencyBand.Band2400MHz ||
-                        frequency == WifiFrequencyBand.Band5GHz)
+                    if (frequency == WifiFrequencyBand._24GHz ||
+                        frequency == WifiFrequencyBand._5GHz)
                     {
                         return true;
                     }
 
                     break;
                 case SupportFrequencyBand.Frequency2400:
-                    if (frequency == WifiFrequencyBand.Band2400MHz)
+                    if (frequency == WifiFrequencyBand._24GHz)
                     {
                         return true;
                     }
 
                     break;
                 case SupportFrequencyBand.Frequency5000:
-                    if (frequency == WifiFrequencyBand.Band5GHz)
+                    if (frequency == WifiFrequencyBand._5GHz)
                     {
                         return true;
                     }
@@ -1859,21 +1859,21 @@ namespace Selnevel.IJ.Setup.Core.Services
             switch (authentication)
             {
                 // An open network has no key and maps to AUTH_NONE.
-                case ApPassAuthentication.WepOpen:
+                case ApPassAuthentication.Open:
                     return AUTH_NONE;
                 case ApPassAuthentication.WpaPsk:
-                case ApPassAuthentication.WpaEnterprise:
-                case ApPassAuthentication.Wpa2Only:
-                case ApPassAuthentication.Wpa2Enterprise:
-                case ApPassAuthentication.AutoSelectWpaPskEnterprise:
-                case ApPassAuthentication.Wpa2Wpa2Mixed:
+                case ApPassAuthentication.WpaEap:
+                case ApPassAuthentication.Wpa2Psk:
+                case ApPassAuthentication.Wpa2Eap:
+                case ApPassAuthentication.WpaWpa2mixEap:
+                case ApPassAuthentication.WpaWpa2mixPsk:
                     return AUTH_WPA2MIX_PSK;
-                case ApPassAuthentication.Wpa3OnlySae:
-                case ApPassAuthentication.Wpa3Enterprise:
-                case ApPassAuthentication.Wpa3EnterpriseSuiteB:
+                case ApPassAuthentication.Wpa3Sae:
+                case ApPassAuthentication.Wpa3Eap:
+                case ApPassAuthentication.Wpa3192Eap:
                     return AUTH_WPA3_SAE;
-                case ApPassAuthentication.WpaPskWpa2:
-                case ApPassAuthentication.Wpa2Wpa3Mixed:
+                case ApPassAuthentication.Wpa2Wpa3mixEap:
+                case ApPassAuthentication.Wpa2Wpa3mixPsk:
                     return AUTH_WPA2_WPA3MIX_PSK;
                 // Any value without a case, including WpaNone, maps to AUTH_UNKNOWN, which the
                 // callers treat as unsendable.

@@ -8,7 +8,6 @@ using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Setup.Core.CoreHandlers;
 using Selnevel.IJ.Setup.Core.CoreObjects;
 using Selnevel.IJ.Setup.Core.CoreObjects.XMLInfos;
-using Selnevel.IJ.Setup.Core.Exceptions;
 using Selnevel.IJ.Setup.Core.ICoreHandlers;
 using Selnevel.IJ.Setup.Core.ICoreObjects;
 using Selnevel.IJ.Setup.Core.ICoreObjects.IPrinters;
@@ -123,7 +122,7 @@ namespace Selnevel.IJ.Setup.Core.Services
         /// <returns>Whether the process was successful or not</returns>
         public virtual bool GetSrcDstForLatestXML(LatestType latestType, out string src, out string dst)
         {
-            if (latestType == LatestType.IJPrinterSupportAppInfo)
+            if (latestType == LatestType.New)
             {
                 src = this.DLSrcDstMakeHandler?.GetLatestXMLUrl();
                 dst = this.DLSrcDstMakeHandler?.GetLatestFilePath();
@@ -366,7 +365,7 @@ namespace Selnevel.IJ.Setup.Core.Services
             string password=null;
             // isSave passes in and out by ref, so the caller learns whether the user asked to
             // store the credentials. Storing them is left to SetProxyInfoToOS.
-            if (this.cnwwapiWrapper.CnwwapiShowUIInputProxy(hWnd, title, message, ref identification, ref password, ref isSave))
+            if (this.cnwwapiWrapper.CnwwapiShowUIInputProxy(hWnd, title, message, out identification, out password, ref isSave))
             {
                 proxyInfo.Identification = identification;
                 proxyInfo.Password = password;
@@ -429,9 +428,9 @@ namespace Selnevel.IJ.Setup.Core.Services
             var result = downloadHandler.ExecuteDownload(url, path, proxyInfo);
             downloadHandler.RemovePropertyChanged(ref this.PropertyChanged);
 
-            // Only these three results are recorded. Success and any other result leave the
+            // Only these results are recorded. Success and any other result leave the
             // dictionary unchanged.
-            if (result == DownloadResult.FilenotexistInServer || result == DownloadResult.Fail || result == DownloadResult.HttpFailure)
+            if (result == DownloadResult.TimeoutError || result == DownloadResult.OtherError)
             {
                 // Add fail list
                 this.LatestDlFailDictionary.Add(url, downloadHandler.HttpStateCode);

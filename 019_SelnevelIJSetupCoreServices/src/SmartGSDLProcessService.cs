@@ -169,16 +169,15 @@ namespace Selnevel.IJ.Setup.Core.Services
         {
             IDownloadHandler downloadHandler = new DownloadHandler(this.cnwhdlWrapper, this.GetApplicationUniqueInfoHandler);
             var downloadResult = downloadHandler.ExecuteDownload(url, path, proxyInfo);
-            // Any result other than Success returns false, but only the three results below are
+            // Any result other than Success returns false, but only the results below are
             // recorded as failures.
             if (downloadResult == Properties.DownloadResult.Success)
             {
                 return true;
             }
 
-            if (downloadResult == Properties.DownloadResult.FilenotexistInServer
-                || downloadResult == Properties.DownloadResult.Fail
-                || downloadResult == Properties.DownloadResult.HttpFailure)
+            if (downloadResult == Properties.DownloadResult.TimeoutError
+                || downloadResult == Properties.DownloadResult.OtherError)
             {
                 // Add fail list
                 this.SmartGsDlFailDictionary.Add(url, downloadHandler.HttpStateCode);

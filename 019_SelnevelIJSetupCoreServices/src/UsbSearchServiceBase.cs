@@ -154,7 +154,7 @@ namespace Selnevel.IJ.Setup.Core.Services
             // after the URL and port name are set.
             if (this.cnmpu3Wrapper.Pu3SetUrl(handle, detectUrl) == Cnmpu3Error.Cnmpu3ErrorSuccess &&
                 this.cnmpu3Wrapper.Pu3SetPortName(handle, portName) == Cnmpu3Error.Cnmpu3ErrorSuccess &&
-                this.cnmpu3Wrapper.Pu3GetDeviceID(handle, ref deviceID) == Cnmpu3Error.Cnmpu3ErrorSuccess)
+                this.cnmpu3Wrapper.Pu3GetDeviceID(handle, out deviceID) == Cnmpu3Error.Cnmpu3ErrorSuccess)
             {
                 ret = true;
             }

@@ -16,7 +16,7 @@ namespace Selnevel.IJ.Setup.Core.CoreObjects
         internal Nic(ICnwidifIfInfo ifInfo, bool isConnected)
         {
             NicIndex = ifInfo.IfIndex;
-            NicType = ifInfo.IsWlan ? NicType.Wifi : NicType.Wired;
+            NicType = ifInfo.IsWlan ? NicType.NicTypeWireless : NicType.NicTypeWired;
             MacAddressStr = ifInfo.MacAddressStr;
             ConnectSsid = ifInfo.ConnectSsidStr;
             IsConnectedWlan = ifInfo.IsWlan && ifInfo.IsConnectWlan;

@@ -8,7 +8,7 @@ namespace Selnevel.IJ.Setup.Core.Properties
     {
         Empty,
         Success,
-        NotFoundCLSPrinter,
-        NotConnectInternet,
+        NotFound,
+        InternetDisabled,
     }
 }

@@ -1,7 +1,7 @@
 namespace Selnevel.IJ.Setup.Core.Properties
 {
     /// <summary>
-    /// Outcome of an AP search done with parameters; NotSupportSearch means the printer cannot
+    /// Outcome of an AP search done with parameters; UnsupportedForTargetApSearch means the printer cannot
     /// perform it.
     /// </summary>
     public enum CLSApSearchWithParamsResult
@@ -9,6 +9,6 @@ namespace Selnevel.IJ.Setup.Core.Properties
         Empty,
         Success,
         Failed,
-        NotSupportSearch,
+        UnsupportedForTargetApSearch,
     }
 }

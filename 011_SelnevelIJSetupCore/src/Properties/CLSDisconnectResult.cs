@@ -10,18 +10,18 @@ namespace Selnevel.IJ.Setup.Core.Properties
         /// <summary>
         /// 切断処理実行によるCLS接続状態の解除に失敗した
         /// </summary>
-        DiconnectionFailed,
+        Failed,
         /// <summary>
         /// CLSから切り替えて接続し直したAPに再接続することに失敗した
         /// </summary>
-        ReconnectApFailed,
+        Disconnected_CLSOnly,
         /// <summary>
         /// CLSから切り替えて接続し直したAPに再接続することに成功した
         /// </summary>
-        ReconnectApSuccess,
+        Reconnected_AP,
         /// <summary>
         /// CLSのインフラ切断を実施しserialのプリンターに対しCLS実施前のインフラ回線に復帰する処理が成功した
         /// </summary>
-        DisconnectionSuccess,
+        Disconnected_AllNetwork,
     }
 }

@@ -1,13 +1,13 @@
 namespace Selnevel.IJ.Setup.Core.Properties
 {
     /// <summary>
-    /// Whether CLS can run; Indeterminant means the checks could not decide.
+    /// Whether CLS can run; Failure means the checks could not decide.
     /// </summary>
     public enum CLSInductionResult
     {
         Empty,
-        Executable,
-        Indeterminant,
-        NotExecutable,
+        Success,
+        Failure,
+        Cancel,
     }
 }

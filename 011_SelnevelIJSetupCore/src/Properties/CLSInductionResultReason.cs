@@ -12,6 +12,6 @@ namespace Selnevel.IJ.Setup.Core.Properties
         ProfileNoSave,
         NicNoConnect,
         WirelessNicDisable,
-        DhcpDisabled,
+        DhcpEnable,
     }
 }

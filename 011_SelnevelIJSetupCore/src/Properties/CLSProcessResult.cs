@@ -6,14 +6,14 @@ namespace Selnevel.IJ.Setup.Core.Properties
     public enum CLSProcessResult
     {
         Empty,
-        NonExecutionableEnvironment,
-        ClsDetectionFailed,
-        ClsConnectionFailed,
-        ApSearchByPrinterFailed,
-        CommunicationFailed,
-        ApSearchByPrinterSuccess,
-        SendApInfoSuccess,
-        SendApInfoFailed,
-        ReserveInfraInfoFailed,
+        InitializeClsFail,
+        ClsExistenceCheckFail,
+        GetIpOrByeAndwaitingStateFail,
+        SearchApFailed,
+        Failed_GetInfo,
+        Success,
+        Failed_SetInfo,
+        ReserveInfraInfoToClsPrinterFail,
+        Failed_ReserveInfraInfo,
     }
 }

@@ -15,11 +15,11 @@ namespace Selnevel.IJ.Setup.Core.Properties
         /// CLSから切り替えて接続しようと試みたSSIDへの再接続が失敗。
         /// （切断するまえにネットが繋がっていたAPへ再接続必要,※CLSからの切断を実施していない。）
         /// </summary>
-        ReConnectSelectedApFailed,
+        Connection_Failed,
 
         /// <summary>
         /// CLSから切り替えて接続しようと試みたSSIDへの再接続が成功。
         /// </summary>
-        ReConnectSelectedApSuccess,
+        Success,
     }
 }

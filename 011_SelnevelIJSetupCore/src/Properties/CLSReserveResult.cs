@@ -7,10 +7,10 @@ namespace Selnevel.IJ.Setup.Core.Properties
     public enum CLSReserveResult
     {
         Empty,
-        CommunicationFailed,
-        SkipReserveInfo,
-        UnsupportReserveInfo,
-        UnsupportAuth,
+        Failed,
+        NotExecuted,
+        ReserveInfraInfoIsUnsupportedOnThisPrinter,
+        AuthUnsupported,
         Success,
     }
 }

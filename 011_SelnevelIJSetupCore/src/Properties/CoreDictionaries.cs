@@ -18,7 +18,7 @@ namespace Selnevel.IJ.Setup.Core.Properties
         public static IReadOnlyDictionary<DeviceIDTagType, string> DeviceIDTagDictionary { get; } = new Dictionary<DeviceIDTagType, string>
         {
             { DeviceIDTagType.MDL, "MDL:" },
-            { DeviceIDTagType.PSE, "PSE:" },
+            { DeviceIDTagType.SER, "SER:" },
             { DeviceIDTagType.SOJ, "SOJ:" },
             { DeviceIDTagType.PDR, "PDR:" },
             { DeviceIDTagType.CID, "CID:" },

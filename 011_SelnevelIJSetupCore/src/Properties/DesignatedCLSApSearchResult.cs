@@ -1,7 +1,7 @@
 namespace Selnevel.IJ.Setup.Core.Properties
 {
     /// <summary>
-    /// Outcome of an AP search by SSID only. NotSupportSearch and NotSupportFrequency both mean the
+    /// Outcome of an AP search by SSID only. UnsupportedForTargetApSearch and FrequencyMismatched both mean the
     /// search was not run and count as failure.
     /// </summary>
     public enum DesignatedCLSApSearchResult
@@ -21,11 +21,11 @@ namespace Selnevel.IJ.Setup.Core.Properties
         /// <summary>
         /// SSID情報のみのDesignatedAPサーチ非サポートで失敗
         /// </summary>
-        NotSupportSearch,
+        UnsupportedForTargetApSearch,
 
         /// <summary>
         /// SSID情報のみのDesignatedAPサーチ非サポートで時は実施しないので「失敗」を返す  
         /// </summary>
-        NotSupportFrequency,
+        FrequencyMismatched,
     }
 }

@@ -6,7 +6,7 @@ namespace Selnevel.IJ.Setup.Core.Properties
     public enum DeviceIDTagType
     {
         MDL,
-        PSE,
+        SER,
         SOJ,
         PDR,
         CID,

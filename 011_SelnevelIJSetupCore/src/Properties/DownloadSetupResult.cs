@@ -6,8 +6,8 @@ namespace Selnevel.IJ.Setup.Core.Properties
     public enum DownloadSetupResult
     {
         Empty,
-        Completed,
-        Error,
+        Success,
+        Failure,
         Canceled,
     }
 }

@@ -8,10 +8,10 @@ namespace Selnevel.IJ.Setup.Core.Properties
         /// <summary>
         /// 共通
         /// </summary>
-        Common,
+        New,
         /// <summary>
         /// 機種別
         /// </summary>
-        Model
+        Difference
     }
 }

@@ -7,9 +7,9 @@ namespace Selnevel.IJ.Setup.Core.Properties
     public enum MatchApWithPcConnectedResult
     {
         Empty,
-        MatchSSIDAndMACAddress,
-        MatchSSIDAndAuthentication,
-        MatchOnlySSID,
-        NotMatchSSID,
+        SsidAndBssidMatched,
+        SsidMatchedAndCompatibleAuthentication,
+        OnlySsidMatched,
+        NoSsidMatched,
     }
 }

@@ -10,8 +10,8 @@ namespace Selnevel.IJ.Setup.Core.Properties
         /// </summary>
         Empty,
 
-        Wifi,
+        NicTypeWireless,
 
-        Wired
+        NicTypeWired
     }
 }

@@ -12,14 +12,14 @@ namespace Selnevel.IJ.Setup.Core.Properties
         /// <summary>
         /// 探索成功
         /// </summary>
-        Completed,
+        Finished,
         /// <summary>
         /// 探索失敗
         /// </summary>
-        Error,
+        Failed,
         /// <summary>
         /// 探索中断
         /// </summary>
-        Canceled
+        Cancel
     }
 }

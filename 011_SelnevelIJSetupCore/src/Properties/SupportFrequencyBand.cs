@@ -9,21 +9,21 @@ namespace Selnevel.IJ.Setup.Core.Properties
         /// <summary>
         /// 定義なし
         /// </summary>
-        Empty = 1,
+        Unknown = 1,
         
         /// <summary>
         /// 2.4GHz
         /// </summary>
-        _24GHz = 2,
+        Frequency2400 = 2,
 
         /// <summary>
         /// 5GHz
         /// </summary>
-        _5GHz = 4,
+        Frequency5000 = 4,
 
         /// <summary>
         /// 2.4GHz及び5GHz
         /// </summary>
-        _24_5GHz = 6,
+        FrequencyAll = 6,
     }
 }
