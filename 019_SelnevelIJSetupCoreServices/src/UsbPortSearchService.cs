@@ -12,7 +12,7 @@ namespace Selnevel.IJ.Setup.Core.Services
     /// <summary>
     ///     <para>USB Search class</para>
     /// </summary>
-    public class UsbPortSearchService : UsbSearchServiceBase, IUsbSearchService
+    public class UsbPortSearchService : UsbSearchServiceBase, IUsbPortSearchService
     {
         /// <summary>
         ///     CnwwapiWrapper instance
