@@ -160,7 +160,9 @@ namespace Selnevel.IJ.Setup.Core.Services
                 }
             }
 
-            if (!this.GetIvecHandler().SetDeviceServiceConfiguration(CoreConstants.IvecTagSupportParam, data))
+            // The answer goes in the printer setup's support_param (the last step of its IVEC tag).
+            var supportParam = CoreConstants.IvecTagSupportParam.Substring(CoreConstants.IvecTagSupportParam.LastIndexOf(':') + 1);
+            if (!this.GetIvecHandler().SetDeviceServiceConfiguration(supportParam, data))
             {
                 CrossModelHandler.TraceLog("SmartGS: sending to the printer failed");
             }
