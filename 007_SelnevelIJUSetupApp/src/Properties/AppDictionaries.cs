@@ -24,7 +24,7 @@ namespace Selnevel.IJ.USetup.App.Properties
     /// <summary>
     /// AppModelレイヤ用辞書クラス
     /// </summary>
-    internal class AppDictionaries: IUSetupViewDictionaries, IViewDictionaries,
+    internal partial class AppDictionaries: IUSetupViewDictionaries, IViewDictionaries,
         IUSetupViewModelDictionaries, IViewModelDictionaries, IUSetupAppModelDictionaries, AlmModelProp.IAppModelDictionaries
     {
         /// <summary>
