@@ -37,6 +37,7 @@ namespace Selnevel.IJ.Common.Utility
         {
             this.updateFunc = updateFunc;
             Name = name;
+            UsageInfoRegistry.Add(this);
         }
 
         public string Name { get; }

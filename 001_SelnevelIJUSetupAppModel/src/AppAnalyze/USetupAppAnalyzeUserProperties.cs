@@ -45,11 +45,11 @@ namespace Selnevel.IJ.USetup.AppModel.AppAnalyze
                 string LaunchFrom = USetupAppModelSettings.LaunchFromType.ToString();
                 if (USetupAppModelSettings.LaunchFromType == LaunchFromType.CLSDetect)
                 {
-                    if (USetup.ViewModel.Properties.USetupViewModelSettings.CLSPrinterType == USetup.ViewModel.Properties.PrinterType.Epson)
+                    if (USetup.ViewModel.Properties.USetupViewModelSettings.CLSPrinterType == USetup.ViewModel.Properties.PrinterType.EP)
                     {
                         LaunchFrom += "EP";
                     }
-                    else if (USetup.ViewModel.Properties.USetupViewModelSettings.CLSPrinterType == USetup.ViewModel.Properties.PrinterType.Selnevel)
+                    else if (USetup.ViewModel.Properties.USetupViewModelSettings.CLSPrinterType == USetup.ViewModel.Properties.PrinterType.IJ)
                     {
                         LaunchFrom += "IJ";
                     }
@@ -67,14 +67,14 @@ namespace Selnevel.IJ.USetup.AppModel.AppAnalyze
             // printer_type is only set for the Epson or Selnevel values. Any other stored value
             // omits the key.
             object TargetPrinterType = UsageInfoCollector.ExtractUsageInfoValue("TargetPrinterType");
-            if (TargetPrinterType is USetup.ViewModel.Properties.PrinterType && (USetup.ViewModel.Properties.PrinterType)TargetPrinterType == USetup.ViewModel.Properties.PrinterType.Epson)
+            if (TargetPrinterType is USetup.ViewModel.Properties.PrinterType && (USetup.ViewModel.Properties.PrinterType)TargetPrinterType == USetup.ViewModel.Properties.PrinterType.EP)
             {
                 userPropDictionary.Add(UserProp_printer_type, "EP");
             }
             else
             {
                 TargetPrinterType = UsageInfoCollector.ExtractUsageInfoValue("TargetPrinterType");
-                if (TargetPrinterType is USetup.ViewModel.Properties.PrinterType && (USetup.ViewModel.Properties.PrinterType)TargetPrinterType == USetup.ViewModel.Properties.PrinterType.Selnevel)
+                if (TargetPrinterType is USetup.ViewModel.Properties.PrinterType && (USetup.ViewModel.Properties.PrinterType)TargetPrinterType == USetup.ViewModel.Properties.PrinterType.IJ)
                 {
                     userPropDictionary.Add(UserProp_printer_type, "IJ");
                 }

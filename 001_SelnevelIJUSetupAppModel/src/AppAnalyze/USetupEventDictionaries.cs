@@ -309,7 +309,7 @@ namespace Selnevel.IJ.USetup.AppModel.AppAnalyze
                         case InputPaswordCheckResult.SSIDNotCheck:
                             result = "WPA3Skip";
                             break;
-                        case InputPaswordCheckResult.SsidNotDetect:
+                        case InputPaswordCheckResult.NotDetectSSID:
                             result = "NotDetectSSID";
                             break;
                         case InputPaswordCheckResult.PasswordError:
@@ -321,7 +321,7 @@ namespace Selnevel.IJ.USetup.AppModel.AppAnalyze
                         case InputPaswordCheckResult.SuccessConnect:
                             result = "SuccessConnect";
                             break;
-                        case InputPaswordCheckResult.NotNeedInputPass:
+                        case InputPaswordCheckResult.NotNeedInputPassword:
                             result = "NotNeedInputPassword";
                             break;
                         default:
@@ -429,7 +429,7 @@ namespace Selnevel.IJ.USetup.AppModel.AppAnalyze
                             case InputPaswordCheckResult.SSIDNotCheck:
                                 result = "WPA3Skip";
                                 break;
-                            case InputPaswordCheckResult.SsidNotDetect:
+                            case InputPaswordCheckResult.NotDetectSSID:
                                 result = "NotDetectSSID";
                                 break;
                             case InputPaswordCheckResult.PasswordError:
@@ -445,7 +445,7 @@ namespace Selnevel.IJ.USetup.AppModel.AppAnalyze
                             case InputPaswordCheckResult.SuccessConnect:
                                 result = "SuccessConnect";
                                 break;
-                            case InputPaswordCheckResult.NotNeedInputPass:
+                            case InputPaswordCheckResult.NotNeedInputPassword:
                                 result = "NotNeedInputPassword";
                                 break;
                             // Unlike the password input event, an unknown check result drops the
@@ -485,7 +485,7 @@ namespace Selnevel.IJ.USetup.AppModel.AppAnalyze
                     // TargetPrinterType is boxed as object; the "is" test keeps any other stored
                     // type, or no value, from being cast. Ep gives "EP", Ij gives "IJ", and any
                     // other value adds no type field.
-                    if (selectedType is PrinterType && (PrinterType)selectedType == PrinterType.Ep)
+                    if (selectedType is PrinterType && (PrinterType)selectedType == PrinterType.EP)
                     {
                         paramTable.Add(EventParam_type, "EP");
                     }
@@ -494,7 +494,7 @@ namespace Selnevel.IJ.USetup.AppModel.AppAnalyze
                         // Rereads the same key, so the result matches the value read above unless
                         // it changed between the two reads.
                         selectedType = UsageInfoCollector.ExtractUsageInfoValue("TargetPrinterType");
-                        if (selectedType is PrinterType && (PrinterType)selectedType == PrinterType.Ij)
+                        if (selectedType is PrinterType && (PrinterType)selectedType == PrinterType.IJ)
                         {
                             paramTable.Add(EventParam_type, "IJ");
                         }
@@ -714,11 +714,11 @@ namespace Selnevel.IJ.USetup.AppModel.AppAnalyze
             {
                 // Only two bands are mapped; any other band or a missing value gives an empty
                 // string.
-                if (targetValue == WifiFrequencyBand.WLongRange)
+                if (targetValue == WifiFrequencyBand._24GHz)
                 {
                     return "24";
                 }
-                else if (targetValue == WifiFrequencyBand.WHighSpeed)
+                else if (targetValue == WifiFrequencyBand._5GHz)
                 {
                     return "5";
                 }
@@ -840,20 +840,20 @@ namespace Selnevel.IJ.USetup.AppModel.AppAnalyze
                 {
                     case ApPassAuthentication.None:
                     case ApPassAuthentication.Other:
-                    case ApPassAuthentication.UnKnown:
+                    case ApPassAuthentication.Unknown:
                         return "NONE";
-                    case ApPassAuthentication.WPA:
-                    case ApPassAuthentication.WPA_PSK:
-                    case ApPassAuthentication.WPA2:
-                    case ApPassAuthentication.WPA2_PSK:
-                    case ApPassAuthentication.WPA_WPA2_PSK:
-                    case ApPassAuthentication.WPA_WPA2_PSK_Mixed:
+                    case ApPassAuthentication.WpaEap:
+                    case ApPassAuthentication.WpaPsk:
+                    case ApPassAuthentication.Wpa2Eap:
+                    case ApPassAuthentication.Wpa2Psk:
+                    case ApPassAuthentication.WpaWpa2mixPsk:
+                    case ApPassAuthentication.WpaWpa2mixEap:
                         return "WPA_WPA2";
-                    case ApPassAuthentication.WPA3_Personal:
-                    case ApPassAuthentication.WPA3_Enterprise_Suite_B192:
-                    case ApPassAuthentication.WPA3_Personal_Transition:
-                    case ApPassAuthentication.WPA3_Enterprise_Only:
-                    case ApPassAuthentication.WPA3_Enterprise_Transition:
+                    case ApPassAuthentication.Wpa3Sae:
+                    case ApPassAuthentication.Wpa3192Eap:
+                    case ApPassAuthentication.Wpa2Wpa3mixPsk:
+                    case ApPassAuthentication.Wpa3Eap:
+                    case ApPassAuthentication.Wpa2Wpa3mixEap:
                         return "WPA3";
                 }
             }
@@ -870,7 +870,7 @@ namespace Selnevel.IJ.USetup.AppModel.AppAnalyze
             {
                 switch (ssidEncrypt)
                 {
-                    case ApPassAuth.None:
+                    case ApPassAuth.AUTH_NONE:
                         return "OPEN";
                     case ApPassAuth.WPA_PSK_WPA2_PSK:
                         return "WPA_WPA2";

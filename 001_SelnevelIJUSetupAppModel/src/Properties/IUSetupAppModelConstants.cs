@@ -103,5 +103,26 @@ namespace Selnevel.IJ.USetup.AppModel.Properties
         /// OIPモデルかどうかを判断するデフォルト用のUserLocaleの値
         /// </summary>
         string UserLocaleDefault { get; }
+
+        /// <summary>
+        /// SSID prefixes of an inkjet (IJ) and a business inkjet (EP) printer in cableless setup mode.
+        /// </summary>
+        string ClsSsidIj { get; }
+
+        string ClsSsidEp { get; }
+
+        /// <summary>
+        /// Device types the LAN search reports for an IJ and an EP printer.
+        /// </summary>
+        int DeviceTypeIj { get; }
+
+        int DeviceTypeEp { get; }
+
+        /// <summary>
+        /// Endings of the CID (device ID) of an IJ and an EP printer on USB.
+        /// </summary>
+        string CidEndIj { get; }
+
+        string CidEndEp { get; }
     }
 }

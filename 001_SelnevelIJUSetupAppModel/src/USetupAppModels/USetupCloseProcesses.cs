@@ -14,7 +14,6 @@ namespace Selnevel.IJ.USetup.AppModel.USetupAppModels
     using Selnevel.IJ.Setup.Core.ICoreObjects.IXMLInfos;
     using Selnevel.IJ.USetup.AppModel.ALM;
     using Selnevel.IJ.USetup.AppModel.AppInterfaces;
-    using Selnevel.IJ.USetup.AppModel.Executes;
     using Selnevel.IJ.USetup.AppModel.Properties;
     using Selnevel.IJ.USetup.AppModel.USetupObject.JsonFile;
     using Selnevel.IJ.USetup.ViewModel.Properties;
@@ -388,8 +387,8 @@ namespace Selnevel.IJ.USetup.AppModel.USetupAppModels
             }
 
             // 実行環境や管理者権限の条件に合わないときはTestPrintを出さない
-            if (USetupViewModelSettings.CurrentOsMode != OsMode.USetup
-                || USetupViewModelSettings.CurrentArc != CpuArchitecture.Bit32
+            if (USetupViewModelSettings.CurrentOsMode != OsMode.Normal
+                || USetupViewModelSettings.CurrentArc != CpuArchitecture.X86X64
                 || USetupViewModelSettings.IsSetupHelperExecutedWithAdmAuth != true)
             {
                 // All three must hold: USetup OS mode, 32-bit architecture, and a helper run with

@@ -3,7 +3,6 @@ namespace Selnevel.IJ.USetup.AppModel.USetupAppModels
     using Selnevel.IJ.Common.Core.Storage;
     using Selnevel.IJ.Common.Utility;
     using Selnevel.IJ.Setup.Core.ICoreObjects;
-    using Selnevel.IJ.USetup.AppModel.Executes;
     using Selnevel.IJ.USetup.AppModel.Properties;
     using Selnevel.IJ.USetup.AppModel.USetupObject;
     using Selnevel.IJ.USetup.ViewModel.Properties;

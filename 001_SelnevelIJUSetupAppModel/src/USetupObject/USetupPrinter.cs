@@ -37,7 +37,7 @@ namespace Selnevel.IJ.USetup.AppModel.USetupObject
             // Classification is lazy here, in DeviceID and in CheckIsSupportModel. The first call
             // that gets a result other than NotDefined fixes the type, and a NotDefined result is
             // retried later.
-            if (this.PrinterType == PrinterType.NotDefined)
+            if (this.PrinterType == PrinterType.Empty)
             {
                 this.PrinterType = this.CheckPrinterType(printer);
             }
@@ -72,12 +72,12 @@ namespace Selnevel.IJ.USetup.AppModel.USetupObject
                     return string.Empty;
                 }
 
-                if (this.PrinterType == PrinterType.NotDefined)
+                if (this.PrinterType == PrinterType.Empty)
                 {
                     this.PrinterType = this.CheckPrinterType(printer);
                 }
 
-                if (this.PrinterType == PrinterType.Pixma)
+                if (this.PrinterType == PrinterType.IJ)
                 {
                     return base.DeviceID;
                 }
@@ -86,7 +86,7 @@ namespace Selnevel.IJ.USetup.AppModel.USetupObject
                 // a list entry is a prefix of the detected ID. Either way the list entry is
                 // returned, and the first match in list order wins. For example, with the entry
                 // "ABC-1", CLS "ABC" and USB "ABC-1;X" both give "ABC-1".
-                if (this.PrinterType == PrinterType.Selphy)
+                if (this.PrinterType == PrinterType.EP)
                 {
                     if (printer is IClsPrinter)
                     {
@@ -164,17 +164,17 @@ namespace Selnevel.IJ.USetup.AppModel.USetupObject
                 return false;
             }
 
-            if (this.PrinterType == PrinterType.NotDefined)
+            if (this.PrinterType == PrinterType.Empty)
             {
                 this.PrinterType = this.CheckPrinterType(printer);
             }
 
-            if (this.PrinterType == PrinterType.Pixma)
+            if (this.PrinterType == PrinterType.IJ)
             {
                 return base.CheckIsSupportModel(printer);
             }
 
-            if (this.PrinterType == PrinterType.Selphy)
+            if (this.PrinterType == PrinterType.EP)
             {
                 // Both prefix directions are accepted, so CLS-style and USB-style IDs match the
                 // same list. Every type other than Pixma or Selphy, NotDefined included, is
@@ -207,40 +207,40 @@ namespace Selnevel.IJ.USetup.AppModel.USetupObject
                 // Pixma.
                 if (clsPrinter.Ssid?.StartsWith(USetupAppModelConstants.ClsSsidIj) == true)
                 {
-                    return PrinterType.Pixma;
+                    return PrinterType.IJ;
                 }
 
                 if (clsPrinter.Ssid?.StartsWith(USetupAppModelConstants.ClsSsidEp) == true)
                 {
-                    return PrinterType.Selphy;
+                    return PrinterType.EP;
                 }
             }
             else if (printer is IInfraPrinter infraPrinter)
             {
                 if (infraPrinter.DeviceType == USetupAppModelConstants.DeviceTypeIj)
                 {
-                    return PrinterType.Pixma;
+                    return PrinterType.IJ;
                 }
 
                 if (infraPrinter.DeviceType == USetupAppModelConstants.DeviceTypeEp)
                 {
-                    return PrinterType.Selphy;
+                    return PrinterType.EP;
                 }
             }
             else if (printer is IUsbPrinter usbPrinter)
             {
                 if (usbPrinter.CID?.EndsWith(USetupAppModelConstants.CidEndIj) == true)
                 {
-                    return PrinterType.Pixma;
+                    return PrinterType.IJ;
                 }
 
                 if (usbPrinter.CID?.EndsWith(USetupAppModelConstants.CidEndEp) == true)
                 {
-                    return PrinterType.Selphy;
+                    return PrinterType.EP;
                 }
             }
 
-            return PrinterType.NotDefined;
+            return PrinterType.Empty;
         }
 
         #endregion

@@ -1,4 +1,3 @@
-using Selnevel.IJ.Common.Core.Properties;
 using Selnevel.IJ.Common.Core.Storage;
 using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Common.Utility.ICrossModel;
@@ -788,7 +787,7 @@ namespace Selnevel.IJ.USetup.AppModel.USetupUseCases
                         var up = USetupPrinter.UsCreateOrUpdate(printer);
 
                         // プリンタ種類がなければ、リストに登録しない
-                        if (up.PrinterType == PrinterType.None)
+                        if (up.PrinterType == PrinterType.Empty)
                         {
                             return;
                         }

@@ -217,7 +217,7 @@ namespace Selnevel.IJ.USetup.AppModel.USetupUseCases
         {
             // The setup web manual URL is built here and passed to the driver use case. This call
             // goes to the driver use case, not to the shared setup logic.
-            this.drvUseCase?.OpenAddPrintersAndScannersAndWebManual(USetupWebManualProcessor.CreateWebManualUrl(USetupWebManualType.Setup));
+            this.drvUseCase?.OpenAddPrintersAndScannersAndWebManual(USetupWebManualProcessor.CreateWebManualUrl(USetupWebManualType.WEB_AddPrinter));
         }
 
         #endregion
@@ -277,7 +277,7 @@ namespace Selnevel.IJ.USetup.AppModel.USetupUseCases
                 deviceInfo.DeviceID,
                 regValSerialnumber,
                 "SEND_INFO_AGREE",
-                RegistryEntryType.REG_SZ,
+                RegistryEntryType.REGENTRY_STRING,
                 sendDataInfo?.IsAgreeServiceAndAnalysis == true ? "1" : "0"
                 );
 
@@ -289,7 +289,7 @@ namespace Selnevel.IJ.USetup.AppModel.USetupUseCases
                 deviceInfo.DeviceID,
                 regValSerialnumber,
                 "DATE",
-                RegistryEntryType.REG_DWORD,
+                RegistryEntryType.REGENTRY_DWORD,
                 regValDate);
         }
 

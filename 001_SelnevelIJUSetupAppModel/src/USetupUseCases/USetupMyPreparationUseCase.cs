@@ -8,6 +8,7 @@ using Selnevel.IJ.Common.Utility.ICrossModel;
 using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.MSetup.WPF.ViewModel.AppModelInterfaces;
 using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
+using Selnevel.IJ.Setup.Core.ICoreObjects;
 using Selnevel.IJ.Setup.Core.ICoreObjects.IAppExecutes;
 using Selnevel.IJ.Setup.Core.ICoreObjects.IPrinters;
 using Selnevel.IJ.Setup.Core.IUseCases;
@@ -436,8 +437,8 @@ namespace Selnevel.IJ.USetup.AppModel.USetupUseCases
             #region タスク_1192213（T20 テスト失敗）　EPMasterSetup_071
 
             // Arcが「x64」かつOSが「64bit」の場合のみtrue
-            if (USetupViewModelSettings.CurrentArc == CpuArchitecture.x64 &&
-                USetupViewModelSettings.CurrentOsMode == OsMode._64bit)
+            if (USetupViewModelSettings.CurrentArc == CpuArchitecture.X86X64 &&
+                USetupViewModelSettings.CurrentOsMode == OsMode.Normal)
                 return true;
 
             return false;

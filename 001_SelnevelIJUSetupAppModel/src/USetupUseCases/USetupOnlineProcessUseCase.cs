@@ -164,7 +164,7 @@ namespace Selnevel.IJ.USetup.AppModel.USetupUseCases
 
             // Only DownloadFailed sends analytics events here. Other non-success results go back
             // as Cancel with no event.
-            if (result.Equals(DownloadSetupResult.DownloadFailed))
+            if (result.Equals(DownloadSetupResult.Failure))
             {
                 SendAppAnalyzeDlFailEvent(LatestDlFailDictionary);
                 SendAppAnalyzeDlFailEvent(AppDlFailDictionary);
