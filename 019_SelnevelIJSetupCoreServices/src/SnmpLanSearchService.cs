@@ -115,7 +115,7 @@ namespace Selnevel.IJ.Setup.Core.Services
         {
             // The search task is started here and then polled by SearchTargetNetworkPrinter until
             // a match appears or the task ends.
-            return this.SearchTargetNetworkPrinter(ref printer, filter, this.SearchWifiInfraPrintersAsync());
+            return this.SearchTargetNetworkPrinter(ref printer, filter, this.SearchWifiInfraPrintersAsync);
         }
 
         /// <summary>
@@ -126,7 +126,7 @@ namespace Selnevel.IJ.Setup.Core.Services
         /// <returns>Is search success</returns>
         public bool SearchTargetWiredLanPrinter(ref IPrinter printer, Predicate<IInfraPrinter> filter)
         {
-            return this.SearchTargetNetworkPrinter(ref printer, filter, this.SearchWiredInfraPrintersAsync());
+            return this.SearchTargetNetworkPrinter(ref printer, filter, this.SearchWiredInfraPrintersAsync);
         }
 
         /// <summary>
@@ -422,7 +422,7 @@ namespace Selnevel.IJ.Setup.Core.Services
         /// <exception cref="ArgumentNullException">
         ///     Thrown when <paramref name="printer"/> is null.
         /// </exception>
-        private bool SearchTargetNetworkPrinter(ref IPrinter printer, Predicate<IInfraPrinter> filter, Task<bool> task)
+        private bool SearchTargetNetworkPrinter(ref IPrinter printer, Predicate<IInfraPrinter> filter, Func<Task<bool>> startSearch)
         {
             if (printer == null)
             {
@@ -431,12 +431,13 @@ namespace Selnevel.IJ.Setup.Core.Services
 
             // Start from an empty list so the loop sees only printers found by this search.
             this.detectedPrinters.Clear();
-            Task<bool> searchTask = task;
+            Task<bool> searchTask = startSearch();
 
-            // Polls the results until the search task completes; if it completes with no match,
-            // false is returned.
-            while (!searchTask.IsCompleted)
+            // Polls the results until the search task completes, with one pass after it for the
+            // printers found last; if it completes with no match, false is returned.
+            while (true)
             {
+                var isCompleted = searchTask.IsCompleted;
                 // A copy is iterated because the callback may replace or fill the list on another
                 // thread during the loop.
                 foreach (var target in new List<IPrinter>(this.detectedPrinters))
@@ -453,6 +454,11 @@ namespace Selnevel.IJ.Setup.Core.Services
                             return true;
                         }
                     }
+                }
+
+                if (isCompleted)
+                {
+                    break;
                 }
 
                 // A short sleep keeps the polling loop from spinning at full CPU.
