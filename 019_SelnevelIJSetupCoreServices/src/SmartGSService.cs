@@ -104,7 +104,7 @@ namespace Selnevel.IJ.Setup.Core.Services
             {
                 while (this.isRunning)
                 {
-                    Thread.Sleep(CoreConstants.IvecRetryWaitTime);
+                    Thread.Sleep(CoreConstants.IvecRetryWaitTimeForSGS);
                     if (this.isRunning)
                     {
                         this.ReadPrinterState();
