@@ -45,8 +45,8 @@ namespace Selnevel.IJ.USetup.Route.RouteNavigators
             // Routing branches on the four architecture and OS mode pairs. Any other combination
             // falls through to null.
             if (
-                USetupViewModelSettings.CurrentArc == CpuArchitecture.ArcX86X64
-                && USetupViewModelSettings.CurrentOsMode == OsMode.Regular
+                USetupViewModelSettings.CurrentArc == CpuArchitecture.X86X64
+                && USetupViewModelSettings.CurrentOsMode == OsMode.Normal
                 )
             {
                 // An unknown admin-rights state (null) is routed the same as false, so only a
@@ -65,7 +65,7 @@ namespace Selnevel.IJ.USetup.Route.RouteNavigators
             }
             else if
                 (
-                    USetupViewModelSettings.CurrentArc == CpuArchitecture.ArcX86X64
+                    USetupViewModelSettings.CurrentArc == CpuArchitecture.X86X64
                     && USetupViewModelSettings.CurrentOsMode == OsMode.Smode
                 )
             {
@@ -74,8 +74,8 @@ namespace Selnevel.IJ.USetup.Route.RouteNavigators
             }
             else if
                 (
-                    USetupViewModelSettings.CurrentArc == CpuArchitecture.ArcArm64
-                    && USetupViewModelSettings.CurrentOsMode == OsMode.Regular
+                    USetupViewModelSettings.CurrentArc == CpuArchitecture.Arm64
+                    && USetupViewModelSettings.CurrentOsMode == OsMode.Normal
                 )
             {
                 if (
@@ -91,7 +91,7 @@ namespace Selnevel.IJ.USetup.Route.RouteNavigators
                 }
             }
             else if (
-                USetupViewModelSettings.CurrentArc == CpuArchitecture.ArcArm64
+                USetupViewModelSettings.CurrentArc == CpuArchitecture.Arm64
                 && USetupViewModelSettings.CurrentOsMode == OsMode.Smode
                 )
             {

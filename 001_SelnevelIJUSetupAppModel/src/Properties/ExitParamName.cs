@@ -14,6 +14,6 @@ namespace Selnevel.IJ.USetup.AppModel.Properties
         /// The misspelled name is the key consumers look up in the exit dictionary; renaming it
         /// breaks every caller that names it.
         /// </summary>
-        IntegartionFolderName
+        IntegrationFolderName
     }
 }

@@ -96,7 +96,7 @@ namespace Selnevel.IJ.USetup.AppModel.USetupAppModels
         /// </summary>
         private static System.Collections.Generic.IReadOnlyDictionary<Properties.ExitParamName, object> CreateExitParameters() => new System.Collections.Generic.Dictionary<Properties.ExitParamName, object>
         {
-            [Properties.ExitParamName.IntegartionFolderName] = USetupAppModelSettings.IntegrationFolderName,
+            [Properties.ExitParamName.IntegrationFolderName] = USetupAppModelSettings.IntegrationFolderName,
         };
 
         /// <summary>

@@ -235,7 +235,7 @@ namespace Selnevel.IJ.USetup.View.Windows
         {
             // The processing pop-up goes through the PopupType overload, so it must be registered
             // in the MSetup dictionary.
-            this.ShowPopupDialog(MSetup.WPF.ViewModel.Properties.PopupType.process);
+            this.ShowPopupDialog(MSetup.WPF.ViewModel.Properties.PopupType.ProcessingPopup);
         }
 
         /// <summary>

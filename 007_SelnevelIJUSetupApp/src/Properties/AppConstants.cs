@@ -842,6 +842,32 @@ namespace Selnevel.IJ.USetup.App.Properties
         /// </summary>
         public string USToEPMFileName { get; } = "UStoEPM.json";
 
+        /// <summary>
+        /// SSID prefixes of an IJ and an EP printer in cableless setup mode
+        /// </summary>
+        public string ClsSsidIj { get; } = "Selnevel_ij_setup_";
+
+        public string ClsSsidEp { get; } = "Selnevel_ep_setup_";
+
+        /// <summary>
+        /// Device types the LAN search reports for an IJ and an EP printer
+        /// </summary>
+        public int DeviceTypeIj { get; } = 4;
+
+        public int DeviceTypeEp { get; } = 3;
+
+        /// <summary>
+        /// CID endings of an IJ and an EP printer on USB
+        /// </summary>
+        public string CidEndIj { get; } = "IJP";
+
+        public string CidEndEp { get; } = "OIP";
+
+        /// <summary>
+        /// Application ID of EPMasterSetup
+        /// </summary>
+        public string EPMasterSetupAppID { get; } = "EPMS";
+
         #endregion Internal Properties
 
         #region Private Properties (LogMeasure)
@@ -890,6 +916,16 @@ namespace Selnevel.IJ.USetup.App.Properties
         /// path prefix of application folder(Application Folder)
         /// </summary>
         internal static string LogOutputPath { get => ApplicationFolder; }
+
+        /// <summary>
+        /// Where the GA events go (a placeholder host; the environment variable SELNEVEL_ANALYTICS_SERVER names the server that takes its place)
+        /// </summary>
+        internal static string AppAnalyzeUrl { get => ToAnalyticsServer("https://analytics.example/mp/collect"); }
+
+        /// <summary>
+        /// Where the ALM record goes (a placeholder host, as above)
+        /// </summary>
+        internal static string AlmUrl { get => ToAnalyticsServer("https://alm.example/alm/record"); }
 
         /// <summary>
         /// path prefix of TrackingLog folder
@@ -942,6 +978,21 @@ namespace Selnevel.IJ.USetup.App.Properties
         #endregion Private Properties (LogMeasure)
 
         #region Methods
+        /// <summary>
+        /// The URL with its placeholder host replaced by the server of SELNEVEL_ANALYTICS_SERVER, when set
+        /// </summary>
+        private static string ToAnalyticsServer(string url)
+        {
+            string server = Environment.GetEnvironmentVariable("SELNEVEL_ANALYTICS_SERVER");
+            if (string.IsNullOrEmpty(server))
+            {
+                return url;
+            }
+
+            Uri target = new Uri(server);
+            return new UriBuilder(new Uri(url)) { Scheme = target.Scheme, Host = target.Host, Port = target.Port }.Uri.AbsoluteUri;
+        }
+
         /// <summary>
         /// Create application version string
         /// </summary>

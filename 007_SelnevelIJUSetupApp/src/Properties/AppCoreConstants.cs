@@ -33,7 +33,7 @@ namespace Selnevel.IJ.USetup.App.Properties
 
         public int TimeoutForQueryDeviceList => this.appSettings.TimeoutForSearchAllPrinters;
 
-        public bool IsAdminAuth => this.appSettings.USetupLoginUserAccount == USetupAccountType.Administrator;
+        public bool IsAdminAuth => this.appSettings.USetupLoginUserAccount == USetupAccountType.Admin;
 
         /// <summary>SSID prefix of a printer in cableless setup mode.</summary>
         public List<string> ClsSsid { get; } = new List<string> { "Selnevel_ij_setup_" };
@@ -49,7 +49,7 @@ namespace Selnevel.IJ.USetup.App.Properties
         /// <summary>EP master setup is started in its normal mode, with the user's account and the integration folder.</summary>
         public string EPMFirstExeParam => AppConstants.EXEMODE_NORMAL;
 
-        public string EPMUserNameParam => this.appSettings.USetupLoginUserAccount == USetupAccountType.Administrator
+        public string EPMUserNameParam => this.appSettings.USetupLoginUserAccount == USetupAccountType.Admin
             ? AppConstants.EXEPARAM_LOGINUSERACCOUNT_VALUE_ADMIN
             : AppConstants.EXEPARAM_LOGINUSERACCOUNT_VALUE_STANDARD;
 

@@ -320,15 +320,15 @@ namespace Selnevel.IJ.USetup.App.Properties
         internal static IReadOnlyDictionary<string, OsMode> OsModeDictionary { get; } = new Dictionary<string, OsMode>()
         {
             { AppConstants.EXEPARAM_MODE_VALUE_NORMAL, OsMode.Normal },
-            { AppConstants.EXEPARAM_MODE_VALUE_SMODE, OsMode.SMode }
+            { AppConstants.EXEPARAM_MODE_VALUE_SMODE, OsMode.Smode }
         };
         /// <summary>
         /// CPU Arch辞書
         /// </summary>
          internal static IReadOnlyDictionary<string, CpuArchitecture> CpuArcDictionary { get; } = new Dictionary<string, CpuArchitecture>()
         {
-            { AppConstants.EXEPARAM_ARCH_VALUE_X86X64 , CpuArchitecture.x86x64},
-            { AppConstants.EXEPARAM_ARCH_VALUE_ARM64 , CpuArchitecture.ARM64},
+            { AppConstants.EXEPARAM_ARCH_VALUE_X86X64 , CpuArchitecture.X86X64},
+            { AppConstants.EXEPARAM_ARCH_VALUE_ARM64 , CpuArchitecture.Arm64},
         };
         #endregion
 
@@ -349,8 +349,8 @@ namespace Selnevel.IJ.USetup.App.Properties
         /// </summary>
          internal static IReadOnlyDictionary<string, PrinterType> ClsPrinterTypeDictionary { get; } = new Dictionary<string, PrinterType>()
         {
-            { AppConstants.EXEPARAM_CLSPRINTERTYPE_VALUE_IJ , PrinterType.IJPrinter},
-            { AppConstants.EXEPARAM_CLSPRINTERTYPE_VALUE_EP , PrinterType.EpsonPrinter},
+            { AppConstants.EXEPARAM_CLSPRINTERTYPE_VALUE_IJ , PrinterType.IJ},
+            { AppConstants.EXEPARAM_CLSPRINTERTYPE_VALUE_EP , PrinterType.EP},
         };
         #endregion
 
@@ -360,7 +360,7 @@ namespace Selnevel.IJ.USetup.App.Properties
         /// </summary>
          internal static IReadOnlyDictionary<string, USetup.AppModel.Properties.LaunchFromType> LaunchFromTypeDictionary { get; } = new Dictionary<string, USetup.AppModel.Properties.LaunchFromType>()
         {
-            { AppConstants.EXEPARAM_LAUNCHFROM_VALUE_CLSDETECT , USetup.AppModel.Properties.LaunchFromType.CLS},
+            { AppConstants.EXEPARAM_LAUNCHFROM_VALUE_CLSDETECT , USetup.AppModel.Properties.LaunchFromType.CLSDetect},
             { AppConstants.EXEPARAM_LAUNCHFROM_VALUE_CLSDETECTFORWFCA , USetup.AppModel.Properties.LaunchFromType.CLSDetectForWFCA},
             { AppConstants.EXEPARAM_LAUNCHFROM_VALUE_NAVIGATIONMENU , USetup.AppModel.Properties.LaunchFromType.NavigationMenu},
             { AppConstants.EXEPARAM_LAUNCHFROM_VALUE_PRINTERLIST , USetup.AppModel.Properties.LaunchFromType.PrinterList},
@@ -370,7 +370,7 @@ namespace Selnevel.IJ.USetup.App.Properties
             { AppConstants.EXEPARAM_LAUNCHFROM_VALUE_SIMPLE , USetup.AppModel.Properties.LaunchFromType.Simple},
             { AppConstants.EXEPARAM_LAUNCHFROM_VALUE_SIMPLEPRINTEREXIST , USetup.AppModel.Properties.LaunchFromType.SimplePrinterExist},
             { AppConstants.EXEPARAM_LAUNCHFROM_VALUE_SIMPLENOTSETUP , USetup.AppModel.Properties.LaunchFromType.SimpleNotSetup},
-            { AppConstants.EXEPARAM_LAUNCHFROM_VALUE_TOP , USetup.AppModel.Properties.LaunchFromType.InductionLocationServiceMenu}
+            { AppConstants.EXEPARAM_LAUNCHFROM_VALUE_TOP , USetup.AppModel.Properties.LaunchFromType.Top}
         };
         #endregion
 

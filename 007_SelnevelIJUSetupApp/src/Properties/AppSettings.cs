@@ -19,17 +19,13 @@ using Selnevel.IJ.USetup.Debug;
 using Selnevel.IJ.Common.View.Properties;
 using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.Common.AppModel.Properties;
-using Selnevel.IJ.Common.AppModel.Generic;
 using Selnevel.IJ.Common.App;
 using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Common.Utility.Properties;
-using Selnevel.IJ.Common.Logger;
 using Selnevel.IJ.MSetup.WPF.AppModel;
 using Selnevel.IJ.MSetup.WPF.Debug;
 using Selnevel.IJ.MSetup.WPF.App.Properties;
 using Selnevel.IJ.MSetup.WPF.AppModel.Properties;
-using Selnevel.IJ.MSetup.WPF.CrossModel.Alm;
-using Selnevel.IJ.MSetup.WPF.CrossModel.AppAnalyze;
 
 using A = Selnevel.IJ.USetup.View.Properties.Resources;
 using B = Selnevel.IJ.MSetup.WPF.View.Properties.Resources;
@@ -96,7 +92,7 @@ namespace Selnevel.IJ.USetup.App.Properties
         public UInt32 EIRExecuteTimeout { get; set; } = 5 * 60 * 1000;
         #endregion
 
-        public AccountType LoginUserAccount { get; set; } = AccountType.User;
+        public AccountType LoginUserAccount { get; set; } = AccountType.StandardUser;
 
         /// <summary>
         /// Maps the two-value account type for the USetup layers; any value other than Admin counts
@@ -106,7 +102,7 @@ namespace Selnevel.IJ.USetup.App.Properties
         {
             get
             {
-                return this.LoginUserAccount == AccountType.Admin ? USetupAccountType.Administrator : USetupAccountType.StandardUser;
+                return this.LoginUserAccount == AccountType.AdminUser ? USetupAccountType.Admin : USetupAccountType.Standard;
             }
         }
 
@@ -130,9 +126,9 @@ namespace Selnevel.IJ.USetup.App.Properties
 
         public Nullable<Boolean> AnalysisAgree { get; set; }
 
-        public OsMode CurrentOsMode { get; set; } = OsMode.Both;
+        public OsMode CurrentOsMode { get; set; } = OsMode.Normal;
 
-        public CpuArchitecture CurrentArc { get; set; } = CpuArchitecture.X64;
+        public CpuArchitecture CurrentArc { get; set; } = CpuArchitecture.X86X64;
 
         public string CLSDeviceID { get; set; } = string.Empty;
 
@@ -140,7 +136,7 @@ namespace Selnevel.IJ.USetup.App.Properties
 
         public string SelectedLangId { get; set; } = string.Empty;
 
-        public USetupPromotionState CurrentUSetupPromotionState { get; set; } = USetupPromotionState.Normal;
+        public USetupPromotionState CurrentUSetupPromotionState { get; set; } = USetupPromotionState.NotElevated;
 
         public string AgreeVersion { get; set; } = string.Empty;
 
@@ -168,7 +164,7 @@ namespace Selnevel.IJ.USetup.App.Properties
 
         static internal string LoginUserAccountForALM { get; set; } = string.Empty;
 
-        static internal PrinterType CLSPrinterType { get; set; } = PrinterType.Undefined;
+        static internal PrinterType CLSPrinterType { get; set; } = PrinterType.Empty;
         #endregion
 
         #region Construct
@@ -263,11 +259,11 @@ namespace Selnevel.IJ.USetup.App.Properties
             // promotion state to Normal.
             if (integrationData.ELEVATE)
             {
-                this.CurrentUSetupPromotionState = USetupPromotionState.Promotion;
+                this.CurrentUSetupPromotionState = USetupPromotionState.Elevated;
             }
             else
             {
-                this.CurrentUSetupPromotionState = USetupPromotionState.Normal;
+                this.CurrentUSetupPromotionState = USetupPromotionState.NotElevated;
             }
             CrossModelHandler.TraceLog($"set ELEVATE from Uluru: {this.CurrentUSetupPromotionState.ToString()}");
 
@@ -363,20 +359,20 @@ namespace Selnevel.IJ.USetup.App.Properties
 
             if (AppDictionaries.ClsPrinterTypeDictionary.TryGetValue(integrationData.CLSPRINTERTYPE, out PrinterType pt))
             {
-                // Only NetworkPrinter and MobilePrinter change the static type; any other mapped
-                // value leaves CLSPrinterType as it was, yet the log line still reports it.
+                // Only IJ and EP change the static type; any other mapped value leaves
+                // CLSPrinterType as it was, yet the log line still reports it.
                 switch (pt)
                 {
-                    case PrinterType.NetworkPrinter:
+                    case PrinterType.IJ:
                         {
                             // Stored statically so other layers read it through
                             // CLSPrinterTypeForOtherLayer.
-                            AppSettings.CLSPrinterType = PrinterType.NetworkPrinter;
+                            AppSettings.CLSPrinterType = PrinterType.IJ;
                             break;
                         }
-                    case PrinterType.MobilePrinter:
+                    case PrinterType.EP:
                         {
-                            AppSettings.CLSPrinterType = PrinterType.MobilePrinter;
+                            AppSettings.CLSPrinterType = PrinterType.EP;
                             break;
                         }
                 }
