@@ -57,6 +57,7 @@
  *        connect when set), nic (the one interface that sees it), phy, auth, enc, frequency   (cnwidif, cnwidss)
  * [profile]  name, ssid, key, passphrase (1), keysize, wepkeypid, auth, enc, nic   stored Wi-Fi keys (cnwidif, cnwidss)
  * [proxy]    user, password, save: what the proxy dialog answers; no section: cancelled (cnwwapi)
+ * [package] fullname: the full name of the package the program runs in; no section: none (appmodel.c)
  * [pc]       browser, internet (1), osdefaultprinter (1), locationdenied (0), locationdeniedother (0), reboot (0)
  *            (cnwwapi, cnwiimm)
  * What the stubs change (Wi-Fi connections, registry, queues, proxy credentials, firewall exceptions, the default

@@ -957,7 +957,7 @@ namespace Selnevel.IJ.USetup.App.Properties
             name = new StringBuilder(nameLen);
             // Only the no-package code means false. Any other return, including other error codes,
             // counts as packaged.
-            return NativeMethods.GetCurrentPackageFullName(ref nameLen, name) != (long)APPMODEL_ERROR.APPMODEL_ERROR_NO_PACKAGE;
+            return NativeMethods.GetCurrentPackageFullName(ref nameLen, name) != APPMODEL_ERROR_NO_PACKAGE;
         }
 
         /// <summary>

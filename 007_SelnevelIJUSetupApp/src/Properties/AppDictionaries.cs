@@ -177,8 +177,8 @@ namespace Selnevel.IJ.USetup.App.Properties
         /// </summary>
         public IReadOnlyDictionary<USetupWebManualType, string> UsFNCParamDictionary { get; } = new Dictionary<USetupWebManualType, string>()
         {
-            { USetupWebManualType.SSIDNotConnect, "CISC_CONN"},
-            {USetupWebManualType.RUI_pass2, "CISC_RUI_PASS2"},
+            { USetupWebManualType.WEB_AddPrinter, "CISC_CONN"},
+            {USetupWebManualType.WEB_SerialNumberIJEP, "CISC_RUI_PASS2"},
         };
 
         /// <summary>
@@ -186,7 +186,7 @@ namespace Selnevel.IJ.USetup.App.Properties
         /// </summary>
         public IReadOnlyList<USetupWebManualType> UsSetCTVParamLists { get; } = new List<USetupWebManualType>()
         {
-            USetupWebManualType.SSIDNotConnect,
+            USetupWebManualType.WEB_AddPrinter,
         };
 
         /// <summary>
@@ -211,8 +211,8 @@ namespace Selnevel.IJ.USetup.App.Properties
         /// </summary>
         public IReadOnlyDictionary<USetupWebManualType, string> UsOipFNCParamDictionary { get; } = new Dictionary<USetupWebManualType, string>()
         {
-            {USetupWebManualType.OIP_SerialNumberDevice, "msu_serial-check"},
-            {USetupWebManualType.OIP_UserInfoDevice, "msu_arm-win-pc-user-info"}
+            {USetupWebManualType.WEB_SerialNumberEPOnly, "msu_serial-check"},
+            {USetupWebManualType.WEB_UnsupportedOS, "msu_arm-win-pc-user-info"}
         };
 
         #endregion
@@ -465,7 +465,8 @@ namespace Selnevel.IJ.USetup.App.Properties
         /// [2]:使用するユースケース型の配列
         /// [3]:ルートナビゲータ型
         /// </summary>
-        private static readonly IEnumerable<object[]> DataLinkedToViewModel = new List<object[]>()
+        // Built on each read, so that its view and WPF types load only when a screen table is read.
+        private static IEnumerable<object[]> DataLinkedToViewModel => new List<object[]>()
         {
             //USETUPベース部
             new object[] { "1-2-1",typeof(UsCommonProductsDLViewModel),new Type[]{typeof(USetupOnlineProcessUseCase),typeof(USetupMyPreparationUseCase)},typeof(UsCommonProductsDLRouteNavigator) },
@@ -626,8 +627,8 @@ namespace Selnevel.IJ.USetup.App.Properties
         public IReadOnlyDictionary<USetupPopupType, Type> USetupPopupTypeDictionary
         {
             // Mirror of PopupTypeDictionary for USetupPopupType rows. Several kinds map to the
-            // same view type; for example, SetupCancelPopup, FirstHaltPopup,
-            // EPMasterSetupCancelPopup and DriverDLCancelPopup all map to UsSetupCancelPopupView.
+            // same view type; for example, ConfirmCancelSetup, CommonDownloadCancel,
+            // EPMasterSetupExecuteError and UniqueDownloadCancel all map to UsSetupCancelPopupView.
             // Only the key must be unique within this enum.
             get => DataLinkedToPopup.Where(x => x[1]?.GetType() == typeof(USetupPopupType)).ToDictionary(x => (USetupPopupType)x[1], x => x[2] as Type);
         }
@@ -635,7 +636,8 @@ namespace Selnevel.IJ.USetup.App.Properties
         /// <summary>
         /// 各ポップアップと各画面IDをカラム順で並べる
         /// </summary>
-        private static readonly IEnumerable<object[]> DataLinkedToPopup = new List<object[]>()
+        // Built on each read, so that its view and WPF types load only when a screen table is read.
+        private static IEnumerable<object[]> DataLinkedToPopup => new List<object[]>()
         {
             // NO  ,ポップアップ種類                                        ,タイプ
             new object[]{string.Empty,                                      PopupType.ProcessingPopup,              typeof(ProcessingPopupView)},
@@ -660,20 +662,20 @@ namespace Selnevel.IJ.USetup.App.Properties
             new object[]{                                      string.Empty,PopupType.SmartGSCautionPopup,         typeof(SmartGSCautionPopupView)},
 
 
-            new object[]{                                                   "1-2u-3",                               USetupPopupType.SetupCancelPopup,       typeof(UsSetupCancelPopupView)},
-            new object[]{                                                   "1-2u-4",                               USetupPopupType.FirstHaltPopup,       typeof(UsSetupCancelPopupView)},
-            new object[]{                                                   "1-2u-5",                               USetupPopupType.DLErrorPopup,       typeof(UsDownloadErrorPopupView)},
-            new object[]{                                                   "2-3u-1",                               USetupPopupType.CLSConfirmPopup,       typeof(CLSConfirmConnectPopupView)},
-            new object[]{                                                   "2-5u-1",                               USetupPopupType.PrinterInfoDLErrorPopup,       typeof(UsDownloadErrorPopupView)},
-            new object[]{                                                   "2-7u-1",                               USetupPopupType.InputPasswordWithoutSelectSsidPopup,       typeof(UsInputPasswordWithoutSelectSsidPopupView)},
-            new object[]{                                                   "2-7u-5",                               USetupPopupType.InputPasswordPopup,       typeof(UsInputPasswordPopupView)},
-            new object[]{                                                   "2-10u-1",                               USetupPopupType.ConnectionFailPopup,       typeof(UsConnectionFailPopupView)},
-            new object[]{                                                   "2-50u-2",                               USetupPopupType.EPMasterSetupDLErrorPopup,       typeof(UsDownloadErrorPopupView)},
-            new object[]{                                                   "2-50u-5",                               USetupPopupType.EPMasterSetupCancelPopup,       typeof(UsSetupCancelPopupView)},
-            new object[]{                                                   "3-1u-1",                               USetupPopupType.DriverDLCancelPopup,       typeof(UsSetupCancelPopupView)},
-            new object[]{                                                   "3-1u-2",                               USetupPopupType.DriverDLErrorPopup,       typeof(UsDownloadErrorPopupView)},
-            new object[]{                                                   "3-1u-4",                               USetupPopupType.AlreadyFinishDownloadPopup,       typeof(UsDownloadErrorPopupView)},
-            new object[]{                                                   "3-2u-1",                               USetupPopupType.DriverInstallErrorPopup,       typeof(UsDriverInstallErrorPopupView)}
+            new object[]{                                                   "1-2u-3",                               USetupPopupType.ConfirmCancelSetup,       typeof(UsSetupCancelPopupView)},
+            new object[]{                                                   "1-2u-4",                               USetupPopupType.CommonDownloadCancel,       typeof(UsSetupCancelPopupView)},
+            new object[]{                                                   "1-2u-5",                               USetupPopupType.CommonDownloadError,       typeof(UsDownloadErrorPopupView)},
+            new object[]{                                                   "2-3u-1",                               USetupPopupType.DetectedCLSInduction,       typeof(CLSConfirmConnectPopupView)},
+            new object[]{                                                   "2-5u-1",                               USetupPopupType.PrinterInfoDownloadError,       typeof(UsDownloadErrorPopupView)},
+            new object[]{                                                   "2-7u-1",                               USetupPopupType.InputPasswordWithoutSelectSsid,       typeof(UsInputPasswordWithoutSelectSsidPopupView)},
+            new object[]{                                                   "2-7u-5",                               USetupPopupType.InputPasswordWithoutHyperlink,       typeof(UsInputPasswordPopupView)},
+            new object[]{                                                   "2-10u-1",                               USetupPopupType.ConnectionFail,       typeof(UsConnectionFailPopupView)},
+            new object[]{                                                   "2-50u-2",                               USetupPopupType.EPMasterSetupDownloadError,       typeof(UsDownloadErrorPopupView)},
+            new object[]{                                                   "2-50u-5",                               USetupPopupType.EPMasterSetupExecuteError,       typeof(UsSetupCancelPopupView)},
+            new object[]{                                                   "3-1u-1",                               USetupPopupType.UniqueDownloadCancel,       typeof(UsSetupCancelPopupView)},
+            new object[]{                                                   "3-1u-2",                               USetupPopupType.UniqueDownloadError,       typeof(UsDownloadErrorPopupView)},
+            new object[]{                                                   "3-1u-4",                               USetupPopupType.PrinterInfoDownloadErrorAfterConnect,       typeof(UsDownloadErrorPopupView)},
+            new object[]{                                                   "3-2u-1",                               USetupPopupType.InstallError,       typeof(UsDriverInstallErrorPopupView)}
         };
         #endregion
 
@@ -692,7 +694,8 @@ namespace Selnevel.IJ.USetup.App.Properties
         /// [1]: メッセージボックスの列挙型（MessageBoxType または USetupMessageBoxType）の要素データが格納される。
         /// [2]: [1]のデータに対応するメッセージボックス情報クラスのインスタンス情報。
         /// </summary>
-        private static readonly IEnumerable<object[]> DataLinkedToMessageBox = new List<object[]>()
+        // Built on each read, so that its view and WPF types load only when a screen table is read.
+        private static IEnumerable<object[]> DataLinkedToMessageBox => new List<object[]>()
         {
             // 画面ID  ,メッセージボックス種類                                  ,内容
             new object[]{                            "2-3-6",   MessageBoxType.LeaveConnectionMenu,      new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_003", "USID_MYAPPNAME", MessageBoxButton.OKCancel, MessageBoxImage.None)},
@@ -704,12 +707,12 @@ namespace Selnevel.IJ.USetup.App.Properties
             new object[]{                            "2-11-2",   MessageBoxType.BackCLSByConnectionCheck, new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_004", "USID_MYAPPNAME", MessageBoxButton.OKCancel, MessageBoxImage.None)},
             new object[]{                            "3-5-3",   MessageBoxType.DetectSMode, new MessageBoxInfo<USetup.View.Properties.Resources>("MSID_MSG_094", "USID_MYAPPNAME", MessageBoxButton.OK, MessageBoxImage.None)},
 
-            new object[]{                            "1-0u-1",   USetupMessageBoxType.ConfirmBackLaunchSetupHelper, new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_006", "USID_MYAPPNAME", MessageBoxButton.OK, MessageBoxImage.None)},
-            new object[]{                            "1-2u-6",   USetupMessageBoxType.FailedDownload, new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_009", "USID_MYAPPNAME", MessageBoxButton.OK, MessageBoxImage.None)},
+            new object[]{                            "1-0u-1",   USetupMessageBoxType.ContinueWithoutAdminAuth, new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_006", "USID_MYAPPNAME", MessageBoxButton.OK, MessageBoxImage.None)},
+            new object[]{                            "1-2u-6",   USetupMessageBoxType.AbortExecute, new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_009", "USID_MYAPPNAME", MessageBoxButton.OK, MessageBoxImage.None)},
 
 
-            new object[]{                            "2-11u-1",      USetupMessageBoxType.EPInstallFailedBackCheckPowerSupply, new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_004", "USID_MYAPPNAME", MessageBoxButton.OKCancel, MessageBoxImage.None)},
-            new object[]{                            "2-50u-6",      USetupMessageBoxType.EPInstallFailedBackResidenceSelectionForESP, new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_016", "USID_MYAPPNAME", MessageBoxButton.OK, MessageBoxImage.None)},
+            new object[]{                            "2-11u-1",      USetupMessageBoxType.DetectUnsupportedPrinterCLSAfterIfSelect, new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_004", "USID_MYAPPNAME", MessageBoxButton.OKCancel, MessageBoxImage.None)},
+            new object[]{                            "2-50u-6",      USetupMessageBoxType.UnsupportedEPMaseterSetup, new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_016", "USID_MYAPPNAME", MessageBoxButton.OK, MessageBoxImage.None)},
         };
         #endregion
 

@@ -1,0 +1,42 @@
+using Selnevel.IJ.MSetup.WPF.App.Properties;
+
+namespace Selnevel.IJ.MSetup.WPF.View.Properties
+{
+    /// <summary>
+    /// Constants of the view layer; the application's constants class implements it.
+    /// </summary>
+    public interface IViewConstants
+    {
+    }
+
+    /// <summary>
+    /// Tables of the view layer; the application's dictionaries class implements it.
+    /// </summary>
+    public interface IViewDictionaries
+    {
+    }
+
+    /// <summary>
+    /// Holds the constants of the view layer, assigned once at startup.
+    /// </summary>
+    public static class ViewConstants
+    {
+        public static IViewConstants Constants { get; set; }
+    }
+
+    /// <summary>
+    /// Holds the settings of the view layer, assigned once at startup.
+    /// </summary>
+    public static class ViewSettings
+    {
+        public static IViewSettings Settings { get; set; }
+    }
+
+    /// <summary>
+    /// Holds the tables of the view layer, assigned once at startup.
+    /// </summary>
+    public static class ViewDictionaries
+    {
+        public static IViewDictionaries Dictionaries { get; set; }
+    }
+}
