@@ -77,7 +77,15 @@ namespace Selnevel.IJ.Common.App
             }
 
             this.exeModeTypeDictionary.TryGetValue(exeMode, out var modeType);
-            modeType = modeType ?? this.exeModeTypeDictionary.Values.First(type => type != null).BaseType;
+            if (modeType == null)
+            {
+                modeType = this.exeModeTypeDictionary.Values.First(type => type != null);
+                while (modeType.BaseType != typeof(ExeModeBase<TExeParamName>))
+                {
+                    modeType = modeType.BaseType;
+                }
+            }
+
             var mode = (ExeModeBase<TExeParamName>)Activator.CreateInstance(modeType, true);
             mode.Start(exeParams);
         }
