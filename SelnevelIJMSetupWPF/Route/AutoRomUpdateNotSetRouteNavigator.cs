@@ -1,0 +1,12 @@
+using Selnevel.IJ.Common.ViewModel.Base;
+
+namespace Selnevel.IJ.MSetup.WPF.Route
+{
+    /// <summary>
+    /// Names the screen that follows: the row of "3-5-7".
+    /// </summary>
+    // SHELL: its behaviour comes with its route.
+    public class AutoRomUpdateNotSetRouteNavigator : RouteNavigatorBase
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using Selnevel.IJ.Common.ViewModel.Base;
+
+namespace Selnevel.IJ.MSetup.WPF.Route
+{
+    /// <summary>
+    /// Names the screen that follows: the row of "2-5-6" (UsPrinterInfoDLAfterCLSInductionNoContinueViewModel).
+    /// </summary>
+    // SHELL: its behaviour comes with its route.
+    public class PrinterInfoDLAfterCLSInductionNoContinueRouteNavigator : RouteNavigatorBase
+    {
+    }
+}

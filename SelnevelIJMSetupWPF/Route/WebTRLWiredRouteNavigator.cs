@@ -1,0 +1,12 @@
+using Selnevel.IJ.Common.ViewModel.Base;
+
+namespace Selnevel.IJ.MSetup.WPF.Route
+{
+    /// <summary>
+    /// Names the screen that follows: the row of "2-8-6".
+    /// </summary>
+    // SHELL: its behaviour comes with its route.
+    public class WebTRLWiredRouteNavigator : RouteNavigatorBase
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using Selnevel.IJ.Common.ViewModel.Base;
+using Selnevel.IJ.Common.ViewModel.Properties;
+using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
+
+namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
+{
+    /// <summary>
+    /// The view model of screen "2-7-14".
+    /// </summary>
+    // SHELL: its behaviour comes with its route.
+    public class CLSSearchPrinterAfterChangePCSsidViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
+    {
+        public CLSSearchPrinterAfterChangePCSsidViewModel(object[] objectArgs)
+            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+        {
+        }
+    }
+}

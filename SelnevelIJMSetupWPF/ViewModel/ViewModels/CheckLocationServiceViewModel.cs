@@ -1,0 +1,18 @@
+using Selnevel.IJ.Common.ViewModel.Base;
+using Selnevel.IJ.Common.ViewModel.Properties;
+using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
+
+namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
+{
+    /// <summary>
+    /// The view model of screen "1-5-3", wrapped by UsCheckLocationServiceViewModel.
+    /// </summary>
+    // SHELL: its behaviour comes with its route.
+    public class CheckLocationServiceViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
+    {
+        public CheckLocationServiceViewModel(object[] objectArgs)
+            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+        {
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using Selnevel.IJ.Common.ViewModel.Base;
+using Selnevel.IJ.Common.ViewModel.Properties;
+using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
+
+namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
+{
+    /// <summary>
+    /// The view model of screen "3-4-5", subclassed by UsSmartGSStarterViewModel ("3-4u-2").
+    /// </summary>
+    // SHELL: its behaviour comes with its route.
+    public class SmartGSStarterViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
+    {
+        public SmartGSStarterViewModel(object[] objectArgs)
+            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+        {
+        }
+    }
+}
