@@ -2,7 +2,6 @@ using Selnevel.IJ.Common.ViewModel.Activity;
 using Selnevel.IJ.Common.ViewModel.Base;
 using Selnevel.IJ.USetup.ViewModel;
 // ReSharper disable once RedundantUsingDirective
-using Selnevel.IJ.MSetup.WPF.ViewModel.NavigatorResult;
 
 namespace Selnevel.IJ.USetup.Route.RouteNavigators
 {

@@ -71,7 +71,7 @@ namespace Selnevel.IJ.USetup.Route.RouteNavigators
             bool? inductionLocationResult = lastProcessResult?[2] as bool?;
             // For either state, the location screen needs both flags true; in the first state a
             // clsResult that is not true goes to key check instead.
-            if (stateResult == AppCLSInductionResult.従来Wi_Fi設定済)
+            if (stateResult == AppCLSInductionResult.ExecuteQuickSetup)
             {
                 if (clsResult == true)
                 {
@@ -85,7 +85,7 @@ namespace Selnevel.IJ.USetup.Route.RouteNavigators
                     return "WCKeyCheckViewModel";
                 }
             }
-            else if (stateResult == AppCLSInductionResult.探索可) 
+            else if (stateResult == AppCLSInductionResult.UnsupportNic) 
             {
                 if (clsResult == true)
                 {

@@ -1,6 +1,5 @@
 using Selnevel.IJ.USetup.ViewModel;
 // ReSharper disable once RedundantUsingDirective
-using Selnevel.IJ.MSetup.WPF.ViewModel.NavigatorResult;
 
 namespace Selnevel.IJ.USetup.Route.RouteNavigators
 {

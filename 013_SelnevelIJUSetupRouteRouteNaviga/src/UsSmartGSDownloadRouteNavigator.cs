@@ -3,7 +3,6 @@ using Selnevel.IJ.USetup.ViewModel;
 using Selnevel.IJ.Common.ViewModel.Base;
 using Selnevel.IJ.Common.ViewModel.Properties;
 // ReSharper disable once RedundantUsingDirective
-using Selnevel.IJ.MSetup.WPF.ViewModel.NavigatorResult;
 
 namespace Selnevel.IJ.USetup.Route.RouteNavigators
 {

@@ -83,7 +83,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
         /// </summary>
         /// <param name="objectArgs">The notification parameters.</param>
         public CheckCLSInductionViewModel(object[] objectArgs) 
-            : base(objectArgs, skipBackState: SkipBackState.Skip, exitButtonState: ExitButtonState.Skip)
+            : base(objectArgs, skipOnBack: SkipBackState.Skip, exitButtonState: ExitButtonState.Visible)
         {
             this.usConnectionUseCase = this.ExtractAppUseCase<IUSetupConnectionUseCase>();
             this.usOnlineProcessUseCase = this.ExtractAppUseCase<IUSetupOnlineProcessUseCase>();

@@ -50,7 +50,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
         /// </summary>
         /// <param name="objectArgs">The notification parameters.</param>
         public EPMasterSetupDownloadViewModel(object[] objectArgs)
-            : base(objectArgs, skipBackState: SkipBackState.Skip, exitButtonState: ExitButtonState.Skip)
+            : base(objectArgs, skipOnBack: SkipBackState.Skip, exitButtonState: ExitButtonState.Visible)
         {
             this.usOnlineProcessUseCase = this.ExtractAppUseCase<IUSetupOnlineProcessUseCase>();
 

@@ -26,7 +26,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
         /// 位置情報の有効化誘導（One画面専用の全検索前の画面）のViewModelの基底クラスを初期化します
         /// </summary>
         /// <param name="objectArgs"> ViewModelインスタンス生成時に引数が渡される場合、第2引数以降に値を設定してください</param>
-        public InductionLocationServiceBeforeAllSearchViewModel(params object[] objectArgs) : base(objectArgs, SkipBackState.Enabled, ExitButtonState.EnabledSupport)
+        public InductionLocationServiceBeforeAllSearchViewModel(params object[] objectArgs) : base(objectArgs, SkipBackState.Skip, ExitButtonState.Visible)
         {
             this.usUseCase = this.ExtractAppUseCase<IUSetupConnectionUseCase>();
 

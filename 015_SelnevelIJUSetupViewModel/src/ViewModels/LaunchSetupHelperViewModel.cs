@@ -40,7 +40,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
         /// Initializes a new instance of the LaunchSetupHelperViewModel class.
         /// </summary>
         public LaunchSetupHelperViewModel(object[] objectArgs)
-            : base(objectArgs, skipBackState: SkipBackState.Skip, exitButtonState: ExitButtonState.Skip)
+            : base(objectArgs, skipOnBack: SkipBackState.Skip, exitButtonState: ExitButtonState.Visible)
         {
             this.usUseCase = this.ExtractAppUseCase<IUSetupMyPreparationUseCase>();
 

@@ -1,5 +1,6 @@
 using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Common.ViewModel.Base;
+using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.MSetup.WPF.ViewModel.AppModelInterfaces;
 using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
 using Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels;
@@ -19,7 +20,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
 
         private bool isNextButtonEnable;
 
-        public OpenPrinterAndScannerViewModel(object[] objectArgs) : base(objectArgs, SkipBackState.SkipUnable, ExitButtonState.Active)
+        public OpenPrinterAndScannerViewModel(object[] objectArgs) : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
         {
             this.uSetupDriverSetupUseCase = this.ExtractAppUseCase<IUSetupDriverSetupUseCase>();
 

@@ -25,7 +25,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
         /// Initializes a new instance of the <see cref="PrinterInfoDLAfterConnectViewModel"/> class.
         /// </summary>
         /// <param name="objectArgs">navigation object args</param>
-        public PrinterInfoDLAfterConnectViewModel(object[] objectArgs) : base(objectArgs, SkipBackState.SkipAble, ExitButtonState.Active)
+        public PrinterInfoDLAfterConnectViewModel(object[] objectArgs) : base(objectArgs, SkipBackState.Skip, ExitButtonState.Visible)
         {
             // Resolved once in the constructor; StartupProcess and the retry both use this
             // instance.

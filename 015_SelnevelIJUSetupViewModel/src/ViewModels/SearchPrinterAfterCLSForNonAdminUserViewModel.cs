@@ -7,7 +7,6 @@ using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
 using Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels;
 using Selnevel.IJ.USetup.ViewModel.AppModelInterfaces;
 using Selnevel.IJ.USetup.ViewModel.Properties;
-using Selnevel.IJ.USetup.ViewModel.AppModels;
 
 namespace Selnevel.IJ.USetup.ViewModel.ViewModels
 {

@@ -1,4 +1,5 @@
 using Selnevel.IJ.Common.Utility;
+using ICrossModel = Selnevel.IJ.Common.Utility.ICrossModel;
 using Selnevel.IJ.Common.ViewModel.Activity;
 using Selnevel.IJ.Common.ViewModel.Base;
 using Selnevel.IJ.Common.ViewModel.Properties;

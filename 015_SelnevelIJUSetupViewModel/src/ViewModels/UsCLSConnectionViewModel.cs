@@ -25,7 +25,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels {
 		private string ssidString = string.Empty;
 
 		public UsCLSConnectionViewModel(object[] objectArgs)
-		: base(objectArgs, SkipBackState.ShowBackButton, ExitButtonState.Exit) {
+		: base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible) {
 
 			msUseCase = ExtractAppUseCase<IMSetupConnectionUseCase>();
 

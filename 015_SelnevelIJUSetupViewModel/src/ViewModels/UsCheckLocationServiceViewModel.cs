@@ -21,7 +21,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
         /// 位置情報の有効化誘導（One画面専用の画面）のViewModelの基底クラスを初期化します
         /// </summary>
         /// <param name="objectArgs"> ViewModelインスタンス生成時に引数が渡される場合、第2引数以降に値を設定してください</param>
-        public UsCheckLocationServiceViewModel(params object[] objectArgs) : base(objectArgs, SkipBackState.Disabled, ExitButtonState.Disabled)
+        public UsCheckLocationServiceViewModel(params object[] objectArgs) : base(objectArgs, SkipBackState.Normal, ExitButtonState.Disabled)
         {
             this.usUseCase = this.ExtractAppUseCase<IUSetupConnectionUseCase>();
 

@@ -20,7 +20,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
         /// </summary>
         /// <param name="objectArgs">objectArgs</param>
         public UsCheckPowerSupplyViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.NotVisible, ExitButtonState.NotEnable)
+            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Disabled)
         {
             // The use case is taken in the constructor so the startup delegate below can use it
             // without a null check.

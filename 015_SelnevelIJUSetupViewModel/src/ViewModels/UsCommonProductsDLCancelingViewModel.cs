@@ -15,7 +15,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
         /// </summary>
         /// <param name="objectArgs">objectArgs</param>
         public UsCommonProductsDLCancelingViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Visible, ExitButtonState.Enable)
+            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
         {
             // Shows the popup for a cancelled common download; the user then chooses retry or
             // interrupt from it.

@@ -15,7 +15,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
     public sealed class UsCommonProductsDLViewModel : USetupViewModelBase<MSetup.WPF.ViewModel.ViewModels.CommonProductsDLViewModel>
     {
         public UsCommonProductsDLViewModel(object[] objectArgs) :
-            base(objectArgs, SkipBackState.Enable, ExitButtonState.Visible)
+            base(objectArgs, SkipBackState.Skip, ExitButtonState.Visible)
         {
             var usOnlineProcessUseCase = ExtractAppUseCase<IUSetupOnlineProcessUseCase>();
 

@@ -11,7 +11,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels {
 	/// </summary>
 	public class UsConnectionCheckForNWPrinterViewModel : USetupViewModelBase<ConnectionCheckForNWPrinterViewModel> {
 		public UsConnectionCheckForNWPrinterViewModel(object[] objectArgs)
-		: base(objectArgs, SkipBackState.ShowBackButton, ExitButtonState.Exit) {
+		: base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible) {
 
 			InterruptSetupCommand = RegisterCommand(() => {
 				InterruptSetup();

@@ -48,7 +48,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
         /// </summary>
         /// <param name="objectArgs">The notification parameters.</param>
         public UsConnectionCheckForUSBPrinterViewModel(object[] objectArgs)
-            : base(objectArgs, skipBackState: SkipBackState.Skip, exitButtonState: ExitButtonState.Skip)
+            : base(objectArgs, skipOnBack: SkipBackState.Skip, exitButtonState: ExitButtonState.Visible)
         {
             this.usConnectionUseCase = this.ExtractAppUseCase<IUSetupConnectionUseCase>();
             this.usMyPreparationUseCase = this.ExtractAppUseCase<IUSetupMyPreparationUseCase>();

@@ -19,7 +19,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
         /// Initializes a new instance of the <see cref="UsDriverInstallViewModel"/> class.
         /// </summary>
         /// <param name="objectArgs">navigation object args</param>
-        public UsDriverInstallViewModel(object[] objectArgs) : base(objectArgs, SkipBackState.SkipAble, ExitButtonState.Active)
+        public UsDriverInstallViewModel(object[] objectArgs) : base(objectArgs, SkipBackState.Skip, ExitButtonState.Visible)
         {
             // Same interrupt and install-error popup wiring as the queue-creating page.
             this.InterruptSetupCommand = this.RegisterCommand(

@@ -19,7 +19,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
         /// </summary>
         /// <param name="objectArgs">The notification parameters.</param>
         public UsEspInstallViewModel(object[] objectArgs)
-            : base(objectArgs, skipBackState: SkipBackState.Skip, exitButtonState: ExitButtonState.Skip)
+            : base(objectArgs, skipOnBack: SkipBackState.Skip, exitButtonState: ExitButtonState.Visible)
         {
             var appUseCase = this.ExtractAppUseCase<IUSetupMyPreparationUseCase>();
 

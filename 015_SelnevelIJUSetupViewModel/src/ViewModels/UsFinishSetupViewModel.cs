@@ -28,7 +28,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
         /// Initializes a new instance of the <see cref="UsFinishSetupViewModel"/> class.
         /// </summary>
         /// <param name="objectArgs">navigation value</param>
-        public UsFinishSetupViewModel(object[] objectArgs) : base(objectArgs, SkipBackState.SkipUnable, ExitButtonState.Active)
+        public UsFinishSetupViewModel(object[] objectArgs) : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
         {
             this.addonPreparationUseCase = this.ExtractAppUseCase<IUSetupAddonPreparationUseCase>();
             this.driverSetupUseCase = this.ExtractAppUseCase<IUSetupDriverSetupUseCase>();

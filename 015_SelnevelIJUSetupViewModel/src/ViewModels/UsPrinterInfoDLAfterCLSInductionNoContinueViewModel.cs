@@ -11,7 +11,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels {
 	/// </summary>
 	public class UsPrinterInfoDLAfterCLSInductionNoContinueViewModel : USetupViewModelBase<PrinterInfoDLAfterCLSInductionNoContinueViewModel> {
 		public UsPrinterInfoDLAfterCLSInductionNoContinueViewModel(object[] objectArgs)
-		:base(objectArgs, SkipBackState.ShowBackButton, ExitButtonState.Exit) {
+		:base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible) {
 
 			var msProcess = BaseMsViewModel.StartupProcess;
 			// Stores the result of each startup run, including retries, so the step after the

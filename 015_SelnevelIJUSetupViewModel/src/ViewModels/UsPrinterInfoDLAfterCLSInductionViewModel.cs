@@ -11,7 +11,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels {
 	/// </summary>
 	public class UsPrinterInfoDLAfterCLSInductionViewModel : USetupViewModelBase<PrinterInfoDLAfterCLSInductionViewModel> {
 		public UsPrinterInfoDLAfterCLSInductionViewModel(object[] objectArgs)
-		:base(objectArgs, SkipBackState.ShowBackButton, ExitButtonState.Exit) {
+		:base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible) {
 
 			var msProcess = BaseMsViewModel.StartupProcess;
 			// Each startup run, including retries, overwrites the result used after a retry. A

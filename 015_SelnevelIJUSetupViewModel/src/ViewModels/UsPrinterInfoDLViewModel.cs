@@ -19,7 +19,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
         /// </summary>
         /// <param name="objectArgs">objectArgs</param>
         public UsPrinterInfoDLViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Visible, ExitButtonState.Enable)
+            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
         {
             // The base screen's startup delegate is captured before StartupProcess is replaced
             // below, so the wrapper runs the base download instead of calling itself.

@@ -18,7 +18,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
         /// Initializes a new instance of the <see cref="UsQueueCreatingViewModel"/> class.
         /// </summary>
         /// <param name="objectArgs">navigation object args</param>
-        public UsQueueCreatingViewModel(object[] objectArgs) : base(objectArgs, SkipBackState.SkipAble, ExitButtonState.Active)
+        public UsQueueCreatingViewModel(object[] objectArgs) : base(objectArgs, SkipBackState.Skip, ExitButtonState.Visible)
         {
             // Interrupt and install-error popup commands match those of the driver-install page.
             this.InterruptSetupCommand = this.RegisterCommand(

@@ -25,7 +25,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
         /// 検索画面(CLS用共通画面)で使用するViewModelの基底クラスを初期化します
         /// </summary>
         /// <param name="objectArgs"> ViewModelインスタンス生成時に引数が渡される場合、第2引数以降に値を設定してください </param>
-        public UsSearchCLSBackgroundViewModelBase(params object[] objectArgs) : base(objectArgs, SkipBackState.Disabled)
+        public UsSearchCLSBackgroundViewModelBase(params object[] objectArgs) : base(objectArgs, SkipBackState.Normal)
         {
             this.UsConnectionUseCase = this.ExtractAppUseCase<IUSetupConnectionUseCase>();
             this.usMyPreparationUseCase = this.ExtractAppUseCase<IUSetupMyPreparationUseCase>();

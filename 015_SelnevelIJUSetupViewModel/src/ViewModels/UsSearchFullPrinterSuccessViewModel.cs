@@ -43,7 +43,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
         /// </summary>
         /// <param name="objectArgs">objectArgs</param>
         public UsSearchFullPrinterSuccessViewModel(object[] objectArgs)
-            : base(objectArgs, ExitButtonState.NotEnable)
+            : base(objectArgs, ExitButtonState.Disabled)
         {
             this.usConnectionUseCase = this.ExtractAppUseCase<IUSetupConnectionUseCase>();
             this.usMyPreparationUseCase = this.ExtractAppUseCase<IUSetupMyPreparationUseCase>();

@@ -33,7 +33,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
         /// </summary>
         /// <param name="objectArgs">array of useCase</param>
         public UsSearchFullPrinterViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Possible)
+            : base(objectArgs, SkipBackState.Skip)
         {
             usConnectionUseCase = ExtractAppUseCase<IUSetupConnectionUseCase>();
             usMyPreparationUseCase = ExtractAppUseCase<IUSetupMyPreparationUseCase>();
@@ -60,7 +60,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
             this.ShowUnSupportedEPSetupMessageBoxCommand = this.RegisterCommand(
                 () =>
                     {
-                        if (this.ShowMessageBox(USetupMessageBoxType.UnsupportedEPMaseterSetup) == MessageBoxReturnType.Ok)
+                        if (this.ShowMessageBox(USetupMessageBoxType.UnsupportedEPMaseterSetup) == MessageBoxReturnType.OK)
                         {
                             this.InnerSelectOKUnsupportedEPSetupCommand.Execute();
                         }

@@ -5,6 +5,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
     using System.Linq;
     using Selnevel.IJ.Common.Utility;
     using Selnevel.IJ.Common.Utility.ICrossModel;
+    using ICrossModel = Selnevel.IJ.Common.Utility.ICrossModel;
     using Selnevel.IJ.Common.ViewModel.Base;
     using Selnevel.IJ.Common.ViewModel.Properties;
     using Selnevel.IJ.MSetup.WPF.ViewModel.AppModelInterfaces;
@@ -52,7 +53,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
         /// ネットワークプリンター検索結果画面で使用するViewModelの基底クラスを初期化します
         /// </summary>
         /// <param name="objectArgs"> ViewModelインスタンス生成時に引数が渡される場合、第2引数以降に値を設定してください </param>
-        public UsSearchNetworkPrinterSuccessViewModelBase(params object[] objectArgs) : base(objectArgs, ExitButtonState.EnabledSupport)
+        public UsSearchNetworkPrinterSuccessViewModelBase(params object[] objectArgs) : base(objectArgs, ExitButtonState.Visible)
         {
             this.usConnectionUseCase = this.ExtractAppUseCase<IUSetupConnectionUseCase>();
             this.usMyPreparationUseCase = this.ExtractAppUseCase<IUSetupMyPreparationUseCase>();

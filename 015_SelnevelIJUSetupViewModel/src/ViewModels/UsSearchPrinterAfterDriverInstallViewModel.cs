@@ -10,8 +10,8 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
 	[ExcludeFromCodeCoverage]
 	public sealed class UsSearchPrinterAfterDriverInstallViewModel : USetupViewModelBase<SearchPrinterAfterDriverInstallViewModel>
 	{
-		public UsSearchPrinterAfterDriverInstallViewModel(object[] objectArgs) : base(objectArgs, SkipBackState.Show,
-			ExitButtonState.Show)
+		public UsSearchPrinterAfterDriverInstallViewModel(object[] objectArgs) : base(objectArgs, SkipBackState.Normal,
+			ExitButtonState.Visible)
 		{
 			InterruptSetupCommand = RegisterCommand(() => { InterruptSetup(); }, "InterruptSetupCommand");
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
 using Selnevel.IJ.Common.Utility;
-using Selnevel.IJ.Common.Utility.ContainerUtility;
 using Selnevel.IJ.Common.ViewModel.Base;
 using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels;
@@ -154,7 +153,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
         /// </summary>
         /// <param name="objectArgs">array of useCase</param>
         public UsSearchPrinterWithIPAddressViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Possible)
+            : base(objectArgs, SkipBackState.Skip)
         {
             // Both use cases come from the constructor arguments; navigation below depends on the
             // target printer in the connection use case.

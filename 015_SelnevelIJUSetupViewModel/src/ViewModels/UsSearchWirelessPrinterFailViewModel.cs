@@ -14,7 +14,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
         /// </summary>
         /// <param name="objectArgs">array of useCase</param>
         public UsSearchWirelessPrinterFailViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.NotNecessary, ExitButtonState.InterruptSetUp)
+            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
         {
             // Registered as an Other command so the view can stop setup from this failure screen,
             // matching the interrupt setup exit button state.

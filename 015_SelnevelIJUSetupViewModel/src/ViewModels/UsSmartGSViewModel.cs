@@ -30,7 +30,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
         /// Initializes a new instance of the <see cref="UsSmartGSViewModel"/> class.
         /// </summary>
         /// <param name="objectArgs">navigation parameter</param>
-        public UsSmartGSViewModel(object[] objectArgs) : base(objectArgs, SkipBackState.SkipAble, ExitButtonState.Long)
+        public UsSmartGSViewModel(object[] objectArgs) : base(objectArgs, SkipBackState.Skip, ExitButtonState.Visible)
         {
             // Both use cases are resolved before StartupProcess is set, because the closure reads
             // them.

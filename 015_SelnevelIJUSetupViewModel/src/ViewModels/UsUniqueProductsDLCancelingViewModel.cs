@@ -15,7 +15,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
         /// Initializes a new instance of the <see cref="UsUniqueProductsDLCancelingViewModel"/> class.
         /// </summary>
         /// <param name="objectArgs">object parameter</param>
-        public UsUniqueProductsDLCancelingViewModel(object[] objectArgs) : base(objectArgs, SkipBackState.SkipAble,  ExitButtonState.Active)
+        public UsUniqueProductsDLCancelingViewModel(object[] objectArgs) : base(objectArgs, SkipBackState.Skip,  ExitButtonState.Visible)
         {
             // Shows the popup telling the user the unique-products download was cancelled.
             this.ShowCanceledPopupCommand = this.RegisterCommand(() =>

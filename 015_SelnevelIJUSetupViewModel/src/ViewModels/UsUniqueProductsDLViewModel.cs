@@ -10,7 +10,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
     public class UsUniqueProductsDLViewModel : USetupViewModelBase<MSetup.WPF.ViewModel.ViewModels.UniqueProductsDLViewModel>
     {
         public UsUniqueProductsDLViewModel(object[] objectArgs) :
-            base(objectArgs, SkipBackState.Enable, ExitButtonState.Visible)
+            base(objectArgs, SkipBackState.Skip, ExitButtonState.Visible)
         {
             // The base startup process is captured before StartupProcess is replaced below; since
             // StartupProcess forwards to the wrapped view model, reading it after the assignment

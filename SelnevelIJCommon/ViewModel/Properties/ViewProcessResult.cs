@@ -2,7 +2,8 @@ namespace Selnevel.IJ.Common.ViewModel.Properties
 {
     /// <summary>
     /// Results that view model processes return and the activity history records for the route
-    /// navigators. The framework carries these values and reads none of them.
+    /// navigators. The framework carries these values and reads none of them. The files name
+    /// success, failure and cancel under several names; each synonym is the same value.
     /// </summary>
     public enum ViewProcessResult
     {
@@ -10,18 +11,18 @@ namespace Selnevel.IJ.Common.ViewModel.Properties
         Success,
         Failure,
         Cancel,
-        Normal,
-        Abnormal,
-        Passed,
-        Failed,
         FailOthers,
-        Error,
-        Cancelled,
         CancelProcessCompleted,
         AutoGoNext,
         NegativeEnd,
         NO_OP,
         RetryOrNoOp,
         RetryRemoteUI,
+        Normal = Success,
+        Passed = Success,
+        Abnormal = Failure,
+        Failed = Failure,
+        Error = Failure,
+        Cancelled = Cancel,
     }
 }

@@ -54,6 +54,8 @@ namespace Selnevel.IJ.MSetup.WPF.AppModel.MSetupObjects
 
         public string Last5ofSerial => this.Detections.Select(p => p.Last5ofSerial).FirstOrDefault(s => !string.IsNullOrEmpty(s)) ?? string.Empty;
 
+        public string SerialNumberForView => string.IsNullOrEmpty(this.SerialNumber) ? this.Last5ofSerial : this.SerialNumber;
+
         public string Pdr
         {
             get => this.First.Pdr;

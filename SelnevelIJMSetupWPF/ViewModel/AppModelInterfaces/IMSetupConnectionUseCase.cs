@@ -81,7 +81,7 @@ namespace Selnevel.IJ.MSetup.WPF.ViewModel.AppModelInterfaces
 
         ViewProcessResult SearchAllPrintersAndAps(CancellationTokenSource cancelToken);
 
-        ViewProcessResult SearchClsPrintersAndAps(CancellationTokenSource cancelToken);
+        ViewProcessResult SearchClsPrintersAndAps(CancellationTokenSource cancelToken = null);
 
         ViewProcessResult SearchSelectedSsid(IMSetupAccessPoint msetupAp);
 

@@ -13,6 +13,11 @@ namespace Selnevel.IJ.MSetup.WPF.ViewModel.AppModelInterfaces
         string DeviceID { get; }
 
         /// <summary>
+        /// The serial number shown on the screens: the full one when a detection knows it, else its last five digits.
+        /// </summary>
+        string SerialNumberForView { get; }
+
+        /// <summary>
         /// Detected in cableless setup mode.
         /// </summary>
         bool IsDetectedAsClsPrinter { get; }
