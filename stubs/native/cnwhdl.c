@@ -9,6 +9,7 @@
 #define _GNU_SOURCE
 #include "stubutil.h"
 
+#include <errno.h>
 #include <netdb.h>
 #include <sys/socket.h>
 #include <sys/time.h>
@@ -73,6 +74,23 @@ static void base64(const char *in, char *out)
 }
 
 /* Ends the download: reports the end state and returns the result. */
+/* Mono's runtime signals interrupt blocking calls: an interrupted call is taken up again. */
+static ssize_t recv_retry(int sock, void *buf, size_t len)
+{
+    ssize_t n;
+    do n = recv(sock, buf, len, 0); while (n < 0 && errno == EINTR);
+    return n;
+}
+
+static int connect_retry(int sock, struct addrinfo *addr)
+{
+    int r = connect(sock, addr->ai_addr, addr->ai_addrlen);
+    while (r != 0 && (errno == EINTR || errno == EALREADY)) {
+        r = connect(sock, addr->ai_addr, addr->ai_addrlen);
+    }
+    return r != 0 && errno == EISCONN ? 0 : r;
+}
+
 static int finish(dlstate_t *st, dl_cb cb, void *arg, int state, int result, int sock, FILE *f)
 {
     if (sock >= 0) close(sock);
@@ -109,7 +127,7 @@ int CNWHDL_StartDownload(void *instance, const uint16_t *userAgent, const uint16
     if (getaddrinfo(host[0] == '[' ? strtok(host + 1, "]") : host, port, &hints, &addr) != 0) return finish(&st, cb, arg, ST_FAILED, DL_CONNECT, -1, NULL);
     sock = socket(addr->ai_family, SOCK_STREAM, 0);
     setsockopt(sock, SOL_SOCKET, SO_RCVTIMEO, &tv, sizeof tv);
-    if (sock < 0 || connect(sock, addr->ai_addr, addr->ai_addrlen) != 0) {
+    if (sock < 0 || connect_retry(sock, addr) != 0) {
         freeaddrinfo(addr);
         return finish(&st, cb, arg, ST_FAILED, DL_CONNECT, sock, NULL);
     }
@@ -130,7 +148,7 @@ int CNWHDL_StartDownload(void *instance, const uint16_t *userAgent, const uint16
     for (;;) {
         ssize_t n;
         char *end;
-        if (have >= sizeof head - 1 || (n = recv(sock, head + have, sizeof head - 1 - have, 0)) <= 0) return finish(&st, cb, arg, ST_FAILED, DL_CONNECT, sock, NULL);
+        if (have >= sizeof head - 1 || (n = recv_retry(sock, head + have, sizeof head - 1 - have)) <= 0) return finish(&st, cb, arg, ST_FAILED, DL_CONNECT, sock, NULL);
         have += (size_t)n;
         head[have] = '\0';
         if ((end = strstr(head, "\r\n\r\n")) != NULL) {
@@ -152,7 +170,7 @@ int CNWHDL_StartDownload(void *instance, const uint16_t *userAgent, const uint16
         ssize_t n;
         if (cb) cb(arg, &st);
         if (d->cancel) { finish(&st, cb, arg, ST_CANCELLED, DL_CANCELLED, sock, f); remove(out); return DL_CANCELLED; }
-        if ((n = recv(sock, chunk, sizeof chunk, 0)) < 0) return finish(&st, cb, arg, ST_FAILED, DL_CONNECT, sock, f);
+        if ((n = recv_retry(sock, chunk, sizeof chunk)) < 0) return finish(&st, cb, arg, ST_FAILED, DL_CONNECT, sock, f);
         if (n == 0) break;
         if (fwrite(chunk, 1, (size_t)n, f) != (size_t)n) return finish(&st, cb, arg, ST_FAILED, DL_FILE, sock, f);
         st.current += (uint64_t)n;
