@@ -18,10 +18,13 @@ namespace Selnevel.Tests.Services
         {
         }
 
-        /// <summary>Sets the core constants and dictionaries, empties the shared storages and builds a factory.</summary>
-        public static AppUseCaseFactory CreateFactory()
+        /// <summary>
+        /// Sets the core constants (the user an administrator or not) and dictionaries, empties the shared storages
+        /// and builds a factory.
+        /// </summary>
+        public static AppUseCaseFactory CreateFactory(bool isAdminAuth = false)
         {
-            CoreConstants.Constants = new ServicesWiring();
+            CoreConstants.Constants = new ServicesWiring { IsAdminAuth = isAdminAuth };
             CoreDictionaries.Dictionaries = new AppDictionaries();
             StorageFactory.Cleanup();
             return new AppUseCaseFactory(new Dictionary<Type, Type>(), AppDictionaries.UseCaseServiceTypeDictionary,
@@ -42,7 +45,7 @@ namespace Selnevel.Tests.Services
 
         public int TimeoutForQueryDeviceList => 1000;
 
-        public bool IsAdminAuth => false;
+        public bool IsAdminAuth { get; private set; }
 
         public List<string> ClsSsid { get; } = new List<string> { "Selnevel_ij_setup_" };
 
