@@ -47,7 +47,7 @@ namespace Selnevel.Tests.Services
 
         public bool IsAdminAuth { get; private set; }
 
-        public List<string> ClsSsid { get; } = new List<string> { "Selnevel_ij_setup_" };
+        public List<string> ClsSsid { get; } = new List<string> { "Selnevel_ij_" };
 
         public List<string> CidEnd { get; } = new List<string> { "IJP" };
 

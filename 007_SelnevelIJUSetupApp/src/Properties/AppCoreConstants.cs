@@ -36,7 +36,7 @@ namespace Selnevel.IJ.USetup.App.Properties
         public bool IsAdminAuth => this.appSettings.USetupLoginUserAccount == USetupAccountType.Administrator;
 
         /// <summary>SSID prefix of a printer in cableless setup mode.</summary>
-        public List<string> ClsSsid { get; } = new List<string> { "Selnevel_ij_setup_" };
+        public List<string> ClsSsid { get; } = new List<string> { "Selnevel_ij_" };
 
         /// <summary>CID endings of the supported USB printers (inkjet; business inkjet when the EP setup runs).</summary>
         public List<string> CidEnd => AppSettings.CLSPrinterType == PrinterType.EP ? new List<string> { "IJP", "OIP" } : new List<string> { "IJP" };
