@@ -44,7 +44,8 @@ namespace Selnevel.IJ.USetup.App.Properties
         /// <summary>Device types of the network printers the LAN search reports (4 inkjet, 3 business inkjet).</summary>
         public List<int> InfraDeviceType { get; } = new List<int> { 4, 3 };
 
-        public string EPMasterSetupAppIDForOtherLayer => this.appConstants.EPMasterSetupAppID;
+        /// <summary>App ID of EP master setup in the catalogue (its app XML: CoreConstants.EPMasterSetupAppXMLURL).</summary>
+        public string EPMasterSetupAppIDForOtherLayer { get; } = "EPMS";
 
         /// <summary>EP master setup is started in its normal mode, with the user's account and the integration folder.</summary>
         public string EPMFirstExeParam => AppConstants.EXEMODE_NORMAL;
