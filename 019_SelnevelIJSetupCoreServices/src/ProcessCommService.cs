@@ -44,6 +44,13 @@ namespace Selnevel.IJ.Setup.Core.Services
         /// <returns>Server created or not.</returns>
         public bool CloseAndCreateServer()
         {
+            // The same pipe waits for the next request where it can, so a request that comes while the
+            // connection ends is not turned away.
+            if (this.serverHandler?.Reconnect() == true)
+            {
+                return true;
+            }
+
             (this.serverHandler as System.IDisposable)?.Dispose();
             // A new handler replaces the disposed one, and the pipe is created again under the
             // same name.

@@ -9,6 +9,7 @@
 #define _GNU_SOURCE
 #include "stubutil.h"
 
+#include <errno.h>
 #include <netdb.h>
 #include <sys/socket.h>
 #include <sys/time.h>
@@ -25,6 +26,28 @@ typedef struct {
 } dlstate_t; /* TagDownloadStateInfo */
 
 typedef void (*dl_cb)(void *arg, dlstate_t *state);
+
+/* Socket calls taken up again when a signal breaks them off (Mono's runtime signals its threads). */
+static int connect_retry(int sock, const struct sockaddr *addr, socklen_t len)
+{
+    int r;
+    while ((r = connect(sock, addr, len)) != 0 && (errno == EINTR || errno == EALREADY)) usleep(1000);
+    return r == 0 || errno == EISCONN ? 0 : -1;
+}
+
+static ssize_t send_retry(int sock, const void *buf, size_t len)
+{
+    ssize_t n;
+    do n = send(sock, buf, len, 0); while (n < 0 && errno == EINTR);
+    return n;
+}
+
+static ssize_t recv_retry(int sock, void *buf, size_t len)
+{
+    ssize_t n;
+    do n = recv(sock, buf, len, 0); while (n < 0 && errno == EINTR);
+    return n;
+}
 
 typedef struct {
     volatile int cancel;
@@ -109,7 +132,7 @@ int CNWHDL_StartDownload(void *instance, const uint16_t *userAgent, const uint16
     if (getaddrinfo(host[0] == '[' ? strtok(host + 1, "]") : host, port, &hints, &addr) != 0) return finish(&st, cb, arg, ST_FAILED, DL_CONNECT, -1, NULL);
     sock = socket(addr->ai_family, SOCK_STREAM, 0);
     setsockopt(sock, SOL_SOCKET, SO_RCVTIMEO, &tv, sizeof tv);
-    if (sock < 0 || connect(sock, addr->ai_addr, addr->ai_addrlen) != 0) {
+    if (sock < 0 || connect_retry(sock, addr->ai_addr, addr->ai_addrlen) != 0) {
         freeaddrinfo(addr);
         return finish(&st, cb, arg, ST_FAILED, DL_CONNECT, sock, NULL);
     }
@@ -123,14 +146,14 @@ int CNWHDL_StartDownload(void *instance, const uint16_t *userAgent, const uint16
         sb_add(&req, "Authorization: Basic %s\r\n", b64);
     }
     sb_add(&req, "\r\n");
-    if (send(sock, req.s, req.n, 0) != (ssize_t)req.n) { free(req.s); return finish(&st, cb, arg, ST_FAILED, DL_CONNECT, sock, NULL); }
+    if (send_retry(sock, req.s, req.n) != (ssize_t)req.n) { free(req.s); return finish(&st, cb, arg, ST_FAILED, DL_CONNECT, sock, NULL); }
     free(req.s);
 
     /* Status line and headers. */
     for (;;) {
         ssize_t n;
         char *end;
-        if (have >= sizeof head - 1 || (n = recv(sock, head + have, sizeof head - 1 - have, 0)) <= 0) return finish(&st, cb, arg, ST_FAILED, DL_CONNECT, sock, NULL);
+        if (have >= sizeof head - 1 || (n = recv_retry(sock, head + have, sizeof head - 1 - have)) <= 0) return finish(&st, cb, arg, ST_FAILED, DL_CONNECT, sock, NULL);
         have += (size_t)n;
         head[have] = '\0';
         if ((end = strstr(head, "\r\n\r\n")) != NULL) {
@@ -152,7 +175,7 @@ int CNWHDL_StartDownload(void *instance, const uint16_t *userAgent, const uint16
         ssize_t n;
         if (cb) cb(arg, &st);
         if (d->cancel) { finish(&st, cb, arg, ST_CANCELLED, DL_CANCELLED, sock, f); remove(out); return DL_CANCELLED; }
-        if ((n = recv(sock, chunk, sizeof chunk, 0)) < 0) return finish(&st, cb, arg, ST_FAILED, DL_CONNECT, sock, f);
+        if ((n = recv_retry(sock, chunk, sizeof chunk)) < 0) return finish(&st, cb, arg, ST_FAILED, DL_CONNECT, sock, f);
         if (n == 0) break;
         if (fwrite(chunk, 1, (size_t)n, f) != (size_t)n) return finish(&st, cb, arg, ST_FAILED, DL_FILE, sock, f);
         st.current += (uint64_t)n;

@@ -49,6 +49,26 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers {
             return true;
         }
 
+        /// <summary>
+        /// Ends the present connection and waits for the next client on the same pipe, which stays open
+        /// meanwhile (under Mono a pipe made anew turns away a client that came while the old one closed).
+        /// </summary>
+        public bool Reconnect() {
+            if (!(Stream is NamedPipeServerStream server))
+                return false;
+            try {
+                if (server.IsConnected)
+                    server.Disconnect();
+                ConnectTask = server.WaitForConnectionAsync();
+            }
+            catch (System.Exception e) {
+                CrossModelHandler.TraceLog(e.Message);
+                return false;
+            }
+
+            return true;
+        }
+
         public bool IsCommEndRequest(IReadOnlyDictionary<string, object> request) {
             return request != null && request.ContainsKey(CoreConstants.ProcessCommEnd);
         }

@@ -32,6 +32,11 @@ namespace Selnevel.IJ.Setup.Core.ICoreHandlers
         /// Whether the request asks the server to end.
         /// </summary>
         bool IsCommEndRequest(IReadOnlyDictionary<string, object> request);
+
+        /// <summary>
+        /// Ends the present connection and waits for the next client on the same pipe.
+        /// </summary>
+        bool Reconnect();
     }
 
     /// <summary>
