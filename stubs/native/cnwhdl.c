@@ -27,6 +27,28 @@ typedef struct {
 
 typedef void (*dl_cb)(void *arg, dlstate_t *state);
 
+/* Socket calls taken up again when a signal breaks them off (Mono's runtime signals its threads). */
+static int connect_retry(int sock, const struct sockaddr *addr, socklen_t len)
+{
+    int r;
+    while ((r = connect(sock, addr, len)) != 0 && (errno == EINTR || errno == EALREADY)) usleep(1000);
+    return r == 0 || errno == EISCONN ? 0 : -1;
+}
+
+static ssize_t send_retry(int sock, const void *buf, size_t len)
+{
+    ssize_t n;
+    do n = send(sock, buf, len, 0); while (n < 0 && errno == EINTR);
+    return n;
+}
+
+static ssize_t recv_retry(int sock, void *buf, size_t len)
+{
+    ssize_t n;
+    do n = recv(sock, buf, len, 0); while (n < 0 && errno == EINTR);
+    return n;
+}
+
 typedef struct {
     volatile int cancel;
     char user[256], password[256];
@@ -74,23 +96,6 @@ static void base64(const char *in, char *out)
 }
 
 /* Ends the download: reports the end state and returns the result. */
-/* Mono's runtime signals interrupt blocking calls: an interrupted call is taken up again. */
-static ssize_t recv_retry(int sock, void *buf, size_t len)
-{
-    ssize_t n;
-    do n = recv(sock, buf, len, 0); while (n < 0 && errno == EINTR);
-    return n;
-}
-
-static int connect_retry(int sock, struct addrinfo *addr)
-{
-    int r = connect(sock, addr->ai_addr, addr->ai_addrlen);
-    while (r != 0 && (errno == EINTR || errno == EALREADY)) {
-        r = connect(sock, addr->ai_addr, addr->ai_addrlen);
-    }
-    return r != 0 && errno == EISCONN ? 0 : r;
-}
-
 static int finish(dlstate_t *st, dl_cb cb, void *arg, int state, int result, int sock, FILE *f)
 {
     if (sock >= 0) close(sock);
@@ -127,7 +132,7 @@ int CNWHDL_StartDownload(void *instance, const uint16_t *userAgent, const uint16
     if (getaddrinfo(host[0] == '[' ? strtok(host + 1, "]") : host, port, &hints, &addr) != 0) return finish(&st, cb, arg, ST_FAILED, DL_CONNECT, -1, NULL);
     sock = socket(addr->ai_family, SOCK_STREAM, 0);
     setsockopt(sock, SOL_SOCKET, SO_RCVTIMEO, &tv, sizeof tv);
-    if (sock < 0 || connect_retry(sock, addr) != 0) {
+    if (sock < 0 || connect_retry(sock, addr->ai_addr, addr->ai_addrlen) != 0) {
         freeaddrinfo(addr);
         return finish(&st, cb, arg, ST_FAILED, DL_CONNECT, sock, NULL);
     }
@@ -141,7 +146,7 @@ int CNWHDL_StartDownload(void *instance, const uint16_t *userAgent, const uint16
         sb_add(&req, "Authorization: Basic %s\r\n", b64);
     }
     sb_add(&req, "\r\n");
-    if (send(sock, req.s, req.n, 0) != (ssize_t)req.n) { free(req.s); return finish(&st, cb, arg, ST_FAILED, DL_CONNECT, sock, NULL); }
+    if (send_retry(sock, req.s, req.n) != (ssize_t)req.n) { free(req.s); return finish(&st, cb, arg, ST_FAILED, DL_CONNECT, sock, NULL); }
     free(req.s);
 
     /* Status line and headers. */
