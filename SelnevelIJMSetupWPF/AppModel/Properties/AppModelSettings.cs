@@ -16,6 +16,11 @@ namespace Selnevel.IJ.MSetup.WPF.AppModel.Properties
         /// Milliseconds the close waits for analytics still being sent.
         /// </summary>
         UInt32 AppAnalyzeSendTimeout { get; }
+
+        /// <summary>
+        /// The handle of the wizard's window, set once the window has one.
+        /// </summary>
+        IntPtr ApplicationWindowHandle { get; set; }
     }
 
     /// <summary>

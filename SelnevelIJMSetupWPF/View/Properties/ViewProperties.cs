@@ -1,4 +1,8 @@
+using System;
+using System.Collections.Generic;
+using Selnevel.IJ.Common.View.MessageBox;
 using Selnevel.IJ.MSetup.WPF.App.Properties;
+using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
 
 namespace Selnevel.IJ.MSetup.WPF.View.Properties
 {
@@ -14,6 +18,15 @@ namespace Selnevel.IJ.MSetup.WPF.View.Properties
     /// </summary>
     public interface IViewDictionaries
     {
+        /// <summary>
+        /// Popup type to the type of its view.
+        /// </summary>
+        IReadOnlyDictionary<PopupType, Type> PopupTypeDictionary { get; }
+
+        /// <summary>
+        /// Message box type to its texts, buttons and image.
+        /// </summary>
+        IReadOnlyDictionary<MessageBoxType, IMessageBoxInfo> MessageBoxTypeInfoDictonary { get; }
     }
 
     /// <summary>
@@ -33,10 +46,12 @@ namespace Selnevel.IJ.MSetup.WPF.View.Properties
     }
 
     /// <summary>
-    /// Holds the tables of the view layer, assigned once at startup.
+    /// Holds the tables of the view layer, assigned once at startup; each table is null until then.
     /// </summary>
     public static class ViewDictionaries
     {
         public static IViewDictionaries Dictionaries { get; set; }
+
+        internal static IReadOnlyDictionary<MessageBoxType, IMessageBoxInfo> MessageBoxTypeInfoDictonary => Dictionaries?.MessageBoxTypeInfoDictonary;
     }
 }

@@ -1,0 +1,24 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Selnevel.IJ.MSetup.WPF.View.PopupViews
+{
+    /// <summary>
+    /// Interaction logic for InputPasswordPopupView.xaml
+    /// </summary>
+    public partial class InputPasswordPopupView : UserControl
+    {
+        public InputPasswordPopupView()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// A password box cannot be bound: what is typed goes to the view model's ApPassword by name.
+        /// </summary>
+        private void PasswordBox_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            DataContext?.GetType().GetProperty("ApPassword")?.SetValue(DataContext, passwordBox.Password);
+        }
+    }
+}
