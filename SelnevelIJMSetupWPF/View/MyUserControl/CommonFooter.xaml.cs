@@ -5,11 +5,12 @@ using System.Windows.Input;
 namespace Selnevel.IJ.MSetup.WPF.View.MyUserControl
 {
     /// <summary>
-    /// The footer of a screen: the main button (right) and a sub button (left, hidden without a text).
+    /// The footer of a screen: the main button (right) and a sub button (left); a button without a text is hidden.
     /// </summary>
     public partial class CommonFooter : UserControl
     {
-        public static readonly DependencyProperty MainButtonTextProperty = DependencyProperty.Register(nameof(MainButtonText), typeof(string), typeof(CommonFooter));
+        public static readonly DependencyProperty MainButtonTextProperty = DependencyProperty.Register(nameof(MainButtonText), typeof(string), typeof(CommonFooter),
+            new PropertyMetadata(null, (obj, e) => ((CommonFooter)obj).mainButton.Visibility = e.NewValue == null ? Visibility.Collapsed : Visibility.Visible));
 
         public static readonly DependencyProperty MainButtonCommandProperty = DependencyProperty.Register(nameof(MainButtonCommand), typeof(ICommand), typeof(CommonFooter));
 
@@ -18,11 +19,15 @@ namespace Selnevel.IJ.MSetup.WPF.View.MyUserControl
 
         public static readonly DependencyProperty SubButtonCommandProperty = DependencyProperty.Register(nameof(SubButtonCommand), typeof(ICommand), typeof(CommonFooter));
 
+        public static readonly DependencyProperty IsMainButtonEnableProperty = DependencyProperty.Register(nameof(IsMainButtonEnable), typeof(bool), typeof(CommonFooter),
+            new PropertyMetadata(true, (obj, e) => ((CommonFooter)obj).mainButton.IsEnabled = (bool)e.NewValue));
+
         private bool isDefaultFocusOnMain = true;
 
         public CommonFooter()
         {
             InitializeComponent();
+            mainButton.Visibility = Visibility.Collapsed;
             subButton.Visibility = Visibility.Collapsed;
             Loaded += (sender, e) =>
             {
@@ -62,8 +67,8 @@ namespace Selnevel.IJ.MSetup.WPF.View.MyUserControl
         /// </summary>
         public bool IsMainButtonEnable
         {
-            get => mainButton.IsEnabled;
-            set => mainButton.IsEnabled = value;
+            get => (bool)GetValue(IsMainButtonEnableProperty);
+            set => SetValue(IsMainButtonEnableProperty, value);
         }
 
         /// <summary>
