@@ -1,6 +1,6 @@
 using Selnevel.IJ.Common.AppModel.Base;
 using Selnevel.IJ.Common.ViewModel.FactoryInterfaces;
-using Selnevel.IJ.USetup.View;
+using Selnevel.IJ.USetup.View.Windows;
 
 namespace Selnevel.IJ.USetup.App.Launch
 {
