@@ -5,9 +5,9 @@ using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "1-5-3", wrapped by UsCheckLocationServiceViewModel.
+    /// The view model of screen "1-5-3", wrapped by UsCheckLocationServiceViewModel, which gives the check of the
+    /// location service and goes on by itself; this one lends it the framework's commands.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
     public class CheckLocationServiceViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
     {
         public CheckLocationServiceViewModel(object[] objectArgs)

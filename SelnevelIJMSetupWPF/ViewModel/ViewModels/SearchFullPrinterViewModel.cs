@@ -1,4 +1,4 @@
-using System;
+using System.Linq;
 using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Common.Utility.ICrossModel;
 using Selnevel.IJ.Common.ViewModel.Base;
@@ -8,41 +8,97 @@ using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "2-2-1", wrapped by UsSearchFullPrinterViewModel.
+    /// The view model of screen "2-2-1", wrapped by UsSearchFullPrinterViewModel: searches every printer (LAN, USB,
+    /// cableless) and access point. The startup gives [search result, whether a supported printer was found]. A
+    /// single printer in cableless setup mode is offered in the confirm popup: Connect sets it up cableless, the
+    /// other button goes on without.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
-    public class SearchFullPrinterViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
+    public class SearchFullPrinterViewModel : ShowUnsupportMessageBoxViewModelBase
     {
+        private string targetClsPrinterName;
+
+        private string targetClsSerialNum;
+
+        private string targetSsidName;
+
         public SearchFullPrinterViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+            : base(objectArgs)
         {
+            this.StartupProcess = () =>
+            {
+                var result = this.ConnectionUseCase.SearchAllPrintersAndAps(this.OnStartupCancelToken);
+                return new object[] { result, this.ConnectionUseCase.DetectedAllPrinters.Any(p => !p.IsUnsupported) };
+            };
+
+            // The printer found in cableless setup mode becomes the target and is shown in the popup.
+            this.ShowCofirmPopupCommand = this.RegisterCommand(
+                () =>
+                {
+                    var printer = this.ConnectionUseCase.DetectedAllPrinters.First(p => p.IsDetectedAsClsPrinter && !p.IsUnsupported);
+                    this.ConnectionUseCase.TargetPrinter = printer;
+                    this.DetectedClsDevID.UpdateByValue(printer.DeviceID);
+                    this.TargetClsPrinterName = printer.DeviceID;
+                    this.TargetClsSerialNum = printer.SerialNumberForView;
+                    this.TargetSsidName = this.ConnectionUseCase.CountConnectedWifiNic != 1 ? ViewModelConstants.NoItemString : this.ConnectionUseCase.ApConnectedBeforeCls?.Ssid ?? ViewModelConstants.NoItemString;
+                    this.ShowPopupDialog(PopupType.CLSConfirmConnectPopup);
+                },
+                nameof(this.ShowCofirmPopupCommand),
+                ViewCommandType.ShowPopup);
+
+            this.ConnectCommand = this.RegisterCommand(
+                () =>
+                {
+                    this.ConnectionUseCase.SelectedIF = ConnectAllIF.BasicWifi;
+                    this.GoToNext();
+                },
+                nameof(this.ConnectCommand),
+                ViewCommandType.ParameterLess);
+
+            this.OtherConnectIFInPopupCommand = this.RegisterCommand(this.GoToNext, nameof(this.OtherConnectIFInPopupCommand), ViewCommandType.ParameterLess);
+
+            this.OpenWebManualInPopupCommand = this.RegisterCommand(
+                () => this.ConnectionUseCase.OpenWebViaBrowser(WebManualType.NewWiFi, true),
+                nameof(this.OpenWebManualInPopupCommand),
+                ViewCommandType.OpenBrowser);
         }
 
-        public UsageInfo UnSupportDeviceIDList { get; set; }
+        /// <summary>
+        /// The model of the printer found in cableless setup mode.
+        /// </summary>
+        public IUsageInfo DetectedClsDevID { get; set; } = new UsageInfo(nameof(DetectedClsDevID));
 
-        public bool IsMessageboxShow { get; set; }
+        public string TargetClsPrinterName
+        {
+            get => this.targetClsPrinterName;
+            set => this.SetProperty(ref this.targetClsPrinterName, value);
+        }
 
-        public CommandExecutor ShowMessageBoxCommand { get; set; }
+        public string TargetClsSerialNum
+        {
+            get => this.targetClsSerialNum;
+            set => this.SetProperty(ref this.targetClsSerialNum, value);
+        }
 
-        public IUsageInfo DetectedClsDevID { get; set; }
-
-        public string TargetClsPrinterName { get; set; }
-
-        public string TargetClsSerialNum { get; set; }
-
-        public string TargetSsidName { get; set; }
+        /// <summary>
+        /// The Wi-Fi network the PC is on, which the printer is to join.
+        /// </summary>
+        public string TargetSsidName
+        {
+            get => this.targetSsidName;
+            set => this.SetProperty(ref this.targetSsidName, value);
+        }
 
         public CommandExecutor OpenWebManualInPopupCommand { get; set; }
 
+        /// <summary>
+        /// Connect in the popup: the printer is set up cableless over Wi-Fi.
+        /// </summary>
         public CommandExecutor ConnectCommand { get; set; }
 
+        /// <summary>
+        /// The other button of the popup: on without cableless setup.
+        /// </summary>
         public CommandExecutor OtherConnectIFInPopupCommand { get; set; }
-
-        public Action SetAppAnalyzeEvent { get; set; }
-
-        public CommandExecutor InnerCommandForSelectCancel { get; set; }
-
-        public CommandExecutor InnerCommandForSelectOKUnsupportedDevice { get; set; }
 
         public CommandExecutor ShowCofirmPopupCommand { get; set; }
     }

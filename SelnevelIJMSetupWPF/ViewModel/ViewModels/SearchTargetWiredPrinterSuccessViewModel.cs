@@ -5,9 +5,8 @@ using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "2-3-12".
+    /// The view model of screen "2-3-12": the target printer was found again on the wired LAN; Next goes on.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
     public class SearchTargetWiredPrinterSuccessViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
     {
         public SearchTargetWiredPrinterSuccessViewModel(object[] objectArgs)

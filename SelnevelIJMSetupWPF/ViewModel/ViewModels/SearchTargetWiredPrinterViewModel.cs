@@ -1,18 +1,28 @@
+using System.Threading.Tasks;
 using Selnevel.IJ.Common.ViewModel.Base;
 using Selnevel.IJ.Common.ViewModel.Properties;
+using Selnevel.IJ.MSetup.WPF.ViewModel.AppModelInterfaces;
 using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
 
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "2-2-5".
+    /// The view model of screen "2-2-5": looks for the target printer on the wired LAN and goes on by itself; the
+    /// startup gives the search result.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
     public class SearchTargetWiredPrinterViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
     {
         public SearchTargetWiredPrinterViewModel(object[] objectArgs)
             : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
         {
+            var connectionUseCase = this.ExtractAppUseCase<IMSetupConnectionUseCase>();
+            this.StartupProcess = () => connectionUseCase.SearchTargetWiredLanPrinter();
+        }
+
+        public override async Task OnNavigatedAsync()
+        {
+            await base.OnNavigatedAsync().ConfigureAwait(false);
+            this.AutoNavigateCommand.Execute();
         }
     }
 }

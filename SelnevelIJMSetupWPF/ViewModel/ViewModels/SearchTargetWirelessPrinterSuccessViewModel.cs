@@ -5,9 +5,8 @@ using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "2-3-11".
+    /// The view model of screen "2-3-11": the target printer was found again on the network; Next goes on.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
     public class SearchTargetWirelessPrinterSuccessViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
     {
         public SearchTargetWirelessPrinterSuccessViewModel(object[] objectArgs)

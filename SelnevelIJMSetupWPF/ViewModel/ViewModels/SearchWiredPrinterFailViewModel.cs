@@ -1,24 +1,14 @@
-using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.ViewModel.Properties;
-using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
-
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "2-4-2", wrapped by UsSearchWiredPrinterFailViewModel.
+    /// The view model of screen "2-4-2", wrapped by UsSearchWiredPrinterFailViewModel: the printer was not found on
+    /// the wired LAN; as the Wi-Fi one (its route navigator leads to the wired LAN's manual).
     /// </summary>
-    // SHELL: its behaviour comes with its route.
-    public class SearchWiredPrinterFailViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
+    public class SearchWiredPrinterFailViewModel : SearchWirelessPrinterFailViewModel
     {
         public SearchWiredPrinterFailViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+            : base(objectArgs)
         {
         }
-
-        public CommandExecutor NextButtonCommand { get; set; }
-
-        public CommandExecutor OtherConnectIFCommand { get; set; }
-
-        public CommandExecutor ShowMessageBoxCommand { get; set; }
     }
 }

@@ -1,17 +1,13 @@
-using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.ViewModel.Properties;
-using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
-
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "2-5-11".
+    /// The view model of screen "2-5-11": the choice of Wi-Fi way when the key of the PC's Wi-Fi network is known;
+    /// as <see cref="SelectIFForWirelessViewModel"/>.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
-    public class SelectIFForWirelessDirectViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
+    public class SelectIFForWirelessDirectViewModel : SelectIFForWirelessViewModel
     {
         public SelectIFForWirelessDirectViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+            : base(objectArgs)
         {
         }
     }

@@ -1,0 +1,379 @@
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Selnevel.IJ.Common.ViewModel.Activity;
+using Selnevel.IJ.Common.ViewModel.Base;
+using Selnevel.IJ.Common.ViewModel.Properties;
+using Selnevel.IJ.MSetup.WPF.AppModel.Properties;
+using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
+using Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels;
+using Selnevel.IJ.USetup.App.Properties;
+using Selnevel.IJ.USetup.AppModel.USetupUseCases;
+using Selnevel.IJ.USetup.ViewModel.AppModelInterfaces;
+using Selnevel.IJ.USetup.ViewModel.Properties;
+using Selnevel.IJ.USetup.ViewModel.ViewModels;
+using Xunit;
+
+namespace Selnevel.Tests.Routes
+{
+    /// <summary>
+    /// The connection screens of the location check, power supply, network adapter, printer searches, their results
+    /// and failures, the choice of connection and the router check, walked as the window walks them.
+    /// </summary>
+    public class GroupAConnectionTests
+    {
+        /// <summary>This PC on the Wi-Fi network HomeAP, whose key is stored.</summary>
+        private const string Pc =
+            "[nic]\nindex=1\nname=wlan0\nmac=AABBCCDDEEFF\nip=127.0.0.5\nmask=255.0.0.0\ngateway=127.0.0.1\nwlan=1\nssid=HomeAP\nchannel=6\nauth=9\nenc=4\nsignal=80\n" +
+            "[ap]\nssid=HomeAP\nbssid=001122AABBCC\nchannel=6\nsignal=80\nsecurity=wpa\npassword=secret123\nauth=9\nenc=4\nfrequency=2437000\n" +
+            "[profile]\nname=HomeAP\nssid=HomeAP\nkey=secret123\nauth=9\nenc=4\nnic=1\n";
+
+        /// <summary>This PC on the wired LAN, its Wi-Fi adapter disabled in Windows.</summary>
+        private const string WiredPc =
+            "[nic]\nindex=1\nname=eth0\nmac=AABBCCDDEE00\nip=127.0.0.6\nmask=255.0.0.0\ngateway=127.0.0.1\n" +
+            "[nic]\nindex=2\nname=wlan0\nmac=AABBCCDDEEFF\nwlan=1\nenabled=0\n";
+
+        private const string WifiPrinter =
+            "[printer]\nname=Office\nmodel=Model 100\nip=127.0.0.2\nmac=001122334455\nserial=AB012345\nconnection=wireless\ndeviceid=MFG:Vendor;MDL:Model 100;\n";
+
+        /// <summary>A printer in cableless setup mode (not on the LAN): its access point names its model.</summary>
+        private const string ClsPrinter =
+            "[ap]\nssid=Selnevel_ij_setup_Model 500\nbssid=0011223344AA\nchannel=1\nsignal=60\nsecurity=none\nauth=4\nenc=0\nfrequency=2412000\n" +
+            "[printer]\nname=New\nmodel=Model 500\nmac=0011223344AA\nserial=CL054321\ndeviceid=MFG:Vendor;MDL:Model 500;\ncls.ssid=Selnevel_ij_setup_Model 500\n";
+
+        private static IUSetupConnectionUseCase Connection(RouteWalker walker) => walker.UseCase<IUSetupConnectionUseCase>(typeof(USetupConnectionUseCase));
+
+        /// <summary>Finds the Wi-Fi printer and makes it the target, as a search screen before would have.</summary>
+        private static void TargetWifiPrinter(RouteWalker walker)
+        {
+            var connection = Connection(walker);
+            connection.SearchWifiLanPrinters(new CancellationTokenSource());
+            connection.TargetPrinter = connection.DetectedAllPrinters.Single();
+        }
+
+        [Fact]
+        public async Task WirelessSetup_FromTheLocationCheckThroughTheFullSearch_ToThePrinterInformation()
+        {
+            using (var walker = new RouteWalker(Pc + WifiPrinter))
+            {
+                Assert.Equal("UsCheckPowerSupplyViewModel", await walker.WalkAsync("UsCheckLocationServiceViewModel"));
+                Assert.Equal(new object[] { false, false, false }, RouteNavigatorBase.LastProcess.ProcessResult);
+                Assert.Equal("UsSearchFullPrinterViewModel", await walker.WalkAsync("UsCheckPowerSupplyViewModel", "DefaultNextButtonCommand"));
+                Assert.Equal(WifiNicState.Connected, RouteNavigatorBase.LastProcess.ProcessResult);
+                Assert.Equal("UsSearchFullPrinterSuccessViewModel", await walker.WalkAsync("UsSearchFullPrinterViewModel"));
+                Assert.Equal(new object[] { ViewProcessResult.Success, true }, RouteNavigatorBase.LastProcess.ProcessResult);
+                Assert.Equal("UsPrinterInfoDLViewModel", await walker.WalkAsync("UsSearchFullPrinterSuccessViewModel", "NextButtonCommand"));
+                Assert.Equal("InnerGotoNextCommand", RouteNavigatorBase.LastCommand.CommandName);
+                Assert.Equal("AB012345", Connection(walker).TargetPrinter.SerialNumberForView);
+            }
+        }
+
+        [Theory]
+        [InlineData("1", true, null, "InductionLocationServiceWithoutDesktopBeforeAllSearchViewModel")]
+        [InlineData("1", true, true, "InductionLocationServiceBeforeAllSearchViewModel")]
+        [InlineData("0", false, null, "CheckCLSInductionViewModel")]
+        public async Task LocationCheck_LeadsToTheLocationSetting_OrToTheClsTargetsCheck(string locationDenied, bool admin, bool? helperAsAdmin, string expected)
+        {
+            using (var walker = new RouteWalker("[pc]\nlocationdenied=" + locationDenied + "\n", settings =>
+            {
+                settings.LoginUserAccount = admin ? AccountType.AdminUser : AccountType.StandardUser;
+                settings.CLSDeviceID = "Model 500";
+                settings.CLSLast5OfSerial = "54321";
+                AppSettings.CLSPrinterType = PrinterType.IJ;
+            }) { IsSetupHelperExecutedWithAdmAuth = helperAsAdmin })
+            {
+                Assert.Equal(expected, await walker.WalkAsync("UsCheckLocationServiceViewModel"));
+            }
+        }
+
+        [Theory]
+        [InlineData("", "UsCheckPowerSupplyViewModel")]
+        [InlineData("Model 500", "CheckCLSInductionViewModel")]
+        public async Task LocationSettingBeforeTheSearch_Next_LeadsOnByTheClsTarget(string clsDeviceId, string expected)
+        {
+            using (var walker = new RouteWalker(string.Empty, settings =>
+            {
+                settings.CLSDeviceID = clsDeviceId;
+                settings.CLSLast5OfSerial = "54321";
+                AppSettings.CLSPrinterType = PrinterType.IJ;
+            }))
+            {
+                var screen = await walker.ShowAsync<InductionLocationServiceBeforeAllSearchViewModel>("InductionLocationServiceBeforeAllSearchViewModel");
+                screen.DefaultNextButtonCommand.Execute();
+
+                Assert.Equal(expected, await walker.NextAsync("InductionLocationServiceBeforeAllSearchViewModel"));
+            }
+        }
+
+        [Fact]
+        public async Task PowerSupply_WithTheWifiAdapterDisabled_AsksToEnableIt_ThenSearches()
+        {
+            using (var walker = new RouteWalker(WiredPc))
+            {
+                Assert.Equal("WirelessNicEnableViewModel", await walker.WalkAsync("UsCheckPowerSupplyViewModel", "DefaultNextButtonCommand"));
+                Assert.Equal(WifiNicState.FixedModeSetupIntroduction3_2, RouteNavigatorBase.LastProcess.ProcessResult);
+                Assert.Equal("UsSearchFullPrinterViewModel", await walker.WalkAsync("WirelessNicEnableViewModel", "DefaultNextButtonCommand"));
+            }
+        }
+
+        [Fact]
+        public async Task FullSearch_FindingNoPrinter_LeadsToTheChoiceOfConnection()
+        {
+            using (var walker = new RouteWalker(Pc))
+            {
+                Assert.Equal("SelectIFForCommonProductsViewModel", await walker.WalkAsync("UsSearchFullPrinterViewModel"));
+                Assert.Equal(new object[] { ViewProcessResult.Failure, false }, RouteNavigatorBase.LastProcess.ProcessResult);
+            }
+        }
+
+        [Fact]
+        public async Task FullSearch_LeftAsItStarts_EndsItsStartupCancelled()
+        {
+            using (var walker = new RouteWalker(string.Empty))
+            {
+                var screen = walker.Factory.CreateViewModel("UsSearchFullPrinterViewModel");
+
+                // The screen is left as the search empties the list of printers, before it looks for any.
+                var connection = Connection(walker);
+                var collect = connection.ActionDetectedAllPrinters;
+                connection.ActionDetectedAllPrinters = (sender, e) =>
+                {
+                    screen.Dispose();
+                    collect(sender, e);
+                };
+                await screen.OnNavigatedAsync();
+
+                var startup = ActivityHistory.LastProcessListAsClone.Single(p => p.ProcessName == "StartupProcess");
+                Assert.Equal(ViewProcessResult.Cancel, ((object[])startup.ProcessResult)[0]);
+
+                // The searches the cancel left running (with no devices, at once done) end before the next test
+                // changes the device file their native stand-ins read.
+                await Task.Delay(1000);
+            }
+        }
+
+        [Theory]
+        [InlineData("ConnectCommand", "UsPrinterInfoDLAfterCLSInductionViewModel")]
+        [InlineData("OtherConnectIFInPopupCommand", "UsPrinterInfoDLAfterCLSInductionNoContinueViewModel")]
+        public async Task FullSearch_FindingOnePrinterInClsMode_OffersItInThePopup(string answer, string expected)
+        {
+            using (var walker = new RouteWalker(Pc + ClsPrinter))
+            {
+                // As the power supply screen before it, which looked at the PC's adapters.
+                Connection(walker).CheckNicState();
+                var screen = await walker.ShowAsync<UsSearchFullPrinterViewModel>("UsSearchFullPrinterViewModel");
+                Assert.Equal(PopupType.CLSConfirmConnectPopup, Assert.Single(walker.Shown));
+                Assert.Equal(("Model 500", "HomeAP"), (screen.TargetClsPrinterName, screen.TargetSsidName));
+                RouteWalker.Command(screen, answer).Execute();
+
+                Assert.Equal(expected, await walker.NextAsync("UsSearchFullPrinterViewModel"));
+                Assert.True(Connection(walker).TargetPrinter.IsDetectedAsClsPrinter);
+            }
+        }
+
+        [Theory]
+        [InlineData("UsSearchFullPrinterSuccessViewModel", "SelectIFForCommonProductsViewModel")]
+        [InlineData("UsSearchWirelessPrinterSuccessViewModel", "UsSearchWirelessPrinterFailViewModel")]
+        [InlineData("UsSearchWiredPrinterSuccessViewModel", "UsSearchWiredPrinterFailViewModel")]
+        public async Task SearchResults_OtherPrinter_LeadsOnAsTheListHadNoneOfTheUsers(string screen, string expected)
+        {
+            using (var walker = new RouteWalker(string.Empty))
+            {
+                Assert.Equal(expected, await walker.WalkAsync(screen, "OtherPrinterCommand"));
+            }
+        }
+
+        [Fact]
+        public async Task WifiSearch_FindsThePrinter_ChosenItGoesToTheConnectionCheck()
+        {
+            using (var walker = new RouteWalker(Pc + WifiPrinter))
+            {
+                Assert.Equal("UsSearchWirelessPrinterSuccessViewModel", await walker.WalkAsync("SearchWirelessPrinterViewModel"));
+                Assert.Equal("UsConnectionCheckForNWPrinterViewModel", await walker.WalkAsync("UsSearchWirelessPrinterSuccessViewModel", "NextButtonCommand"));
+                Assert.Equal("AB012345", Connection(walker).TargetPrinter.SerialNumberForView);
+            }
+        }
+
+        [Fact]
+        public async Task WiredSetup_FromTheChoiceToTheManual_AndBackToItWhenTheSearchFindsNothing()
+        {
+            using (var walker = new RouteWalker(WiredPc))
+            {
+                Assert.Equal("WebTRLWiredViewModel", await walker.WalkAsync("SelectIFForCommonProductsViewModel", "SelectWiredIfInnerCommand"));
+                Assert.Equal("UsSearchWiredPrinterFailViewModel", await walker.WalkAsync("SearchWiredPrinterViewModel"));
+                Assert.Equal("WebTRLWiredViewModel", await walker.WalkAsync("UsSearchWiredPrinterFailViewModel", "NextButtonCommand"));
+            }
+        }
+
+        [Fact]
+        public async Task TargetSearch_FindsTheTargetAgain_ThenGoesOnToThePrinterInformation()
+        {
+            using (var walker = new RouteWalker(Pc + WifiPrinter))
+            {
+                TargetWifiPrinter(walker);
+                Assert.Equal("SearchTargetWirelessPrinterSuccessViewModel", await walker.WalkAsync("SearchTargetWirelessPrinterViewModel"));
+                Assert.Equal("PrinterInfoDLAfterConnectViewModel", await walker.WalkAsync("SearchTargetWirelessPrinterSuccessViewModel", "DefaultNextButtonCommand"));
+            }
+        }
+
+        [Fact]
+        public async Task TargetSearchOnTheWiredLan_NotFindingTheWifiPrinter_Fails()
+        {
+            using (var walker = new RouteWalker(Pc + WifiPrinter))
+            {
+                TargetWifiPrinter(walker);
+                Assert.Equal("UsSearchWiredPrinterFailViewModel", await walker.WalkAsync("SearchTargetWiredPrinterViewModel"));
+                Assert.Equal(ViewProcessResult.Failure, RouteNavigatorBase.LastProcess.ProcessResult);
+            }
+        }
+
+        [Theory]
+        [InlineData("UsSearchWirelessPrinterFailViewModel", "DefaultNextButtonCommand", "WebTRLManualViewModel")]
+        [InlineData("UsSearchWiredPrinterFailViewModel", "OtherConnectIFCommand", "SelectIFForCommonProductsViewModel")]
+        public async Task SearchFailure_LeadsToTheNetworksManual_OrToTheChoiceOfConnection(string screen, string command, string expected)
+        {
+            using (var walker = new RouteWalker(string.Empty))
+            {
+                Assert.Equal(expected, await walker.WalkAsync(screen, command));
+            }
+        }
+
+        [Theory]
+        [InlineData(MessageBoxReturnType.OK, true)]
+        [InlineData(MessageBoxReturnType.Cancel, false)]
+        public async Task SearchFailure_LeavingTheConnectionMenu_EndsTheSetupOnOk(MessageBoxReturnType answer, bool expectedClosed)
+        {
+            using (var walker = new RouteWalker(string.Empty) { Answer = answer })
+            {
+                var screen = await walker.ShowAsync<UsSearchWirelessPrinterFailViewModel>("UsSearchWirelessPrinterFailViewModel");
+                screen.ShowMessageBoxCommand.Execute();
+
+                Assert.Equal(MessageBoxType.LeaveConnectionMenu, Assert.Single(walker.Shown));
+                Assert.Equal(expectedClosed, walker.IsClosed);
+            }
+        }
+
+        [Theory]
+        [InlineData(Pc, "InnerGotoNextCommand", "UsConnectionCheckForUSBPrinterViewModel")]
+        [InlineData(Pc, "IPSearchButtonCommand", "InputIPAddressViewModel")]
+        [InlineData(Pc, "SelectWifiIfInnerCommand", "WirelessRouterCheckViewModel")]
+        [InlineData(WiredPc, "SelectWifiIfInnerCommand", "WebTRLManualWithBackButtonViewModel")]
+        public async Task ChoiceOfConnection_LeadsToTheWayChosen(string devices, string command, string expected)
+        {
+            using (var walker = new RouteWalker(devices))
+            {
+                Assert.Equal(expected, await walker.WalkAsync("SelectIFForCommonProductsViewModel", command));
+            }
+        }
+
+        [Theory]
+        [InlineData("SelectWifiIfInnerCommand", "UsConnectionCheckForNWPrinterViewModel")]
+        [InlineData("SelectWiredIfInnerCommand", "UsConnectionCheckForNWPrinterViewModel")]
+        [InlineData("InnerGotoNextCommand", "UsConnectionCheckForUSBPrinterViewModel")]
+        public async Task ChoiceOfConnectionForTheTarget_LeadsToItsConnectionCheck(string command, string expected)
+        {
+            using (var walker = new RouteWalker(Pc + WifiPrinter))
+            {
+                TargetWifiPrinter(walker);
+                Assert.Equal(expected, await walker.WalkAsync("SelectIFForUniqueProductsViewModel", command));
+            }
+        }
+
+        [Fact]
+        public async Task ChoiceOfConnectionForATargetInClsMode_ConfirmsWifiInThePopup()
+        {
+            using (var walker = new RouteWalker(Pc + ClsPrinter))
+            {
+                var connection = Connection(walker);
+                connection.SearchClsPrintersAndAps();
+                connection.TargetPrinter = connection.DetectedAllPrinters.Single();
+                var screen = await walker.ShowAsync<SelectIFForUniqueProductsViewModel>("SelectIFForUniqueProductsViewModel");
+                screen.SupportIFList[0].Command.Execute(null);
+                Assert.Equal(PopupType.CLSConfirmConnectPopup, Assert.Single(walker.Shown));
+                screen.ConnectCommand.Execute();
+
+                Assert.Equal("UsCLSConnectionViewModel", await walker.NextAsync("SelectIFForUniqueProductsViewModel"));
+            }
+        }
+
+        [Theory]
+        [InlineData(false, "SelectInfraInnerCommand", "WirelessRouterCheckViewModel")]
+        [InlineData(true, "SelectInfraInnerCommand", "UsConnectionCheckForNWPrinterViewModel")]
+        public async Task ChoiceOfWifiWay_ThroughTheRouter_ChecksTheRouterUnlessThePrinterIsOnIt(bool targetOnWifi, string command, string expected)
+        {
+            using (var walker = new RouteWalker(Pc + WifiPrinter))
+            {
+                if (targetOnWifi)
+                {
+                    TargetWifiPrinter(walker);
+                }
+
+                Assert.Equal(expected, await walker.WalkAsync("SelectIFForWirelessViewModel", command));
+            }
+        }
+
+        [Theory]
+        [InlineData(true, false, "DefaultNextButtonCommand", "UsInductionLocationServiceWithoutDesktopViewModel")]
+        [InlineData(false, false, "DefaultNextButtonCommand", "WebTRLManualWithBackButtonViewModel")]
+        [InlineData(false, false, "OtherConnectIFCommand", "SelectIFForCommonProductsViewModel")]
+        [InlineData(false, true, "OtherConnectIFCommand", "SelectIFForUniqueProductsViewModel")]
+        public async Task RouterCheck_ContinuesByHowCablelessSetupCanRun_OrLeadsToTheChoiceOfConnection(bool admin, bool target, string command, string expected)
+        {
+            using (var walker = new RouteWalker(Pc + WifiPrinter, settings => settings.LoginUserAccount = admin ? AccountType.AdminUser : AccountType.StandardUser))
+            {
+                if (target)
+                {
+                    TargetWifiPrinter(walker);
+                }
+
+                // The access points, as the full search before found them.
+                Connection(walker).SearchAllPrintersAndAps(new CancellationTokenSource());
+                Assert.Equal(expected, await walker.WalkAsync("WirelessRouterCheckViewModel", command));
+            }
+        }
+
+        [Theory]
+        [InlineData("InductionLocationServiceViewModel", "0", "InnerNextLocationServiceOnCommand", "CLSConnectionViewModel")]
+        [InlineData("UsInductionLocationServiceWithoutDesktopViewModel", "1", "InnerNextLocationServiceOffCommand", "UsCLSConnectionViewModel")]
+        public async Task LocationSetting_Next_LeadsToTheCablelessSetupOfItsKind(string screen, string locationDenied, string expectedCommand, string expected)
+        {
+            using (var walker = new RouteWalker("[pc]\nlocationdenied=" + locationDenied + "\n"))
+            {
+                var location = await walker.ShowAsync<InductionLocationServiceViewModel>(screen);
+                location.DefaultNextButtonCommand.Execute();
+
+                Assert.Equal(expected, await walker.NextAsync(screen));
+                Assert.Equal(expectedCommand, RouteNavigatorBase.LastCommand.CommandName);
+            }
+        }
+
+        [Fact]
+        public async Task LocationSetting_OtherConnection_LeadsToTheCommonChoiceWithoutATarget()
+        {
+            using (var walker = new RouteWalker(string.Empty))
+            {
+                Assert.Equal("SelectIFForCommonProductsViewModel", await walker.WalkAsync("InductionLocationServiceViewModel", "OtherConnectIFCommand"));
+            }
+        }
+
+        [Theory]
+        [InlineData(CpuArchitecture.X86X64, OsMode.Normal, null, "PrinterInfoDLAfterConnectViewModel")]
+        [InlineData(CpuArchitecture.X86X64, OsMode.Normal, true, "UsUniqueProductsDLViewModel")]
+        [InlineData(CpuArchitecture.X86X64, OsMode.Smode, true, "PrinterInfoDLAfterConnectViewModel")]
+        [InlineData(CpuArchitecture.Arm64, OsMode.Normal, null, "PrinterInfoDLAfterConnectViewModel")]
+        [InlineData(CpuArchitecture.Arm64, OsMode.Normal, true, "PrinterInfoDLAfterConnectViewModel")]
+        [InlineData(CpuArchitecture.Arm64, OsMode.Smode, true, "PrinterInfoDLAfterConnectViewModel")]
+        [InlineData(CpuArchitecture.Empty, OsMode.Normal, true, null)]
+        public void Navigator_BranchesOnArchitectureOsModeAndTheHelpersAdminRun(CpuArchitecture arc, OsMode osMode, bool? helperAsAdmin, string expected)
+        {
+            using (var walker = new RouteWalker(string.Empty, settings =>
+            {
+                settings.CurrentArc = arc;
+                settings.CurrentOsMode = osMode;
+            }) { IsSetupHelperExecutedWithAdmAuth = helperAsAdmin })
+            {
+                Assert.Equal(expected, walker.Factory.CreateRouteNavigator("SearchTargetWirelessPrinterSuccessViewModel").GetNextViewModelName());
+            }
+        }
+    }
+}
