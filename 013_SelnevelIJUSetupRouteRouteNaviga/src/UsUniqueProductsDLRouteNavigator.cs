@@ -20,12 +20,12 @@ namespace Selnevel.IJ.USetup.Route.RouteNavigators
             // The pattern match also covers a null or non-enum result. Such a result, like any
             // other value, leads to the canceling screen.
             if (result is ViewProcessResult resultAsEnum &&
-                resultAsEnum == ViewProcessResult.CancelProcessCompleted)
+                resultAsEnum == ViewProcessResult.Success)
             {
                 return "GetDeviceCapabilityViewModel";
             }
 
-            // Any outcome other than a completed cancel stays on the cancel route.
+            // Any outcome other than a finished download (a cancelled one) takes the cancel route.
             return "UsUniqueProductsDLCancelingViewModel";
         }
     }

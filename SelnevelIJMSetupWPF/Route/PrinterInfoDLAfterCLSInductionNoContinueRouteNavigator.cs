@@ -4,9 +4,14 @@ namespace Selnevel.IJ.MSetup.WPF.Route
 {
     /// <summary>
     /// Names the screen that follows: the row of "2-5-6" (UsPrinterInfoDLAfterCLSInductionNoContinueViewModel).
+    /// The user chose another connection than the cableless setup, so the choice of the model's connection
+    /// follows the download.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
     public class PrinterInfoDLAfterCLSInductionNoContinueRouteNavigator : RouteNavigatorBase
     {
+        public override string GetNextViewModelName()
+        {
+            return "SelectIFForUniqueProductsViewModel";
+        }
     }
 }

@@ -716,6 +716,13 @@ namespace Selnevel.IJ.USetup.AppModel.USetupUseCases
             this.msConnectionUseCase?.SaveStorageIPSearchPrinterForStep3();
         }
 
+        /// <summary>Keeps the address the user entered to search the printer by</summary>
+        /// <param name="address">the IP address or host name entered</param>
+        public void SetIPSearchInfo(string address)
+        {
+            this.msConnectionUseCase?.SetIPSearchInfo(address);
+        }
+
         /// <summary>USetup解析ツール用のDetect Activityのイベント</summary>
         /// <param name="isDetect">Detect時にtrue、Not Detect時にfalse</param>
         private void SetAppAnalyzeEvent(bool isDetect)

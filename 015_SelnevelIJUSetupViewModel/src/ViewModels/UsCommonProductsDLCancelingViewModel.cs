@@ -1,5 +1,6 @@
 namespace Selnevel.IJ.USetup.ViewModel.ViewModels
 {
+    using System.Threading.Tasks;
     using Selnevel.IJ.Common.ViewModel.Base;
     using Selnevel.IJ.Common.ViewModel.Properties;
     using Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels;
@@ -56,6 +57,15 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
         {
             get { return this.SyncPropertyGet<CommandExecutor>(); }
             set { this.SyncPropertySet(value); }
+        }
+
+        /// <summary>
+        /// The wrapped screen shows the cancel popup once it is navigated to.
+        /// </summary>
+        /// <returns>task</returns>
+        public override async Task OnNavigatedAsync()
+        {
+            await this.BaseMsViewModel.OnNavigatedAsync().ConfigureAwait(false);
         }
     }
 }

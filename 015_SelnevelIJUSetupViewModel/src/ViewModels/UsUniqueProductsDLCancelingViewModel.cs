@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using Selnevel.IJ.Common.ViewModel.Base;
 using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
@@ -54,6 +55,15 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
         {
             get => this.SyncPropertyGet<CommandExecutor>(nameof(this.ShowCanceledPopupCommand));
             set => this.SyncPropertySet(value, nameof(this.ShowCanceledPopupCommand));
+        }
+
+        /// <summary>
+        /// The wrapped screen shows the cancel popup once it is navigated to.
+        /// </summary>
+        /// <returns>task</returns>
+        public override async Task OnNavigatedAsync()
+        {
+            await this.BaseMsViewModel.OnNavigatedAsync().ConfigureAwait(false);
         }
 
 

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using Selnevel.IJ.Common.Core.Storage;
 using Selnevel.IJ.Common.Utility;
@@ -415,6 +416,17 @@ namespace Selnevel.IJ.MSetup.WPF.AppModel.MSetupUseCases
         /// Saves the target printer as found on the network by its address, for the driver install.
         /// </summary>
         public void SaveStorageIPSearchPrinterForStep3() => this.SaveTargetDetection(p => p is IInfraPrinter);
+
+        /// <summary>
+        /// Keeps the address the user entered, as an IPv4 or IPv6 address or else a host name.
+        /// </summary>
+        public void SetIPSearchInfo(string address)
+        {
+            var type = !IPAddress.TryParse(address, out var ipAddress) ? IPSearchType.Hostname
+                : ipAddress.AddressFamily == AddressFamily.InterNetworkV6 ? IPSearchType.IPv6
+                : IPSearchType.IPv4;
+            this.IPSearchInfo = new MSetupIPSearchInfo(address, type);
+        }
 
         /// <summary>
         /// Searches the printers in cableless setup mode and gives the target printer (or, without one, the

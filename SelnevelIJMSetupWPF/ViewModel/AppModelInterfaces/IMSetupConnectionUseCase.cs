@@ -134,5 +134,10 @@ namespace Selnevel.IJ.MSetup.WPF.ViewModel.AppModelInterfaces
         void SaveStorageUsbPrinterForStep3();
 
         void SaveStorageIPSearchPrinterForStep3();
+
+        /// <summary>
+        /// Keeps the address the user entered to search the printer by (<see cref="IPSearchInfo"/>).
+        /// </summary>
+        void SetIPSearchInfo(string address);
     }
 }

@@ -5,9 +5,8 @@ using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "2-10-3".
+    /// The view model of screen "2-10-3": tells that the target printer answers on the network; Next goes on.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
     public class ConnectionCheckForNWPrinterSuccessViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
     {
         public ConnectionCheckForNWPrinterSuccessViewModel(object[] objectArgs)

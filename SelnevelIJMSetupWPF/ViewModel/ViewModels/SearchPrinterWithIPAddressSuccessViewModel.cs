@@ -5,9 +5,8 @@ using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "2-9-5".
+    /// The view model of screen "2-9-5": tells that the printer was found at the address entered; Next goes on.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
     public class SearchPrinterWithIPAddressSuccessViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
     {
         public SearchPrinterWithIPAddressSuccessViewModel(object[] objectArgs)

@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using Selnevel.IJ.Common.ViewModel.Base;
 using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
@@ -5,9 +6,9 @@ using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "3-1-2", wrapped by UsUniqueProductsDLCancelingViewModel.
+    /// The view model of screen "3-1-2", wrapped by UsUniqueProductsDLCancelingViewModel: shown once the download of the
+    /// model's products was cancelled, it tells so in a popup (given by the screen that wraps this one).
     /// </summary>
-    // SHELL: its behaviour comes with its route.
     public class UniqueProductsDLCancelingViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
     {
         public UniqueProductsDLCancelingViewModel(object[] objectArgs)
@@ -16,5 +17,11 @@ namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
         }
 
         public CommandExecutor ShowCanceledPopupCommand { get; set; }
+
+        public override async Task OnNavigatedAsync()
+        {
+            await base.OnNavigatedAsync().ConfigureAwait(false);
+            this.ShowCanceledPopupCommand?.Execute();
+        }
     }
 }
