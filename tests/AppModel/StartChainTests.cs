@@ -10,6 +10,7 @@ using Selnevel.IJ.Common.ViewModel.FactoryInterfaces;
 using Selnevel.IJ.USetup.App;
 using Selnevel.IJ.USetup.App.Launch;
 using Selnevel.IJ.USetup.App.Properties;
+using Selnevel.IJ.USetup.AppModel.Factories;
 using Selnevel.IJ.USetup.AppModel.Properties;
 using Selnevel.IJ.USetup.AppModel.USetupAppModels;
 using Selnevel.IJ.USetup.AppModel.USetupObject.JsonFile;
@@ -50,13 +51,16 @@ namespace Selnevel.Tests.AppModel
         {
             internal static IViewModelFactory ViewModelFactory { get; private set; }
 
+            internal static USetupUseCaseFactory UseCases { get; private set; }
+
             protected override void OpenMainWindow(IViewModelFactory viewModelFactory)
             {
                 ViewModelFactory = viewModelFactory;
+                UseCases = this.UseCaseFactory;
             }
         }
 
-        private static CommonApp<ExeMode, ExeParamName> CreateApp() => new CommonApp<ExeMode, ExeParamName>(
+        internal static CommonApp<ExeMode, ExeParamName> CreateApp() => new CommonApp<ExeMode, ExeParamName>(
             AppDictionaries.ExeModeDictionary,
             AppDictionaries.ExeModeTypeDictionary.ToDictionary(p => p.Key, p => p.Key == ExeMode.Normal ? typeof(WindowlessNormalMode) : p.Value),
             AppDictionaries.ExeParamDictionary,

@@ -617,9 +617,9 @@ namespace Selnevel.IJ.USetup.App.Properties
         {
             // Keeps only rows whose [1] is exactly a boxed PopupType. USetupPopupType rows and
             // null entries are skipped rather than cast. The exact GetType() comparison is what
-            // lets both popup enums share one row table. A row whose [2] is not a Type yields a
+            // lets both popup enums share one row table. A row whose [2] does not give a Type yields a
             // null value, not an exception.
-            get => DataLinkedToPopup.Where(x => x[1]?.GetType() == typeof(PopupType)).ToDictionary(x => (PopupType)x[1], x => x[2] as Type);
+            get => DataLinkedToPopup.Where(x => x[1]?.GetType() == typeof(PopupType)).ToDictionary(x => (PopupType)x[1], x => (x[2] as Func<Type>)?.Invoke());
         }
         /// <summary>
         /// ポップアップの種類とタイプの辞書取得
@@ -630,52 +630,53 @@ namespace Selnevel.IJ.USetup.App.Properties
             // same view type; for example, ConfirmCancelSetup, CommonDownloadCancel,
             // EPMasterSetupExecuteError and UniqueDownloadCancel all map to UsSetupCancelPopupView.
             // Only the key must be unique within this enum.
-            get => DataLinkedToPopup.Where(x => x[1]?.GetType() == typeof(USetupPopupType)).ToDictionary(x => (USetupPopupType)x[1], x => x[2] as Type);
+            get => DataLinkedToPopup.Where(x => x[1]?.GetType() == typeof(USetupPopupType)).ToDictionary(x => (USetupPopupType)x[1], x => (x[2] as Func<Type>)?.Invoke());
         }
 
         /// <summary>
         /// 各ポップアップと各画面IDをカラム順で並べる
         /// </summary>
-        // Built on each read, so that its view and WPF types load only when a screen table is read.
+        // Built on each read; [2] gives the view type only when asked, so that the screen IDs are read
+        // without loading WPF.
         private static IEnumerable<object[]> DataLinkedToPopup => new List<object[]>()
         {
             // NO  ,ポップアップ種類                                        ,タイプ
-            new object[]{string.Empty,                                      PopupType.ProcessingPopup,              typeof(ProcessingPopupView)},
-            new object[]{                                                   "2-3-4",                                PopupType.CLSConfirmConnectPopup,       typeof(CLSConfirmConnectPopupView)},
-            new object[]{                                                   "2-3-7",                                PopupType.CLSConfirmPrinterNamePopup,       typeof(CLSConfirmPrinterNamePopupView)},
-            new object[]{                                                   "2-3-8",                                PopupType.WirelessConfirmConnectMethodPopup,       typeof(WirelessConfirmConnectMethodPopupView)},
-            new object[]{                                                   "2-3-9",                                PopupType.USBConfirmConnectMethodPopup,       typeof(USBConfirmConnectMethodPopupView)},
-            new object[]{                                                   "2-3-10",                               PopupType.WiredConfirmConnectMethodPopup,       typeof(WiredConfirmConnectMethodPopupView)},
-            new object[]{                                                   "2-3-13",                               PopupType.CLSReconfirmConnectPopup,       typeof(CLSConfirmConnectPopupView)},
-            new object[]{                                                   "2-3-15",                               PopupType.ConfirmNWSetupPopup,       typeof(UsConfirmNWSetupPopupView)},
-            new object[]{                                                   "2-5-4",                                PopupType.NicDisablePopup,       typeof(NicDiablePopupView)},
-            new object[]{                                                   "2-5-13",                               PopupType.WiFiInfraInductionPopup,       typeof(WiFiInfraInductionPopupView)},
-            new object[]{                                                   "2-7-15",                               PopupType.CheckChangePCSsidPopup,       typeof(CheckChangePCSsidPopupView)},
-            new object[]{                                                   "2-7-21",                               PopupType.SelectSsidApSearchPopup,       typeof(SelectSsidApSearchPopupView)},
-            new object[]{                                                   "2-7-21",                               PopupType.SelectSsid5GHzPopup,       typeof(SelectSsid5GHzPopupView)},
-            new object[]{                                                   "2-7-21",                               PopupType.SelectSsidNotConnectedPopup,       typeof(SelectSsidNotConnectedPopupView)},
-            new object[]{                                                   "2-7-22",                               PopupType.ProcessingForPassCheckPopup,              typeof(ProcessingPopupViewForPassCheckView)},
-            new object[]{                                                   "2-7-23",                               PopupType.InputPasswordPopup,              typeof(InputPasswordPopupView)},
-            new object[]{                                                   "2-9-3",                                PopupType.ConnectionFailPopup,        typeof(IPSearchFailPopupView)},
-            new object[]{                                                   "2-9-3",                                PopupType.InputIPAddressPopup,        typeof(IPSearchFailPopupView)},
-            new object[]{                                                   "3-4-3",                                PopupType.GetDeviceStatusErrorPopup,        typeof(UsGetDeviceStatusErrorPopupView)},
-            new object[]{                                      string.Empty,PopupType.SmartGSCautionPopup,         typeof(SmartGSCautionPopupView)},
+            new object[]{string.Empty,                                      PopupType.ProcessingPopup,              (Func<Type>)(() => typeof(ProcessingPopupView))},
+            new object[]{                                                   "2-3-4",                                PopupType.CLSConfirmConnectPopup,       (Func<Type>)(() => typeof(CLSConfirmConnectPopupView))},
+            new object[]{                                                   "2-3-7",                                PopupType.CLSConfirmPrinterNamePopup,       (Func<Type>)(() => typeof(CLSConfirmPrinterNamePopupView))},
+            new object[]{                                                   "2-3-8",                                PopupType.WirelessConfirmConnectMethodPopup,       (Func<Type>)(() => typeof(WirelessConfirmConnectMethodPopupView))},
+            new object[]{                                                   "2-3-9",                                PopupType.USBConfirmConnectMethodPopup,       (Func<Type>)(() => typeof(USBConfirmConnectMethodPopupView))},
+            new object[]{                                                   "2-3-10",                               PopupType.WiredConfirmConnectMethodPopup,       (Func<Type>)(() => typeof(WiredConfirmConnectMethodPopupView))},
+            new object[]{                                                   "2-3-13",                               PopupType.CLSReconfirmConnectPopup,       (Func<Type>)(() => typeof(CLSConfirmConnectPopupView))},
+            new object[]{                                                   "2-3-15",                               PopupType.ConfirmNWSetupPopup,       (Func<Type>)(() => typeof(UsConfirmNWSetupPopupView))},
+            new object[]{                                                   "2-5-4",                                PopupType.NicDisablePopup,       (Func<Type>)(() => typeof(NicDiablePopupView))},
+            new object[]{                                                   "2-5-13",                               PopupType.WiFiInfraInductionPopup,       (Func<Type>)(() => typeof(WiFiInfraInductionPopupView))},
+            new object[]{                                                   "2-7-15",                               PopupType.CheckChangePCSsidPopup,       (Func<Type>)(() => typeof(CheckChangePCSsidPopupView))},
+            new object[]{                                                   "2-7-21",                               PopupType.SelectSsidApSearchPopup,       (Func<Type>)(() => typeof(SelectSsidApSearchPopupView))},
+            new object[]{                                                   "2-7-21",                               PopupType.SelectSsid5GHzPopup,       (Func<Type>)(() => typeof(SelectSsid5GHzPopupView))},
+            new object[]{                                                   "2-7-21",                               PopupType.SelectSsidNotConnectedPopup,       (Func<Type>)(() => typeof(SelectSsidNotConnectedPopupView))},
+            new object[]{                                                   "2-7-22",                               PopupType.ProcessingForPassCheckPopup,              (Func<Type>)(() => typeof(ProcessingPopupViewForPassCheckView))},
+            new object[]{                                                   "2-7-23",                               PopupType.InputPasswordPopup,              (Func<Type>)(() => typeof(InputPasswordPopupView))},
+            new object[]{                                                   "2-9-3",                                PopupType.ConnectionFailPopup,        (Func<Type>)(() => typeof(IPSearchFailPopupView))},
+            new object[]{                                                   "2-9-3",                                PopupType.InputIPAddressPopup,        (Func<Type>)(() => typeof(IPSearchFailPopupView))},
+            new object[]{                                                   "3-4-3",                                PopupType.GetDeviceStatusErrorPopup,        (Func<Type>)(() => typeof(UsGetDeviceStatusErrorPopupView))},
+            new object[]{                                      string.Empty,PopupType.SmartGSCautionPopup,         (Func<Type>)(() => typeof(SmartGSCautionPopupView))},
 
 
-            new object[]{                                                   "1-2u-3",                               USetupPopupType.ConfirmCancelSetup,       typeof(UsSetupCancelPopupView)},
-            new object[]{                                                   "1-2u-4",                               USetupPopupType.CommonDownloadCancel,       typeof(UsSetupCancelPopupView)},
-            new object[]{                                                   "1-2u-5",                               USetupPopupType.CommonDownloadError,       typeof(UsDownloadErrorPopupView)},
-            new object[]{                                                   "2-3u-1",                               USetupPopupType.DetectedCLSInduction,       typeof(CLSConfirmConnectPopupView)},
-            new object[]{                                                   "2-5u-1",                               USetupPopupType.PrinterInfoDownloadError,       typeof(UsDownloadErrorPopupView)},
-            new object[]{                                                   "2-7u-1",                               USetupPopupType.InputPasswordWithoutSelectSsid,       typeof(UsInputPasswordWithoutSelectSsidPopupView)},
-            new object[]{                                                   "2-7u-5",                               USetupPopupType.InputPasswordWithoutHyperlink,       typeof(UsInputPasswordPopupView)},
-            new object[]{                                                   "2-10u-1",                               USetupPopupType.ConnectionFail,       typeof(UsConnectionFailPopupView)},
-            new object[]{                                                   "2-50u-2",                               USetupPopupType.EPMasterSetupDownloadError,       typeof(UsDownloadErrorPopupView)},
-            new object[]{                                                   "2-50u-5",                               USetupPopupType.EPMasterSetupExecuteError,       typeof(UsSetupCancelPopupView)},
-            new object[]{                                                   "3-1u-1",                               USetupPopupType.UniqueDownloadCancel,       typeof(UsSetupCancelPopupView)},
-            new object[]{                                                   "3-1u-2",                               USetupPopupType.UniqueDownloadError,       typeof(UsDownloadErrorPopupView)},
-            new object[]{                                                   "3-1u-4",                               USetupPopupType.PrinterInfoDownloadErrorAfterConnect,       typeof(UsDownloadErrorPopupView)},
-            new object[]{                                                   "3-2u-1",                               USetupPopupType.InstallError,       typeof(UsDriverInstallErrorPopupView)}
+            new object[]{                                                   "1-2u-3",                               USetupPopupType.ConfirmCancelSetup,       (Func<Type>)(() => typeof(UsSetupCancelPopupView))},
+            new object[]{                                                   "1-2u-4",                               USetupPopupType.CommonDownloadCancel,       (Func<Type>)(() => typeof(UsSetupCancelPopupView))},
+            new object[]{                                                   "1-2u-5",                               USetupPopupType.CommonDownloadError,       (Func<Type>)(() => typeof(UsDownloadErrorPopupView))},
+            new object[]{                                                   "2-3u-1",                               USetupPopupType.DetectedCLSInduction,       (Func<Type>)(() => typeof(CLSConfirmConnectPopupView))},
+            new object[]{                                                   "2-5u-1",                               USetupPopupType.PrinterInfoDownloadError,       (Func<Type>)(() => typeof(UsDownloadErrorPopupView))},
+            new object[]{                                                   "2-7u-1",                               USetupPopupType.InputPasswordWithoutSelectSsid,       (Func<Type>)(() => typeof(UsInputPasswordWithoutSelectSsidPopupView))},
+            new object[]{                                                   "2-7u-5",                               USetupPopupType.InputPasswordWithoutHyperlink,       (Func<Type>)(() => typeof(UsInputPasswordPopupView))},
+            new object[]{                                                   "2-10u-1",                               USetupPopupType.ConnectionFail,       (Func<Type>)(() => typeof(UsConnectionFailPopupView))},
+            new object[]{                                                   "2-50u-2",                               USetupPopupType.EPMasterSetupDownloadError,       (Func<Type>)(() => typeof(UsDownloadErrorPopupView))},
+            new object[]{                                                   "2-50u-5",                               USetupPopupType.EPMasterSetupExecuteError,       (Func<Type>)(() => typeof(UsSetupCancelPopupView))},
+            new object[]{                                                   "3-1u-1",                               USetupPopupType.UniqueDownloadCancel,       (Func<Type>)(() => typeof(UsSetupCancelPopupView))},
+            new object[]{                                                   "3-1u-2",                               USetupPopupType.UniqueDownloadError,       (Func<Type>)(() => typeof(UsDownloadErrorPopupView))},
+            new object[]{                                                   "3-1u-4",                               USetupPopupType.PrinterInfoDownloadErrorAfterConnect,       (Func<Type>)(() => typeof(UsDownloadErrorPopupView))},
+            new object[]{                                                   "3-2u-1",                               USetupPopupType.InstallError,       (Func<Type>)(() => typeof(UsDriverInstallErrorPopupView))}
         };
         #endregion
 
@@ -683,36 +684,37 @@ namespace Selnevel.IJ.USetup.App.Properties
         /// <summary>
         /// メッセージボックスの種類と辞書取得
         /// </summary>
-        public IReadOnlyDictionary<MessageBoxType, IMessageBoxInfo> MessageBoxTypeInfoDictonary { get => DataLinkedToMessageBox.Where(x => x[1]?.GetType() == typeof(MessageBoxType)).ToDictionary(x => (MessageBoxType)x[1], x => x[2] as IMessageBoxInfo); }
+        public IReadOnlyDictionary<MessageBoxType, IMessageBoxInfo> MessageBoxTypeInfoDictonary { get => DataLinkedToMessageBox.Where(x => x[1]?.GetType() == typeof(MessageBoxType)).ToDictionary(x => (MessageBoxType)x[1], x => (x[2] as Func<IMessageBoxInfo>)?.Invoke()); }
         /// <summary>
         /// メッセージボックスの種類と辞書取得
         /// </summary>
-        public IReadOnlyDictionary<USetupMessageBoxType, IMessageBoxInfo> USetupMessageBoxTypeInfoDictonary { get => DataLinkedToMessageBox.Where(x => x[1]?.GetType() == typeof(USetupMessageBoxType)).ToDictionary(x => (USetupMessageBoxType)x[1], x => x[2] as IMessageBoxInfo); }
+        public IReadOnlyDictionary<USetupMessageBoxType, IMessageBoxInfo> USetupMessageBoxTypeInfoDictonary { get => DataLinkedToMessageBox.Where(x => x[1]?.GetType() == typeof(USetupMessageBoxType)).ToDictionary(x => (USetupMessageBoxType)x[1], x => (x[2] as Func<IMessageBoxInfo>)?.Invoke()); }
         /// <summary>
         /// 各メッセージボックスと各画面ID
         /// [0]: 画面ID。
         /// [1]: メッセージボックスの列挙型（MessageBoxType または USetupMessageBoxType）の要素データが格納される。
         /// [2]: [1]のデータに対応するメッセージボックス情報クラスのインスタンス情報。
         /// </summary>
-        // Built on each read, so that its view and WPF types load only when a screen table is read.
+        // Built on each read; [2] gives the message box information only when asked, so that the screen IDs
+        // are read without loading WPF.
         private static IEnumerable<object[]> DataLinkedToMessageBox => new List<object[]>()
         {
             // 画面ID  ,メッセージボックス種類                                  ,内容
-            new object[]{                            "2-3-6",   MessageBoxType.LeaveConnectionMenu,      new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_003", "USID_MYAPPNAME", MessageBoxButton.OKCancel, MessageBoxImage.None)},
-            new object[]{                            "2-6-3",   MessageBoxType.ConfirmConnectUsbPrinter, new MessageBoxInfo<USetup.View.Properties.Resources>("MSID_MSG_046", "USID_MYAPPNAME", MessageBoxButton.YesNo, MessageBoxImage.None)},
-            new object[]{                            "2-7-30",   MessageBoxType.LeaveCLSSendSettings,     new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_013", "USID_MYAPPNAME", MessageBoxButton.OKCancel, MessageBoxImage.None)},
+            new object[]{                            "2-3-6",   MessageBoxType.LeaveConnectionMenu,      (Func<IMessageBoxInfo>)(() => new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_003", "USID_MYAPPNAME", MessageBoxButton.OKCancel, MessageBoxImage.None))},
+            new object[]{                            "2-6-3",   MessageBoxType.ConfirmConnectUsbPrinter, (Func<IMessageBoxInfo>)(() => new MessageBoxInfo<USetup.View.Properties.Resources>("MSID_MSG_046", "USID_MYAPPNAME", MessageBoxButton.YesNo, MessageBoxImage.None))},
+            new object[]{                            "2-7-30",   MessageBoxType.LeaveCLSSendSettings,     (Func<IMessageBoxInfo>)(() => new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_013", "USID_MYAPPNAME", MessageBoxButton.OKCancel, MessageBoxImage.None))},
 
 
-            new object[]{                            "2-11-1",   MessageBoxType.BackCLSByInputDevicePassword, new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_004", "USID_MYAPPNAME", MessageBoxButton.OKCancel, MessageBoxImage.None)},
-            new object[]{                            "2-11-2",   MessageBoxType.BackCLSByConnectionCheck, new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_004", "USID_MYAPPNAME", MessageBoxButton.OKCancel, MessageBoxImage.None)},
-            new object[]{                            "3-5-3",   MessageBoxType.DetectSMode, new MessageBoxInfo<USetup.View.Properties.Resources>("MSID_MSG_094", "USID_MYAPPNAME", MessageBoxButton.OK, MessageBoxImage.None)},
+            new object[]{                            "2-11-1",   MessageBoxType.BackCLSByInputDevicePassword, (Func<IMessageBoxInfo>)(() => new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_004", "USID_MYAPPNAME", MessageBoxButton.OKCancel, MessageBoxImage.None))},
+            new object[]{                            "2-11-2",   MessageBoxType.BackCLSByConnectionCheck, (Func<IMessageBoxInfo>)(() => new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_004", "USID_MYAPPNAME", MessageBoxButton.OKCancel, MessageBoxImage.None))},
+            new object[]{                            "3-5-3",   MessageBoxType.DetectSMode, (Func<IMessageBoxInfo>)(() => new MessageBoxInfo<USetup.View.Properties.Resources>("MSID_MSG_094", "USID_MYAPPNAME", MessageBoxButton.OK, MessageBoxImage.None))},
 
-            new object[]{                            "1-0u-1",   USetupMessageBoxType.ContinueWithoutAdminAuth, new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_006", "USID_MYAPPNAME", MessageBoxButton.OK, MessageBoxImage.None)},
-            new object[]{                            "1-2u-6",   USetupMessageBoxType.AbortExecute, new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_009", "USID_MYAPPNAME", MessageBoxButton.OK, MessageBoxImage.None)},
+            new object[]{                            "1-0u-1",   USetupMessageBoxType.ContinueWithoutAdminAuth, (Func<IMessageBoxInfo>)(() => new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_006", "USID_MYAPPNAME", MessageBoxButton.OK, MessageBoxImage.None))},
+            new object[]{                            "1-2u-6",   USetupMessageBoxType.AbortExecute, (Func<IMessageBoxInfo>)(() => new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_009", "USID_MYAPPNAME", MessageBoxButton.OK, MessageBoxImage.None))},
 
 
-            new object[]{                            "2-11u-1",      USetupMessageBoxType.DetectUnsupportedPrinterCLSAfterIfSelect, new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_004", "USID_MYAPPNAME", MessageBoxButton.OKCancel, MessageBoxImage.None)},
-            new object[]{                            "2-50u-6",      USetupMessageBoxType.UnsupportedEPMaseterSetup, new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_016", "USID_MYAPPNAME", MessageBoxButton.OK, MessageBoxImage.None)},
+            new object[]{                            "2-11u-1",      USetupMessageBoxType.DetectUnsupportedPrinterCLSAfterIfSelect, (Func<IMessageBoxInfo>)(() => new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_004", "USID_MYAPPNAME", MessageBoxButton.OKCancel, MessageBoxImage.None))},
+            new object[]{                            "2-50u-6",      USetupMessageBoxType.UnsupportedEPMaseterSetup, (Func<IMessageBoxInfo>)(() => new MessageBoxInfo<USetup.View.Properties.Resources>("USID_MSG_016", "USID_MYAPPNAME", MessageBoxButton.OK, MessageBoxImage.None))},
         };
         #endregion
 
