@@ -64,6 +64,9 @@ namespace Selnevel.Tests.Routes
         /// <summary>The folder of the device description, for the files a test puts beside it.</summary>
         public string Folder => this.devices.Folder;
 
+        /// <summary>The use case of the given type, as the program's factory gives it to the screens.</summary>
+        public T UseCase<T>() => (T)StartChainTests.WindowlessNormalMode.UseCases.GetAppUseCase(typeof(T));
+
         /// <summary>The button message boxes are answered with.</summary>
         public MessageBoxReturnType Answer { get; set; } = MessageBoxReturnType.OK;
 

@@ -1,0 +1,83 @@
+using System.IO;
+using Selnevel.IJ.Common.Core.Storage;
+using Selnevel.IJ.Common.ViewModel.Properties;
+using Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels;
+using Selnevel.IJ.Setup.Core.CoreObjects.DLFileFullPathInfos;
+using Selnevel.IJ.Setup.Core.ICoreObjects.IDLFileFullPathInfos;
+using Selnevel.IJ.USetup.AppModel.USetupUseCases;
+using Selnevel.Tests.Services;
+using Xunit;
+
+namespace Selnevel.Tests.Routes
+{
+    /// <summary>
+    /// The download and driver install route (group C): the model's products from the content server, the driver
+    /// install, the search after it and the queue, reached by the IP address route and the USB route.
+    /// </summary>
+    public class GroupCDriverTests
+    {
+        internal const string NetworkPrinter =
+            "[printer]\nname=Office\nmodel=TS100\nip=127.0.0.2\nmac=001122334455\nserial=AB000001\nconnection=wireless\ndeviceid=MFG:Vendor;MDL:TS100;\n";
+
+        internal const string UsbPrinter =
+            "[printer]\nname=Desk\nmodel=TS300\nport=USB001\nusbvid=1193\nusbpid=4096\nserial=AB000003\n" +
+            "deviceid=MFG:Vendor;MDL:TS300;SOJ:CHMPu;CID:VENDOR_IJP;SER:AB000003;\n";
+
+        /// <summary>Where the catalogue of a model is (MODEL_LATEST_XML_URL's path).</summary>
+        internal static string ModelCatalogue(string model) => $"/rmds/ij/ijs/cd/{model}/msu/win/0/cd_comp.xml";
+
+        /// <summary>
+        /// The driver among the downloaded products, as the download leaves it (no application downloads for
+        /// this system's catalogue): a folder with the installer's library.
+        /// </summary>
+        internal static void AddDownloadedDriver(RouteWalker walker)
+        {
+            var folder = Path.Combine(walker.Folder, "driver");
+            Directory.CreateDirectory(Path.Combine(folder, "LIB64"));
+            File.WriteAllBytes(Path.Combine(folder, "LIB64", "cnwiimm6.dll"), new byte[0]);
+            StorageFactory.GetSharedInstance<IAppDLFilePathInfo>().Add(new AppDLFilePathInfo("MD__", folder));
+        }
+
+        [Fact]
+        public void IPAddressRoute_FindsThePrinter_DownloadsItsProducts_InstallsTheDriver_SearchesThePrinter_AndMakesTheQueue()
+        {
+            using (var server = new ContentServer())
+            using (var walker = new RouteWalker(NetworkPrinter))
+            {
+                server.Put(ModelCatalogue("TS100"), "<Latest></Latest>");
+
+                walker.Start("InputIPAddressViewModel");
+                ((InputIPAddressViewModel)walker.Current).IPAddress = "127.0.0.2";
+                Assert.Equal("Next", walker.Execute("DefaultNextButtonCommand"));
+                Assert.Equal("UsSearchPrinterWithIPAddressViewModel", walker.NextName);
+                walker.Walk("UsSearchPrinterWithIPAddressViewModel", "SearchPrinterWithIPAddressSuccessViewModel");
+                walker.Start("SearchPrinterWithIPAddressSuccessViewModel");
+                Assert.Equal("Next", walker.Execute("DefaultNextButtonCommand"));
+                Assert.Equal("UsUniqueProductsDLViewModel", walker.NextName);
+                walker.Walk("UsUniqueProductsDLViewModel", "GetDeviceCapabilityViewModel");
+
+                // The device capability screen (its own group) leads to the driver install.
+                AddDownloadedDriver(walker);
+                walker.Walk("UsDriverInstallViewModel", "SearchPrinterAfterDriverInstallViewModel", "UsQueueCreatingViewModel", "GetDeviceStatusFirstViewModel");
+            }
+        }
+    
+        [Fact]
+        public void UsbRoute_ChecksThePrinterOnUsb_DownloadsItsProducts_InstallsTheDriver_AndMakesTheQueueWithoutASearch()
+        {
+            using (var server = new ContentServer())
+            using (var walker = new RouteWalker(UsbPrinter))
+            {
+                server.Put(ModelCatalogue("TS300"), "<Latest></Latest>");
+                // The printer chosen among those found, connected by USB (the search screens' groups).
+                var connection = walker.UseCase<USetupConnectionUseCase>();
+                Assert.Equal(ViewProcessResult.Success, connection.SearchUsbPrinters());
+                Assert.True(connection.SetTargetPrinterAsUsb());
+
+                walker.Walk("UsConnectionCheckForUSBPrinterViewModel", "DetectUSBDeviceViewModel", "UsUniqueProductsDLViewModel", "GetDeviceCapabilityViewModel");
+                AddDownloadedDriver(walker);
+                walker.Walk("UsDriverInstallViewModel", "UsQueueCreatingViewModel", "GetDeviceStatusFirstViewModel");
+            }
+        }
+    }
+}
