@@ -32,7 +32,11 @@ namespace Selnevel.Tests.Routes
 
         private readonly WrappersDevices devices;
 
+        private const string Package = "[package]\nfullname=SmartConnect_1.0.0.0_x64__stub\n";
+
         private readonly string folderName = "routetest-" + Guid.NewGuid().ToString("N");
+
+        private int deviceChanges;
 
         /// <param name="devices">The devices (sections of the description file) besides the package.</param>
         /// <param name="arch">"x86-x64" or "ARM64".</param>
@@ -41,7 +45,7 @@ namespace Selnevel.Tests.Routes
         /// <param name="helperWithAdmAuth">Whether the setup helper runs with administrator rights (null: not known).</param>
         public RouteWalker(string devices = "", string arch = "x86-x64", string mode = "NORMAL", string user = "ADMIN", bool? helperWithAdmAuth = true)
         {
-            this.devices = new WrappersDevices("[package]\nfullname=SmartConnect_1.0.0.0_x64__stub\n" + devices);
+            this.devices = new WrappersDevices(Package + devices);
             var folder = Path.Combine(Windows.Storage.ApplicationData.Current.LocalFolder.Path, this.folderName);
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, "CPtoUS.json"),
@@ -66,6 +70,14 @@ namespace Selnevel.Tests.Routes
 
         /// <summary>The use case of the given type, as the program's factory gives it to the screens.</summary>
         public T UseCase<T>() => (T)StartChainTests.WindowlessNormalMode.UseCases.GetAppUseCase(typeof(T));
+
+        /// <summary>Changes the devices (a printer plugged in or gone); the stand-ins read them again.</summary>
+        public void SetDevices(string devices)
+        {
+            var file = Path.Combine(this.Folder, "devices.txt");
+            File.WriteAllText(file, Package + devices);
+            File.SetLastWriteTimeUtc(file, DateTime.UtcNow.AddSeconds(2 * ++this.deviceChanges));
+        }
 
         /// <summary>The button message boxes are answered with.</summary>
         public MessageBoxReturnType Answer { get; set; } = MessageBoxReturnType.OK;
