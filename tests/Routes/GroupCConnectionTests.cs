@@ -114,5 +114,100 @@ namespace Selnevel.Tests.Routes
                 }
             }
         }
+    
+        /// <summary>
+        /// No printer or an unsupported one at the address entered: the popup tells so, and its Search again goes
+        /// back to the address input.
+        /// </summary>
+        [Theory]
+        [InlineData("127.0.0.9", "Popup:ConnectionFailPopup")]
+        [InlineData("127.0.0.2", "Popup:InputIPAddressPopup")]
+        public void SearchWithIPAddress_NotFoundOrUnsupported_ShowsItsPopup_WhoseSearchAgainGoesBackToTheInput(string address, string popup)
+        {
+            using (var walker = new RouteWalker(GroupCDriverTests.NetworkPrinter))
+            {
+                var unsupported = Selnevel.IJ.MSetup.WPF.AppModel.Properties.AppModelConstants.Constants.UnsupportedDeviceIDList;
+                unsupported.Add("TS100");
+                try
+                {
+                    walker.UseCase<USetupConnectionUseCase>().SetIPSearchInfo(address);
+
+                    Assert.Equal(popup, walker.Show("UsSearchPrinterWithIPAddressViewModel"));
+                    Assert.Equal("Next", walker.Execute("SearchAgainCommand"));
+                    Assert.Equal("InputIPAddressViewModel", walker.NextName);
+                }
+                finally
+                {
+                    unsupported.Remove("TS100");
+                }
+            }
+        }
+
+        /// <summary>
+        /// The network check: a printer that answers leads to the screen telling so and on to the download; one
+        /// that does not shows the popup, whose Search again checks again.
+        /// </summary>
+        [Fact]
+        public void NetworkCheck_SearchesAgainFromItsPopup_UntilThePrinterAnswers_ThenGoesOnToTheDownload()
+        {
+            using (var walker = new RouteWalker(GroupCDriverTests.NetworkPrinter))
+            {
+                ChooseTarget(walker, false);
+                walker.SetDevices(string.Empty);
+
+                Assert.Equal("Popup:ConnectionFail", walker.Show("UsConnectionCheckForNWPrinterViewModel"));
+                walker.SetDevices(GroupCDriverTests.NetworkPrinter);
+                Assert.Equal("Next", walker.Execute("SearchAgainCommand"));
+                Assert.Equal("ConnectionCheckForNWPrinterSuccessViewModel", walker.NextName);
+
+                walker.Start("ConnectionCheckForNWPrinterSuccessViewModel");
+                Assert.Equal("Next", walker.Execute("DefaultNextButtonCommand"));
+                Assert.Equal("UsUniqueProductsDLViewModel", walker.NextName);
+            }
+        }
+
+        /// <summary>
+        /// The model's information before the cableless setup leads to it (the screen of the helper run with
+        /// administrator rights, or the USetup one); without the cableless setup, to the choice of the connection.
+        /// </summary>
+        [Theory]
+        [InlineData("UsPrinterInfoDLAfterCLSInductionViewModel", true, "CLSConnectionViewModel")]
+        [InlineData("UsPrinterInfoDLAfterCLSInductionViewModel", false, "UsCLSConnectionViewModel")]
+        [InlineData("UsPrinterInfoDLAfterCLSInductionNoContinueViewModel", true, "SelectIFForUniqueProductsViewModel")]
+        public void PrinterInfoDLAfterCLSInduction_GoesOnByItself(string screen, bool helperWithAdmAuth, string next)
+        {
+            using (var server = new ContentServer())
+            using (var walker = new RouteWalker(GroupCDriverTests.UsbPrinter, helperWithAdmAuth: helperWithAdmAuth))
+            {
+                server.Put(GroupCDriverTests.ModelCatalogue("TS300"), "<Latest></Latest>");
+                ChooseTarget(walker, true);
+
+                walker.Walk(screen, next);
+                Assert.Equal(ViewProcessResult.AutoGoNext, Selnevel.IJ.Common.ViewModel.Activity.ActivityHistory.LastProcessListAsClone[0].ProcessResult);
+            }
+        }
+    
+        /// <summary>
+        /// A printer found in cableless setup mode only: no popup; not plugged in by USB, the screen goes on by
+        /// itself to the choice among the model's connections.
+        /// </summary>
+        [Fact]
+        public void PrinterInfoDL_PrinterFoundInCablelessSetupModeOnly_GoesOnByItself()
+        {
+            const string ClsPrinter =
+                "[nic]\nindex=1\nname=wlan0\nmac=AABBCCDDEEFF\nip=127.0.0.5\nmask=255.0.0.0\ngateway=127.0.0.1\nwlan=1\nssid=HomeAP\nchannel=6\nauth=9\nenc=4\nsignal=80\n" +
+                "[ap]\nssid=Selnevel_ij_setup_TS500\nbssid=00112233AA55\nchannel=1\nsignal=60\nsecurity=none\nauth=4\nenc=0\nfrequency=2412000\n" +
+                "[printer]\nname=Studio\nmodel=TS500\nip=127.0.0.3\nmac=0011223344AA\nserial=AB054321\nconnection=wireless\ndeviceid=MFG:Vendor;MDL:TS500;\ncls.ssid=Selnevel_ij_setup_TS500\n";
+            using (var server = new ContentServer())
+            using (var walker = new RouteWalker(ClsPrinter))
+            {
+                server.Put(GroupCDriverTests.ModelCatalogue("TS500"), "<Latest></Latest>");
+                var connection = walker.UseCase<USetupConnectionUseCase>();
+                Assert.Equal(ViewProcessResult.Success, connection.SearchClsPrintersAndAps(new System.Threading.CancellationTokenSource()));
+                connection.TargetPrinter = System.Linq.Enumerable.Single(connection.DetectedAllPrinters);
+
+                walker.Walk("UsPrinterInfoDLViewModel", "SelectIFForUniqueProductsViewModel");
+            }
+        }
     }
 }
