@@ -1,12 +1,16 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using Selnevel.IJ.Common.Core.Storage;
 using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.MSetup.WPF.AppModel.CoreHandlers;
+using Selnevel.IJ.Setup.Core.CoreObjects.DLFileFullPathInfos;
+using Selnevel.IJ.Setup.Core.ICoreObjects.IDLFileFullPathInfos;
 using Selnevel.IJ.USetup.AppModel.USetupUseCases;
 using Selnevel.Tests.Services;
 using Xunit;
@@ -85,6 +89,36 @@ namespace Selnevel.Tests.Routes
                 Assert.Equal(cancelPopup, walker.Show(cancelScreen));
                 Assert.Equal("Next", walker.Execute("RetryCommand"));
                 Assert.Equal(screen, walker.NextName);
+            }
+        }
+
+        /// <summary>
+        /// The master setup branch of a business printer: its download (which moves on whatever it gives), then
+        /// its run in the integration folder, after which the wizard closes.
+        /// </summary>
+        [Fact]
+        public void EPMasterSetupBranch_DownloadsThenRunsTheMasterSetup_AndCloses()
+        {
+            using (var server = new ContentServer())
+            using (var walker = CreateWalkerForUsbPrinter())
+            {
+                // The common products come first.
+                server.Put(GroupCStartTests.CommonCatalogue, "<Latest></Latest>");
+                walker.Walk("UsCommonProductsDLViewModel", "LaunchSetupHelperViewModel");
+
+                walker.Walk("EPMasterSetupDownloadViewModel", "EPMasterSetupExecuteViewModel");
+
+                // The master setup as the download leaves it (not downloaded for this system): a program that
+                // notes its arguments.
+                var program = Path.Combine(walker.Folder, "epms", "win", "ESetup.exe");
+                Directory.CreateDirectory(Path.GetDirectoryName(program));
+                File.WriteAllText(program, "#!/bin/sh\necho \"$@\" > \"$(dirname \"$0\")/args.txt\"\n");
+                Process.Start("chmod", $"+x \"{program}\"").WaitForExit();
+                StorageFactory.GetSharedInstance<IAppDLFilePathInfo>().Add(new AppDLFilePathInfo("EPMS", Path.Combine(walker.Folder, "epms")));
+
+                Assert.Equal("Close", walker.Show("EPMasterSetupExecuteViewModel"));
+                Assert.StartsWith("/U ADMIN /INTEGRATIONFOLDERNAME:routetest-", File.ReadAllText(Path.Combine(walker.Folder, "epms", "win", "args.txt")));
+                Assert.Null(walker.Factory.CreateRouteNavigator("EPMasterSetupExecuteViewModel"));
             }
         }
 

@@ -79,5 +79,58 @@ namespace Selnevel.Tests.Routes
                 walker.Walk("UsDriverInstallViewModel", "UsQueueCreatingViewModel", "GetDeviceStatusFirstViewModel");
             }
         }
+    
+        [Fact]
+        public void DriverInstall_WithoutTheDriver_ShowsTheInstallErrorPopup_WhoseInterruptEndsTheSetup()
+        {
+            using (var walker = new RouteWalker(UsbPrinter))
+            {
+                var connection = walker.UseCase<USetupConnectionUseCase>();
+                Assert.Equal(ViewProcessResult.Success, connection.SearchUsbPrinters());
+                Assert.True(connection.SetTargetPrinterAsUsb());
+
+                Assert.Equal("Popup:InstallError", walker.Show("UsDriverInstallViewModel"));
+                Assert.Equal("Close", walker.Execute("InterruptSetupCommand"));
+            }
+        }
+
+        /// <summary>The printer not found after the install: the popup's Search again searches until it is found.</summary>
+        [Fact]
+        public void SearchAfterDriverInstall_PrinterGone_SearchesAgainFromThePopup()
+        {
+            using (var walker = new RouteWalker(NetworkPrinter))
+            {
+                var connection = walker.UseCase<USetupConnectionUseCase>();
+                connection.SetIPSearchInfo("127.0.0.2");
+                Assert.Equal(ViewProcessResult.Success, connection.SearchTargetPrinterByIpAddress(connection.IPSearchInfo));
+                connection.SaveStorageIPSearchPrinterForStep3();
+                walker.SetDevices(string.Empty);
+
+                Assert.Equal("Popup:ConnectionFailPopup", walker.Show("SearchPrinterAfterDriverInstallViewModel"));
+                Assert.Equal("Popup:ConnectionFailPopup", walker.Execute("SearchAgainCommand"));
+                walker.SetDevices(NetworkPrinter);
+                Assert.Equal("Next", walker.Execute("SearchAgainCommand"));
+                Assert.Equal("UsQueueCreatingViewModel", walker.NextName);
+            }
+        }
+
+        /// <summary>
+        /// Without the helper's administrator rights the user adds the printer (in the system's printers page, a
+        /// Windows scheme), then Next goes on to the device status; the last screen ends the setup.
+        /// </summary>
+        [Fact]
+        public void OpenPrinterAndScanner_ThenTheFinish_EndTheSetup()
+        {
+            using (var walker = new RouteWalker(helperWithAdmAuth: false))
+            {
+                walker.Start("OpenPrinterAndScannerViewModel");
+                Assert.Equal("Next", walker.Execute("DefaultNextButtonCommand"));
+                Assert.Equal("GetDeviceStatusFirstViewModel", walker.NextName);
+
+                walker.Start("UsFinishSetupViewModel");
+                Assert.Equal("Close", walker.Execute("NextButtonCommand"));
+                Assert.Null(walker.Factory.CreateRouteNavigator("UsFinishSetupViewModel"));
+            }
+        }
     }
 }

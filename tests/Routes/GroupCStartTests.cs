@@ -34,5 +34,46 @@ namespace Selnevel.Tests.Routes
                 walker.Walk("LaunchSetupHelperViewModel", "UsEspInstallViewModel", "UsCheckLocationServiceViewModel");
             }
         }
+    
+        /// <summary>
+        /// The helper launched without administrator rights (it is not among the downloads): an administrator is
+        /// asked whether to cancel the setup; a standard user is told the setup goes on without them, and it goes
+        /// on to the location service check.
+        /// </summary>
+        [Theory]
+        [InlineData("ADMIN", "Popup:ConfirmCancelSetup", null)]
+        [InlineData("STANDARD", "MessageBox:ContinueWithoutAdminAuth", "UsCheckLocationServiceViewModel")]
+        public void LaunchSetupHelper_WithoutAdministratorRights_AsksOrTellsByTheAccount(string user, string request, string next)
+        {
+            using (var walker = new RouteWalker(user: user, helperWithAdmAuth: null))
+            {
+                Assert.Equal(request, walker.Show("LaunchSetupHelperViewModel"));
+                if (next != null)
+                {
+                    Assert.Equal("Next", walker.NextRequest());
+                    Assert.Equal(next, walker.NextName);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The navigators' branches on the PC and the helper's rights: only a helper run with administrator rights
+        /// on an x86/x64 PC in normal mode installs the companion application, and only it downloads the model's
+        /// products right after the connection.
+        /// </summary>
+        [Theory]
+        [InlineData("x86-x64", "NORMAL", true, "UsEspInstallViewModel", "UsUniqueProductsDLViewModel")]
+        [InlineData("x86-x64", "NORMAL", false, "UsCheckLocationServiceViewModel", "PrinterInfoDLAfterConnectViewModel")]
+        [InlineData("x86-x64", "SMODE", true, "UsCheckLocationServiceViewModel", "PrinterInfoDLAfterConnectViewModel")]
+        [InlineData("ARM64", "NORMAL", true, "UsCheckLocationServiceViewModel", "PrinterInfoDLAfterConnectViewModel")]
+        [InlineData("ARM64", "SMODE", false, "UsCheckLocationServiceViewModel", "PrinterInfoDLAfterConnectViewModel")]
+        public void Navigators_BranchOnThePcAndTheHelpersRights(string arch, string mode, bool helperWithAdmAuth, string afterHelperLaunch, string afterConnection)
+        {
+            using (var walker = new RouteWalker(arch: arch, mode: mode, helperWithAdmAuth: helperWithAdmAuth))
+            {
+                Assert.Equal(afterHelperLaunch, walker.Factory.CreateRouteNavigator("LaunchSetupHelperViewModel").GetNextViewModelName());
+                Assert.Equal(afterConnection, walker.Factory.CreateRouteNavigator("SearchPrinterWithIPAddressSuccessViewModel").GetNextViewModelName());
+            }
+        }
     }
 }
