@@ -51,6 +51,7 @@ namespace Selnevel.Tests.Routes
                 Assert.Equal(popup, walker.Show("UsPrinterInfoDLViewModel"));
                 Assert.Equal(model, ((UsPrinterInfoDLViewModel)walker.Current).TargetPrinterName);
                 Assert.Equal("Next", walker.Execute(command));
+                Assert.Equal(command, Selnevel.IJ.Common.ViewModel.Base.RouteNavigatorBase.LastCommand.CommandName);
                 Assert.Equal(next, walker.NextName);
             }
         }
@@ -156,6 +157,7 @@ namespace Selnevel.Tests.Routes
                 walker.SetDevices(string.Empty);
 
                 Assert.Equal("Popup:ConnectionFail", walker.Show("UsConnectionCheckForNWPrinterViewModel"));
+                Assert.Null(walker.NextName);
                 walker.SetDevices(GroupCDriverTests.NetworkPrinter);
                 Assert.Equal("Next", walker.Execute("SearchAgainCommand"));
                 Assert.Equal("ConnectionCheckForNWPrinterSuccessViewModel", walker.NextName);
