@@ -1,12 +1,15 @@
-using Selnevel.IJ.Common.ViewModel.Base;
+using Selnevel.IJ.Common.ViewModel.Commands;
 
 namespace Selnevel.IJ.MSetup.WPF.Route
 {
     /// <summary>
-    /// Names the screen that follows: the row of "2-8-8".
+    /// Names the screen that follows: the row of "2-8-8"; Next as on "2-8-4".
     /// </summary>
-    // SHELL: its behaviour comes with its route.
-    public class WebTRLManualWithSelectIFRouteNavigator : RouteNavigatorBase
+    public class WebTRLManualWithSelectIFRouteNavigator : WebTRLManualRouteNavigator
     {
+        public override string GetNextViewModelName()
+        {
+            return LastCommand?.CommandName == nameof(OtherConnectIFCommand) ? "SelectIFForUniqueProductsViewModel" : base.GetNextViewModelName();
+        }
     }
 }

@@ -102,7 +102,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
                     var taskDL = Task.Run(() => { this.isDLSuccess = this.usOnlineProcessUseCase.ExecuteOnlyModelLatestDLAndParseWithDeviceID() == ViewProcessResult.Success; });
                     this.usConnectionUseCase.SearchClsPrintersAndAps();
                     this.isClsDetect = this.usConnectionUseCase.IsDetectedOnUluruClsPrinterDetect();
-                    this.isClsInduction = this.usConnectionUseCase.IsInductionToCLSBeforeSelectIF() == AppCLSInductionResult.GoToCLS;
+                    this.isClsInduction = this.usConnectionUseCase.IsInductionToCLSBeforeSelectIF() == AppCLSInductionResult.Success;
                     // Wait before reading isDLSuccess; the worker thread writes it, and the join
                     // also makes that write visible to this thread.
                     taskDL.Wait();

@@ -241,7 +241,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
 
                 if (this.IsDetectedSupportClsPrinter
                     && ((this.DetectedClsPrinter as IUSetupPrinter).PrinterType == PrinterType.EP
-                        || this.UsConnectionUseCase.IsInductionToCLSAfterSelectIF() == MSetup.WPF.ViewModel.Properties.AppCLSInductionResult.SupportAppear))
+                        || this.UsConnectionUseCase.IsInductionToCLSAfterSelectIF() == MSetup.WPF.ViewModel.Properties.AppCLSInductionResult.Success))
                 {
                     break;
                 }

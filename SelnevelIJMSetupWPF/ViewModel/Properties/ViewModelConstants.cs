@@ -105,6 +105,10 @@ namespace Selnevel.IJ.MSetup.WPF.ViewModel.Properties
 
         public static string Eventname_cls_select_ssid_check => Constants?.Eventname_cls_select_ssid_check ?? "cls_select_ssid_check";
 
+        public static string Eventname_cls_ssidselect => Constants?.Eventname_cls_ssidselect ?? "cls_ssidselect";
+
+        public static string Eventname_cls_ssidselectskip => Constants?.Eventname_cls_ssidselectskip ?? "cls_ssidselectskip";
+
         public static string Eventname_download_failed => Constants?.Eventname_download_failed ?? "download_failed";
 
         public static string Eventname_ep_printer_detect => Constants?.Eventname_ep_printer_detect ?? "ep_printer_detect";

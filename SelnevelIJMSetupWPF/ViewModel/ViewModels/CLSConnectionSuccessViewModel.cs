@@ -1,18 +1,25 @@
 using Selnevel.IJ.Common.ViewModel.Base;
 using Selnevel.IJ.Common.ViewModel.Properties;
+using Selnevel.IJ.MSetup.WPF.ViewModel.AppModelInterfaces;
 using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
 
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "2-7-8".
+    /// The view model of screen "2-7-8": the printer set up by cableless setup was found on the PC's network, and
+    /// is marked so; Next goes on with it.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
     public class CLSConnectionSuccessViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
     {
         public CLSConnectionSuccessViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+            : base(objectArgs, SkipBackState.Skip, ExitButtonState.Visible)
         {
+            var connectionUseCase = this.ExtractAppUseCase<IMSetupConnectionUseCase>();
+            this.StartupProcess = () =>
+            {
+                connectionUseCase.SetClsSuccessOrFailureToTarget(true);
+                return ViewProcessResult.Success;
+            };
         }
     }
 }

@@ -1,17 +1,13 @@
-using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.ViewModel.Properties;
-using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
-
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "2-7-18".
+    /// The view model of screen "2-7-18": cableless setup failed after the PC went back to its own network from
+    /// the one the printer was set to; it goes on as "2-7-9".
     /// </summary>
-    // SHELL: its behaviour comes with its route.
-    public class CLSFailAfterReturnPCSsidViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
+    public class CLSFailAfterReturnPCSsidViewModel : CLSFailViewModel
     {
         public CLSFailAfterReturnPCSsidViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+            : base(objectArgs)
         {
         }
     }

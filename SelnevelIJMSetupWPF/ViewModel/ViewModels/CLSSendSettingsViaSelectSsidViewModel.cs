@@ -1,17 +1,13 @@
-using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.ViewModel.Properties;
-using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
-
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "2-7-19".
+    /// The view model of screen "2-7-19": the settings of the access point the user chose from the printer's list
+    /// go to the printer, as on "2-7-5"; the printer is then looked for on that network.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
-    public class CLSSendSettingsViaSelectSsidViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
+    public class CLSSendSettingsViaSelectSsidViewModel : CLSSendSettingsViewModel
     {
         public CLSSendSettingsViaSelectSsidViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+            : base(objectArgs)
         {
         }
     }

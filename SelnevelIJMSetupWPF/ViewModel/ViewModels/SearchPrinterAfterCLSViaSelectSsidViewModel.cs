@@ -1,17 +1,13 @@
-using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.ViewModel.Properties;
-using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
-
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "2-7-20".
+    /// The view model of screen "2-7-20": the printer set to the access point the user chose is looked for from
+    /// the PC's own network, as on "2-7-6"; where it is not found there, the PC's network is to change.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
-    public class SearchPrinterAfterCLSViaSelectSsidViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
+    public class SearchPrinterAfterCLSViaSelectSsidViewModel : SearchPrinterAfterCLSViewModel
     {
         public SearchPrinterAfterCLSViaSelectSsidViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+            : base(objectArgs)
         {
         }
     }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Common.ViewModel.Base;
 using Selnevel.IJ.Common.ViewModel.Properties;
@@ -8,7 +9,6 @@ namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
     /// <summary>
     /// The view model of the unsupported-printer message; UsWCKeyPushInstructionViewModel reads its static UnSupportDeviceIDList.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
     public abstract class ShowUnsupportMessageBoxViewModelBase : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
     {
         protected ShowUnsupportMessageBoxViewModelBase(object[] objectArgs)
@@ -16,6 +16,15 @@ namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
         {
         }
 
-        public static UsageInfo UnSupportDeviceIDList { get; set; }
+        private static readonly List<object> UnsupportedPrinters = new List<object>();
+
+        /// <summary>
+        /// The unsupported printers detected, the last one last: UpdateByFunc adds the one given.
+        /// </summary>
+        public static UsageInfo UnSupportDeviceIDList { get; set; } = new UsageInfo(printer =>
+        {
+            UnsupportedPrinters.Add(printer);
+            return UnsupportedPrinters;
+        }, nameof(UnSupportDeviceIDList));
     }
 }

@@ -1,17 +1,15 @@
-using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
 
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "2-8-5".
+    /// The view model of screen "2-8-5": the wireless LAN manual, reached from the choice of a connection, to
+    /// which Back returns.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
-    public class WebTRLManualWithBackButtonViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
+    public class WebTRLManualWithBackButtonViewModel : WebTRLManualViewModel
     {
         public WebTRLManualWithBackButtonViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+            : base(objectArgs, WebManualType.TransferWLANFail)
         {
         }
     }

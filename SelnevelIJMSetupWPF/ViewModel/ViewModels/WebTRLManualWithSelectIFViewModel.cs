@@ -5,14 +5,16 @@ using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "2-8-8".
+    /// The view model of screen "2-8-8": the wireless LAN manual, with the choice of another connection.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
-    public class WebTRLManualWithSelectIFViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
+    public class WebTRLManualWithSelectIFViewModel : WebTRLManualViewModel
     {
         public WebTRLManualWithSelectIFViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+            : base(objectArgs, WebManualType.TransferWLANFail)
         {
+            this.OtherConnectIFCommand = this.RegisterCommand(this.GoToNext, nameof(this.OtherConnectIFCommand), ViewCommandType.Forward);
         }
+
+        public CommandExecutor OtherConnectIFCommand { get; set; }
     }
 }

@@ -1,17 +1,14 @@
-using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
 
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "2-8-6".
+    /// The view model of screen "2-8-6": the wired LAN manual; Next looks for the printer on the wired LAN.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
-    public class WebTRLWiredViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
+    public class WebTRLWiredViewModel : WebTRLManualViewModel
     {
         public WebTRLWiredViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+            : base(objectArgs, WebManualType.TransferWiredFail)
         {
         }
     }
