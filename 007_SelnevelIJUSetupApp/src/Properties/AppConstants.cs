@@ -845,9 +845,9 @@ namespace Selnevel.IJ.USetup.App.Properties
         /// <summary>
         /// SSID prefixes of an IJ and an EP printer in cableless setup mode
         /// </summary>
-        public string ClsSsidIj { get; } = "Selnevel_ij_setup_";
+        public string ClsSsidIj { get; } = "Selnevel_ij_";
 
-        public string ClsSsidEp { get; } = "Selnevel_ep_setup_";
+        public string ClsSsidEp { get; } = "Selnevel_ep_";
 
         /// <summary>
         /// Device types the LAN search reports for an IJ and an EP printer

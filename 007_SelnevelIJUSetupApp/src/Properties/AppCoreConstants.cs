@@ -35,8 +35,8 @@ namespace Selnevel.IJ.USetup.App.Properties
 
         public bool IsAdminAuth => this.appSettings.USetupLoginUserAccount == USetupAccountType.Admin;
 
-        /// <summary>SSID prefix of a printer in cableless setup mode.</summary>
-        public List<string> ClsSsid { get; } = new List<string> { "Selnevel_ij_" };
+        /// <summary>SSID prefixes of an IJ and an EP printer in cableless setup mode (as AppConstants.ClsSsidIj, ClsSsidEp).</summary>
+        public List<string> ClsSsid { get; } = new List<string> { "Selnevel_ij_", "Selnevel_ep_" };
 
         /// <summary>CID endings of the supported USB printers (inkjet; business inkjet when the EP setup runs).</summary>
         public List<string> CidEnd => AppSettings.CLSPrinterType == PrinterType.EP ? new List<string> { "IJP", "OIP" } : new List<string> { "IJP" };
