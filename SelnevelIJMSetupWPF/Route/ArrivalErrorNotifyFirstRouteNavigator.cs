@@ -3,10 +3,14 @@ using Selnevel.IJ.Common.ViewModel.Base;
 namespace Selnevel.IJ.MSetup.WPF.Route
 {
     /// <summary>
-    /// Names the screen that follows: the row of "3-5-2".
+    /// Names the screen that follows "3-5-2": the second error notice when the error is still there, else what follows
+    /// the setup.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
     public class ArrivalErrorNotifyFirstRouteNavigator : RouteNavigatorBase
     {
+        public override string GetNextViewModelName()
+        {
+            return true.Equals(LastProcess?.ProcessResult) ? "ArrivalErrorNotifySecondViewModel" : "GetDeviceStatusForAutoRomUpdateViewModel";
+        }
     }
 }

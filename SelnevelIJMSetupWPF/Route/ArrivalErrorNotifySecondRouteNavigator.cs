@@ -3,10 +3,13 @@ using Selnevel.IJ.Common.ViewModel.Base;
 namespace Selnevel.IJ.MSetup.WPF.Route
 {
     /// <summary>
-    /// Names the screen that follows: the row of "3-5-4".
+    /// Names the screen that follows "3-5-4": the printer asked again, with the notice's box ticked (true) or not.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
     public class ArrivalErrorNotifySecondRouteNavigator : RouteNavigatorBase
     {
+        public override string GetNextViewModelName()
+        {
+            return true.Equals(LastProcess?.ProcessResult) ? "GetDeviceStatusAfterSecondCheckOnViewModel" : "GetDeviceStatusAfterSecondCheckOffViewModel";
+        }
     }
 }

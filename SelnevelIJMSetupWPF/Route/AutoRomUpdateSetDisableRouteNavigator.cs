@@ -3,10 +3,14 @@ using Selnevel.IJ.Common.ViewModel.Base;
 namespace Selnevel.IJ.MSetup.WPF.Route
 {
     /// <summary>
-    /// Names the screen that follows: wrapped by UsAutoRomUpdateSetDisableRouteNavigator ("3-5-9").
+    /// Names the screen that follows "3-5-9" in this layer, wrapped by UsAutoRomUpdateSetDisableRouteNavigator: the head
+    /// alignment guide when it is shown; null where the setup ends.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
     public class AutoRomUpdateSetDisableRouteNavigator : RouteNavigatorBase
     {
+        public override string GetNextViewModelName()
+        {
+            return true.Equals(LastProcess?.ProcessResult) ? "HeadAlignmentGuideViewModel" : null;
+        }
     }
 }

@@ -3,10 +3,14 @@ using Selnevel.IJ.Common.ViewModel.Base;
 namespace Selnevel.IJ.MSetup.WPF.Route
 {
     /// <summary>
-    /// Names the screen that follows: the row of "3-5-5" (check off).
+    /// Names the screen that follows "3-5-5" (box unticked): the second error notice again while the error is there,
+    /// else what follows the setup.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
     public class GetDeviceStatusAfterSecondCheckOffRouteNavigator : RouteNavigatorBase
     {
+        public override string GetNextViewModelName()
+        {
+            return true.Equals(LastProcess?.ProcessResult) ? "ArrivalErrorNotifySecondViewModel" : "GetDeviceStatusForAutoRomUpdateViewModel";
+        }
     }
 }

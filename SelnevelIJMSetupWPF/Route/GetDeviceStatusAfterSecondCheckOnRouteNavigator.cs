@@ -3,10 +3,13 @@ using Selnevel.IJ.Common.ViewModel.Base;
 namespace Selnevel.IJ.MSetup.WPF.Route
 {
     /// <summary>
-    /// Names the screen that follows: the row of "3-5-5" (check on).
+    /// Names the screen that follows "3-5-5" (box ticked): what follows the setup.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
     public class GetDeviceStatusAfterSecondCheckOnRouteNavigator : RouteNavigatorBase
     {
+        public override string GetNextViewModelName()
+        {
+            return "GetDeviceStatusForAutoRomUpdateViewModel";
+        }
     }
 }

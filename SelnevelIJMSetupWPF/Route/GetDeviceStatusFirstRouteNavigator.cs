@@ -3,10 +3,14 @@ using Selnevel.IJ.Common.ViewModel.Base;
 namespace Selnevel.IJ.MSetup.WPF.Route
 {
     /// <summary>
-    /// Names the screen that follows: the row of "3-5-1".
+    /// Names the screen that follows "3-5-1": the first error notice when an error stops the printer's setup, else
+    /// what follows the setup.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
     public class GetDeviceStatusFirstRouteNavigator : RouteNavigatorBase
     {
+        public override string GetNextViewModelName()
+        {
+            return true.Equals(LastProcess?.ProcessResult) ? "ArrivalErrorNotifyFirstViewModel" : "GetDeviceStatusForAutoRomUpdateViewModel";
+        }
     }
 }

@@ -3,10 +3,14 @@ using Selnevel.IJ.Common.ViewModel.Base;
 namespace Selnevel.IJ.MSetup.WPF.Route
 {
     /// <summary>
-    /// Names the screen that follows: wrapped by UsHeadAlignmentGuideRouteNavigator ("3-5-10").
+    /// Names the screen that follows "3-5-10" in this layer (wrapped by UsHeadAlignmentGuideRouteNavigator): none,
+    /// the setup ends.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
     public class HeadAlignmentGuideRouteNavigator : RouteNavigatorBase
     {
+        public override string GetNextViewModelName()
+        {
+            return null;
+        }
     }
 }

@@ -3,10 +3,13 @@ using Selnevel.IJ.Common.ViewModel.Base;
 namespace Selnevel.IJ.MSetup.WPF.Route
 {
     /// <summary>
-    /// Names the screen that follows: the row of "3-4-5".
+    /// Names the screen that follows "3-4-5": the guided setup.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
     public class SmartGSStarterRouteNavigator : RouteNavigatorBase
     {
+        public override string GetNextViewModelName()
+        {
+            return "SmartGSViewModel";
+        }
     }
 }

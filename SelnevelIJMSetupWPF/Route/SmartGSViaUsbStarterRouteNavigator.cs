@@ -3,10 +3,13 @@ using Selnevel.IJ.Common.ViewModel.Base;
 namespace Selnevel.IJ.MSetup.WPF.Route
 {
     /// <summary>
-    /// Names the screen that follows: the row of "2-12-3".
+    /// Names the screen that follows "2-12-3": the guided setup over USB.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
     public class SmartGSViaUsbStarterRouteNavigator : RouteNavigatorBase
     {
+        public override string GetNextViewModelName()
+        {
+            return "SmartGSViaUsbViewModel";
+        }
     }
 }

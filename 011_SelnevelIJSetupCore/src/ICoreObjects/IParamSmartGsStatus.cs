@@ -5,5 +5,10 @@ namespace Selnevel.IJ.Setup.Core.ICoreObjects
     /// </summary>
     public interface IParamSmartGsStatus
     {
+        /// <summary>The printer setup's main status.</summary>
+        string StatusName { get; }
+
+        /// <summary>The support code the printer reports with it.</summary>
+        string CurrentSupportCode { get; }
     }
 }

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
 using Selnevel.IJ.Setup.Core.IDllWrappers;
+using Selnevel.IJ.Setup.Core.ICoreObjects.IXMLInfos.ISmartGS.IContentXMLData;
 
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.AppModelInterfaces
 {
@@ -137,10 +139,41 @@ namespace Selnevel.IJ.MSetup.WPF.ViewModel.AppModelInterfaces
     }
 
     /// <summary>
-    /// Initial-setup screens' use case: the printer's guided setup (SmartGS).
+    /// Initial-setup screens' use case: the printer's guided setup (SmartGS), its state checks and its settings;
+    /// tells of a new SmartGS scene (ScenesDataInfo).
     /// </summary>
-    public interface IMSetupInitialSetupUseCase
+    public interface IMSetupInitialSetupUseCase : INotifyPropertyChanged
     {
         ViewProcessResult StartSmartGS();
+
+        IScenesData ScenesDataInfo { get; }
+
+        List<IInkColorData> InkColorDataInfo { get; }
+
+        List<IInkStatusData> InkStatusDataInfo { get; }
+
+        bool IsSmartGSExecuted { get; }
+
+        bool? IsPrinterInitialSetup();
+
+        bool IsSupportSmartGS();
+
+        bool IsDoSmartGS();
+
+        ViewProcessResult ExecuteSmartGSDLProcess();
+
+        void StopSmartGS();
+
+        void ButtonClick(string sendData);
+
+        void SendProperty(string sendPropertyString);
+
+        bool IsNotifyDeviceError(bool isSkipNotifyError);
+
+        string GetCurrentSupportCode();
+
+        bool? IsNeedSettingAutoRomUpdate();
+
+        void SetAutoRomUpdate(bool isEnable);
     }
 }

@@ -1,18 +1,19 @@
-using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.ViewModel.Properties;
-using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
-
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "3-5-9".
+    /// The view model of screen "3-5-9": turns the printer's automatic firmware update off; the result tells whether the head
+    /// alignment guide is shown (the guided setup ran).
     /// </summary>
-    // SHELL: its behaviour comes with its route.
-    public class AutoRomUpdateSetDisableViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
+    public class AutoRomUpdateSetDisableViewModel : GetDeviceStatusViewModelBase
     {
         public AutoRomUpdateSetDisableViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+            : base(objectArgs)
         {
+            StartupProcess = () =>
+            {
+                InitialSetupUseCase.SetAutoRomUpdate(false);
+                return InitialSetupUseCase.IsSmartGSExecuted;
+            };
         }
     }
 }

@@ -1,18 +1,19 @@
-using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.ViewModel.Properties;
-using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
-
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "3-5-8".
+    /// The view model of screen "3-5-8": turns the printer's automatic firmware update on; the result tells whether the head
+    /// alignment guide is shown (the guided setup ran).
     /// </summary>
-    // SHELL: its behaviour comes with its route.
-    public class AutoRomUpdateSetEnableViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
+    public class AutoRomUpdateSetEnableViewModel : GetDeviceStatusViewModelBase
     {
         public AutoRomUpdateSetEnableViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+            : base(objectArgs)
         {
+            StartupProcess = () =>
+            {
+                InitialSetupUseCase.SetAutoRomUpdate(true);
+                return InitialSetupUseCase.IsSmartGSExecuted;
+            };
         }
     }
 }

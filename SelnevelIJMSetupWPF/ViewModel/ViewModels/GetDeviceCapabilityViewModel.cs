@@ -1,18 +1,14 @@
-using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.ViewModel.Properties;
-using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
-
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "3-10-1".
+    /// The view model of screen "3-10-1": reads the printer's capabilities; the result tells whether it offers the guided setup.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
-    public class GetDeviceCapabilityViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
+    public class GetDeviceCapabilityViewModel : GetDeviceStatusViewModelBase
     {
         public GetDeviceCapabilityViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+            : base(objectArgs)
         {
+            StartupProcess = () => InitialSetupUseCase.IsSupportSmartGS();
         }
     }
 }

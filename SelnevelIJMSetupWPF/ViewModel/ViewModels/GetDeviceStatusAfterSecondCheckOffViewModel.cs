@@ -1,18 +1,15 @@
-using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.ViewModel.Properties;
-using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
-
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "3-5-5".
+    /// The view model of screen "3-5-5": after the second notice, with its box left unticked: asks the printer again
+    /// whether an error stops its setup (true: the second notice again).
     /// </summary>
-    // SHELL: its behaviour comes with its route.
-    public class GetDeviceStatusAfterSecondCheckOffViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
+    public class GetDeviceStatusAfterSecondCheckOffViewModel : GetDeviceStatusViewModelBase
     {
         public GetDeviceStatusAfterSecondCheckOffViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+            : base(objectArgs)
         {
+            StartupProcess = () => InitialSetupUseCase.IsNotifyDeviceError(false);
         }
     }
 }

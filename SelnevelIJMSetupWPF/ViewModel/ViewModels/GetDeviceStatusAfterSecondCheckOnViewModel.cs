@@ -1,18 +1,15 @@
-using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.ViewModel.Properties;
-using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
-
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "3-5-5".
+    /// The view model of screen "3-5-5": after the second notice, with its box ticked to go on regardless: reads the
+    /// printer's state without looking for its errors.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
-    public class GetDeviceStatusAfterSecondCheckOnViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
+    public class GetDeviceStatusAfterSecondCheckOnViewModel : GetDeviceStatusViewModelBase
     {
         public GetDeviceStatusAfterSecondCheckOnViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+            : base(objectArgs)
         {
+            StartupProcess = () => InitialSetupUseCase.IsNotifyDeviceError(true);
         }
     }
 }

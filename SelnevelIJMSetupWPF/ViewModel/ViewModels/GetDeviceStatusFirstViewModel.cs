@@ -1,18 +1,15 @@
-using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.ViewModel.Properties;
-using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
-
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "3-5-1".
+    /// The view model of screen "3-5-1": after the driver, asks the printer whether an error stops its setup (true: the first
+    /// notice follows).
     /// </summary>
-    // SHELL: its behaviour comes with its route.
-    public class GetDeviceStatusFirstViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
+    public class GetDeviceStatusFirstViewModel : GetDeviceStatusViewModelBase
     {
         public GetDeviceStatusFirstViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+            : base(objectArgs)
         {
+            StartupProcess = () => InitialSetupUseCase.IsNotifyDeviceError(false);
         }
     }
 }

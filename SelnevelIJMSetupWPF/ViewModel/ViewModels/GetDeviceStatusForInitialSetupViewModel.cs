@@ -1,18 +1,15 @@
-using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.ViewModel.Properties;
-using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
-
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "2-12-1".
+    /// The view model of screen "2-12-1": reads whether the printer still needs its initial setup. One that does
+    /// goes on to the guided setup over USB; otherwise the printer's setup is chosen (Wi-Fi or USB).
     /// </summary>
-    // SHELL: its behaviour comes with its route.
-    public class GetDeviceStatusForInitialSetupViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
+    public class GetDeviceStatusForInitialSetupViewModel : InitialSetupSelectionViewModelBase
     {
         public GetDeviceStatusForInitialSetupViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+            : base(objectArgs, true)
         {
+            StartupProcess = () => GoOnOrCheckWifiSetup(InitialSetupUseCase.IsPrinterInitialSetup() == true);
         }
     }
 }

@@ -5,9 +5,9 @@ using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "3-5-10".
+    /// The view model of screen "3-5-10": guides the print head alignment the printer's first setup asks for;
+    /// its next button ends the setup.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
     public class HeadAlignmentGuideViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
     {
         public HeadAlignmentGuideViewModel(object[] objectArgs)

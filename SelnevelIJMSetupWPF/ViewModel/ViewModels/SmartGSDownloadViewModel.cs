@@ -1,18 +1,17 @@
-using Selnevel.IJ.Common.ViewModel.Base;
 using Selnevel.IJ.Common.ViewModel.Properties;
-using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
 
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "3-4-1".
+    /// The view model of screen "3-4-1": downloads the guided setup's contents when the printer is in a state the guided
+    /// setup follows; Success when they were read.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
-    public class SmartGSDownloadViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
+    public class SmartGSDownloadViewModel : GetDeviceStatusViewModelBase
     {
         public SmartGSDownloadViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+            : base(objectArgs)
         {
+            StartupProcess = () => InitialSetupUseCase.IsDoSmartGS() ? InitialSetupUseCase.ExecuteSmartGSDLProcess() : ViewProcessResult.Failure;
         }
     }
 }

@@ -1,18 +1,15 @@
-using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.ViewModel.Properties;
-using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
-
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "2-12-6".
+    /// The view model of screen "2-12-6": the guided setup over USB has ended; the printer's setup is chosen
+    /// (Wi-Fi or USB).
     /// </summary>
-    // SHELL: its behaviour comes with its route.
-    public class SmartGSViaUsbCompleteViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
+    public class SmartGSViaUsbCompleteViewModel : InitialSetupSelectionViewModelBase
     {
         public SmartGSViaUsbCompleteViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+            : base(objectArgs, false)
         {
+            StartupProcess = () => GoOnOrCheckWifiSetup(false);
         }
     }
 }

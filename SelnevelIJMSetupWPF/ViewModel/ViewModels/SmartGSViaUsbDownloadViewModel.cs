@@ -1,18 +1,17 @@
-using Selnevel.IJ.Common.ViewModel.Base;
 using Selnevel.IJ.Common.ViewModel.Properties;
-using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
 
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "2-12-2".
+    /// The view model of screen "2-12-2": downloads the guided setup's contents for the printer in its setup
+    /// state and goes on to the guided setup; without them the printer's setup is chosen (Wi-Fi or USB).
     /// </summary>
-    // SHELL: its behaviour comes with its route.
-    public class SmartGSViaUsbDownloadViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
+    public class SmartGSViaUsbDownloadViewModel : InitialSetupSelectionViewModelBase
     {
         public SmartGSViaUsbDownloadViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+            : base(objectArgs, true)
         {
+            StartupProcess = () => GoOnOrCheckWifiSetup(InitialSetupUseCase.IsDoSmartGS() && InitialSetupUseCase.ExecuteSmartGSDLProcess() == ViewProcessResult.Success);
         }
     }
 }

@@ -1,17 +1,13 @@
-using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.ViewModel.Properties;
-using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
-
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "2-12-3".
+    /// The view model of screen "2-12-3": tells that the printer's guided setup over USB starts; its next
+    /// button opens it.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
-    public class SmartGSViaUsbStarterViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
+    public class SmartGSViaUsbStarterViewModel : SmartGSStarterViewModel
     {
         public SmartGSViaUsbStarterViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+            : base(objectArgs)
         {
         }
     }

@@ -1,17 +1,12 @@
-using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.ViewModel.Properties;
-using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
-
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
-    /// The view model of screen "2-12-4".
+    /// The view model of screen "2-12-4": the printer's guided setup over USB, as on the SmartGS screen.
     /// </summary>
-    // SHELL: its behaviour comes with its route.
-    public class SmartGSViaUsbViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
+    public class SmartGSViaUsbViewModel : SmartGSViewModel
     {
         public SmartGSViaUsbViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+            : base(objectArgs)
         {
         }
     }
