@@ -1,10 +1,20 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Selnevel.IJ.Common.ViewModel;
 using Selnevel.IJ.Common.ViewModel.Activity;
+using Selnevel.IJ.Common.ViewModel.Base;
 using Selnevel.IJ.Common.ViewModel.Properties;
+using Selnevel.IJ.MSetup.WPF.AppModel.MSetupUseCases;
+using Selnevel.IJ.MSetup.WPF.AppModel.Properties;
+using Selnevel.IJ.MSetup.WPF.ViewModel.AppModelInterfaces.SmartGS;
+using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
 using Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels;
 using Selnevel.IJ.USetup.AppModel.USetupUseCases;
+using Selnevel.IJ.USetup.ViewModel.Properties;
+using Selnevel.IJ.USetup.ViewModel.ViewModels;
 using Selnevel.Tests.Core;
 using Selnevel.Tests.Services;
 using Xunit;
@@ -14,7 +24,7 @@ namespace Selnevel.Tests.Routes
     /// <summary>
     /// The SmartGS group's screens (initial setup, SmartGS, arrival error notices, automatic firmware update, head
     /// alignment guide) walked as the window walks them, over a USB printer of the device stand-ins and the content
-    /// server.
+    /// server, from the group's first screen of a route to where the route leaves the group.
     /// </summary>
     public class SmartGSRouteTests
     {
@@ -29,15 +39,38 @@ namespace Selnevel.Tests.Routes
         private const string Strings =
             "<Strings xmlns='http://www.vendor.example/ns/smartgs/string'><String id='ink_bk'>Black</String><String id='title1'>Registering</String></Strings>";
 
-        /// <summary>A USB printer whose IVEC status gives its setup state (isu 1: its initial setup is to do).</summary>
-        private static string UsbPrinter(string isu = "1", string supportCode = "1000", string mainStatus = "processing_registration") =>
+        /// <summary>The group's screens: a walk goes on while it is on one of them.</summary>
+        private static readonly string[] GroupScreens =
+        {
+            "GetDeviceStatusForInitialSetupViewModel", "SmartGSViaUsbDownloadViewModel", "SmartGSViaUsbStarterViewModel", "SmartGSViaUsbViewModel",
+            "SmartGSViaUsbCompleteViewModel", "GetDeviceCapabilityViewModel", "SmartGSDownloadViewModel", "SmartGSViewModel", "SmartGSStarterViewModel",
+            "UsSmartGSViewModel", "UsSmartGSStarterViewModel", "GetDeviceStatusFirstViewModel", "ArrivalErrorNotifyFirstViewModel",
+            "ArrivalErrorNotifySecondViewModel", "GetDeviceStatusAfterSecondCheckOffViewModel", "GetDeviceStatusAfterSecondCheckOnViewModel",
+            "GetDeviceStatusForAutoRomUpdateViewModel", "AutoRomUpdateNotSetViewModel", "AutoRomUpdateSetEnableViewModel",
+            "AutoRomUpdateSetDisableViewModel", "HeadAlignmentGuideViewModel",
+        };
+
+        /// <summary>The printer's answer to an IVEC operation: the device service's values, and the print service's.</summary>
+        private static string Ivec(string operation, string device = "", string print = null) =>
+            "ivec." + operation + "=<?xml version=\"1.0\" encoding=\"utf-8\"?><cmd xmlns:ivec=\"x\" xmlns:vcn=\"y\"><ivec:contents><ivec:operation>" + operation +
+            "Response</ivec:operation><ivec:param_set servicetype=\"device\"><ivec:response>OK</ivec:response>" + device + "</ivec:param_set>" +
+            (print == null ? string.Empty : "<ivec:param_set servicetype=\"print\"><ivec:response>OK</ivec:response>" + print + "</ivec:param_set>") +
+            "</ivec:contents></cmd>\n";
+
+        /// <summary>
+        /// A USB printer: isu 1 while its initial setup is to do, the support code of its error (or setup step),
+        /// whether it reports the setup state SmartGS follows, whether it offers SmartGS, its automatic firmware
+        /// update setting.
+        /// </summary>
+        private static string UsbPrinter(string isu = "1", string supportCode = "1000", bool inSetup = true, bool offersSmartGS = true, string romUpdate = "not_set") =>
             "[printer]\nname=Desk\nmodel=Model 300\nport=USB001\nusbvid=1193\nusbpid=4096\nserial=AB000003\n" +
             "deviceid=MFG:Vendor;MDL:Model 300;SOJ:CHMPu;CID:VENDOR_IJP;SER:AB000003;\n" +
-            "ivec.GetStatus=<?xml version=\"1.0\" encoding=\"utf-8\"?><cmd xmlns:ivec=\"x\" xmlns:vcn=\"y\"><ivec:contents><ivec:operation>GetStatusResponse</ivec:operation>" +
-            "<ivec:param_set servicetype=\"device\"><ivec:response>OK</ivec:response>" +
-            (mainStatus == null ? string.Empty : "<vcn:printer_setup><vcn:main_status>" + mainStatus + "</vcn:main_status><vcn:sub_status><ivec:current_support_code>" + supportCode + "</ivec:current_support_code></vcn:sub_status></vcn:printer_setup>") +
-            "</ivec:param_set><ivec:param_set servicetype=\"print\"><ivec:response>OK</ivec:response><vcn:pdr>9</vcn:pdr><vcn:isu>" + isu + "</vcn:isu>" +
-            "<ivec:current_support_code>" + supportCode + "</ivec:current_support_code></ivec:param_set></ivec:contents></cmd>\n";
+            Ivec("GetStatus", inSetup ? "<vcn:printer_setup><vcn:main_status>processing_registration</vcn:main_status><vcn:sub_status><ivec:current_support_code>"
+                    + supportCode + "</ivec:current_support_code></vcn:sub_status></vcn:printer_setup>" : string.Empty,
+                "<vcn:pdr>9</vcn:pdr><vcn:isu>" + isu + "</vcn:isu><ivec:current_support_code>" + supportCode + "</ivec:current_support_code>") +
+            Ivec("GetCapability", (offersSmartGS ? "<vcn:printer_setup>1</vcn:printer_setup>" : string.Empty) + "<vcn:auto_printer_rom_update>1</vcn:auto_printer_rom_update>") +
+            Ivec("GetConfiguration", "<vcn:auto_printer_rom_update>" + romUpdate + "</vcn:auto_printer_rom_update>") +
+            Ivec("StartJob", "<ivec:jobID>00000002</ivec:jobID>") + Ivec("SetConfiguration") + Ivec("EndJob");
 
         /// <summary>
         /// Takes the USB printer as the target and keeps its USB detection for the setup's later steps, as the
@@ -49,6 +82,47 @@ namespace Selnevel.Tests.Routes
             Assert.Equal(ViewProcessResult.Success, connection.SearchUsbPrinters());
             Assert.True(connection.SetTargetPrinterAsUsb());
             connection.SaveStorageUsbPrinterForStep3();
+        }
+
+        private static ISmartGSViewData ViewData(IViewModelBase viewModel) => viewModel is UsSmartGSViewModel us ? us.ViewData : ((SmartGSViewModel)viewModel).ViewData;
+
+        private static ISmartGSButtonData NextButton(IViewModelBase viewModel) => viewModel is UsSmartGSViewModel us ? us.NextPositionButton : ((SmartGSViewModel)viewModel).NextPositionButton;
+
+        /// <summary>
+        /// The SmartGS screen: it shows the printer's scene while its startup runs; its next button goes to the
+        /// state's next scene, whose button ends SmartGS. Gives the next screen's name.
+        /// </summary>
+        private static async Task<string> FollowSmartGSAsync(RouteWalker walker, string viewModelName)
+        {
+            var navigated = walker.OpenAsync<IViewModelBase>(viewModelName);
+            var smartGS = walker.Current;
+            Assert.True(SpinWait.SpinUntil(() => ViewData(smartGS) != null, 10000));
+            NextButton(smartGS).Command.Execute();
+            Assert.Equal("done", NextButton(smartGS).Title);
+            NextButton(smartGS).Command.Execute();
+            await navigated;
+            return await walker.NextAsync();
+        }
+
+        /// <summary>
+        /// Walks from the first screen while on the group's screens, doing on each what the actions say; gives the
+        /// screens walked and the name of the screen the route leaves the group for.
+        /// </summary>
+        private static async Task<(List<string> Walked, string Next)> WalkAsync(RouteWalker walker, string first, Dictionary<string, Action<IViewModelBase>> userActions = null)
+        {
+            var walked = new List<string>();
+            var name = first;
+            while (name != null && GroupScreens.Contains(name))
+            {
+                walked.Add(name);
+                Action<IViewModelBase> userAction = null;
+                userActions?.TryGetValue(name, out userAction);
+                name = name.Contains("SmartGSView") || name == "SmartGSViaUsbViewModel"
+                    ? await FollowSmartGSAsync(walker, name)
+                    : await walker.StepAsync(name, userAction ?? (vm => { }));
+            }
+
+            return (walked, name);
         }
 
         [Fact]
@@ -77,6 +151,54 @@ namespace Selnevel.Tests.Routes
                 Assert.Equal("SmartGSViaUsbCompleteViewModel", await walker.NextAsync());
 
                 Assert.Equal("UsConnectionCheckForUSBPrinterViewModel", await walker.StepAsync("SmartGSViaUsbCompleteViewModel", vm => ((SmartGSViaUsbCompleteViewModel)vm).UsbSetupCommand.Execute()));
+                Assert.Equal(ConnectAllIF.Usb, walker.UseCase<USetupConnectionUseCase>().SelectedIF);
+            }
+        }
+
+        [Fact]
+        public async Task SmartGSScreen_LeftWhileItRuns_EndsSmartGSAndDoesNotGoOn()
+        {
+            using (new WrappersDevices(UsbPrinter()))
+            using (var server = new ContentServer())
+            using (var walker = new RouteWalker())
+            {
+                server.Files["/rd.cgi"] = ContentServer.Zip("SGS", ("contents.xml", Contents), ("strings/en.xml", Strings));
+                TargetUsbPrinter(walker);
+                Assert.Equal(ViewProcessResult.Success, walker.UseCase<MSetupInitialSetupUseCase>().ExecuteSmartGSDLProcess());
+
+                var navigated = walker.OpenAsync<SmartGSViaUsbViewModel>("SmartGSViaUsbViewModel");
+                Assert.True(SpinWait.SpinUntil(() => ((SmartGSViaUsbViewModel)walker.Current).ViewData != null, 10000));
+                walker.Current.Dispose();
+
+                Assert.True(await Task.WhenAny(navigated, Task.Delay(10000)) == navigated);
+                Assert.Equal(("StartupProcess", (object)ViewProcessResult.Success), (ActivityHistory.LastProcessAsClone.ProcessName, ActivityHistory.LastProcessAsClone.ProcessResult));
+                Assert.False(walker.HasAskedForNext);
+            }
+        }
+
+        [Theory]
+        [InlineData(false, true, false, new[] { "GetDeviceCapabilityViewModel" }, "OpenPrinterAndScannerViewModel")]
+        [InlineData(true, false, true, new[] { "GetDeviceCapabilityViewModel", "SmartGSDownloadViewModel" }, "UsDriverInstallViewModel")]
+        [InlineData(true, true, false, new[] { "GetDeviceCapabilityViewModel", "SmartGSDownloadViewModel", "SmartGSStarterViewModel", "SmartGSViewModel" }, "OpenPrinterAndScannerViewModel")]
+        [InlineData(true, true, true, new[] { "GetDeviceCapabilityViewModel", "SmartGSDownloadViewModel", "UsSmartGSStarterViewModel", "UsSmartGSViewModel" }, null)]
+        public async Task SmartGSRoute_RunsSmartGSForAPrinterThatOffersItInItsSetupState(bool offersSmartGS, bool inSetup, bool isSetupHelperExecuted, string[] expectedWalk, string expectedNext)
+        {
+            using (new WrappersDevices(UsbPrinter(inSetup: inSetup, offersSmartGS: offersSmartGS)))
+            using (var server = new ContentServer())
+            using (var walker = new RouteWalker())
+            {
+                server.Files["/rd.cgi"] = ContentServer.Zip("SGS", ("contents.xml", Contents), ("strings/en.xml", Strings));
+                USetupViewModelSettings.FuncGetSetupHelperExeWithAdmAuthResult = () => isSetupHelperExecuted;
+                TargetUsbPrinter(walker);
+
+                var (walked, next) = await WalkAsync(walker, "GetDeviceCapabilityViewModel", new Dictionary<string, Action<IViewModelBase>>
+                {
+                    ["SmartGSStarterViewModel"] = vm => ((SmartGSStarterViewModel)vm).DefaultNextButtonCommand.Execute(),
+                    ["UsSmartGSStarterViewModel"] = vm => ((SmartGSStarterViewModel)vm).DefaultNextButtonCommand.Execute(),
+                });
+
+                Assert.Equal(expectedWalk, walked);
+                Assert.Equal(expectedNext, next);
             }
         }
     }
