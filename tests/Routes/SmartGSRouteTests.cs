@@ -39,6 +39,13 @@ namespace Selnevel.Tests.Routes
         private const string Strings =
             "<Strings xmlns='http://www.vendor.example/ns/smartgs/string'><String id='ink_bk'>Black</String><String id='title1'>Registering</String></Strings>";
 
+        /// <summary>This PC on its home Wi-Fi (its key stored), and a printer in cableless setup mode.</summary>
+        private const string HomeWifi =
+            "[nic]\nindex=1\nname=wlan0\nmac=AABBCCDDEEFF\nip=127.0.0.5\nmask=255.0.0.0\ngateway=127.0.0.1\nwlan=1\nssid=HomeAP\nchannel=6\nauth=9\nenc=4\nsignal=80\n" +
+            "[ap]\nssid=HomeAP\nbssid=001122AABBCC\nchannel=6\nsignal=80\nsecurity=wpa\npassword=secret123\nauth=9\nenc=4\nfrequency=2437000\n" +
+            "[ap]\nssid=Selnevel_ij_12345_Model 100\nbssid=001122334455\nchannel=1\nsignal=60\nsecurity=none\nauth=4\nenc=0\nfrequency=2412000\n" +
+            "[profile]\nname=HomeAP\nssid=HomeAP\nkey=secret123\nauth=9\nenc=4\nnic=1\n";
+
         /// <summary>The group's screens: a walk goes on while it is on one of them.</summary>
         private static readonly string[] GroupScreens =
         {
@@ -82,6 +89,28 @@ namespace Selnevel.Tests.Routes
             Assert.Equal(ViewProcessResult.Success, connection.SearchUsbPrinters());
             Assert.True(connection.SetTargetPrinterAsUsb());
             connection.SaveStorageUsbPrinterForStep3();
+        }
+
+        /// <summary>The app model's settings: whether the user is an administrator.</summary>
+        private sealed class Administrator : IAppModelSettings
+        {
+            public Administrator(bool isAdministrator)
+            {
+                this.LoginUserAccount = isAdministrator ? AccountType.AdminUser : AccountType.StandardUser;
+            }
+
+            public AccountType LoginUserAccount { get; }
+
+            public uint AppAnalyzeSendTimeout => 0;
+
+            public IntPtr ApplicationWindowHandle { get; set; }
+        }
+
+        /// <summary>The printer's answers change: the description file gives way to another.</summary>
+        private static WrappersDevices Replace(WrappersDevices devices, string description)
+        {
+            devices.Dispose();
+            return new WrappersDevices(description);
         }
 
         private static ISmartGSViewData ViewData(IViewModelBase viewModel) => viewModel is UsSmartGSViewModel us ? us.ViewData : ((SmartGSViewModel)viewModel).ViewData;
@@ -199,6 +228,121 @@ namespace Selnevel.Tests.Routes
 
                 Assert.Equal(expectedWalk, walked);
                 Assert.Equal(expectedNext, next);
+            }
+        }
+
+        [Theory]
+        [InlineData("[nic]\nindex=1\nname=eth0\nip=127.0.0.6\nmask=255.0.0.0\n[nic]\nindex=2\nname=wlan0\nip=127.0.0.5\nmask=255.0.0.0\nwlan=1\n", false, "WCKeyCheckViewModel")]
+        [InlineData("[nic]\nindex=1\nname=eth0\nip=127.0.0.6\nmask=255.0.0.0\n", false, "WebTRLManualWithSelectIFViewModel")]
+        [InlineData(HomeWifi, true, "UsInductionLocationServiceWithoutDesktopViewModel")]
+        public async Task WifiSetupChosenAfterTheInitialSetup_GoesTheWayThisPCsNetworkAllows(string pcNetwork, bool isSearchedByAnAdministrator, string expectedNext)
+        {
+            AppModelSettings.Settings = new Administrator(isSearchedByAnAdministrator);
+            try
+            {
+                using (new WrappersDevices(pcNetwork))
+                using (var walker = new RouteWalker())
+                {
+                    var connection = walker.UseCase<USetupConnectionUseCase>();
+                    if (isSearchedByAnAdministrator)
+                    {
+                        Assert.Equal(ViewProcessResult.Success, connection.SearchClsPrintersAndAps(new CancellationTokenSource()));
+                    }
+
+                    Assert.Equal(expectedNext, await walker.StepAsync("SmartGSViaUsbCompleteViewModel", vm => ((SmartGSViaUsbCompleteViewModel)vm).WifiInfraSetupCommand.Execute()));
+                    Assert.Equal(ConnectAllIF.BasicWifi, connection.SelectedIF);
+                }
+            }
+            finally
+            {
+                AppModelSettings.Settings = null;
+            }
+        }
+
+        [Fact]
+        public async Task ArrivalErrorNotices_RepeatWhileThePrinterReportsAnError_UntilTheUserGoesOnRegardless()
+        {
+            var devices = new WrappersDevices(UsbPrinter(supportCode: "1000"));
+            try
+            {
+                using (var walker = new RouteWalker())
+                {
+                    TargetUsbPrinter(walker);
+
+                    Assert.Equal("ArrivalErrorNotifyFirstViewModel", await walker.StepAsync("GetDeviceStatusFirstViewModel"));
+                    Assert.Equal("ArrivalErrorNotifySecondViewModel", await walker.StepAsync("ArrivalErrorNotifyFirstViewModel", vm =>
+                    {
+                        Assert.Equal("1000", ((ArrivalErrorNotifyFirstViewModel)vm).SupportCode);
+                        devices = Replace(devices, UsbPrinter(supportCode: "1001"));
+                        ((ArrivalErrorNotifyFirstViewModel)vm).DefaultNextButtonCommand.Execute();
+                    }));
+                    Assert.Equal(new object[] { MessageBoxType.DetectSMode }, walker.Shown);
+                    Assert.Equal("GetDeviceStatusAfterSecondCheckOffViewModel", await walker.StepAsync("ArrivalErrorNotifySecondViewModel", vm =>
+                    {
+                        Assert.Equal("1001", ((ArrivalErrorNotifySecondViewModel)vm).SupportCode);
+                        devices = Replace(devices, UsbPrinter(supportCode: "1002"));
+                        ((ArrivalErrorNotifySecondViewModel)vm).DefaultNextButtonCommand.Execute();
+                    }));
+                    Assert.Equal("ArrivalErrorNotifySecondViewModel", await walker.StepAsync("GetDeviceStatusAfterSecondCheckOffViewModel"));
+                    Assert.Equal("GetDeviceStatusAfterSecondCheckOnViewModel", await walker.StepAsync("ArrivalErrorNotifySecondViewModel", vm =>
+                    {
+                        ((ArrivalErrorNotifySecondViewModel)vm).IsSkipNotifyError = true;
+                        ((ArrivalErrorNotifySecondViewModel)vm).DefaultNextButtonCommand.Execute();
+                    }));
+                    Assert.Equal("GetDeviceStatusForAutoRomUpdateViewModel", await walker.StepAsync("GetDeviceStatusAfterSecondCheckOnViewModel"));
+                    Assert.Equal("UsFinishSetupViewModel", await walker.StepAsync("GetDeviceStatusForAutoRomUpdateViewModel"));
+                }
+            }
+            finally
+            {
+                devices.Dispose();
+            }
+        }
+
+        [Theory]
+        [InlineData(true, "not_set", true, "SetEnableCommand", new[] { "GetDeviceStatusFirstViewModel", "ArrivalErrorNotifyFirstViewModel", "GetDeviceStatusForAutoRomUpdateViewModel", "AutoRomUpdateNotSetViewModel", "AutoRomUpdateSetEnableViewModel", "HeadAlignmentGuideViewModel" })]
+        [InlineData(false, "not_set", false, "SetDisableCommand", new[] { "GetDeviceStatusFirstViewModel", "GetDeviceStatusForAutoRomUpdateViewModel", "AutoRomUpdateNotSetViewModel", "AutoRomUpdateSetDisableViewModel" })]
+        [InlineData(false, "ON", true, null, new[] { "GetDeviceStatusFirstViewModel", "GetDeviceStatusForAutoRomUpdateViewModel", "HeadAlignmentGuideViewModel" })]
+        public async Task AfterThePrintersSetup_AsksForTheFirmwareUpdateSettingStillToSet_AndGuidesTheAlignmentAfterSmartGS(
+            bool hasErrorFirst, string romUpdate, bool hasSmartGSRun, string firmwareChoice, string[] expectedWalk)
+        {
+            var devices = new WrappersDevices(UsbPrinter(isu: hasErrorFirst ? "1" : "0", romUpdate: romUpdate));
+            try
+            {
+                using (var server = new ContentServer())
+                using (var walker = new RouteWalker())
+                {
+                    server.Files["/rd.cgi"] = ContentServer.Zip("SGS", ("contents.xml", Contents), ("strings/en.xml", Strings));
+                    TargetUsbPrinter(walker);
+                    var initialSetup = walker.UseCase<MSetupInitialSetupUseCase>();
+                    Assert.True(initialSetup.IsSupportSmartGS());
+                    if (hasSmartGSRun)
+                    {
+                        Assert.Equal(ViewProcessResult.Success, initialSetup.ExecuteSmartGSDLProcess());
+                        var smartGS = Task.Run(() => initialSetup.StartSmartGS());
+                        Assert.True(SpinWait.SpinUntil(() => initialSetup.IsSmartGSExecuted, 10000));
+                        initialSetup.StopSmartGS();
+                        Assert.Equal(ViewProcessResult.Success, await smartGS);
+                    }
+
+                    var (walked, next) = await WalkAsync(walker, "GetDeviceStatusFirstViewModel", new Dictionary<string, Action<IViewModelBase>>
+                    {
+                        ["ArrivalErrorNotifyFirstViewModel"] = vm =>
+                        {
+                            devices = Replace(devices, UsbPrinter(isu: "0", romUpdate: romUpdate));
+                            ((ViewModelBase)vm).DefaultNextButtonCommand.Execute();
+                        },
+                        ["AutoRomUpdateNotSetViewModel"] = vm => ((CommandExecutor)vm.GetType().GetProperty(firmwareChoice).GetValue(vm)).Execute(),
+                        ["HeadAlignmentGuideViewModel"] = vm => ((ViewModelBase)vm).DefaultNextButtonCommand.Execute(),
+                    });
+
+                    Assert.Equal(expectedWalk, walked);
+                    Assert.Equal("UsFinishSetupViewModel", next);
+                }
+            }
+            finally
+            {
+                devices.Dispose();
             }
         }
     }

@@ -26,6 +26,11 @@ namespace Selnevel.IJ.MSetup.WPF.AppModel.MSetupUseCases
         /// </summary>
         private readonly ManualResetEventSlim smartGSStopped = new ManualResetEventSlim(true);
 
+        /// <summary>
+        /// A stop waits for a start under way (the core's start shows the first scene before it follows the printer).
+        /// </summary>
+        private readonly object smartGSLock = new object();
+
         public MSetupInitialSetupUseCase(object useCase)
             : base(useCase)
         {
@@ -44,11 +49,14 @@ namespace Selnevel.IJ.MSetup.WPF.AppModel.MSetupUseCases
         /// </summary>
         public ViewProcessResult StartSmartGS()
         {
-            this.smartGSStopped.Reset();
-            if (!this.initialSetupUseCase.StartSmartGS())
+            lock (this.smartGSLock)
             {
-                this.smartGSStopped.Set();
-                return ViewProcessResult.Failure;
+                this.smartGSStopped.Reset();
+                if (!this.initialSetupUseCase.StartSmartGS())
+                {
+                    this.smartGSStopped.Set();
+                    return ViewProcessResult.Failure;
+                }
             }
 
             this.smartGSStopped.Wait();
@@ -98,8 +106,11 @@ namespace Selnevel.IJ.MSetup.WPF.AppModel.MSetupUseCases
         /// </summary>
         public void StopSmartGS()
         {
-            this.initialSetupUseCase.StopSmartGS();
-            this.smartGSStopped.Set();
+            lock (this.smartGSLock)
+            {
+                this.initialSetupUseCase.StopSmartGS();
+                this.smartGSStopped.Set();
+            }
         }
 
         /// <summary>
