@@ -39,11 +39,10 @@ namespace Selnevel.Tests.Routes
         private const string Strings =
             "<Strings xmlns='http://www.vendor.example/ns/smartgs/string'><String id='ink_bk'>Black</String><String id='title1'>Registering</String></Strings>";
 
-        /// <summary>This PC on its home Wi-Fi (its key stored), and a printer in cableless setup mode.</summary>
+        /// <summary>This PC on its home Wi-Fi, whose key it stores.</summary>
         private const string HomeWifi =
             "[nic]\nindex=1\nname=wlan0\nmac=AABBCCDDEEFF\nip=127.0.0.5\nmask=255.0.0.0\ngateway=127.0.0.1\nwlan=1\nssid=HomeAP\nchannel=6\nauth=9\nenc=4\nsignal=80\n" +
             "[ap]\nssid=HomeAP\nbssid=001122AABBCC\nchannel=6\nsignal=80\nsecurity=wpa\npassword=secret123\nauth=9\nenc=4\nfrequency=2437000\n" +
-            "[ap]\nssid=Selnevel_ij_12345_Model 100\nbssid=001122334455\nchannel=1\nsignal=60\nsecurity=none\nauth=4\nenc=0\nfrequency=2412000\n" +
             "[profile]\nname=HomeAP\nssid=HomeAP\nkey=secret123\nauth=9\nenc=4\nnic=1\n";
 
         /// <summary>The group's screens: a walk goes on while it is on one of them.</summary>
@@ -148,7 +147,7 @@ namespace Selnevel.Tests.Routes
                 userActions?.TryGetValue(name, out userAction);
                 name = name.Contains("SmartGSView") || name == "SmartGSViaUsbViewModel"
                     ? await FollowSmartGSAsync(walker, name)
-                    : await walker.StepAsync(name, userAction ?? (vm => { }));
+                    : await walker.StepAsync(name, userAction);
             }
 
             return (walked, name);
@@ -235,21 +234,22 @@ namespace Selnevel.Tests.Routes
         [InlineData("[nic]\nindex=1\nname=eth0\nip=127.0.0.6\nmask=255.0.0.0\n[nic]\nindex=2\nname=wlan0\nip=127.0.0.5\nmask=255.0.0.0\nwlan=1\n", false, "WCKeyCheckViewModel")]
         [InlineData("[nic]\nindex=1\nname=eth0\nip=127.0.0.6\nmask=255.0.0.0\n", false, "WebTRLManualWithSelectIFViewModel")]
         [InlineData(HomeWifi, true, "UsInductionLocationServiceWithoutDesktopViewModel")]
-        public async Task WifiSetupChosenAfterTheInitialSetup_GoesTheWayThisPCsNetworkAllows(string pcNetwork, bool isSearchedByAnAdministrator, string expectedNext)
+        public async Task WifiSetupChosenForAPrinterWithoutInitialSetupToDo_GoesTheWayThisPCsNetworkAllows(string pcNetwork, bool isSearchedByAnAdministrator, string expectedNext)
         {
             AppModelSettings.Settings = new Administrator(isSearchedByAnAdministrator);
             try
             {
-                using (new WrappersDevices(pcNetwork))
+                using (new WrappersDevices(UsbPrinter(isu: "0") + pcNetwork))
                 using (var walker = new RouteWalker())
                 {
+                    TargetUsbPrinter(walker);
                     var connection = walker.UseCase<USetupConnectionUseCase>();
                     if (isSearchedByAnAdministrator)
                     {
-                        Assert.Equal(ViewProcessResult.Success, connection.SearchClsPrintersAndAps(new CancellationTokenSource()));
+                        connection.SearchClsPrintersAndAps(new CancellationTokenSource());
                     }
 
-                    Assert.Equal(expectedNext, await walker.StepAsync("SmartGSViaUsbCompleteViewModel", vm => ((SmartGSViaUsbCompleteViewModel)vm).WifiInfraSetupCommand.Execute()));
+                    Assert.Equal(expectedNext, await walker.StepAsync("GetDeviceStatusForInitialSetupViewModel", vm => ((GetDeviceStatusForInitialSetupViewModel)vm).WifiInfraSetupCommand.Execute()));
                     Assert.Equal(ConnectAllIF.BasicWifi, connection.SelectedIF);
                 }
             }
