@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
+using Selnevel.IJ.Common.AppModel.Properties;
 using Selnevel.IJ.Common.ViewModel;
 using Selnevel.IJ.Common.ViewModel.Base;
 using Selnevel.IJ.Common.ViewModel.Factories;
@@ -20,8 +21,8 @@ namespace Selnevel.Tests.Routes
 {
     /// <summary>
     /// Stands where the wizard's window is and walks its screens as the window does: the program's view-model
-    /// factory over the table of AppDictionaries and its use-case factory (x86/x64, normal OS mode, no setup
-    /// helper unless a test sets it). Message boxes are answered with <see cref="Answer"/>; message boxes and
+    /// factory over the table of AppDictionaries and its use-case factory (English, x86/x64, normal OS mode, no
+    /// setup helper unless a test sets it). Message boxes are answered with <see cref="Answer"/>; message boxes and
     /// popups shown are noted in <see cref="Shown"/>.
     /// </summary>
     internal sealed class RouteWalker : IPopupHandler<MessageBoxReturnType, MessageBoxType, PopupType>,
@@ -34,6 +35,7 @@ namespace Selnevel.Tests.Routes
         public RouteWalker()
         {
             ServicesWiring.CreateFactory();
+            CommonAppModelSettings.Settings = new English();
             USetupViewModelSettings.Settings = null;
             USetupViewModelSettings.FuncGetSetupHelperExeWithAdmAuthResult = () => null;
             USetupViewModelDictionaries.Dictionaries = new ScreenIds();
@@ -147,6 +149,11 @@ namespace Selnevel.Tests.Routes
             }
 
             return this.Answer;
+        }
+
+        private sealed class English : ICommonAppModelSettings
+        {
+            public string ExeLangID => "1033";
         }
 
         /// <summary>
