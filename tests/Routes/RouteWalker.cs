@@ -1,170 +1,102 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
-using Selnevel.IJ.Common.App;
-using Selnevel.IJ.Common.Core.Storage;
+using Selnevel.IJ.Common.AppModel.Properties;
 using Selnevel.IJ.Common.ViewModel;
 using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.ViewModel.FactoryInterfaces;
+using Selnevel.IJ.Common.ViewModel.Factories;
 using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.Common.ViewModel.ViewInterfaces;
+using Selnevel.IJ.MSetup.WPF.AppModel.CoreHandlers;
 using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
-using Selnevel.IJ.USetup.App;
-using Selnevel.IJ.USetup.App.Launch;
 using Selnevel.IJ.USetup.App.Properties;
+using Selnevel.IJ.USetup.AppModel.Factories;
 using Selnevel.IJ.USetup.ViewModel.Properties;
-using Selnevel.Tests.AppModel;
-using Selnevel.Tests.Core;
 using Selnevel.Tests.Services;
+using Xunit;
 
 namespace Selnevel.Tests.Routes
 {
     /// <summary>
-    /// Walks the wizard's screens as its window does: the program's own start (/U, the window left out) over a device
-    /// description and a content server, then each screen's view model made by the program's factory from the table, its
-    /// startup run, its commands executed, and the screen's route navigator asked for the next screen once the screen
-    /// asks to go on. Stands where the window is: notes the popups and message boxes shown (these answered with
-    /// <see cref="Answer"/>).
+    /// Stands where the wizard's window is and walks its screens as the window does: the program's view-model
+    /// factory over the table of AppDictionaries and its use-case factory (English, x86/x64, normal OS mode, no
+    /// setup helper unless a test sets it). Message boxes are answered with <see cref="Answer"/>; message boxes and
+    /// popups shown are noted in <see cref="Shown"/>.
     /// </summary>
-    internal sealed class RouteWalker : IDisposable, INavigationHandler,
-        IPopupHandler<MessageBoxReturnType, MessageBoxType, PopupType>,
-        IPopupHandler<MessageBoxReturnType, USetupMessageBoxType, USetupPopupType>
+    internal sealed class RouteWalker : IPopupHandler<MessageBoxReturnType, MessageBoxType, PopupType>,
+        IPopupHandler<MessageBoxReturnType, USetupMessageBoxType, USetupPopupType>, INavigationHandler, IDisposable
     {
-        /// <summary>The wizard started for no printer in particular.</summary>
-        internal const string NotForAPrinter = "\"CLSDEVICEID\":\"\",\"CLSLAST5OFSERIAL\":\"\",\"CLSPRINTERTYPE\":\"IJ\",\"LAUNCHFROM\":\"Welcome\"";
+        private readonly SemaphoreSlim nextRequested = new SemaphoreSlim(0);
 
-        private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(60);
+        private readonly string downloadFolder = Path.Combine(Path.GetTempPath(), "selnevel-routes-" + Guid.NewGuid().ToString("N"));
 
-        private readonly WrappersDevices devices;
-
-        private readonly string folderName = "routes-" + Guid.NewGuid().ToString("N");
-
-        private TaskCompletionSource<bool> nextRequested = new TaskCompletionSource<bool>();
-
-        private int devicesVersion;
-
-        /// <param name="description">The device description (stubs/native/devices.h).</param>
-        /// <param name="isAdmin">Whether the user is an administrator and the setup helper runs with the rights of one.</param>
-        /// <param name="launch">The fields of the companion app's integration file on what the wizard was started for.</param>
-        public RouteWalker(string description, bool isAdmin, string launch = NotForAPrinter)
+        public RouteWalker()
         {
-            this.devices = new WrappersDevices("[package]\nfullname=SmartConnect_1.0.0.0_x64__stub\n" + description);
-            this.Server = new ContentServer();
-            StorageFactory.Cleanup();
-
-            var folder = Path.Combine(Windows.Storage.ApplicationData.Current.LocalFolder.Path, this.folderName);
-            Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "CPtoUS.json"), "{\"MODE\":\"NORMAL\",\"ARCH\":\"x86-x64\",\"USER\":\"" + (isAdmin ? "ADMIN" : "STANDARD") +
-                "\",\"ELEVATE\":" + (isAdmin ? "true" : "false") + ",\"LANGID\":1033,\"ISGATARGET\":false,\"SERVICEAGREE\":false,\"ANALYSISAGREE\":false," +
-                "\"AGREEVERSION\":\"3\",\"USERLOCALE\":\"US\",\"VERSION\":\"1.2.3\",\"FAMILYNAME\":\"\",\"GAUSERID\":\"\"," + launch + "}");
-            try
-            {
-                new CommonApp<ExeMode, ExeParamName>(
-                    AppDictionaries.ExeModeDictionary,
-                    AppDictionaries.ExeModeTypeDictionary.ToDictionary(p => p.Key, p => p.Key == ExeMode.Normal ? typeof(StartChainTests.WindowlessNormalMode) : p.Value),
-                    AppDictionaries.ExeParamDictionary,
-                    AppDictionaries.ExeParamNameValueConditionDictionary).Run(new[] { "/U", "/INTEGRATIONFOLDERNAME:" + this.folderName, "/GA:NONE" });
-            }
-            finally
-            {
-                // The start's one-wizard mutex is let go on the thread that took it; the walk may end on another.
-                USetupExeModeBase.ResetMutex();
-            }
-
-            this.Factory = StartChainTests.WindowlessNormalMode.ViewModelFactory;
-            USetupViewModelDictionaries.Dictionaries = new ViewModelScreenIds();
-
-            USetupViewModelSettings.FuncGetSetupHelperExeWithAdmAuthResult = () => isAdmin;
+            ServicesWiring.CreateFactory();
+            CommonAppModelSettings.Settings = new English();
+            USetupViewModelSettings.Settings = null;
+            USetupViewModelSettings.FuncGetSetupHelperExeWithAdmAuthResult = () => null;
+            USetupViewModelDictionaries.Dictionaries = new ScreenIds();
+            MSetupCoreHandlers.DLSrcDstMakeHandler = new MSetupDLSrcDstMakeHandler(this.downloadFolder, "LATEST_XML", "SendDetails", "APP_XML",
+                "APP_MODULE", "SmartGS", null, null, null, new AppConstants().SMARTGS_CONTENTS_URL_STR, "EN", "america");
+            MSetupCoreHandlers.GetApplicationUniqueInfoHandler = new MSetupGetApplicationUniqueInfoHandler("RouteTests", null, null, null);
+            this.UseCases = new USetupUseCaseFactory(AppDictionaries.USetupUseCaseTypeDictionary, AppDictionaries.BaseMsUseCaseTypeDictionary,
+                AppDictionaries.UseCaseServiceTypeDictionary, AppDictionaries.ServiceDllWrapperTypeDictionary, AppDictionaries.DllWrapperArgsDictionary);
+            this.Factory = new ViewModelFactory(AppDictionaries.ViewModelUSetupUseCaseTypeDictionary, AppDictionaries.ViewModelRouteNavigatorTypeDictionary,
+                this.UseCases.GetAppUseCase);
             ViewModelBase.ViewHandler = this;
         }
 
-        public IViewModelFactory Factory { get; }
+        public USetupUseCaseFactory UseCases { get; }
 
-        public ContentServer Server { get; }
+        public ViewModelFactory Factory { get; }
 
-        /// <summary>The screen shown, and its view model's name.</summary>
+        public MessageBoxReturnType Answer { get; set; } = MessageBoxReturnType.OK;
+
+        /// <summary>The message box and popup types shown, in order.</summary>
+        public List<object> Shown { get; } = new List<object>();
+
         public IViewModelBase Current { get; private set; }
 
         public string CurrentName { get; private set; }
 
-        /// <summary>The popups and message boxes the screen shown has shown, in order.</summary>
-        public List<object> Shown { get; } = new List<object>();
-
-        public MessageBoxReturnType Answer { get; set; } = MessageBoxReturnType.OK;
+        /// <summary>The use case of the type, as the screens get it.</summary>
+        public T UseCase<T>() => (T)this.UseCases.GetAppUseCase(typeof(T));
 
         /// <summary>
-        /// Leaves the screen shown and shows the named one: its view model made, its startup started; the task ends
-        /// with its startup and what follows it.
+        /// Leaves the current screen, opens the named one and runs its startup, as the window's Navigate does.
         /// </summary>
-        public Task Open(string viewModelName)
+        public async Task<T> OpenAsync<T>(string viewModelName) where T : class, IViewModelBase
         {
             this.Current?.Dispose();
-            this.nextRequested = new TaskCompletionSource<bool>();
-            this.Shown.Clear();
             this.CurrentName = viewModelName;
             this.Current = this.Factory.CreateViewModel(viewModelName);
-            return this.Current.OnNavigatedAsync();
+            await this.Current.OnNavigatedAsync();
+            return (T)this.Current;
         }
 
         /// <summary>
-        /// Shows the named screen and waits for its startup and what follows it.
-        /// </summary>
-        public Task OpenAsync(string viewModelName) => Within(this.Open(viewModelName));
-
-        /// <summary>
-        /// Waits for the screen shown to ask to go on, and names the screen its route navigator gives.
+        /// Waits until the screen asks for the next one (at most 20 s), then gives the name its row's navigator names.
         /// </summary>
         public async Task<string> NextAsync()
         {
-            await Within(this.nextRequested.Task);
+            Assert.True(await this.nextRequested.WaitAsync(20000), this.CurrentName + " did not go on");
             return this.Factory.CreateRouteNavigator(this.CurrentName).GetNextViewModelName();
         }
 
         /// <summary>
-        /// Shows the named screen and names the one it goes on to.
+        /// One step of a walk: opens the screen, does what the user does on it, and gives the next screen's name.
         /// </summary>
-        public async Task<string> PassAsync(string viewModelName)
+        public async Task<string> StepAsync(string viewModelName, Action<IViewModelBase> userAction = null)
         {
-            await this.OpenAsync(viewModelName);
+            var viewModel = await this.OpenAsync<IViewModelBase>(viewModelName);
+            userAction?.Invoke(viewModel);
             return await this.NextAsync();
         }
 
-        /// <summary>Executes the named command of the screen shown, as its view does.</summary>
-        public void Execute(string commandName) => ((CommandExecutor)this.Current.GetType().GetProperty(commandName).GetValue(this.Current)).Execute(null);
-
-        public void Set(string propertyName, object value) => this.Current.GetType().GetProperty(propertyName).SetValue(this.Current, value);
-
-        public T Get<T>(string propertyName) => (T)this.Current.GetType().GetProperty(propertyName).GetValue(this.Current);
-
-        /// <summary>
-        /// Changes the devices (their description), as happens while the wizard waits.
-        /// </summary>
-        public void ChangeDevices(string description)
-        {
-            var file = Path.Combine(this.devices.Folder, "devices.txt");
-            File.WriteAllText(file, "[package]\nfullname=SmartConnect_1.0.0.0_x64__stub\n" + description);
-            File.SetLastWriteTimeUtc(file, DateTime.UtcNow.AddSeconds(++this.devicesVersion));
-        }
-
-        public void Dispose()
-        {
-            this.Current?.Dispose();
-            ViewModelBase.ViewHandler = null;
-            USetupViewModelSettings.FuncGetSetupHelperExeWithAdmAuthResult = () => null;
-            Directory.Delete(Path.Combine(Windows.Storage.ApplicationData.Current.LocalFolder.Path, this.folderName), true);
-            this.Server.Dispose();
-            this.devices.Dispose();
-        }
-
-        public void GoToNext() => this.nextRequested.TrySetResult(true);
-
-        public void GoBack()
-        {
-        }
-
-        public Task NotifyProcessingAsync(Task processTask) => processTask;
+        public bool HasAskedForNext => this.nextRequested.CurrentCount > 0;
 
         public MessageBoxReturnType ShowMessageBox(MessageBoxType messageBoxType, string message) => this.Note(messageBoxType);
 
@@ -190,23 +122,23 @@ namespace Selnevel.Tests.Routes
         {
         }
 
-        private static async Task Within(Task task)
-        {
-            if (await Task.WhenAny(task, Task.Delay(Timeout)).ConfigureAwait(false) != task)
-            {
-                throw new TimeoutException("The screen did not go on");
-            }
+        public void GoToNext() => this.nextRequested.Release();
 
-            await task.ConfigureAwait(false);
+        public void GoBack()
+        {
         }
 
-        /// <summary>
-        /// The screen IDs of the view models alone: the app's tables of popups and message boxes hold WPF types, which
-        /// do not load under Mono.
-        /// </summary>
-        private sealed class ViewModelScreenIds : IUSetupViewModelDictionaries
+        public Task NotifyProcessingAsync(Task processTask) => processTask;
+
+        public void Dispose()
         {
-            public IReadOnlyDictionary<string, string> AllScreenIdDictionary { get; } = AppDictionaries.ViewModelNameScreenIdDictionary;
+            this.Current?.Dispose();
+            ViewModelBase.ViewHandler = null;
+            this.UseCases.Cleanup();
+            if (Directory.Exists(this.downloadFolder))
+            {
+                Directory.Delete(this.downloadFolder, true);
+            }
         }
 
         private MessageBoxReturnType Note(object shown)
@@ -217,6 +149,20 @@ namespace Selnevel.Tests.Routes
             }
 
             return this.Answer;
+        }
+
+        private sealed class English : ICommonAppModelSettings
+        {
+            public string ExeLangID => "1033";
+        }
+
+        /// <summary>
+        /// The screen ID table of the USetup view models, empty: the program's (AppDictionaries) names the popup
+        /// views, WPF types that do not load here.
+        /// </summary>
+        private sealed class ScreenIds : IUSetupViewModelDictionaries
+        {
+            public IReadOnlyDictionary<string, string> AllScreenIdDictionary { get; } = new Dictionary<string, string>();
         }
     }
 }
