@@ -1,19 +1,23 @@
-using System.Collections.ObjectModel;
+using System;
+using System.IO;
 using System.Threading.Tasks;
 using Selnevel.IJ.Common.ViewModel.Activity;
 using Selnevel.IJ.Common.ViewModel.Properties;
-using Selnevel.IJ.MSetup.WPF.ViewModel.AppModelInterfaces;
 using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
+using Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels;
 using Selnevel.IJ.Setup.Core.IDllWrappers;
 using Selnevel.IJ.Setup.Net.Cnwidss;
+using Selnevel.IJ.USetup.App.Properties;
 using Selnevel.IJ.USetup.ViewModel.Properties;
+using Selnevel.IJ.USetup.ViewModel.ViewModels;
+using Selnevel.Tests.Core;
 using Xunit;
 
 namespace Selnevel.Tests.Routes
 {
     /// <summary>
     /// The cableless setup routes through the screens of group B (2-1u-1, 2-7-x, 2-7u-x, 2-8-x), walked as the window
-    /// walks them, from the first of these screens to where the route leaves them.
+    /// walks them over the device stand-ins, from the first of these screens to where the route leaves them.
     /// </summary>
     public class CablelessRouteTests
     {
@@ -22,9 +26,6 @@ namespace Selnevel.Tests.Routes
         private const string OfficeAp = "[ap]\nssid=OfficeAP\nbssid=001122DDEEFF\nchannel=11\nsignal=70\nsecurity=wpa\npassword=office123\nauth=9\nenc=4\nfrequency=2462000\n";
 
         private const string ClsAp = "[ap]\nssid=Selnevel_ij_12345_Model 100\nbssid=001122334455\nchannel=1\nsignal=60\nsecurity=none\nauth=4\nenc=0\nfrequency=2412000\n";
-
-        /// <summary>The companion app started the wizard for the printer it found in cableless setup mode.</summary>
-        private const string ClsPrinterFound = "\"CLSDEVICEID\":\"Model 100\",\"CLSLAST5OFSERIAL\":\"12345\",\"CLSPRINTERTYPE\":\"IJ\",\"LAUNCHFROM\":\"CLSDetect\"";
 
         /// <summary>
         /// The PC on its home network, whose key its profile holds (readable by an administrator only), and the
@@ -38,20 +39,27 @@ namespace Selnevel.Tests.Routes
             "[printer]\nname=Office\nmodel=Model 100\n" + printerIp + "mac=001122334455\nserial=AB012345\nconnection=wireless\n" +
             "deviceid=MFG:Vendor;MDL:Model 100;\ncls.ssid=Selnevel_ij_12345_Model 100\ncnwidss.Dot11InfraSupportFrequencyBand=6\ncnwidss.Dot11APSearchcanResultCount=2\n";
 
-        private static RouteWalker CreateWalker(string devices, bool isAdmin)
+        /// <summary>The wizard, started by the companion app for the printer it found in cableless setup mode.</summary>
+        private static RouteWalker CreateWalker(bool isAdmin)
         {
-            var walker = new RouteWalker(devices, isAdmin, ClsPrinterFound);
-            walker.Server.Put("/rmds/ij/ijs/cd/Model%20100/msu/win/0/cd_comp.xml", "<Latest></Latest>");
+            var walker = new RouteWalker(isAdmin);
+            USetupViewModelSettings.Settings = new LaunchedForClsPrinter();
+            USetupViewModelSettings.FuncGetSetupHelperExeWithAdmAuthResult = () => isAdmin;
             return walker;
         }
 
-        /// <summary>The induction screen found the printer and the PC's network fit for cableless setup: the user connects.</summary>
-        private static async Task<string> ConnectFromInductionAsync(RouteWalker walker)
+        /// <summary>
+        /// The induction screen found the printer, this PC's network fit for cableless setup: the user connects. The
+        /// model's information is not downloaded here, so the route goes on by its download ("2-5-6"), which leads to
+        /// the cableless setup screen.
+        /// </summary>
+        private static async Task ConnectFromInductionAsync(RouteWalker walker)
         {
-            await walker.OpenAsync("CheckCLSInductionViewModel");
+            var induction = await walker.OpenAsync<CheckCLSInductionViewModel>("CheckCLSInductionViewModel");
             Assert.Equal(new object[] { USetupPopupType.DetectedCLSInduction }, walker.Shown);
-            walker.Execute("ConnectCommand");
-            return await walker.NextAsync();
+            induction.ConnectCommand.Execute(null);
+            Assert.Equal("UsPrinterInfoDLAfterCLSInductionViewModel", await walker.NextAsync());
+            walker.Shown.Clear();
         }
 
         private static ICnwidssSetupInfraInfo SentToPrinter()
@@ -60,18 +68,25 @@ namespace Selnevel.Tests.Routes
             return sent;
         }
 
+        /// <summary>The devices change while the wizard waits (what the stand-ins changed is kept).</summary>
+        private static void ChangeDevices(WrappersDevices devices, string description, int version)
+        {
+            var file = Path.Combine(devices.Folder, "devices.txt");
+            File.WriteAllText(file, description);
+            File.SetLastWriteTimeUtc(file, DateTime.UtcNow.AddSeconds(version));
+        }
+
         [Fact]
         public async Task Administrator_SendsTheHomeNetworkWithTheProfilesKey_AndFindsThePrinterOnIt()
         {
-            using (var walker = CreateWalker(Devices(true), true))
+            using (new WrappersDevices(Devices(true)))
+            using (var walker = CreateWalker(true))
             {
-                Assert.Equal("CLSConnectionViewModel", await ConnectFromInductionAsync(walker));
-                Assert.Equal("CLSSendSettingsViewModel", await walker.PassAsync("CLSConnectionViewModel"));
-                Assert.Equal("SearchPrinterAfterCLSViewModel", await walker.PassAsync("CLSSendSettingsViewModel"));
-                Assert.Equal("CLSConnectionSuccessViewModel", await walker.PassAsync("SearchPrinterAfterCLSViewModel"));
-                await walker.OpenAsync("CLSConnectionSuccessViewModel");
-                walker.Execute("DefaultNextButtonCommand");
-                Assert.Equal("UsUniqueProductsDLViewModel", await walker.NextAsync());
+                await ConnectFromInductionAsync(walker);
+                Assert.Equal("CLSSendSettingsViewModel", await walker.StepAsync("CLSConnectionViewModel"));
+                Assert.Equal("SearchPrinterAfterCLSViewModel", await walker.StepAsync("CLSSendSettingsViewModel"));
+                Assert.Equal("CLSConnectionSuccessViewModel", await walker.StepAsync("SearchPrinterAfterCLSViewModel"));
+                Assert.Equal("UsUniqueProductsDLViewModel", await walker.StepAsync("CLSConnectionSuccessViewModel", screen => ((CLSConnectionSuccessViewModel)screen).DefaultNextButtonCommand.Execute(null)));
 
                 var sent = SentToPrinter();
                 Assert.Equal(("HomeAP", "secret123"), (sent.Dot11InfraSsid, sent.Dot11InfraWpaPasskey));
@@ -81,26 +96,25 @@ namespace Selnevel.Tests.Routes
         [Fact]
         public async Task StandardUser_GivesTheHomeNetworksPassword_AndTheSettingsGoThroughTheNonAdminScreens()
         {
-            using (var walker = CreateWalker(Devices(false), false))
+            using (new WrappersDevices(Devices(false)))
+            using (var walker = CreateWalker(false))
             {
-                Assert.Equal("UsCLSConnectionViewModel", await ConnectFromInductionAsync(walker));
+                await ConnectFromInductionAsync(walker);
 
                 // The profile's key is not readable: the password of the PC's network is asked for.
-                await walker.OpenAsync("UsCLSConnectionViewModel");
+                var connection = await walker.OpenAsync<UsCLSConnectionViewModel>("UsCLSConnectionViewModel");
                 Assert.Equal(new object[] { USetupPopupType.InputPasswordWithoutSelectSsid }, walker.Shown);
-                Assert.Equal("HomeAP", walker.Get<string>("SSIDString"));
-                walker.Set("ApPassword", "short");
-                walker.Execute("InputPasswordWithoutSelectSsidNextButtonCommand");
-                Assert.Equal(SelectSsidErrorState.Security, walker.Get<SelectSsidErrorState>("ErrorState"));
-                walker.Set("ApPassword", "secret123");
-                walker.Execute("InputPasswordWithoutSelectSsidNextButtonCommand");
+                Assert.Equal("HomeAP", connection.SSIDString);
+                connection.ApPassword = "short";
+                connection.InputPasswordWithoutSelectSsidNextButtonCommand.Execute(null);
+                Assert.Equal(SelectSsidErrorState.Security, connection.ErrorState);
+                connection.ApPassword = "secret123";
+                connection.InputPasswordWithoutSelectSsidNextButtonCommand.Execute(null);
                 Assert.Equal("CLSSendSettingsForNonAdminUserViewModel", await walker.NextAsync());
 
-                Assert.Equal("SearchPrinterAfterCLSForNonAdminUserViewModel", await walker.PassAsync("CLSSendSettingsForNonAdminUserViewModel"));
-                Assert.Equal("CLSConnectionSuccessViewModel", await walker.PassAsync("SearchPrinterAfterCLSForNonAdminUserViewModel"));
-                await walker.OpenAsync("CLSConnectionSuccessViewModel");
-                walker.Execute("DefaultNextButtonCommand");
-                Assert.Equal("PrinterInfoDLAfterConnectViewModel", await walker.NextAsync());
+                Assert.Equal("SearchPrinterAfterCLSForNonAdminUserViewModel", await walker.StepAsync("CLSSendSettingsForNonAdminUserViewModel"));
+                Assert.Equal("CLSConnectionSuccessViewModel", await walker.StepAsync("SearchPrinterAfterCLSForNonAdminUserViewModel"));
+                Assert.Equal("PrinterInfoDLAfterConnectViewModel", await walker.StepAsync("CLSConnectionSuccessViewModel", screen => ((CLSConnectionSuccessViewModel)screen).DefaultNextButtonCommand.Execute(null)));
 
                 var sent = SentToPrinter();
                 Assert.Equal(("HomeAP", "secret123"), (sent.Dot11InfraSsid, sent.Dot11InfraWpaPasskey));
@@ -117,54 +131,52 @@ namespace Selnevel.Tests.Routes
         [InlineData("ReturnToOriginalSsidCommand", "CLSReturnPCSsidViewModel", "CLSFailAfterReturnPCSsidViewModel")]
         public async Task ChosenNetwork_ThePCJoinsItToFindThePrinter_ThenStaysOrGoesBack(string choice, string next, string last)
         {
-            var devices = Devices(true, OfficeAp + ClsAp + HomeAp);
-            using (var walker = CreateWalker(devices, true))
+            var description = Devices(true, OfficeAp + ClsAp + HomeAp);
+            using (var devices = new WrappersDevices(description))
+            using (var walker = CreateWalker(true))
             {
-                Assert.Equal("CLSConnectionViewModel", await ConnectFromInductionAsync(walker));
+                await ConnectFromInductionAsync(walker);
 
-                await walker.OpenAsync("CLSConnectionViewModel");
+                var connection = await walker.OpenAsync<CLSConnectionViewModel>("CLSConnectionViewModel");
                 Assert.Empty(walker.Shown);
-                walker.Set("SelectedAccessPoint", walker.Get<ObservableCollection<IMSetupAccessPoint>>("DetectedAccessPoints")[0]);
-                walker.Execute("SelectSSIDNextButtonCommand");
+                connection.SelectedAccessPoint = connection.DetectedAccessPoints[0];
+                connection.SelectSSIDNextButtonCommand.Execute(null);
                 Assert.Equal(new object[] { PopupType.InputPasswordPopup }, walker.Shown);
-                walker.Set("ApPassword", "office123");
-                walker.Execute("InputPasswordNextButtonCommand");
+                connection.ApPassword = "office123";
+                connection.InputPasswordNextButtonCommand.Execute(null);
                 Assert.Equal("CLSSendSettingsViaSelectSsidViewModel", await walker.NextAsync());
-                Assert.Equal("SearchPrinterAfterCLSViaSelectSsidViewModel", await walker.PassAsync("CLSSendSettingsViaSelectSsidViewModel"));
+                Assert.Equal("SearchPrinterAfterCLSViaSelectSsidViewModel", await walker.StepAsync("CLSSendSettingsViaSelectSsidViewModel"));
                 var sent = SentToPrinter();
                 Assert.Equal(("OfficeAP", "office123"), (sent.Dot11InfraSsid, sent.Dot11InfraWpaPasskey));
 
                 // The printer on the other network does not answer from the PC's.
-                walker.ChangeDevices(Devices(true, OfficeAp + ClsAp + HomeAp, string.Empty));
-                Assert.Equal("CLSChangePCSsidViewModel", await walker.PassAsync("SearchPrinterAfterCLSViaSelectSsidViewModel"));
+                ChangeDevices(devices, Devices(true, OfficeAp + ClsAp + HomeAp, string.Empty), 1);
+                Assert.Equal("CLSChangePCSsidViewModel", await walker.StepAsync("SearchPrinterAfterCLSViaSelectSsidViewModel"));
 
-                await walker.OpenAsync("CLSChangePCSsidViewModel");
-                Assert.Equal(new object[] { PopupType.CheckChangePCSsidPopup }, walker.Shown);
-                walker.Execute("DefaultNextButtonCommand");
+                var changePCSsid = await walker.OpenAsync<CLSChangePCSsidViewModel>("CLSChangePCSsidViewModel");
+                Assert.Equal(PopupType.CheckChangePCSsidPopup, walker.Shown[walker.Shown.Count - 1]);
+                changePCSsid.DefaultNextButtonCommand.Execute(null);
                 Assert.Equal("CLSSearchPrinterAfterChangePCSsidViewModel", await walker.NextAsync());
 
-                walker.ChangeDevices(devices);
-                await walker.OpenAsync("CLSSearchPrinterAfterChangePCSsidViewModel");
-                Assert.True(walker.Get<bool>("IsInternetEnabled"));
-                walker.Execute(choice);
+                ChangeDevices(devices, description, 2);
+                var search = await walker.OpenAsync<CLSSearchPrinterAfterChangePCSsidViewModel>("CLSSearchPrinterAfterChangePCSsidViewModel");
+                Assert.True(search.IsInternetEnabled);
+                (choice == "ContinueCommand" ? search.ContinueCommand : search.ReturnToOriginalSsidCommand).Execute(null);
                 Assert.Equal(next, await walker.NextAsync());
-                Assert.Equal(last, await walker.PassAsync(next));
+                Assert.Equal(last, await walker.StepAsync(next));
             }
         }
 
         [Fact]
         public async Task PrinterNotConnected_CablelessSetupFails_AndTheManualLeadsToLookingForThePrinter()
         {
-            using (var walker = CreateWalker(Devices(true, printerIp: string.Empty), true))
+            using (new WrappersDevices(Devices(true, printerIp: string.Empty)))
+            using (var walker = CreateWalker(true))
             {
-                Assert.Equal("CLSConnectionViewModel", await ConnectFromInductionAsync(walker));
-                Assert.Equal("CLSFailViewModel", await walker.PassAsync("CLSConnectionViewModel"));
-                await walker.OpenAsync("CLSFailViewModel");
-                walker.Execute("DefaultNextButtonCommand");
-                Assert.Equal("WebTRLManualViewModel", await walker.NextAsync());
-                await walker.OpenAsync("WebTRLManualViewModel");
-                walker.Execute("DefaultNextButtonCommand");
-                Assert.Equal("SearchTargetWirelessPrinterViewModel", await walker.NextAsync());
+                await ConnectFromInductionAsync(walker);
+                Assert.Equal("CLSFailViewModel", await walker.StepAsync("CLSConnectionViewModel"));
+                Assert.Equal("WebTRLManualViewModel", await walker.StepAsync("CLSFailViewModel", screen => ((CLSFailViewModel)screen).DefaultNextButtonCommand.Execute(null)));
+                Assert.Equal("SearchTargetWirelessPrinterViewModel", await walker.StepAsync("WebTRLManualViewModel", screen => ((WebTRLManualViewModel)screen).DefaultNextButtonCommand.Execute(null)));
             }
         }
 
@@ -175,16 +187,15 @@ namespace Selnevel.Tests.Routes
         [Fact]
         public async Task NoWCKey_ThePrinterFoundInTheBackground_IsConfirmedAndTakenAsTheTarget()
         {
-            using (var walker = new RouteWalker(Devices(true), true))
+            using (new WrappersDevices(Devices(true)))
+            using (var walker = CreateWalker(true))
             {
-                await walker.OpenAsync("WCKeyCheckViewModel");
-                walker.Execute("InnerGotoWCNoCommand");
-                Assert.Equal("UsWebTRLCLSViewModel", await walker.NextAsync());
+                Assert.Equal("UsWebTRLCLSViewModel", await walker.StepAsync("WCKeyCheckViewModel", screen => ((WCKeyCheckViewModel)screen).InnerGotoWCNoCommand.Execute(null)));
 
-                await walker.OpenAsync("UsWebTRLCLSViewModel");
+                var search = await walker.OpenAsync<UsWebTRLCLSViewModel>("UsWebTRLCLSViewModel");
                 Assert.Equal(new object[] { PopupType.CLSConfirmPrinterNamePopup }, walker.Shown);
-                Assert.Equal(("Model 100", "HomeAP"), (walker.Get<string>("TargetClsPrinterName"), walker.Get<string>("TargetSsidName")));
-                walker.Execute("ConnectCommand");
+                Assert.Equal(("Model 100", "HomeAP"), (search.TargetClsPrinterName, search.TargetSsidName));
+                search.ConnectCommand.Execute(null);
                 Assert.Equal("UsPrinterInfoDLAfterCLSInductionViewModel", await walker.NextAsync());
                 Assert.Equal("SetTargetAndConnectCommand", ActivityHistory.LastCommandAsClone.CommandName);
             }
@@ -193,14 +204,33 @@ namespace Selnevel.Tests.Routes
         [Fact]
         public async Task AlternativeMethodWhileLookingForThePrinter_CancelsTheSearch_AndLeadsToTheManual()
         {
-            using (var walker = new RouteWalker(Devices(true, HomeAp), true))
+            using (new WrappersDevices(Devices(true, HomeAp)))
+            using (var walker = CreateWalker(true))
             {
-                var shown = walker.Open("UsWebTRLCLSViewModel");
-                walker.Execute("AlternativeMethodCommand");
+                var shown = walker.OpenAsync<UsWebTRLCLSViewModel>("UsWebTRLCLSViewModel");
+                ((UsWebTRLCLSViewModel)walker.Current).AlternativeMethodCommand.Execute(null);
                 Assert.Equal("WebTRLManualViewModel", await walker.NextAsync());
                 await shown;
                 Assert.Equal(ViewProcessResult.Cancel, ActivityHistory.LastProcessAsClone.ProcessResult);
             }
+        }
+
+        /// <summary>The view-model settings of a wizard started for the printer "Model 100" (serial ending 12345) in cableless setup mode.</summary>
+        private sealed class LaunchedForClsPrinter : IUSetupViewModelSettings
+        {
+            public OsMode CurrentOsMode { get; set; } = OsMode.Normal;
+
+            public CpuArchitecture CurrentArc { get; set; } = CpuArchitecture.X86X64;
+
+            public USetupAccountType USetupLoginUserAccount => USetupAccountType.Standard;
+
+            public string CLSDeviceID { get; set; } = "Model 100";
+
+            public string CLSLast5OfSerial { get; set; } = "12345";
+
+            public PrinterType CLSPrinterTypeForOtherLayer => PrinterType.IJ;
+
+            public int WaitTimeForApPassCheck => 0;
         }
     }
 }

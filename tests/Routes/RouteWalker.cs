@@ -32,9 +32,10 @@ namespace Selnevel.Tests.Routes
 
         private readonly string downloadFolder = Path.Combine(Path.GetTempPath(), "selnevel-routes-" + Guid.NewGuid().ToString("N"));
 
-        public RouteWalker()
+        /// <param name="isAdminAuth">Whether the user has an administrator's rights, as the core's DLL calls see it.</param>
+        public RouteWalker(bool isAdminAuth = false)
         {
-            ServicesWiring.CreateFactory();
+            ServicesWiring.CreateFactory(isAdminAuth);
             CommonAppModelSettings.Settings = new English();
             USetupViewModelSettings.Settings = null;
             USetupViewModelSettings.FuncGetSetupHelperExeWithAdmAuthResult = () => null;

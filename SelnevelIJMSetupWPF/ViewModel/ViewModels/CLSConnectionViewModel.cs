@@ -135,7 +135,7 @@ namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
             set
             {
                 this.SetProperty(ref this.apPassword, value);
-                this.IsInputPasswordNextButtonEnable = !this.IsPasswordBoxEnable || !string.IsNullOrEmpty(value);
+                this.IsInputPasswordNextButtonEnable = this.SelectedAccessPoint?.Authentication == ApPassAuth.AUTH_NONE || !string.IsNullOrEmpty(value);
             }
         }
 
