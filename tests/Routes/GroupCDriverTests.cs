@@ -30,7 +30,7 @@ namespace Selnevel.Tests.Routes
         /// The driver among the downloaded products, as the download leaves it (no application downloads for
         /// this system's catalogue): a folder with the installer's library.
         /// </summary>
-        internal static void AddDownloadedDriver(RouteWalker walker)
+        internal static void AddDownloadedDriver(GroupCWalker walker)
         {
             var folder = Path.Combine(walker.Folder, "driver");
             Directory.CreateDirectory(Path.Combine(folder, "LIB64"));
@@ -42,7 +42,7 @@ namespace Selnevel.Tests.Routes
         public void IPAddressRoute_FindsThePrinter_DownloadsItsProducts_InstallsTheDriver_SearchesThePrinter_AndMakesTheQueue()
         {
             using (var server = new ContentServer())
-            using (var walker = new RouteWalker(NetworkPrinter))
+            using (var walker = new GroupCWalker(NetworkPrinter))
             {
                 server.Put(ModelCatalogue("TS100"), "<Latest></Latest>");
 
@@ -66,7 +66,7 @@ namespace Selnevel.Tests.Routes
         public void UsbRoute_ChecksThePrinterOnUsb_DownloadsItsProducts_InstallsTheDriver_AndMakesTheQueueWithoutASearch()
         {
             using (var server = new ContentServer())
-            using (var walker = new RouteWalker(UsbPrinter))
+            using (var walker = new GroupCWalker(UsbPrinter))
             {
                 server.Put(ModelCatalogue("TS300"), "<Latest></Latest>");
                 // The printer chosen among those found, connected by USB (the search screens' groups).
@@ -83,7 +83,7 @@ namespace Selnevel.Tests.Routes
         [Fact]
         public void DriverInstall_WithoutTheDriver_ShowsTheInstallErrorPopup_WhoseInterruptEndsTheSetup()
         {
-            using (var walker = new RouteWalker(UsbPrinter))
+            using (var walker = new GroupCWalker(UsbPrinter))
             {
                 var connection = walker.UseCase<USetupConnectionUseCase>();
                 Assert.Equal(ViewProcessResult.Success, connection.SearchUsbPrinters());
@@ -98,7 +98,7 @@ namespace Selnevel.Tests.Routes
         [Fact]
         public void SearchAfterDriverInstall_PrinterGone_SearchesAgainFromThePopup()
         {
-            using (var walker = new RouteWalker(NetworkPrinter))
+            using (var walker = new GroupCWalker(NetworkPrinter))
             {
                 var connection = walker.UseCase<USetupConnectionUseCase>();
                 connection.SetIPSearchInfo("127.0.0.2");
@@ -121,7 +121,7 @@ namespace Selnevel.Tests.Routes
         [Fact]
         public void OpenPrinterAndScanner_ThenTheFinish_EndTheSetup()
         {
-            using (var walker = new RouteWalker(helperWithAdmAuth: false))
+            using (var walker = new GroupCWalker(helperWithAdmAuth: false))
             {
                 walker.Start("OpenPrinterAndScannerViewModel");
                 Assert.Equal("Next", walker.Execute("DefaultNextButtonCommand"));

@@ -22,7 +22,7 @@ namespace Selnevel.Tests.Routes
         public void Start_DownloadsTheCommonProducts_LaunchesTheHelper_InstallsEsp_ThenChecksTheLocationService()
         {
             using (var server = new ContentServer())
-            using (var walker = new RouteWalker())
+            using (var walker = new GroupCWalker())
             {
                 server.Put(CommonCatalogue, "<Latest></Latest>");
 
@@ -45,7 +45,7 @@ namespace Selnevel.Tests.Routes
         [InlineData("STANDARD", "MessageBox:ContinueWithoutAdminAuth", "UsCheckLocationServiceViewModel")]
         public void LaunchSetupHelper_WithoutAdministratorRights_AsksOrTellsByTheAccount(string user, string request, string next)
         {
-            using (var walker = new RouteWalker(user: user, helperWithAdmAuth: null))
+            using (var walker = new GroupCWalker(user: user, helperWithAdmAuth: null))
             {
                 Assert.Equal(request, walker.Show("LaunchSetupHelperViewModel"));
                 if (next != null)
@@ -69,7 +69,7 @@ namespace Selnevel.Tests.Routes
         [InlineData("ARM64", "SMODE", false, "UsCheckLocationServiceViewModel", "PrinterInfoDLAfterConnectViewModel")]
         public void Navigators_BranchOnThePcAndTheHelpersRights(string arch, string mode, bool helperWithAdmAuth, string afterHelperLaunch, string afterConnection)
         {
-            using (var walker = new RouteWalker(arch: arch, mode: mode, helperWithAdmAuth: helperWithAdmAuth))
+            using (var walker = new GroupCWalker(arch: arch, mode: mode, helperWithAdmAuth: helperWithAdmAuth))
             {
                 Assert.Equal(afterHelperLaunch, walker.Factory.CreateRouteNavigator("LaunchSetupHelperViewModel").GetNextViewModelName());
                 Assert.Equal(afterConnection, walker.Factory.CreateRouteNavigator("SearchPrinterWithIPAddressSuccessViewModel").GetNextViewModelName());

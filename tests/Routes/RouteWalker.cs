@@ -1,174 +1,119 @@
 using System;
-using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
-using System.Windows.Input;
+using Selnevel.IJ.Common.AppModel.Properties;
 using Selnevel.IJ.Common.ViewModel;
 using Selnevel.IJ.Common.ViewModel.Base;
-using Selnevel.IJ.Common.ViewModel.FactoryInterfaces;
+using Selnevel.IJ.Common.ViewModel.Factories;
 using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.Common.ViewModel.ViewInterfaces;
+using Selnevel.IJ.MSetup.WPF.AppModel.CoreHandlers;
 using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
-using Selnevel.IJ.Setup.UseCase.OnlineProcess;
-using Selnevel.IJ.USetup.App.Launch;
+using Selnevel.IJ.USetup.App.Properties;
+using Selnevel.IJ.USetup.AppModel.Factories;
 using Selnevel.IJ.USetup.ViewModel.Properties;
-using Selnevel.Tests.AppModel;
-using Selnevel.Tests.Core;
+using Selnevel.Tests.Services;
 using Xunit;
 
 namespace Selnevel.Tests.Routes
 {
     /// <summary>
-    /// The wizard as its window runs it, without the window: started by its /U mode over a device description
-    /// (StartChainTests' windowless mode), it shows a screen by creating the row's view model and running its
-    /// navigation, and notes what the screen asks of the window ("Next", "Back", "Popup:X", "MessageBox:X",
-    /// "Close"), answering message boxes with <see cref="Answer"/>.
+    /// Stands where the wizard's window is and walks its screens as the window does: the program's view-model
+    /// factory over the table of AppDictionaries and its use-case factory (English, x86/x64, normal OS mode, no
+    /// setup helper unless a test sets it). Message boxes are answered with <see cref="Answer"/>; message boxes and
+    /// popups shown are noted in <see cref="Shown"/>.
     /// </summary>
-    internal sealed class RouteWalker : IDisposable, INavigationHandler,
-        IPopupHandler<MessageBoxReturnType, USetupMessageBoxType, USetupPopupType>, IPopupHandler<MessageBoxReturnType, MessageBoxType, PopupType>
+    internal sealed class RouteWalker : IPopupHandler<MessageBoxReturnType, MessageBoxType, PopupType>,
+        IPopupHandler<MessageBoxReturnType, USetupMessageBoxType, USetupPopupType>, INavigationHandler, IDisposable
     {
-        private readonly BlockingCollection<string> requests = new BlockingCollection<string>();
+        private readonly SemaphoreSlim nextRequested = new SemaphoreSlim(0);
 
-        private readonly WrappersDevices devices;
+        private readonly string downloadFolder = Path.Combine(Path.GetTempPath(), "selnevel-routes-" + Guid.NewGuid().ToString("N"));
 
-        private const string Package = "[package]\nfullname=SmartConnect_1.0.0.0_x64__stub\n";
-
-        private readonly string folderName = "routetest-" + Guid.NewGuid().ToString("N");
-
-        private int deviceChanges;
-
-        /// <param name="devices">The devices (sections of the description file) besides the package.</param>
-        /// <param name="arch">"x86-x64" or "ARM64".</param>
-        /// <param name="mode">"NORMAL" or "SMODE".</param>
-        /// <param name="user">"ADMIN" or "STANDARD".</param>
-        /// <param name="helperWithAdmAuth">Whether the setup helper runs with administrator rights (null: not known).</param>
-        public RouteWalker(string devices = "", string arch = "x86-x64", string mode = "NORMAL", string user = "ADMIN", bool? helperWithAdmAuth = true)
+        /// <param name="isAdminAuth">Whether the user has an administrator's rights, as the core's DLL calls see it.</param>
+        public RouteWalker(bool isAdminAuth = false)
         {
-            this.devices = new WrappersDevices(Package + devices);
-            var folder = Path.Combine(Windows.Storage.ApplicationData.Current.LocalFolder.Path, this.folderName);
-            Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "CPtoUS.json"),
-                $"{{\"MODE\":\"{mode}\",\"ARCH\":\"{arch}\",\"USER\":\"{user}\",\"ELEVATE\":true,\"LANGID\":1033,\"ISGATARGET\":false," +
-                "\"SERVICEAGREE\":false,\"ANALYSISAGREE\":false,\"AGREEVERSION\":\"3\",\"USERLOCALE\":\"US\",\"CLSDEVICEID\":\"Model 300\"," +
-                "\"CLSLAST5OFSERIAL\":\"00003\",\"CLSPRINTERTYPE\":\"IJ\",\"LAUNCHFROM\":\"Welcome\",\"VERSION\":\"1.2.3\",\"FAMILYNAME\":\"\",\"GAUSERID\":\"\"}");
-            // A fresh wizard downloads anew: nothing is reused from another walk's downloads.
-            var reuse = OnlineProcessUseCase.CommonReuseDLInfo;
-            (reuse.LatestFullPath, reuse.LatestXMLInfo, reuse.AppDownloadList) = (null, null, null);
-            OnlineProcessUseCase.ModelReuseDLInfo.Clear();
-            StartChainTests.CreateApp().Run(new[] { "/U", "/INTEGRATIONFOLDERNAME:" + this.folderName });
-            this.Factory = StartChainTests.WindowlessNormalMode.ViewModelFactory;
-            USetupViewModelSettings.FuncGetSetupHelperExeWithAdmAuthResult = () => helperWithAdmAuth;
+            ServicesWiring.CreateFactory(isAdminAuth);
+            CommonAppModelSettings.Settings = new English();
+            USetupViewModelSettings.Settings = null;
+            USetupViewModelSettings.FuncGetSetupHelperExeWithAdmAuthResult = () => null;
+            USetupViewModelDictionaries.Dictionaries = new ScreenIds();
+            MSetupCoreHandlers.DLSrcDstMakeHandler = new MSetupDLSrcDstMakeHandler(this.downloadFolder, "LATEST_XML", "SendDetails", "APP_XML",
+                "APP_MODULE", "SmartGS", null, null, null, new AppConstants().SMARTGS_CONTENTS_URL_STR, "EN", "america");
+            MSetupCoreHandlers.GetApplicationUniqueInfoHandler = new MSetupGetApplicationUniqueInfoHandler("RouteTests", null, null, null);
+            this.UseCases = new USetupUseCaseFactory(AppDictionaries.USetupUseCaseTypeDictionary, AppDictionaries.BaseMsUseCaseTypeDictionary,
+                AppDictionaries.UseCaseServiceTypeDictionary, AppDictionaries.ServiceDllWrapperTypeDictionary, AppDictionaries.DllWrapperArgsDictionary);
+            this.Factory = new ViewModelFactory(AppDictionaries.ViewModelUSetupUseCaseTypeDictionary, AppDictionaries.ViewModelRouteNavigatorTypeDictionary,
+                this.UseCases.GetAppUseCase);
             ViewModelBase.ViewHandler = this;
         }
 
-        /// <summary>The program's view-model factory (from the screen table).</summary>
-        public IViewModelFactory Factory { get; }
+        public USetupUseCaseFactory UseCases { get; }
 
-        /// <summary>The folder of the device description, for the files a test puts beside it.</summary>
-        public string Folder => this.devices.Folder;
+        public ViewModelFactory Factory { get; }
 
-        /// <summary>The use case of the given type, as the program's factory gives it to the screens.</summary>
-        public T UseCase<T>() => (T)StartChainTests.WindowlessNormalMode.UseCases.GetAppUseCase(typeof(T));
-
-        /// <summary>Changes the devices (a printer plugged in or gone); the stand-ins read them again.</summary>
-        public void SetDevices(string devices)
-        {
-            var file = Path.Combine(this.Folder, "devices.txt");
-            File.WriteAllText(file, Package + devices);
-            File.SetLastWriteTimeUtc(file, DateTime.UtcNow.AddSeconds(2 * ++this.deviceChanges));
-        }
-
-        /// <summary>The button message boxes are answered with.</summary>
         public MessageBoxReturnType Answer { get; set; } = MessageBoxReturnType.OK;
 
-        /// <summary>The screen shown last.</summary>
+        /// <summary>The message box and popup types shown, in order.</summary>
+        public List<object> Shown { get; } = new List<object>();
+
         public IViewModelBase Current { get; private set; }
 
         public string CurrentName { get; private set; }
 
-        /// <summary>The screen the shown screen's navigator names next (null without a navigator or a next screen).</summary>
-        public string NextName => this.Factory.CreateRouteNavigator(this.CurrentName)?.GetNextViewModelName();
+        /// <summary>The use case of the type, as the screens get it.</summary>
+        public T UseCase<T>() => (T)this.UseCases.GetAppUseCase(typeof(T));
 
         /// <summary>
-        /// Leaves the screen shown (as the window does) and shows the named one; gives the first request it makes
-        /// of the window.
+        /// Leaves the current screen, opens the named one and runs its startup, as the window's Navigate does.
         /// </summary>
-        public string Show(string viewModelName)
-        {
-            this.Start(viewModelName);
-            return this.NextRequest();
-        }
-
-        /// <summary>
-        /// Leaves the screen shown and starts showing the named one, without waiting for its requests.
-        /// </summary>
-        public void Start(string viewModelName)
+        public async Task<T> OpenAsync<T>(string viewModelName) where T : class, IViewModelBase
         {
             this.Current?.Dispose();
             this.CurrentName = viewModelName;
             this.Current = this.Factory.CreateViewModel(viewModelName);
-            var viewModel = this.Current;
-            Task.Run(() => viewModel.OnNavigatedAsync());
+            await this.Current.OnNavigatedAsync();
+            return (T)this.Current;
         }
 
         /// <summary>
-        /// Executes a command of the screen shown, by its property name, as its button does; gives the first
-        /// request that follows.
+        /// Waits until the screen asks for the next one (at most 20 s), then gives the name its row's navigator names.
         /// </summary>
-        public string Execute(string commandName)
+        public async Task<string> NextAsync()
         {
-            var property = this.Current.GetType().GetProperty(commandName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            ((ICommand)property.GetValue(this.Current)).Execute(null);
-            return this.NextRequest();
+            Assert.True(await this.nextRequested.WaitAsync(20000), this.CurrentName + " did not go on");
+            return this.Factory.CreateRouteNavigator(this.CurrentName).GetNextViewModelName();
         }
 
         /// <summary>
-        /// Shows each screen in turn and checks that it goes on to the next one its navigator names: the last
-        /// name is only checked as named.
+        /// One step of a walk: opens the screen, does what the user does on it, and gives the next screen's name.
         /// </summary>
-        public void Walk(params string[] route)
+        public async Task<string> StepAsync(string viewModelName, Action<IViewModelBase> userAction = null)
         {
-            for (var i = 0; i < route.Length - 1; i++)
-            {
-                Assert.Equal((route[i], "Next"), (route[i], this.Show(route[i])));
-                Assert.Equal(route[i + 1], this.NextName);
-            }
+            var viewModel = await this.OpenAsync<IViewModelBase>(viewModelName);
+            userAction?.Invoke(viewModel);
+            return await this.NextAsync();
         }
 
-        /// <summary>The next request the screens make of the window ("Timeout" after 20 seconds).</summary>
-        public string NextRequest() => this.requests.TryTake(out var request, 20000) ? request : "Timeout";
+        public bool HasAskedForNext => this.nextRequested.CurrentCount > 0;
 
-        public void Dispose()
-        {
-            this.Current?.Dispose();
-            ViewModelBase.ViewHandler = null;
-            USetupViewModelSettings.FuncGetSetupHelperExeWithAdmAuthResult = () => null;
-            StartChainTests.WindowlessNormalMode.UseCases.Cleanup();
-            USetupExeModeBase.ResetMutex();
-            Directory.Delete(Path.Combine(Windows.Storage.ApplicationData.Current.LocalFolder.Path, this.folderName), true);
-            this.devices.Dispose();
-        }
+        public MessageBoxReturnType ShowMessageBox(MessageBoxType messageBoxType, string message) => this.Note(messageBoxType);
 
-        public void GoToNext() => this.requests.Add("Next");
+        public MessageBoxReturnType ShowMessageBox(USetupMessageBoxType messageBoxType, string message) => this.Note(messageBoxType);
 
-        public void GoBack() => this.requests.Add("Back");
+        public void ShowPopupDialog(PopupType popupType) => this.Note(popupType);
 
-        public Task NotifyProcessingAsync(Task processTask) => processTask;
-
-        public MessageBoxReturnType ShowMessageBox(USetupMessageBoxType messageBoxType, string message) => this.Answered(messageBoxType);
-
-        public MessageBoxReturnType ShowMessageBox(MessageBoxType messageBoxType, string message) => this.Answered(messageBoxType);
-
-        public void ShowPopupDialog(USetupPopupType popupType) => this.requests.Add("Popup:" + popupType);
-
-        public void ShowPopupDialog(PopupType popupType) => this.requests.Add("Popup:" + popupType);
+        public void ShowPopupDialog(USetupPopupType popupType) => this.Note(popupType);
 
         public void HidePopupDialog()
         {
         }
 
-        public void CloseWindow() => this.requests.Add("Close");
+        public void CloseWindow()
+        {
+        }
 
         public void ShowWindow()
         {
@@ -178,10 +123,47 @@ namespace Selnevel.Tests.Routes
         {
         }
 
-        private MessageBoxReturnType Answered(object messageBoxType)
+        public void GoToNext() => this.nextRequested.Release();
+
+        public void GoBack()
         {
-            this.requests.Add("MessageBox:" + messageBoxType);
+        }
+
+        public Task NotifyProcessingAsync(Task processTask) => processTask;
+
+        public void Dispose()
+        {
+            this.Current?.Dispose();
+            ViewModelBase.ViewHandler = null;
+            this.UseCases.Cleanup();
+            if (Directory.Exists(this.downloadFolder))
+            {
+                Directory.Delete(this.downloadFolder, true);
+            }
+        }
+
+        private MessageBoxReturnType Note(object shown)
+        {
+            lock (this.Shown)
+            {
+                this.Shown.Add(shown);
+            }
+
             return this.Answer;
+        }
+
+        private sealed class English : ICommonAppModelSettings
+        {
+            public string ExeLangID => "1033";
+        }
+
+        /// <summary>
+        /// The screen ID table of the USetup view models, empty: the program's (AppDictionaries) names the popup
+        /// views, WPF types that do not load here.
+        /// </summary>
+        private sealed class ScreenIds : IUSetupViewModelDictionaries
+        {
+            public IReadOnlyDictionary<string, string> AllScreenIdDictionary { get; } = new Dictionary<string, string>();
         }
     }
 }
