@@ -1,17 +1,25 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
+using Selnevel.IJ.Common.ViewModel;
 using Selnevel.IJ.Common.ViewModel.Activity;
 using Selnevel.IJ.Common.ViewModel.Base;
 using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.MSetup.WPF.AppModel.Properties;
 using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
 using Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels;
+using Selnevel.IJ.USetup.App;
+using Selnevel.IJ.USetup.App.Launch;
 using Selnevel.IJ.USetup.App.Properties;
+using Selnevel.IJ.USetup.AppModel.Properties;
 using Selnevel.IJ.USetup.AppModel.USetupUseCases;
 using Selnevel.IJ.USetup.ViewModel.AppModelInterfaces;
 using Selnevel.IJ.USetup.ViewModel.Properties;
 using Selnevel.IJ.USetup.ViewModel.ViewModels;
+using Selnevel.Tests.Core;
 using Xunit;
 
 namespace Selnevel.Tests.Routes
@@ -41,12 +49,20 @@ namespace Selnevel.Tests.Routes
             "[ap]\nssid=Selnevel_ij_setup_Model 500\nbssid=0011223344AA\nchannel=1\nsignal=60\nsecurity=none\nauth=4\nenc=0\nfrequency=2412000\n" +
             "[printer]\nname=New\nmodel=Model 500\nmac=0011223344AA\nserial=CL054321\ndeviceid=MFG:Vendor;MDL:Model 500;\ncls.ssid=Selnevel_ij_setup_Model 500\n";
 
-        private static IUSetupConnectionUseCase Connection(RouteWalker walker) => walker.UseCase<IUSetupConnectionUseCase>(typeof(USetupConnectionUseCase));
+        private static IUSetupConnectionUseCase Connection(Wizard wizard) => wizard.Walker.UseCase<USetupConnectionUseCase>();
+
+        /// <summary>The user executes the named commands on the screen, in order.</summary>
+        private static Action<IViewModelBase> Run(params string[] commandNames) =>
+            viewModel => Array.ForEach(commandNames, name => Command(viewModel, name).Execute());
+
+        /// <summary>The command a view model holds under the name.</summary>
+        private static CommandExecutor Command(object viewModel, string name) =>
+            (CommandExecutor)viewModel.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(viewModel);
 
         /// <summary>Finds the Wi-Fi printer and makes it the target, as a search screen before would have.</summary>
-        private static void TargetWifiPrinter(RouteWalker walker)
+        private static void TargetWifiPrinter(Wizard wizard)
         {
-            var connection = Connection(walker);
+            var connection = Connection(wizard);
             connection.SearchWifiLanPrinters(new CancellationTokenSource());
             connection.TargetPrinter = connection.DetectedAllPrinters.Single();
         }
@@ -54,17 +70,17 @@ namespace Selnevel.Tests.Routes
         [Fact]
         public async Task WirelessSetup_FromTheLocationCheckThroughTheFullSearch_ToThePrinterInformation()
         {
-            using (var walker = new RouteWalker(Pc + WifiPrinter))
+            using (var wizard = new Wizard(Pc + WifiPrinter))
             {
-                Assert.Equal("UsCheckPowerSupplyViewModel", await walker.WalkAsync("UsCheckLocationServiceViewModel"));
+                Assert.Equal("UsCheckPowerSupplyViewModel", await wizard.Walker.StepAsync("UsCheckLocationServiceViewModel"));
                 Assert.Equal(new object[] { false, false, false }, RouteNavigatorBase.LastProcess.ProcessResult);
-                Assert.Equal("UsSearchFullPrinterViewModel", await walker.WalkAsync("UsCheckPowerSupplyViewModel", "DefaultNextButtonCommand"));
+                Assert.Equal("UsSearchFullPrinterViewModel", await wizard.Walker.StepAsync("UsCheckPowerSupplyViewModel", Run("DefaultNextButtonCommand")));
                 Assert.Equal(WifiNicState.Connected, RouteNavigatorBase.LastProcess.ProcessResult);
-                Assert.Equal("UsSearchFullPrinterSuccessViewModel", await walker.WalkAsync("UsSearchFullPrinterViewModel"));
+                Assert.Equal("UsSearchFullPrinterSuccessViewModel", await wizard.Walker.StepAsync("UsSearchFullPrinterViewModel"));
                 Assert.Equal(new object[] { ViewProcessResult.Success, true }, RouteNavigatorBase.LastProcess.ProcessResult);
-                Assert.Equal("UsPrinterInfoDLViewModel", await walker.WalkAsync("UsSearchFullPrinterSuccessViewModel", "NextButtonCommand"));
+                Assert.Equal("UsPrinterInfoDLViewModel", await wizard.Walker.StepAsync("UsSearchFullPrinterSuccessViewModel", Run("NextButtonCommand")));
                 Assert.Equal("InnerGotoNextCommand", RouteNavigatorBase.LastCommand.CommandName);
-                Assert.Equal("AB012345", Connection(walker).TargetPrinter.SerialNumberForView);
+                Assert.Equal("AB012345", Connection(wizard).TargetPrinter.SerialNumberForView);
             }
         }
 
@@ -74,15 +90,15 @@ namespace Selnevel.Tests.Routes
         [InlineData("0", false, null, "CheckCLSInductionViewModel")]
         public async Task LocationCheck_LeadsToTheLocationSetting_OrToTheClsTargetsCheck(string locationDenied, bool admin, bool? helperAsAdmin, string expected)
         {
-            using (var walker = new RouteWalker("[pc]\nlocationdenied=" + locationDenied + "\n", settings =>
+            using (var wizard = new Wizard("[pc]\nlocationdenied=" + locationDenied + "\n", settings =>
             {
                 settings.LoginUserAccount = admin ? AccountType.AdminUser : AccountType.StandardUser;
                 settings.CLSDeviceID = "Model 500";
                 settings.CLSLast5OfSerial = "54321";
                 AppSettings.CLSPrinterType = PrinterType.IJ;
-            }) { IsSetupHelperExecutedWithAdmAuth = helperAsAdmin })
+            }, helperAsAdmin))
             {
-                Assert.Equal(expected, await walker.WalkAsync("UsCheckLocationServiceViewModel"));
+                Assert.Equal(expected, await wizard.Walker.StepAsync("UsCheckLocationServiceViewModel"));
             }
         }
 
@@ -91,37 +107,37 @@ namespace Selnevel.Tests.Routes
         [InlineData("Model 500", "CheckCLSInductionViewModel")]
         public async Task LocationSettingBeforeTheSearch_Next_LeadsOnByTheClsTarget(string clsDeviceId, string expected)
         {
-            using (var walker = new RouteWalker(string.Empty, settings =>
+            using (var wizard = new Wizard(string.Empty, settings =>
             {
                 settings.CLSDeviceID = clsDeviceId;
                 settings.CLSLast5OfSerial = "54321";
                 AppSettings.CLSPrinterType = PrinterType.IJ;
             }))
             {
-                var screen = await walker.ShowAsync<InductionLocationServiceBeforeAllSearchViewModel>("InductionLocationServiceBeforeAllSearchViewModel");
+                var screen = await wizard.Walker.OpenAsync<InductionLocationServiceBeforeAllSearchViewModel>("InductionLocationServiceBeforeAllSearchViewModel");
                 screen.DefaultNextButtonCommand.Execute();
 
-                Assert.Equal(expected, await walker.NextAsync("InductionLocationServiceBeforeAllSearchViewModel"));
+                Assert.Equal(expected, await wizard.Walker.NextAsync());
             }
         }
 
         [Fact]
         public async Task PowerSupply_WithTheWifiAdapterDisabled_AsksToEnableIt_ThenSearches()
         {
-            using (var walker = new RouteWalker(WiredPc))
+            using (var wizard = new Wizard(WiredPc))
             {
-                Assert.Equal("WirelessNicEnableViewModel", await walker.WalkAsync("UsCheckPowerSupplyViewModel", "DefaultNextButtonCommand"));
+                Assert.Equal("WirelessNicEnableViewModel", await wizard.Walker.StepAsync("UsCheckPowerSupplyViewModel", Run("DefaultNextButtonCommand")));
                 Assert.Equal(WifiNicState.FixedModeSetupIntroduction3_2, RouteNavigatorBase.LastProcess.ProcessResult);
-                Assert.Equal("UsSearchFullPrinterViewModel", await walker.WalkAsync("WirelessNicEnableViewModel", "DefaultNextButtonCommand"));
+                Assert.Equal("UsSearchFullPrinterViewModel", await wizard.Walker.StepAsync("WirelessNicEnableViewModel", Run("DefaultNextButtonCommand")));
             }
         }
 
         [Fact]
         public async Task FullSearch_FindingNoPrinter_LeadsToTheChoiceOfConnection()
         {
-            using (var walker = new RouteWalker(Pc))
+            using (var wizard = new Wizard(Pc))
             {
-                Assert.Equal("SelectIFForCommonProductsViewModel", await walker.WalkAsync("UsSearchFullPrinterViewModel"));
+                Assert.Equal("SelectIFForCommonProductsViewModel", await wizard.Walker.StepAsync("UsSearchFullPrinterViewModel"));
                 Assert.Equal(new object[] { ViewProcessResult.Failure, false }, RouteNavigatorBase.LastProcess.ProcessResult);
             }
         }
@@ -129,12 +145,12 @@ namespace Selnevel.Tests.Routes
         [Fact]
         public async Task FullSearch_LeftAsItStarts_EndsItsStartupCancelled()
         {
-            using (var walker = new RouteWalker(string.Empty))
+            using (var wizard = new Wizard(string.Empty))
             {
-                var screen = walker.Factory.CreateViewModel("UsSearchFullPrinterViewModel");
+                var screen = wizard.Walker.Factory.CreateViewModel("UsSearchFullPrinterViewModel");
 
                 // The screen is left as the search empties the list of printers, before it looks for any.
-                var connection = Connection(walker);
+                var connection = Connection(wizard);
                 var collect = connection.ActionDetectedAllPrinters;
                 connection.ActionDetectedAllPrinters = (sender, e) =>
                 {
@@ -157,17 +173,17 @@ namespace Selnevel.Tests.Routes
         [InlineData("OtherConnectIFInPopupCommand", "UsPrinterInfoDLAfterCLSInductionNoContinueViewModel")]
         public async Task FullSearch_FindingOnePrinterInClsMode_OffersItInThePopup(string answer, string expected)
         {
-            using (var walker = new RouteWalker(Pc + ClsPrinter))
+            using (var wizard = new Wizard(Pc + ClsPrinter))
             {
                 // As the power supply screen before it, which looked at the PC's adapters.
-                Connection(walker).CheckNicState();
-                var screen = await walker.ShowAsync<UsSearchFullPrinterViewModel>("UsSearchFullPrinterViewModel");
-                Assert.Equal(PopupType.CLSConfirmConnectPopup, Assert.Single(walker.Shown));
+                Connection(wizard).CheckNicState();
+                var screen = await wizard.Walker.OpenAsync<UsSearchFullPrinterViewModel>("UsSearchFullPrinterViewModel");
+                Assert.Equal(PopupType.CLSConfirmConnectPopup, Assert.Single(wizard.Walker.Shown));
                 Assert.Equal(("Model 500", "HomeAP"), (screen.TargetClsPrinterName, screen.TargetSsidName));
-                RouteWalker.Command(screen, answer).Execute();
+                Command(screen, answer).Execute();
 
-                Assert.Equal(expected, await walker.NextAsync("UsSearchFullPrinterViewModel"));
-                Assert.True(Connection(walker).TargetPrinter.IsDetectedAsClsPrinter);
+                Assert.Equal(expected, await wizard.Walker.NextAsync());
+                Assert.True(Connection(wizard).TargetPrinter.IsDetectedAsClsPrinter);
             }
         }
 
@@ -177,52 +193,52 @@ namespace Selnevel.Tests.Routes
         [InlineData("UsSearchWiredPrinterSuccessViewModel", "UsSearchWiredPrinterFailViewModel")]
         public async Task SearchResults_OtherPrinter_LeadsOnAsTheListHadNoneOfTheUsers(string screen, string expected)
         {
-            using (var walker = new RouteWalker(string.Empty))
+            using (var wizard = new Wizard(string.Empty))
             {
-                Assert.Equal(expected, await walker.WalkAsync(screen, "OtherPrinterCommand"));
+                Assert.Equal(expected, await wizard.Walker.StepAsync(screen, Run("OtherPrinterCommand")));
             }
         }
 
         [Fact]
         public async Task WifiSearch_FindsThePrinter_ChosenItGoesToTheConnectionCheck()
         {
-            using (var walker = new RouteWalker(Pc + WifiPrinter))
+            using (var wizard = new Wizard(Pc + WifiPrinter))
             {
-                Assert.Equal("UsSearchWirelessPrinterSuccessViewModel", await walker.WalkAsync("SearchWirelessPrinterViewModel"));
-                Assert.Equal("UsConnectionCheckForNWPrinterViewModel", await walker.WalkAsync("UsSearchWirelessPrinterSuccessViewModel", "NextButtonCommand"));
-                Assert.Equal("AB012345", Connection(walker).TargetPrinter.SerialNumberForView);
+                Assert.Equal("UsSearchWirelessPrinterSuccessViewModel", await wizard.Walker.StepAsync("SearchWirelessPrinterViewModel"));
+                Assert.Equal("UsConnectionCheckForNWPrinterViewModel", await wizard.Walker.StepAsync("UsSearchWirelessPrinterSuccessViewModel", Run("NextButtonCommand")));
+                Assert.Equal("AB012345", Connection(wizard).TargetPrinter.SerialNumberForView);
             }
         }
 
         [Fact]
         public async Task WiredSetup_FromTheChoiceToTheManual_AndBackToItWhenTheSearchFindsNothing()
         {
-            using (var walker = new RouteWalker(WiredPc))
+            using (var wizard = new Wizard(WiredPc))
             {
-                Assert.Equal("WebTRLWiredViewModel", await walker.WalkAsync("SelectIFForCommonProductsViewModel", "SelectWiredIfInnerCommand"));
-                Assert.Equal("UsSearchWiredPrinterFailViewModel", await walker.WalkAsync("SearchWiredPrinterViewModel"));
-                Assert.Equal("WebTRLWiredViewModel", await walker.WalkAsync("UsSearchWiredPrinterFailViewModel", "NextButtonCommand"));
+                Assert.Equal("WebTRLWiredViewModel", await wizard.Walker.StepAsync("SelectIFForCommonProductsViewModel", Run("SelectWiredIfInnerCommand")));
+                Assert.Equal("UsSearchWiredPrinterFailViewModel", await wizard.Walker.StepAsync("SearchWiredPrinterViewModel"));
+                Assert.Equal("WebTRLWiredViewModel", await wizard.Walker.StepAsync("UsSearchWiredPrinterFailViewModel", Run("NextButtonCommand")));
             }
         }
 
         [Fact]
         public async Task TargetSearch_FindsTheTargetAgain_ThenGoesOnToThePrinterInformation()
         {
-            using (var walker = new RouteWalker(Pc + WifiPrinter))
+            using (var wizard = new Wizard(Pc + WifiPrinter))
             {
-                TargetWifiPrinter(walker);
-                Assert.Equal("SearchTargetWirelessPrinterSuccessViewModel", await walker.WalkAsync("SearchTargetWirelessPrinterViewModel"));
-                Assert.Equal("PrinterInfoDLAfterConnectViewModel", await walker.WalkAsync("SearchTargetWirelessPrinterSuccessViewModel", "DefaultNextButtonCommand"));
+                TargetWifiPrinter(wizard);
+                Assert.Equal("SearchTargetWirelessPrinterSuccessViewModel", await wizard.Walker.StepAsync("SearchTargetWirelessPrinterViewModel"));
+                Assert.Equal("PrinterInfoDLAfterConnectViewModel", await wizard.Walker.StepAsync("SearchTargetWirelessPrinterSuccessViewModel", Run("DefaultNextButtonCommand")));
             }
         }
 
         [Fact]
         public async Task TargetSearchOnTheWiredLan_NotFindingTheWifiPrinter_Fails()
         {
-            using (var walker = new RouteWalker(Pc + WifiPrinter))
+            using (var wizard = new Wizard(Pc + WifiPrinter))
             {
-                TargetWifiPrinter(walker);
-                Assert.Equal("UsSearchWiredPrinterFailViewModel", await walker.WalkAsync("SearchTargetWiredPrinterViewModel"));
+                TargetWifiPrinter(wizard);
+                Assert.Equal("UsSearchWiredPrinterFailViewModel", await wizard.Walker.StepAsync("SearchTargetWiredPrinterViewModel"));
                 Assert.Equal(ViewProcessResult.Failure, RouteNavigatorBase.LastProcess.ProcessResult);
             }
         }
@@ -232,9 +248,9 @@ namespace Selnevel.Tests.Routes
         [InlineData("UsSearchWiredPrinterFailViewModel", "OtherConnectIFCommand", "SelectIFForCommonProductsViewModel")]
         public async Task SearchFailure_LeadsToTheNetworksManual_OrToTheChoiceOfConnection(string screen, string command, string expected)
         {
-            using (var walker = new RouteWalker(string.Empty))
+            using (var wizard = new Wizard(string.Empty))
             {
-                Assert.Equal(expected, await walker.WalkAsync(screen, command));
+                Assert.Equal(expected, await wizard.Walker.StepAsync(screen, Run(command)));
             }
         }
 
@@ -243,13 +259,14 @@ namespace Selnevel.Tests.Routes
         [InlineData(MessageBoxReturnType.Cancel, false)]
         public async Task SearchFailure_LeavingTheConnectionMenu_EndsTheSetupOnOk(MessageBoxReturnType answer, bool expectedClosed)
         {
-            using (var walker = new RouteWalker(string.Empty) { Answer = answer })
+            using (var wizard = new Wizard(string.Empty))
             {
-                var screen = await walker.ShowAsync<UsSearchWirelessPrinterFailViewModel>("UsSearchWirelessPrinterFailViewModel");
+                wizard.Walker.Answer = answer;
+                var screen = await wizard.Walker.OpenAsync<UsSearchWirelessPrinterFailViewModel>("UsSearchWirelessPrinterFailViewModel");
                 screen.ShowMessageBoxCommand.Execute();
 
-                Assert.Equal(MessageBoxType.LeaveConnectionMenu, Assert.Single(walker.Shown));
-                Assert.Equal(expectedClosed, walker.IsClosed);
+                Assert.Equal(MessageBoxType.LeaveConnectionMenu, Assert.Single(wizard.Walker.Shown));
+                Assert.Equal(expectedClosed, wizard.Walker.IsClosed);
             }
         }
 
@@ -260,9 +277,9 @@ namespace Selnevel.Tests.Routes
         [InlineData(WiredPc, "SelectWifiIfInnerCommand", "WebTRLManualWithBackButtonViewModel")]
         public async Task ChoiceOfConnection_LeadsToTheWayChosen(string devices, string command, string expected)
         {
-            using (var walker = new RouteWalker(devices))
+            using (var wizard = new Wizard(devices))
             {
-                Assert.Equal(expected, await walker.WalkAsync("SelectIFForCommonProductsViewModel", command));
+                Assert.Equal(expected, await wizard.Walker.StepAsync("SelectIFForCommonProductsViewModel", Run(command)));
             }
         }
 
@@ -272,27 +289,27 @@ namespace Selnevel.Tests.Routes
         [InlineData("InnerGotoNextCommand", "UsConnectionCheckForUSBPrinterViewModel")]
         public async Task ChoiceOfConnectionForTheTarget_LeadsToItsConnectionCheck(string command, string expected)
         {
-            using (var walker = new RouteWalker(Pc + WifiPrinter))
+            using (var wizard = new Wizard(Pc + WifiPrinter))
             {
-                TargetWifiPrinter(walker);
-                Assert.Equal(expected, await walker.WalkAsync("SelectIFForUniqueProductsViewModel", command));
+                TargetWifiPrinter(wizard);
+                Assert.Equal(expected, await wizard.Walker.StepAsync("SelectIFForUniqueProductsViewModel", Run(command)));
             }
         }
 
         [Fact]
         public async Task ChoiceOfConnectionForATargetInClsMode_ConfirmsWifiInThePopup()
         {
-            using (var walker = new RouteWalker(Pc + ClsPrinter))
+            using (var wizard = new Wizard(Pc + ClsPrinter))
             {
-                var connection = Connection(walker);
+                var connection = Connection(wizard);
                 connection.SearchClsPrintersAndAps();
                 connection.TargetPrinter = connection.DetectedAllPrinters.Single();
-                var screen = await walker.ShowAsync<SelectIFForUniqueProductsViewModel>("SelectIFForUniqueProductsViewModel");
+                var screen = await wizard.Walker.OpenAsync<SelectIFForUniqueProductsViewModel>("SelectIFForUniqueProductsViewModel");
                 screen.SupportIFList[0].Command.Execute(null);
-                Assert.Equal(PopupType.CLSConfirmConnectPopup, Assert.Single(walker.Shown));
+                Assert.Equal(PopupType.CLSConfirmConnectPopup, Assert.Single(wizard.Walker.Shown));
                 screen.ConnectCommand.Execute();
 
-                Assert.Equal("UsCLSConnectionViewModel", await walker.NextAsync("SelectIFForUniqueProductsViewModel"));
+                Assert.Equal("UsCLSConnectionViewModel", await wizard.Walker.NextAsync());
             }
         }
 
@@ -301,14 +318,14 @@ namespace Selnevel.Tests.Routes
         [InlineData(true, "SelectInfraInnerCommand", "UsConnectionCheckForNWPrinterViewModel")]
         public async Task ChoiceOfWifiWay_ThroughTheRouter_ChecksTheRouterUnlessThePrinterIsOnIt(bool targetOnWifi, string command, string expected)
         {
-            using (var walker = new RouteWalker(Pc + WifiPrinter))
+            using (var wizard = new Wizard(Pc + WifiPrinter))
             {
                 if (targetOnWifi)
                 {
-                    TargetWifiPrinter(walker);
+                    TargetWifiPrinter(wizard);
                 }
 
-                Assert.Equal(expected, await walker.WalkAsync("SelectIFForWirelessViewModel", command));
+                Assert.Equal(expected, await wizard.Walker.StepAsync("SelectIFForWirelessViewModel", Run(command)));
             }
         }
 
@@ -319,16 +336,16 @@ namespace Selnevel.Tests.Routes
         [InlineData(false, true, "OtherConnectIFCommand", "SelectIFForUniqueProductsViewModel")]
         public async Task RouterCheck_ContinuesByHowCablelessSetupCanRun_OrLeadsToTheChoiceOfConnection(bool admin, bool target, string command, string expected)
         {
-            using (var walker = new RouteWalker(Pc + WifiPrinter, settings => settings.LoginUserAccount = admin ? AccountType.AdminUser : AccountType.StandardUser))
+            using (var wizard = new Wizard(Pc + WifiPrinter, settings => settings.LoginUserAccount = admin ? AccountType.AdminUser : AccountType.StandardUser))
             {
                 if (target)
                 {
-                    TargetWifiPrinter(walker);
+                    TargetWifiPrinter(wizard);
                 }
 
                 // The access points, as the full search before found them.
-                Connection(walker).SearchAllPrintersAndAps(new CancellationTokenSource());
-                Assert.Equal(expected, await walker.WalkAsync("WirelessRouterCheckViewModel", command));
+                Connection(wizard).SearchAllPrintersAndAps(new CancellationTokenSource());
+                Assert.Equal(expected, await wizard.Walker.StepAsync("WirelessRouterCheckViewModel", Run(command)));
             }
         }
 
@@ -337,12 +354,12 @@ namespace Selnevel.Tests.Routes
         [InlineData("UsInductionLocationServiceWithoutDesktopViewModel", "1", "InnerNextLocationServiceOffCommand", "UsCLSConnectionViewModel")]
         public async Task LocationSetting_Next_LeadsToTheCablelessSetupOfItsKind(string screen, string locationDenied, string expectedCommand, string expected)
         {
-            using (var walker = new RouteWalker("[pc]\nlocationdenied=" + locationDenied + "\n"))
+            using (var wizard = new Wizard("[pc]\nlocationdenied=" + locationDenied + "\n"))
             {
-                var location = await walker.ShowAsync<InductionLocationServiceViewModel>(screen);
+                var location = await wizard.Walker.OpenAsync<InductionLocationServiceViewModel>(screen);
                 location.DefaultNextButtonCommand.Execute();
 
-                Assert.Equal(expected, await walker.NextAsync(screen));
+                Assert.Equal(expected, await wizard.Walker.NextAsync());
                 Assert.Equal(expectedCommand, RouteNavigatorBase.LastCommand.CommandName);
             }
         }
@@ -350,9 +367,9 @@ namespace Selnevel.Tests.Routes
         [Fact]
         public async Task LocationSetting_OtherConnection_LeadsToTheCommonChoiceWithoutATarget()
         {
-            using (var walker = new RouteWalker(string.Empty))
+            using (var wizard = new Wizard(string.Empty))
             {
-                Assert.Equal("SelectIFForCommonProductsViewModel", await walker.WalkAsync("InductionLocationServiceViewModel", "OtherConnectIFCommand"));
+                Assert.Equal("SelectIFForCommonProductsViewModel", await wizard.Walker.StepAsync("InductionLocationServiceViewModel", Run("OtherConnectIFCommand")));
             }
         }
 
@@ -366,13 +383,51 @@ namespace Selnevel.Tests.Routes
         [InlineData(CpuArchitecture.Empty, OsMode.Normal, true, null)]
         public void Navigator_BranchesOnArchitectureOsModeAndTheHelpersAdminRun(CpuArchitecture arc, OsMode osMode, bool? helperAsAdmin, string expected)
         {
-            using (var walker = new RouteWalker(string.Empty, settings =>
+            using (var wizard = new Wizard(string.Empty, settings =>
             {
                 settings.CurrentArc = arc;
                 settings.CurrentOsMode = osMode;
-            }) { IsSetupHelperExecutedWithAdmAuth = helperAsAdmin })
+            }, helperAsAdmin))
             {
-                Assert.Equal(expected, walker.Factory.CreateRouteNavigator("SearchTargetWirelessPrinterSuccessViewModel").GetNextViewModelName());
+                Assert.Equal(expected, wizard.Walker.Factory.CreateRouteNavigator("SearchTargetWirelessPrinterSuccessViewModel").GetNextViewModelName());
+            }
+        }
+
+        /// <summary>
+        /// The wizard as the companion app starts it: its constants, its settings (changed by <paramref name="configure"/>;
+        /// the layers' settings as they were are put back after), the device description and the route walker.
+        /// </summary>
+        private sealed class Wizard : IDisposable
+        {
+            private readonly WrappersDevices devices;
+
+            private readonly IUSetupAppModelConstants constants = USetupAppModelConstants.Constants;
+
+            private readonly IAppModelSettings appModelSettings = AppModelSettings.Settings;
+
+            private readonly PrinterType clsPrinterType = AppSettings.CLSPrinterType;
+
+            public Wizard(string deviceDescription, Action<AppSettings> configure = null, bool? helperAsAdmin = null)
+            {
+                this.devices = new WrappersDevices(deviceDescription);
+                this.Walker = new RouteWalker();
+                var settings = new AppSettings(new List<USetupExeParam>());
+                configure?.Invoke(settings);
+                USetupAppModelConstants.Constants = new AppConstants();
+                AppModelSettings.Settings = settings;
+                USetupViewModelSettings.Settings = settings;
+                USetupViewModelSettings.FuncGetSetupHelperExeWithAdmAuthResult = () => helperAsAdmin;
+            }
+
+            public RouteWalker Walker { get; }
+
+            public void Dispose()
+            {
+                this.Walker.Dispose();
+                USetupAppModelConstants.Constants = this.constants;
+                AppModelSettings.Settings = this.appModelSettings;
+                AppSettings.CLSPrinterType = this.clsPrinterType;
+                this.devices.Dispose();
             }
         }
     }

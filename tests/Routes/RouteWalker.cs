@@ -1,126 +1,114 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
+using System.IO;
+using System.Threading;
 using System.Threading.Tasks;
+using Selnevel.IJ.Common.AppModel.Properties;
 using Selnevel.IJ.Common.ViewModel;
 using Selnevel.IJ.Common.ViewModel.Base;
 using Selnevel.IJ.Common.ViewModel.Factories;
 using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.Common.ViewModel.ViewInterfaces;
+using Selnevel.IJ.MSetup.WPF.AppModel.CoreHandlers;
 using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
-using Selnevel.IJ.USetup.App;
-using Selnevel.IJ.USetup.App.Launch;
 using Selnevel.IJ.USetup.App.Properties;
 using Selnevel.IJ.USetup.AppModel.Factories;
 using Selnevel.IJ.USetup.ViewModel.Properties;
-using Selnevel.Tests.Core;
 using Selnevel.Tests.Services;
+using Xunit;
 
 namespace Selnevel.Tests.Routes
 {
     /// <summary>
-    /// Walks the wizard's screens as its window does, over the device stand-ins: the view-model factory built as the
-    /// /U mode builds it (the tables of AppDictionaries, the use cases over the core), and a stand-in for the window
-    /// that answers message boxes with <see cref="Answer"/> and notes what it is asked.
+    /// Stands where the wizard's window is and walks its screens as the window does: the program's view-model
+    /// factory over the table of AppDictionaries and its use-case factory (English, x86/x64, normal OS mode, no
+    /// setup helper unless a test sets it). Message boxes are answered with <see cref="Answer"/>; message boxes and
+    /// popups shown are noted in <see cref="Shown"/>.
     /// </summary>
-    internal sealed class RouteWalker : IDisposable,
-        IPopupHandler<MessageBoxReturnType, USetupMessageBoxType, USetupPopupType>,
-        IPopupHandler<MessageBoxReturnType, MessageBoxType, PopupType>,
-        INavigationHandler
+    internal sealed class RouteWalker : IPopupHandler<MessageBoxReturnType, MessageBoxType, PopupType>,
+        IPopupHandler<MessageBoxReturnType, USetupMessageBoxType, USetupPopupType>, INavigationHandler, IDisposable
     {
-        private readonly WrappersDevices devices;
+        private readonly SemaphoreSlim nextRequested = new SemaphoreSlim(0);
 
-        private readonly USetupUseCaseFactory useCaseFactory;
+        private readonly string downloadFolder = Path.Combine(Path.GetTempPath(), "selnevel-routes-" + Guid.NewGuid().ToString("N"));
 
-        private TaskCompletionSource<bool> nextRequested = new TaskCompletionSource<bool>();
-
-        /// <param name="deviceDescription">The device description file's text (stubs/native/devices.h).</param>
-        /// <param name="configure">Changes to the settings the integration file would give (architecture, OS mode, user, CLS target).</param>
-        public RouteWalker(string deviceDescription, Action<AppSettings> configure = null)
+        /// <param name="isAdminAuth">Whether the user has an administrator's rights, as the core's DLL calls see it.</param>
+        public RouteWalker(bool isAdminAuth = false)
         {
-            this.devices = new WrappersDevices(deviceDescription);
-            ServicesWiring.CreateFactory();
-            var settings = new AppSettings(new List<USetupExeParam>());
-            configure?.Invoke(settings);
-            AppSettingHandler.SetConstants(new AppConstants());
-            AppSettingHandler.SetSettings(settings);
-            AppSettingHandler.SetDictionaries(new AppDictionaries());
+            ServicesWiring.CreateFactory(isAdminAuth);
+            CommonAppModelSettings.Settings = new English();
+            USetupViewModelSettings.Settings = null;
+            USetupViewModelSettings.FuncGetSetupHelperExeWithAdmAuthResult = () => null;
             USetupViewModelDictionaries.Dictionaries = new ScreenIds();
-            USetupViewModelSettings.FuncGetSetupHelperExeWithAdmAuthResult = () => this.IsSetupHelperExecutedWithAdmAuth;
-            this.useCaseFactory = new USetupUseCaseFactory(AppDictionaries.USetupUseCaseTypeDictionary, AppDictionaries.BaseMsUseCaseTypeDictionary,
+            MSetupCoreHandlers.DLSrcDstMakeHandler = new MSetupDLSrcDstMakeHandler(this.downloadFolder, "LATEST_XML", "SendDetails", "APP_XML",
+                "APP_MODULE", "SmartGS", null, null, null, new AppConstants().SMARTGS_CONTENTS_URL_STR, "EN", "america");
+            MSetupCoreHandlers.GetApplicationUniqueInfoHandler = new MSetupGetApplicationUniqueInfoHandler("RouteTests", null, null, null);
+            this.UseCases = new USetupUseCaseFactory(AppDictionaries.USetupUseCaseTypeDictionary, AppDictionaries.BaseMsUseCaseTypeDictionary,
                 AppDictionaries.UseCaseServiceTypeDictionary, AppDictionaries.ServiceDllWrapperTypeDictionary, AppDictionaries.DllWrapperArgsDictionary);
-            this.Factory = new ViewModelFactory(AppDictionaries.ViewModelUSetupUseCaseTypeDictionary,
-                AppDictionaries.ViewModelRouteNavigatorTypeDictionary, this.useCaseFactory.GetAppUseCase);
+            this.Factory = new ViewModelFactory(AppDictionaries.ViewModelUSetupUseCaseTypeDictionary, AppDictionaries.ViewModelRouteNavigatorTypeDictionary,
+                this.UseCases.GetAppUseCase);
             ViewModelBase.ViewHandler = this;
         }
 
+        public USetupUseCaseFactory UseCases { get; }
+
         public ViewModelFactory Factory { get; }
 
-        /// <summary>The setup helper's run with administrator rights, as the navigators read it.</summary>
-        public bool? IsSetupHelperExecutedWithAdmAuth { get; set; }
-
-        /// <summary>The button every message box is answered with.</summary>
         public MessageBoxReturnType Answer { get; set; } = MessageBoxReturnType.OK;
 
-        /// <summary>The popups and message boxes shown, in order.</summary>
+        /// <summary>The message box and popup types shown, in order.</summary>
         public List<object> Shown { get; } = new List<object>();
 
+        public IViewModelBase Current { get; private set; }
+
+        public string CurrentName { get; private set; }
+
+        /// <summary>The use case of the type, as the screens get it.</summary>
+        public T UseCase<T>() => (T)this.UseCases.GetAppUseCase(typeof(T));
+
+        /// <summary>
+        /// Leaves the current screen, opens the named one and runs its startup, as the window's Navigate does.
+        /// </summary>
+        public async Task<T> OpenAsync<T>(string viewModelName) where T : class, IViewModelBase
+        {
+            this.Current?.Dispose();
+            this.CurrentName = viewModelName;
+            this.Current = this.Factory.CreateViewModel(viewModelName);
+            await this.Current.OnNavigatedAsync();
+            return (T)this.Current;
+        }
+
+        /// <summary>
+        /// Waits until the screen asks for the next one (at most 20 s), then gives the name its row's navigator names.
+        /// </summary>
+        public async Task<string> NextAsync()
+        {
+            Assert.True(await this.nextRequested.WaitAsync(20000), this.CurrentName + " did not go on");
+            return this.Factory.CreateRouteNavigator(this.CurrentName).GetNextViewModelName();
+        }
+
+        /// <summary>
+        /// One step of a walk: opens the screen, does what the user does on it, and gives the next screen's name.
+        /// </summary>
+        public async Task<string> StepAsync(string viewModelName, Action<IViewModelBase> userAction = null)
+        {
+            var viewModel = await this.OpenAsync<IViewModelBase>(viewModelName);
+            userAction?.Invoke(viewModel);
+            return await this.NextAsync();
+        }
+
+        public bool HasAskedForNext => this.nextRequested.CurrentCount > 0;
+
+        /// <summary>Whether a screen closed the window.</summary>
         public bool IsClosed { get; private set; }
-
-        /// <summary>The use case of the given type, as the screens get it.</summary>
-        public T UseCase<T>(Type useCaseType) => (T)this.useCaseFactory.GetAppUseCase(useCaseType);
-
-        /// <summary>
-        /// Shows a screen: creates its view model from the table and runs its navigation (startup, and what it does
-        /// by itself); then runs <paramref name="act"/> on it, as the user would.
-        /// </summary>
-        public async Task<T> ShowAsync<T>(string viewModelName, Action<T> act = null)
-            where T : class, IViewModelBase
-        {
-            this.nextRequested = new TaskCompletionSource<bool>();
-            var viewModel = (T)this.Factory.CreateViewModel(viewModelName);
-            await viewModel.OnNavigatedAsync();
-            act?.Invoke(viewModel);
-            return viewModel;
-        }
-
-        /// <summary>
-        /// Waits for the screen to ask for the next one, then asks the screen's route navigator for its name.
-        /// </summary>
-        public async Task<string> NextAsync(string viewModelName)
-        {
-            var asked = this.nextRequested.Task;
-            if (await Task.WhenAny(asked, Task.Delay(30000)) != asked)
-            {
-                throw new TimeoutException(viewModelName + " did not go on");
-            }
-
-            return this.Factory.CreateRouteNavigator(viewModelName).GetNextViewModelName();
-        }
-
-        /// <summary>
-        /// Shows a screen, executes the named commands on it (none: it goes on by itself) and gives the name of the
-        /// screen it goes on to.
-        /// </summary>
-        public async Task<string> WalkAsync(string viewModelName, params string[] commandNames)
-        {
-            using (await this.ShowAsync<IViewModelBase>(viewModelName, vm => Array.ForEach(commandNames, name => Command(vm, name).Execute())))
-            {
-                return await this.NextAsync(viewModelName);
-            }
-        }
-
-        /// <summary>The command a view model holds under the name.</summary>
-        public static CommandExecutor Command(object viewModel, string name) =>
-            (CommandExecutor)viewModel.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(viewModel);
-
-        public MessageBoxReturnType ShowMessageBox(USetupMessageBoxType messageBoxType, string message) => this.Note(messageBoxType);
 
         public MessageBoxReturnType ShowMessageBox(MessageBoxType messageBoxType, string message) => this.Note(messageBoxType);
 
-        public void ShowPopupDialog(USetupPopupType popupType) => this.Note(popupType);
+        public MessageBoxReturnType ShowMessageBox(USetupMessageBoxType messageBoxType, string message) => this.Note(messageBoxType);
 
         public void ShowPopupDialog(PopupType popupType) => this.Note(popupType);
+
+        public void ShowPopupDialog(USetupPopupType popupType) => this.Note(popupType);
 
         public void HidePopupDialog()
         {
@@ -136,7 +124,7 @@ namespace Selnevel.Tests.Routes
         {
         }
 
-        public void GoToNext() => this.nextRequested.TrySetResult(true);
+        public void GoToNext() => this.nextRequested.Release();
 
         public void GoBack()
         {
@@ -146,18 +134,13 @@ namespace Selnevel.Tests.Routes
 
         public void Dispose()
         {
+            this.Current?.Dispose();
             ViewModelBase.ViewHandler = null;
-            USetupViewModelSettings.FuncGetSetupHelperExeWithAdmAuthResult = () => null;
-            this.useCaseFactory.Cleanup();
-            this.devices.Dispose();
-        }
-
-        /// <summary>
-        /// The screen IDs of the screens only: those of the popups come with their WPF views, which do not load here.
-        /// </summary>
-        private sealed class ScreenIds : IUSetupViewModelDictionaries
-        {
-            public IReadOnlyDictionary<string, string> AllScreenIdDictionary { get; } = AppDictionaries.ViewModelNameScreenIdDictionary;
+            this.UseCases.Cleanup();
+            if (Directory.Exists(this.downloadFolder))
+            {
+                Directory.Delete(this.downloadFolder, true);
+            }
         }
 
         private MessageBoxReturnType Note(object shown)
@@ -168,6 +151,20 @@ namespace Selnevel.Tests.Routes
             }
 
             return this.Answer;
+        }
+
+        private sealed class English : ICommonAppModelSettings
+        {
+            public string ExeLangID => "1033";
+        }
+
+        /// <summary>
+        /// The screen ID table of the USetup view models, empty: the program's (AppDictionaries) names the popup
+        /// views, WPF types that do not load here.
+        /// </summary>
+        private sealed class ScreenIds : IUSetupViewModelDictionaries
+        {
+            public IReadOnlyDictionary<string, string> AllScreenIdDictionary { get; } = new Dictionary<string, string>();
         }
     }
 }
