@@ -49,6 +49,10 @@ namespace Selnevel.Tests.Routes
             "[ap]\nssid=Selnevel_ij_setup_Model 500\nbssid=0011223344AA\nchannel=1\nsignal=60\nsecurity=none\nauth=4\nenc=0\nfrequency=2412000\n" +
             "[printer]\nname=New\nmodel=Model 500\nmac=0011223344AA\nserial=CL054321\ndeviceid=MFG:Vendor;MDL:Model 500;\ncls.ssid=Selnevel_ij_setup_Model 500\n";
 
+        private const string SecondClsPrinter =
+            "[ap]\nssid=Selnevel_ij_setup_Model 600\nbssid=0011223344BB\nchannel=1\nsignal=50\nsecurity=none\nauth=4\nenc=0\nfrequency=2412000\n" +
+            "[printer]\nname=Other\nmodel=Model 600\nmac=0011223344BB\nserial=CL065432\ndeviceid=MFG:Vendor;MDL:Model 600;\ncls.ssid=Selnevel_ij_setup_Model 600\n";
+
         private static IUSetupConnectionUseCase Connection(Wizard wizard) => wizard.Walker.UseCase<USetupConnectionUseCase>();
 
         /// <summary>The user executes the named commands on the screen, in order.</summary>
@@ -184,6 +188,25 @@ namespace Selnevel.Tests.Routes
 
                 Assert.Equal(expected, await wizard.Walker.NextAsync());
                 Assert.True(Connection(wizard).TargetPrinter.IsDetectedAsClsPrinter);
+            }
+        }
+
+        [Fact]
+        public async Task FullSearchList_ChosenPrinterInClsMode_IsConfirmedInThePopup_ThenSetUpCableless()
+        {
+            using (var wizard = new Wizard(Pc + ClsPrinter + SecondClsPrinter))
+            {
+                Connection(wizard).CheckNicState();
+                Assert.Equal("UsSearchFullPrinterSuccessViewModel", await wizard.Walker.StepAsync("UsSearchFullPrinterViewModel"));
+                var list = await wizard.Walker.OpenAsync<UsSearchFullPrinterSuccessViewModel>("UsSearchFullPrinterSuccessViewModel");
+                Assert.Equal(2, list.ListedPrinters.Count);
+                list.NextButtonCommand.Execute();
+                Assert.Equal(PopupType.CLSConfirmConnectPopup, Assert.Single(wizard.Walker.Shown));
+                Assert.Equal("HomeAP", list.TargetSsidName);
+                list.ConnectCommand.Execute();
+
+                Assert.Equal("UsPrinterInfoDLAfterCLSInductionViewModel", await wizard.Walker.NextAsync());
+                Assert.Same(list.SelectedPrinter, Connection(wizard).TargetPrinter);
             }
         }
 

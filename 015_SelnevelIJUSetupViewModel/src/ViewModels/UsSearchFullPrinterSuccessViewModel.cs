@@ -111,7 +111,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
                     // printer and the use case says the user must be directed there before
                     // choosing the interface.
                     if (this.SelectedPrinter.IsDetectedAsClsPrinter
-                        && this.usConnectionUseCase.IsInductionToCLSBeforeSelectIF() == AppCLSInductionResult.NeedToInduct)
+                        && this.usConnectionUseCase.IsInductionToCLSBeforeSelectIF() == AppCLSInductionResult.Success)
                     {
                         this.ShowCofirmPopupCommand.Execute();
                     }
