@@ -45,6 +45,12 @@ namespace Selnevel.IJ.MSetup.WPF.View.Properties {
             }
         }
 
+        public static string MSID_LABEL_CANCEL {
+            get {
+                return ResourceManager.GetString("MSID_LABEL_CANCEL", resourceCulture);
+            }
+        }
+
         public static string MSID_LABEL_CLOSE {
             get {
                 return ResourceManager.GetString("MSID_LABEL_CLOSE", resourceCulture);
@@ -60,6 +66,12 @@ namespace Selnevel.IJ.MSetup.WPF.View.Properties {
         public static string MSID_LABEL_NO {
             get {
                 return ResourceManager.GetString("MSID_LABEL_NO", resourceCulture);
+            }
+        }
+
+        public static string MSID_LABEL_OK {
+            get {
+                return ResourceManager.GetString("MSID_LABEL_OK", resourceCulture);
             }
         }
 
