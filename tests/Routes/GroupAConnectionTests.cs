@@ -41,8 +41,12 @@ namespace Selnevel.Tests.Routes
             "[nic]\nindex=1\nname=eth0\nmac=AABBCCDDEE00\nip=127.0.0.6\nmask=255.0.0.0\ngateway=127.0.0.1\n" +
             "[nic]\nindex=2\nname=wlan0\nmac=AABBCCDDEEFF\nwlan=1\nenabled=0\n";
 
+        /// <summary>
+        /// A printer on the Wi-Fi LAN. Its model and serial are this file's own: the printers met in a run are kept
+        /// (USetupPrinter), and a printer of another test's would come with that test's detections.
+        /// </summary>
         private const string WifiPrinter =
-            "[printer]\nname=Office\nmodel=Model 100\nip=127.0.0.2\nmac=001122334455\nserial=AB012345\nconnection=wireless\ndeviceid=MFG:Vendor;MDL:Model 100;\n";
+            "[printer]\nname=Office\nmodel=Model 110\nip=127.0.0.2\nmac=001122330110\nserial=AB011001\nconnection=wireless\ndeviceid=MFG:Vendor;MDL:Model 110;\n";
 
         /// <summary>A printer in cableless setup mode (not on the LAN): its access point names its model.</summary>
         private const string ClsPrinter =
@@ -84,7 +88,7 @@ namespace Selnevel.Tests.Routes
                 Assert.Equal(new object[] { ViewProcessResult.Success, true }, RouteNavigatorBase.LastProcess.ProcessResult);
                 Assert.Equal("UsPrinterInfoDLViewModel", await wizard.Walker.StepAsync("UsSearchFullPrinterSuccessViewModel", Run("NextButtonCommand")));
                 Assert.Equal("InnerGotoNextCommand", RouteNavigatorBase.LastCommand.CommandName);
-                Assert.Equal("AB012345", Connection(wizard).TargetPrinter.SerialNumberForView);
+                Assert.Equal("AB011001", Connection(wizard).TargetPrinter.SerialNumberForView);
             }
         }
 
@@ -229,7 +233,7 @@ namespace Selnevel.Tests.Routes
             {
                 Assert.Equal("UsSearchWirelessPrinterSuccessViewModel", await wizard.Walker.StepAsync("SearchWirelessPrinterViewModel"));
                 Assert.Equal("UsConnectionCheckForNWPrinterViewModel", await wizard.Walker.StepAsync("UsSearchWirelessPrinterSuccessViewModel", Run("NextButtonCommand")));
-                Assert.Equal("AB012345", Connection(wizard).TargetPrinter.SerialNumberForView);
+                Assert.Equal("AB011001", Connection(wizard).TargetPrinter.SerialNumberForView);
             }
         }
 
@@ -417,8 +421,8 @@ namespace Selnevel.Tests.Routes
         }
 
         /// <summary>
-        /// The wizard as the companion app starts it: its constants, its settings (changed by <paramref name="configure"/>;
-        /// the layers' settings as they were are put back after), the device description and the route walker.
+        /// The wizard as the companion app starts it: its constants, its settings (changed by <paramref name="configure"/>),
+        /// the device description and the route walker; the settings as they were are put back after.
         /// </summary>
         private sealed class Wizard : IDisposable
         {

@@ -136,6 +136,10 @@ namespace Selnevel.Tests.Routes
         {
             this.Current?.Dispose();
             ViewModelBase.ViewHandler = null;
+
+            // The settings a test gave the screens go with it (the close of the wizard reads the helper's run).
+            USetupViewModelSettings.Settings = null;
+            USetupViewModelSettings.FuncGetSetupHelperExeWithAdmAuthResult = () => null;
             this.UseCases.Cleanup();
             if (Directory.Exists(this.downloadFolder))
             {
