@@ -29,16 +29,13 @@ static char *trim(char *s)
     return s;
 }
 
+/* Drops the loaded sections. Their strings stay allocated: a value handed out by dev_get may still be in use
+   on another thread when the file is read again. */
 static void clear(void)
 {
     for (int i = 0; i < nsections; i++) {
-        for (int k = 0; k < sections[i].nkeys; k++) {
-            free(sections[i].keys[k]);
-            free(sections[i].values[k]);
-        }
         free(sections[i].keys);
         free(sections[i].values);
-        free(sections[i].kind);
     }
     free(sections);
     sections = NULL;

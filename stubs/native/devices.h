@@ -72,7 +72,8 @@
 /* Number of sections of the given kind. */
 int dev_count(const char *kind);
 
-/* Value of key in the index-th section of kind; NULL when the section or key is absent. */
+/* Value of key in the index-th section of kind; NULL when the section or key is absent. The string stays
+   valid after the file is read again. */
 const char *dev_get(const char *kind, int index, const char *key);
 
 /* Integer value of key, or def when absent. */
