@@ -76,51 +76,6 @@ namespace Selnevel.Tests.Routes
             File.SetLastWriteTimeUtc(file, DateTime.UtcNow.AddSeconds(version));
         }
 
-        [Fact]
-        public async Task Administrator_SendsTheHomeNetworkWithTheProfilesKey_AndFindsThePrinterOnIt()
-        {
-            using (new WrappersDevices(Devices(true)))
-            using (var walker = CreateWalker(true))
-            {
-                await ConnectFromInductionAsync(walker);
-                Assert.Equal("CLSSendSettingsViewModel", await walker.StepAsync("CLSConnectionViewModel"));
-                Assert.Equal("SearchPrinterAfterCLSViewModel", await walker.StepAsync("CLSSendSettingsViewModel"));
-                Assert.Equal("CLSConnectionSuccessViewModel", await walker.StepAsync("SearchPrinterAfterCLSViewModel"));
-                Assert.Equal("UsUniqueProductsDLViewModel", await walker.StepAsync("CLSConnectionSuccessViewModel", screen => ((CLSConnectionSuccessViewModel)screen).DefaultNextButtonCommand.Execute(null)));
-
-                var sent = SentToPrinter();
-                Assert.Equal(("HomeAP", "secret123"), (sent.Dot11InfraSsid, sent.Dot11InfraWpaPasskey));
-            }
-        }
-
-        [Fact]
-        public async Task StandardUser_GivesTheHomeNetworksPassword_AndTheSettingsGoThroughTheNonAdminScreens()
-        {
-            using (new WrappersDevices(Devices(false)))
-            using (var walker = CreateWalker(false))
-            {
-                await ConnectFromInductionAsync(walker);
-
-                // The profile's key is not readable: the password of the PC's network is asked for.
-                var connection = await walker.OpenAsync<UsCLSConnectionViewModel>("UsCLSConnectionViewModel");
-                Assert.Equal(new object[] { USetupPopupType.InputPasswordWithoutSelectSsid }, walker.Shown);
-                Assert.Equal("HomeAP", connection.SSIDString);
-                connection.ApPassword = "short";
-                connection.InputPasswordWithoutSelectSsidNextButtonCommand.Execute(null);
-                Assert.Equal(SelectSsidErrorState.Security, connection.ErrorState);
-                connection.ApPassword = "secret123";
-                connection.InputPasswordWithoutSelectSsidNextButtonCommand.Execute(null);
-                Assert.Equal("CLSSendSettingsForNonAdminUserViewModel", await walker.NextAsync());
-
-                Assert.Equal("SearchPrinterAfterCLSForNonAdminUserViewModel", await walker.StepAsync("CLSSendSettingsForNonAdminUserViewModel"));
-                Assert.Equal("CLSConnectionSuccessViewModel", await walker.StepAsync("SearchPrinterAfterCLSForNonAdminUserViewModel"));
-                Assert.Equal("PrinterInfoDLAfterConnectViewModel", await walker.StepAsync("CLSConnectionSuccessViewModel", screen => ((CLSConnectionSuccessViewModel)screen).DefaultNextButtonCommand.Execute(null)));
-
-                var sent = SentToPrinter();
-                Assert.Equal(("HomeAP", "secret123"), (sent.Dot11InfraSsid, sent.Dot11InfraWpaPasskey));
-            }
-        }
-
         /// <summary>
         /// The printer does not see the PC's network: the user chooses another from the printer's list. Set to it,
         /// the printer is not found from the PC's network, so the PC joins the other one for a while and finds it
@@ -164,19 +119,6 @@ namespace Selnevel.Tests.Routes
                 (choice == "ContinueCommand" ? search.ContinueCommand : search.ReturnToOriginalSsidCommand).Execute(null);
                 Assert.Equal(next, await walker.NextAsync());
                 Assert.Equal(last, await walker.StepAsync(next));
-            }
-        }
-
-        [Fact]
-        public async Task PrinterNotConnected_CablelessSetupFails_AndTheManualLeadsToLookingForThePrinter()
-        {
-            using (new WrappersDevices(Devices(true, printerIp: string.Empty)))
-            using (var walker = CreateWalker(true))
-            {
-                await ConnectFromInductionAsync(walker);
-                Assert.Equal("CLSFailViewModel", await walker.StepAsync("CLSConnectionViewModel"));
-                Assert.Equal("WebTRLManualViewModel", await walker.StepAsync("CLSFailViewModel", screen => ((CLSFailViewModel)screen).DefaultNextButtonCommand.Execute(null)));
-                Assert.Equal("SearchTargetWirelessPrinterViewModel", await walker.StepAsync("WebTRLManualViewModel", screen => ((WebTRLManualViewModel)screen).DefaultNextButtonCommand.Execute(null)));
             }
         }
 

@@ -75,23 +75,6 @@ namespace Selnevel.Tests.Routes
             connection.TargetPrinter = connection.DetectedAllPrinters.Single();
         }
 
-        [Fact]
-        public async Task WirelessSetup_FromTheLocationCheckThroughTheFullSearch_ToThePrinterInformation()
-        {
-            using (var wizard = new Wizard(Pc + WifiPrinter))
-            {
-                Assert.Equal("UsCheckPowerSupplyViewModel", await wizard.Walker.StepAsync("UsCheckLocationServiceViewModel"));
-                Assert.Equal(new object[] { false, false, false }, RouteNavigatorBase.LastProcess.ProcessResult);
-                Assert.Equal("UsSearchFullPrinterViewModel", await wizard.Walker.StepAsync("UsCheckPowerSupplyViewModel", Run("DefaultNextButtonCommand")));
-                Assert.Equal(WifiNicState.Connected, RouteNavigatorBase.LastProcess.ProcessResult);
-                Assert.Equal("UsSearchFullPrinterSuccessViewModel", await wizard.Walker.StepAsync("UsSearchFullPrinterViewModel"));
-                Assert.Equal(new object[] { ViewProcessResult.Success, true }, RouteNavigatorBase.LastProcess.ProcessResult);
-                Assert.Equal("UsPrinterInfoDLViewModel", await wizard.Walker.StepAsync("UsSearchFullPrinterSuccessViewModel", Run("NextButtonCommand")));
-                Assert.Equal("InnerGotoNextCommand", RouteNavigatorBase.LastCommand.CommandName);
-                Assert.Equal("AB011001", Connection(wizard).TargetPrinter.SerialNumberForView);
-            }
-        }
-
         [Theory]
         [InlineData("1", true, null, "InductionLocationServiceWithoutDesktopBeforeAllSearchViewModel")]
         [InlineData("1", true, true, "InductionLocationServiceBeforeAllSearchViewModel")]
@@ -177,7 +160,6 @@ namespace Selnevel.Tests.Routes
         }
 
         [Theory]
-        [InlineData("ConnectCommand", "UsPrinterInfoDLAfterCLSInductionViewModel")]
         [InlineData("OtherConnectIFInPopupCommand", "UsPrinterInfoDLAfterCLSInductionNoContinueViewModel")]
         public async Task FullSearch_FindingOnePrinterInClsMode_OffersItInThePopup(string answer, string expected)
         {
@@ -299,7 +281,6 @@ namespace Selnevel.Tests.Routes
 
         [Theory]
         [InlineData(Pc, "InnerGotoNextCommand", "UsConnectionCheckForUSBPrinterViewModel")]
-        [InlineData(Pc, "IPSearchButtonCommand", "InputIPAddressViewModel")]
         [InlineData(Pc, "SelectWifiIfInnerCommand", "WirelessRouterCheckViewModel")]
         [InlineData(WiredPc, "SelectWifiIfInnerCommand", "WebTRLManualWithBackButtonViewModel")]
         public async Task ChoiceOfConnection_LeadsToTheWayChosen(string devices, string command, string expected)

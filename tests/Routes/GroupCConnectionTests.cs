@@ -16,7 +16,7 @@ namespace Selnevel.Tests.Routes
             "[printer]\nname=Office\nmodel=TS100\nip=127.0.0.2\nmac=001122334466\nserial=AB000002\nconnection=wired\ndeviceid=MFG:Vendor;MDL:TS100;\n";
 
         /// <summary>The printer chosen among those found (the search screens' groups): on USB, else at its address.</summary>
-        private static void ChooseTarget(GroupCWalker walker, bool isUsb)
+        private static void ChooseTarget(RouteWalker walker, bool isUsb)
         {
             var connection = walker.UseCase<USetupConnectionUseCase>();
             if (isUsb)
@@ -36,14 +36,12 @@ namespace Selnevel.Tests.Routes
         /// leads to that connection's check, or to the choice among the model's connections.
         /// </summary>
         [Theory]
-        [InlineData(GroupCDriverTests.NetworkPrinter, "TS100", false, "Popup:WirelessConfirmConnectMethodPopup", "ConnectByWirelessCommand", "UsConnectionCheckForNWPrinterViewModel")]
         [InlineData(WiredPrinter, "TS100", false, "Popup:WiredConfirmConnectMethodPopup", "ConnectByWiredCommand", "UsConnectionCheckForNWPrinterViewModel")]
-        [InlineData(GroupCDriverTests.UsbPrinter, "TS300", true, "Popup:USBConfirmConnectMethodPopup", "ConnectByUSBCommand", "UsConnectionCheckForUSBPrinterViewModel")]
         [InlineData(GroupCDriverTests.UsbPrinter, "TS300", true, "Popup:USBConfirmConnectMethodPopup", "OtherConnectIFCommand", "SelectIFForUniqueProductsViewModel")]
         public void PrinterInfoDL_AsksForTheConnectionThePrinterWasFoundBy(string devices, string model, bool isUsb, string popup, string command, string next)
         {
             using (var server = new ContentServer())
-            using (var walker = new GroupCWalker(devices))
+            using (var walker = RouteWalker.StartWizard(devices))
             {
                 server.Put(GroupCDriverTests.ModelCatalogue(model), "<Latest></Latest>");
                 ChooseTarget(walker, isUsb);
@@ -59,7 +57,7 @@ namespace Selnevel.Tests.Routes
         [Fact]
         public void UsbPrinterNotAnswering_LeadsToTheWait_WhichGoesOnOnceThePrinterIsPluggedIn()
         {
-            using (var walker = new GroupCWalker(GroupCDriverTests.UsbPrinter))
+            using (var walker = RouteWalker.StartWizard(GroupCDriverTests.UsbPrinter))
             {
                 ChooseTarget(walker, true);
                 walker.SetDevices(string.Empty);
@@ -82,7 +80,7 @@ namespace Selnevel.Tests.Routes
         [InlineData(false, "SelectIFForCommonProductsViewModel")]
         public void WaitConnectUSB_OtherConnection_ChoosesAmongTheModelsConnectionsWhenThePrinterIsKnown(bool isPrinterKnown, string next)
         {
-            using (var walker = new GroupCWalker(GroupCDriverTests.NetworkPrinter))
+            using (var walker = RouteWalker.StartWizard(GroupCDriverTests.NetworkPrinter))
             {
                 if (isPrinterKnown)
                 {
@@ -100,7 +98,7 @@ namespace Selnevel.Tests.Routes
         [Fact]
         public void WaitConnectUSB_UnsupportedPrinter_ToldInAMessageBox_WhoseOKEndsTheSetup()
         {
-            using (var walker = new GroupCWalker(GroupCDriverTests.UsbPrinter))
+            using (var walker = RouteWalker.StartWizard(GroupCDriverTests.UsbPrinter))
             {
                 var unsupported = Selnevel.IJ.MSetup.WPF.AppModel.Properties.AppModelConstants.Constants.UnsupportedDeviceIDList;
                 unsupported.Add("TS300");
@@ -125,7 +123,7 @@ namespace Selnevel.Tests.Routes
         [InlineData("127.0.0.2", "Popup:InputIPAddressPopup")]
         public void SearchWithIPAddress_NotFoundOrUnsupported_ShowsItsPopup_WhoseSearchAgainGoesBackToTheInput(string address, string popup)
         {
-            using (var walker = new GroupCWalker(GroupCDriverTests.NetworkPrinter))
+            using (var walker = RouteWalker.StartWizard(GroupCDriverTests.NetworkPrinter))
             {
                 var unsupported = Selnevel.IJ.MSetup.WPF.AppModel.Properties.AppModelConstants.Constants.UnsupportedDeviceIDList;
                 unsupported.Add("TS100");
@@ -151,7 +149,7 @@ namespace Selnevel.Tests.Routes
         [Fact]
         public void NetworkCheck_SearchesAgainFromItsPopup_UntilThePrinterAnswers_ThenGoesOnToTheDownload()
         {
-            using (var walker = new GroupCWalker(GroupCDriverTests.NetworkPrinter))
+            using (var walker = RouteWalker.StartWizard(GroupCDriverTests.NetworkPrinter))
             {
                 ChooseTarget(walker, false);
                 walker.SetDevices(string.Empty);
@@ -179,7 +177,7 @@ namespace Selnevel.Tests.Routes
         public void PrinterInfoDLAfterCLSInduction_GoesOnByItself(string screen, bool helperWithAdmAuth, string next)
         {
             using (var server = new ContentServer())
-            using (var walker = new GroupCWalker(GroupCDriverTests.UsbPrinter, helperWithAdmAuth: helperWithAdmAuth))
+            using (var walker = RouteWalker.StartWizard(GroupCDriverTests.UsbPrinter, helperWithAdmAuth: helperWithAdmAuth))
             {
                 server.Put(GroupCDriverTests.ModelCatalogue("TS300"), "<Latest></Latest>");
                 ChooseTarget(walker, true);
@@ -201,7 +199,7 @@ namespace Selnevel.Tests.Routes
                 "[ap]\nssid=Selnevel_ij_setup_TS500\nbssid=00112233AA55\nchannel=1\nsignal=60\nsecurity=none\nauth=4\nenc=0\nfrequency=2412000\n" +
                 "[printer]\nname=Studio\nmodel=TS500\nip=127.0.0.3\nmac=0011223344AA\nserial=AB054321\nconnection=wireless\ndeviceid=MFG:Vendor;MDL:TS500;\ncls.ssid=Selnevel_ij_setup_TS500\n";
             using (var server = new ContentServer())
-            using (var walker = new GroupCWalker(ClsPrinter))
+            using (var walker = RouteWalker.StartWizard(ClsPrinter))
             {
                 server.Put(GroupCDriverTests.ModelCatalogue("TS500"), "<Latest></Latest>");
                 var connection = walker.UseCase<USetupConnectionUseCase>();

@@ -24,9 +24,9 @@ namespace Selnevel.Tests.Routes
     public class GroupCDownloadTests
     {
         /// <summary>The USB printer the screens are for, chosen among those found (the search screens' groups).</summary>
-        private static GroupCWalker CreateWalkerForUsbPrinter()
+        private static RouteWalker CreateWalkerForUsbPrinter()
         {
-            var walker = new GroupCWalker(GroupCDriverTests.UsbPrinter);
+            var walker = RouteWalker.StartWizard(GroupCDriverTests.UsbPrinter);
             var connection = walker.UseCase<USetupConnectionUseCase>();
             Assert.Equal(ViewProcessResult.Success, connection.SearchUsbPrinters());
             Assert.True(connection.SetTargetPrinterAsUsb());
@@ -61,7 +61,7 @@ namespace Selnevel.Tests.Routes
         public void DownloadErrorPopup_InterruptSetup_ClosesTheWizard()
         {
             using (new ContentServer())
-            using (var walker = new GroupCWalker())
+            using (var walker = RouteWalker.StartWizard())
             {
                 Assert.Equal("Popup:CommonDownloadError", walker.Show("UsCommonProductsDLViewModel"));
 

@@ -1,18 +1,16 @@
 using System.IO;
 using Selnevel.IJ.Common.Core.Storage;
 using Selnevel.IJ.Common.ViewModel.Properties;
-using Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels;
 using Selnevel.IJ.Setup.Core.CoreObjects.DLFileFullPathInfos;
 using Selnevel.IJ.Setup.Core.ICoreObjects.IDLFileFullPathInfos;
 using Selnevel.IJ.USetup.AppModel.USetupUseCases;
-using Selnevel.Tests.Services;
 using Xunit;
 
 namespace Selnevel.Tests.Routes
 {
     /// <summary>
-    /// The download and driver install route (group C): the model's products from the content server, the driver
-    /// install, the search after it and the queue, reached by the IP address route and the USB route.
+    /// The driver install screens (group C): the install without the driver, the search after it searching again
+    /// (the whole download and driver install routes are walked in WholeRouteTests).
     /// </summary>
     public class GroupCDriverTests
     {
@@ -30,7 +28,7 @@ namespace Selnevel.Tests.Routes
         /// The driver among the downloaded products, as the download leaves it (no application downloads for
         /// this system's catalogue): a folder with the installer's library.
         /// </summary>
-        internal static void AddDownloadedDriver(GroupCWalker walker)
+        internal static void AddDownloadedDriver(RouteWalker walker)
         {
             var folder = Path.Combine(walker.Folder, "driver");
             Directory.CreateDirectory(Path.Combine(folder, "LIB64"));
@@ -39,51 +37,9 @@ namespace Selnevel.Tests.Routes
         }
 
         [Fact]
-        public void IPAddressRoute_FindsThePrinter_DownloadsItsProducts_InstallsTheDriver_SearchesThePrinter_AndMakesTheQueue()
-        {
-            using (var server = new ContentServer())
-            using (var walker = new GroupCWalker(NetworkPrinter))
-            {
-                server.Put(ModelCatalogue("TS100"), "<Latest></Latest>");
-
-                walker.Start("InputIPAddressViewModel");
-                ((InputIPAddressViewModel)walker.Current).IPAddress = "127.0.0.2";
-                Assert.Equal("Next", walker.Execute("DefaultNextButtonCommand"));
-                Assert.Equal("UsSearchPrinterWithIPAddressViewModel", walker.NextName);
-                walker.Walk("UsSearchPrinterWithIPAddressViewModel", "SearchPrinterWithIPAddressSuccessViewModel");
-                walker.Start("SearchPrinterWithIPAddressSuccessViewModel");
-                Assert.Equal("Next", walker.Execute("DefaultNextButtonCommand"));
-                Assert.Equal("UsUniqueProductsDLViewModel", walker.NextName);
-                walker.Walk("UsUniqueProductsDLViewModel", "GetDeviceCapabilityViewModel");
-
-                // The device capability screen (its own group) leads to the driver install.
-                AddDownloadedDriver(walker);
-                walker.Walk("UsDriverInstallViewModel", "SearchPrinterAfterDriverInstallViewModel", "UsQueueCreatingViewModel", "GetDeviceStatusFirstViewModel");
-            }
-        }
-    
-        [Fact]
-        public void UsbRoute_ChecksThePrinterOnUsb_DownloadsItsProducts_InstallsTheDriver_AndMakesTheQueueWithoutASearch()
-        {
-            using (var server = new ContentServer())
-            using (var walker = new GroupCWalker(UsbPrinter))
-            {
-                server.Put(ModelCatalogue("TS300"), "<Latest></Latest>");
-                // The printer chosen among those found, connected by USB (the search screens' groups).
-                var connection = walker.UseCase<USetupConnectionUseCase>();
-                Assert.Equal(ViewProcessResult.Success, connection.SearchUsbPrinters());
-                Assert.True(connection.SetTargetPrinterAsUsb());
-
-                walker.Walk("UsConnectionCheckForUSBPrinterViewModel", "DetectUSBDeviceViewModel", "UsUniqueProductsDLViewModel", "GetDeviceCapabilityViewModel");
-                AddDownloadedDriver(walker);
-                walker.Walk("UsDriverInstallViewModel", "UsQueueCreatingViewModel", "GetDeviceStatusFirstViewModel");
-            }
-        }
-    
-        [Fact]
         public void DriverInstall_WithoutTheDriver_ShowsTheInstallErrorPopup_WhoseInterruptEndsTheSetup()
         {
-            using (var walker = new GroupCWalker(UsbPrinter))
+            using (var walker = RouteWalker.StartWizard(UsbPrinter))
             {
                 var connection = walker.UseCase<USetupConnectionUseCase>();
                 Assert.Equal(ViewProcessResult.Success, connection.SearchUsbPrinters());
@@ -98,7 +54,7 @@ namespace Selnevel.Tests.Routes
         [Fact]
         public void SearchAfterDriverInstall_PrinterGone_SearchesAgainFromThePopup()
         {
-            using (var walker = new GroupCWalker(NetworkPrinter))
+            using (var walker = RouteWalker.StartWizard(NetworkPrinter))
             {
                 var connection = walker.UseCase<USetupConnectionUseCase>();
                 connection.SetIPSearchInfo("127.0.0.2");
@@ -111,25 +67,6 @@ namespace Selnevel.Tests.Routes
                 walker.SetDevices(NetworkPrinter);
                 Assert.Equal("Next", walker.Execute("SearchAgainCommand"));
                 Assert.Equal("UsQueueCreatingViewModel", walker.NextName);
-            }
-        }
-
-        /// <summary>
-        /// Without the helper's administrator rights the user adds the printer (in the system's printers page, a
-        /// Windows scheme), then Next goes on to the device status; the last screen ends the setup.
-        /// </summary>
-        [Fact]
-        public void OpenPrinterAndScanner_ThenTheFinish_EndTheSetup()
-        {
-            using (var walker = new GroupCWalker(helperWithAdmAuth: false))
-            {
-                walker.Start("OpenPrinterAndScannerViewModel");
-                Assert.Equal("Next", walker.Execute("DefaultNextButtonCommand"));
-                Assert.Equal("GetDeviceStatusFirstViewModel", walker.NextName);
-
-                walker.Start("UsFinishSetupViewModel");
-                Assert.Equal("Close", walker.Execute("NextButtonCommand"));
-                Assert.Null(walker.Factory.CreateRouteNavigator("UsFinishSetupViewModel"));
             }
         }
     }

@@ -28,7 +28,7 @@ namespace Selnevel.Tests.Routes
     /// </summary>
     public class SmartGSRouteTests
     {
-        private const string Contents =
+        internal const string Contents =
             "<Contents xmlns='http://www.vendor.example/ns/smartgs/common'>" +
             "<InkColor><InkName>BK</InkName><InkShowName>ink_bk</InkShowName><ImagePath>ink/bk.png</ImagePath></InkColor>" +
             "<Scenes><StatusName>processing_registration</StatusName>" +
@@ -36,7 +36,7 @@ namespace Selnevel.Tests.Routes
             "<Scene><SceneName>s2</SceneName><Title>title2</Title><Button><Title>done</Title><ButtonActionType>SmartGsCancel</ButtonActionType><ButtonPositionType>Next</ButtonPositionType></Button></Scene>" +
             "</Scenes></Contents>";
 
-        private const string Strings =
+        internal const string Strings =
             "<Strings xmlns='http://www.vendor.example/ns/smartgs/string'><String id='ink_bk'>Black</String><String id='title1'>Registering</String></Strings>";
 
         /// <summary>This PC on its home Wi-Fi, whose key it stores.</summary>
@@ -57,7 +57,7 @@ namespace Selnevel.Tests.Routes
         };
 
         /// <summary>The printer's answer to an IVEC operation: the device service's values, and the print service's.</summary>
-        private static string Ivec(string operation, string device = "", string print = null) =>
+        internal static string Ivec(string operation, string device = "", string print = null) =>
             "ivec." + operation + "=<?xml version=\"1.0\" encoding=\"utf-8\"?><cmd xmlns:ivec=\"x\" xmlns:vcn=\"y\"><ivec:contents><ivec:operation>" + operation +
             "Response</ivec:operation><ivec:param_set servicetype=\"device\"><ivec:response>OK</ivec:response>" + device + "</ivec:param_set>" +
             (print == null ? string.Empty : "<ivec:param_set servicetype=\"print\"><ivec:response>OK</ivec:response>" + print + "</ivec:param_set>") +
@@ -208,7 +208,7 @@ namespace Selnevel.Tests.Routes
         [InlineData(false, true, false, new[] { "GetDeviceCapabilityViewModel" }, "OpenPrinterAndScannerViewModel")]
         [InlineData(true, false, true, new[] { "GetDeviceCapabilityViewModel", "SmartGSDownloadViewModel" }, "UsDriverInstallViewModel")]
         [InlineData(true, true, false, new[] { "GetDeviceCapabilityViewModel", "SmartGSDownloadViewModel", "SmartGSStarterViewModel", "SmartGSViewModel" }, "OpenPrinterAndScannerViewModel")]
-        [InlineData(true, true, true, new[] { "GetDeviceCapabilityViewModel", "SmartGSDownloadViewModel", "UsSmartGSStarterViewModel", "UsSmartGSViewModel" }, null)]
+        [InlineData(true, true, true, new[] { "GetDeviceCapabilityViewModel", "SmartGSDownloadViewModel", "UsSmartGSStarterViewModel", "UsSmartGSViewModel" }, "UsDriverInstallViewModel")]
         public async Task SmartGSRoute_RunsSmartGSForAPrinterThatOffersItInItsSetupState(bool offersSmartGS, bool inSetup, bool isSetupHelperExecuted, string[] expectedWalk, string expectedNext)
         {
             using (new WrappersDevices(UsbPrinter(inSetup: inSetup, offersSmartGS: offersSmartGS)))

@@ -89,13 +89,24 @@ namespace Selnevel.IJ.MSetup.WPF.AppModel.MSetupUseCases
         }
 
         /// <summary>
-        /// Install, connection check and the end of the install, one after the other while each succeeds.
+        /// Install, connection check and the end of the install, one after the other while each succeeds; the step
+        /// reached tells the screen after SmartGS where to go on: the install (AddDriverPackages), the printer's
+        /// search (UpdateDevice), the queue (StartAssociated), or past them all (StartDeviceListChangeDetector).
         /// </summary>
         public void ContinuousDriverInstall()
         {
-            if (this.InstallDriver() == ViewProcessResult.Success && this.CheckPrinterConnection() == ViewProcessResult.Success)
+            this.DriverInstallProcessStep = DriverInstallProcessStep.AddDriverPackages;
+            if (this.InstallDriver() == ViewProcessResult.Success)
             {
-                this.AfterInstallDriver();
+                this.DriverInstallProcessStep = DriverInstallProcessStep.UpdateDevice;
+                if (this.CheckPrinterConnection() == ViewProcessResult.Success)
+                {
+                    this.DriverInstallProcessStep = DriverInstallProcessStep.StartAssociated;
+                    if (this.AfterInstallDriver() == ViewProcessResult.Success)
+                    {
+                        this.DriverInstallProcessStep = DriverInstallProcessStep.StartDeviceListChangeDetector;
+                    }
+                }
             }
         }
 
@@ -108,7 +119,6 @@ namespace Selnevel.IJ.MSetup.WPF.AppModel.MSetupUseCases
                 return ViewProcessResult.Failure;
             }
 
-            this.DriverInstallProcessStep = printer is IUsbPrinter ? DriverInstallProcessStep.USB : DriverInstallProcessStep.NET;
             var installer = this.driverSetupUseCase.CreateDrvInstallerInfo();
             installer.AppID = driverApp.AppID;
             installer.ExePath = driverApp.AppFileFullPath;

@@ -7,7 +7,7 @@ namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
     /// The view model of screen "2-7-8": the printer set up by cableless setup was found on the PC's network, and
-    /// is marked so; Next goes on with it.
+    /// is marked so and kept as found there for the setup's later steps; Next goes on with it.
     /// </summary>
     public class CLSConnectionSuccessViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
     {
@@ -18,6 +18,7 @@ namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
             this.StartupProcess = () =>
             {
                 connectionUseCase.SetClsSuccessOrFailureToTarget(true);
+                connectionUseCase.SaveStorageIPSearchPrinterForStep3();
                 return ViewProcessResult.Success;
             };
         }

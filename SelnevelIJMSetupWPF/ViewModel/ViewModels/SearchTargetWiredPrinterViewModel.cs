@@ -8,7 +8,7 @@ namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
     /// The view model of screen "2-2-5": looks for the target printer on the wired LAN and goes on by itself; the
-    /// startup gives the search result.
+    /// startup gives the search result and keeps the printer found for the setup's later steps.
     /// </summary>
     public class SearchTargetWiredPrinterViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
     {
@@ -16,7 +16,16 @@ namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
             : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
         {
             var connectionUseCase = this.ExtractAppUseCase<IMSetupConnectionUseCase>();
-            this.StartupProcess = () => connectionUseCase.SearchTargetWiredLanPrinter();
+            this.StartupProcess = () =>
+            {
+                var result = connectionUseCase.SearchTargetWiredLanPrinter();
+                if (result == ViewProcessResult.Success)
+                {
+                    connectionUseCase.SaveStorageIPSearchPrinterForStep3();
+                }
+
+                return result;
+            };
         }
 
         public override async Task OnNavigatedAsync()

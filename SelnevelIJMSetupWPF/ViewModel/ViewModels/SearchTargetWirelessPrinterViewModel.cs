@@ -8,7 +8,8 @@ namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
     /// The view model of screen "2-2-4": looks for the target printer on the Wi-Fi LAN (else on the wired LAN) and
-    /// goes on by itself; the startup gives the search result.
+    /// goes on by itself; the startup gives the search result and keeps the printer found for the setup's later
+    /// steps.
     /// </summary>
     public class SearchTargetWirelessPrinterViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
     {
@@ -16,7 +17,16 @@ namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
             : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
         {
             var connectionUseCase = this.ExtractAppUseCase<IMSetupConnectionUseCase>();
-            this.StartupProcess = () => connectionUseCase.SearchTargetWifiLanPrinter();
+            this.StartupProcess = () =>
+            {
+                var result = connectionUseCase.SearchTargetWifiLanPrinter();
+                if (result == ViewProcessResult.Success)
+                {
+                    connectionUseCase.SaveStorageIPSearchPrinterForStep3();
+                }
+
+                return result;
+            };
         }
 
         public override async Task OnNavigatedAsync()
