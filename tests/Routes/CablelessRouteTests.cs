@@ -1,7 +1,10 @@
 using System;
 using System.IO;
+using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 using Selnevel.IJ.Common.ViewModel.Activity;
+using Selnevel.IJ.Common.ViewModel.Base;
 using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
 using Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels;
@@ -149,7 +152,11 @@ namespace Selnevel.Tests.Routes
             using (new WrappersDevices(Devices(true, HomeAp)))
             using (var walker = CreateWalker(true))
             {
+                // The user sees the screen searching (its startup runs with a cancel token of its own) before choosing.
+                var startupToken = typeof(ViewModelBase).GetField("startupCancelTokenSource", BindingFlags.Static | BindingFlags.NonPublic);
+                var before = startupToken.GetValue(null);
                 var shown = walker.OpenAsync<UsWebTRLCLSViewModel>("UsWebTRLCLSViewModel");
+                Assert.True(SpinWait.SpinUntil(() => startupToken.GetValue(null) != before, 20000));
                 ((UsWebTRLCLSViewModel)walker.Current).AlternativeMethodCommand.Execute(null);
                 Assert.Equal("WebTRLManualViewModel", await walker.NextAsync());
                 await shown;
