@@ -48,17 +48,17 @@ namespace Selnevel.IJ.Setup.Core.Services
 
         public void SetRegistryInstalledDevice(string printerCategory, string deviceID, string entry, RegistryEntryType regType, string value)
         {
-            this.SetValue($@"{SubKey(RegistrySubKey.INSTALLED_DEVICE)}\{printerCategory}\{deviceID}", entry, regType, value);
+            this.SetValue($@"{CoreDictionaries.GetRegistrySubKey(RegistrySubKey.INSTALLED_DEVICE)}\{printerCategory}\{deviceID}", entry, regType, value);
         }
 
         public void SetRegistryInstalledSerealDevice(string printerCategory, string deviceID, string serialNumber, string entry, RegistryEntryType regType, string value)
         {
-            this.SetValue($@"{SubKey(RegistrySubKey.INSTALLED_DEVICE_SERIAL)}\{printerCategory}\{deviceID}\{serialNumber}", entry, regType, value);
+            this.SetValue($@"{CoreDictionaries.GetRegistrySubKey(RegistrySubKey.INSTALLED_DEVICE_SERIAL)}\{printerCategory}\{deviceID}\{serialNumber}", entry, regType, value);
         }
 
         public void SetRegistryLatestDevice(string entry, RegistryEntryType regType, string value)
         {
-            this.SetValue(SubKey(RegistrySubKey.LATEST_DEVICE), entry, regType, value);
+            this.SetValue(CoreDictionaries.GetRegistrySubKey(RegistrySubKey.LATEST_DEVICE), entry, regType, value);
         }
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace Selnevel.IJ.Setup.Core.Services
                 return false;
             }
 
-            return this.SetValue(SubKey(RegistrySubKey.EXECUTIONLOG), "SetupStartTime", RegistryEntryType.REGENTRY_STRING, timeStr);
+            return this.SetValue(CoreDictionaries.GetRegistrySubKey(RegistrySubKey.EXECUTIONLOG), "SetupStartTime", RegistryEntryType.REGENTRY_STRING, timeStr);
         }
 
         public void GetRegistryValueSendInfoAgree(SendInfoAgreeType targetEntry, out uint regValue)
@@ -157,17 +157,6 @@ namespace Selnevel.IJ.Setup.Core.Services
         public bool IsExistRegistrySendInfoAgree()
         {
             return this.cnwwapiWrapper?.CnwwapiIsExistsRegKey(Hklm, CoreConstants.RegistryKeyForSendInfoAgree) ?? false;
-        }
-
-        /// <summary>
-        /// The app's registry key of the given kind, in the table of this system's bitness.
-        /// </summary>
-        internal static string SubKey(RegistrySubKey subKey)
-        {
-            var dictionary = Environment.Is64BitOperatingSystem
-                ? CoreDictionaries.Dictionaries?.RegistrySubKeyDictionary_64
-                : CoreDictionaries.Dictionaries?.RegistrySubKeyDictionary_86;
-            return dictionary != null && dictionary.TryGetValue(subKey, out var key) ? key : null;
         }
 
         private bool SetValue(string subKey, string entry, RegistryEntryType regType, string value)

@@ -37,7 +37,7 @@ namespace Selnevel.IJ.Setup.Core.Services
         /// </summary>
         public void DeleteAppInstallRegSubkey()
         {
-            var subKey = AppInfoRegisterService.SubKey(RegistrySubKey.INSTALL_APP);
+            var subKey = CoreDictionaries.GetRegistrySubKey(RegistrySubKey.INSTALL_APP);
             if (!string.IsNullOrEmpty(subKey))
             {
                 this.cnwwapiWrapper?.CnwwapiDeleteRegKey(CnwwapiHkeyFlag.CNWWAPI_HKEY_FLAG_HKLM, subKey);

@@ -551,7 +551,7 @@ namespace Selnevel.IJ.Setup.Core.Services
         /// <summary>
         /// Ivec通信のためのSetting
         /// </summary>
-        private static IIvecSettingInfo GetIvecSettingInfoSGS()
+        internal static IIvecSettingInfo GetIvecSettingInfoSGS()
         {
             // The two transports get separate try counts here, but share one retry wait time.
             IPrinterCommInfo pu2Settings = new PrinterCommInfo()

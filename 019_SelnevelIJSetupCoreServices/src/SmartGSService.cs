@@ -203,21 +203,7 @@ namespace Selnevel.IJ.Setup.Core.Services
 
         private IIvecHandler GetIvecHandler()
         {
-            var settingInfo = new IvecSettingInfo()
-            {
-                PU2IvecSettingInfo = new PrinterCommInfo()
-                {
-                    PuConnectionTimeout = CoreConstants.PU2READ_NOCONTENT_RETRY_TIMEOUT_SGS,
-                    PuConnectionTryCount = CoreConstants.IvecTryCountForPU2SGS,
-                    PuConnectionRetryWaitTime = CoreConstants.IvecRetryWaitTimeForSGS,
-                },
-                PU3IvecSettingInfo = new PrinterCommInfo()
-                {
-                    PuConnectionTimeout = CoreConstants.PU3READ_NOCONTENT_RETRY_TIMEOUT_SGS,
-                    PuConnectionTryCount = CoreConstants.IvecTryCountForPU3SGS,
-                    PuConnectionRetryWaitTime = CoreConstants.IvecRetryWaitTimeForSGS,
-                },
-            };
+            var settingInfo = PrinterCommunicationService.GetIvecSettingInfoSGS();
 
             // USB printers go through cnmpu3 with their port, network printers through cnmpu2 with their address.
             if (this.SmartGSTargetPrinter is IUsbPrinter usbPrinter)

@@ -66,7 +66,7 @@ namespace Selnevel.IJ.Common.Utility
             public override IMessage Invoke(IMessage msg)
             {
                 var call = (IMethodCallMessage)msg;
-                var method = GetTargetMethod(call.MethodBase);
+                var method = ImplementationOf((MethodInfo)call.MethodBase, target);
                 var name = $"{target.GetType().Name}.{call.MethodName}";
                 var args = call.Args;
                 logger?.TraceLog($"{name} start");
@@ -82,24 +82,23 @@ namespace Selnevel.IJ.Common.Utility
                     return new ReturnMessage(ex.InnerException, call);
                 }
             }
+        }
 
-            /// <summary>
-            /// The target's own method for an interface method (Mono cannot invoke an interface method on a
-            /// context-bound object by reflection).
-            /// </summary>
-            private MethodBase GetTargetMethod(MethodBase method)
+        /// <summary>
+        /// The target's own method for an interface method (Mono cannot invoke an interface method on a
+        /// context-bound object by reflection).
+        /// </summary>
+        internal static MethodInfo ImplementationOf(MethodInfo method, object target)
+        {
+            if (!method.DeclaringType.IsInterface)
             {
-                if (!method.DeclaringType.IsInterface)
-                {
-                    return method;
-                }
-
-                var info = (MethodInfo)method;
-                var definition = info.IsGenericMethod ? info.GetGenericMethodDefinition() : info;
-                var map = target.GetType().GetInterfaceMap(method.DeclaringType);
-                var implementation = map.TargetMethods[Array.IndexOf(map.InterfaceMethods, definition)];
-                return info.IsGenericMethod ? implementation.MakeGenericMethod(info.GetGenericArguments()) : implementation;
+                return method;
             }
+
+            var definition = method.IsGenericMethod ? method.GetGenericMethodDefinition() : method;
+            var map = target.GetType().GetInterfaceMap(method.DeclaringType);
+            var implementation = map.TargetMethods[Array.IndexOf(map.InterfaceMethods, definition)];
+            return method.IsGenericMethod ? implementation.MakeGenericMethod(method.GetGenericArguments()) : implementation;
         }
 
         /// <summary>

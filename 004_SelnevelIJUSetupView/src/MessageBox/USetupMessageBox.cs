@@ -1,5 +1,4 @@
 using System.Windows;
-using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Common.View.MessageBox;
 using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.USetup.View.Properties;
@@ -19,14 +18,7 @@ namespace Selnevel.IJ.USetup.View.MessageBox
         /// <returns>The button the box was closed with (None when nothing was shown).</returns>
         public static MessageBoxReturnType Show(USetupMessageBoxType messageBoxType, string message, Window owner)
         {
-            var dictionary = USetupViewDictionaries.USetupMessageBoxTypeInfoDictonary;
-            if (dictionary == null || !dictionary.TryGetValue(messageBoxType, out var info) || info == null)
-            {
-                CrossModelHandler.TraceLog($"{messageBoxType} is not in the message box table");
-                return MessageBoxReturnType.None;
-            }
-
-            return CommonMessageBox.Show(info, message, owner);
+            return CommonMessageBox.Show(USetupViewDictionaries.USetupMessageBoxTypeInfoDictonary, messageBoxType, message, owner);
         }
     }
 }

@@ -152,7 +152,7 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers
 
                 try
                 {
-                    var result = ImplementationOf(method, wrapper).Invoke(wrapper, args);
+                    var result = LoggerFactory.ImplementationOf(method, wrapper).Invoke(wrapper, args);
                     return result is T value ? value : default(T);
                 }
                 catch (TargetInvocationException ex)
@@ -195,23 +195,6 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers
             }
 
             return null;
-        }
-
-        /// <summary>
-        /// The wrapper's own method for an interface method (Mono cannot invoke an interface method on a
-        /// context-bound object by reflection).
-        /// </summary>
-        private static MethodInfo ImplementationOf(MethodInfo method, object target)
-        {
-            if (!method.DeclaringType.IsInterface)
-            {
-                return method;
-            }
-
-            var definition = method.IsGenericMethod ? method.GetGenericMethodDefinition() : method;
-            var map = target.GetType().GetInterfaceMap(method.DeclaringType);
-            var implementation = map.TargetMethods[Array.IndexOf(map.InterfaceMethods, definition)];
-            return method.IsGenericMethod ? implementation.MakeGenericMethod(method.GetGenericArguments()) : implementation;
         }
 
         private static Type ElementType(Type type) => type.IsByRef ? type.GetElementType() : type;

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace Selnevel.IJ.Setup.Core.Properties
@@ -23,5 +24,14 @@ namespace Selnevel.IJ.Setup.Core.Properties
             { DeviceIDTagType.PDR, "PDR:" },
             { DeviceIDTagType.CID, "CID:" },
         };
+
+        /// <summary>
+        /// The app's registry key of the given kind, in the table of this system's bitness; null when there is none.
+        /// </summary>
+        public static string GetRegistrySubKey(RegistrySubKey subKey)
+        {
+            var dictionary = Environment.Is64BitOperatingSystem ? Dictionaries?.RegistrySubKeyDictionary_64 : Dictionaries?.RegistrySubKeyDictionary_86;
+            return dictionary != null && dictionary.TryGetValue(subKey, out var key) ? key : null;
+        }
     }
 }

@@ -1,5 +1,3 @@
-using System;
-using System.Globalization;
 using Selnevel.IJ.Common.Utility;
 
 namespace Selnevel.IJ.Common.AppModel.Base
@@ -12,16 +10,13 @@ namespace Selnevel.IJ.Common.AppModel.Base
         /// <summary>
         /// The value gathered under the name, or null.
         /// </summary>
-        protected static object ExtractUsageInfoValue(string usageInfoName) => UsageInfoRegistry.FindValue(usageInfoName);
+        protected static object ExtractUsageInfoValue(string usageInfoName) => UsageInfoCollector.ExtractUsageInfoValue(usageInfoName);
 
         /// <summary>
         /// The value gathered under the name as text (invariant culture), or the default when there is none.
         /// </summary>
-        protected static string ExtractUsageInfoValueStr(string usageInfoName, string defaultValue)
-        {
-            var value = ExtractUsageInfoValue(usageInfoName);
-            return value == null ? defaultValue : Convert.ToString(value, CultureInfo.InvariantCulture);
-        }
+        protected static string ExtractUsageInfoValueStr(string usageInfoName, string defaultValue) =>
+            UsageInfoCollector.ExtractUsageInfoValueStr(usageInfoName, defaultValue);
 
         /// <summary>
         /// The value gathered for the ALM tag as text, or the default when there is none.

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Windows;
+using Selnevel.IJ.Common.Utility;
 using Selnevel.IJ.Common.ViewModel.Properties;
 
 namespace Selnevel.IJ.Common.View.MessageBox
@@ -8,6 +10,22 @@ namespace Selnevel.IJ.Common.View.MessageBox
     /// </summary>
     public static class CommonMessageBox
     {
+        /// <summary>
+        /// Shows the message box the table gives for the type over the owner; a type the table lacks shows nothing.
+        /// </summary>
+        /// <param name="message">A text put into the message; null for none.</param>
+        /// <returns>The button the box was closed with (None when nothing was shown).</returns>
+        public static MessageBoxReturnType Show<T>(IReadOnlyDictionary<T, IMessageBoxInfo> table, T messageBoxType, string message, Window owner)
+        {
+            if (table == null || !table.TryGetValue(messageBoxType, out var info) || info == null)
+            {
+                CrossModelHandler.TraceLog($"{messageBoxType} is not in the message box table");
+                return MessageBoxReturnType.None;
+            }
+
+            return Show(info, message, owner);
+        }
+
         /// <summary>
         /// Shows the message box over the owner and returns the button it was closed with.
         /// </summary>

@@ -313,14 +313,7 @@ namespace Selnevel.IJ.Common.ViewModel.Base
         /// </summary>
         protected bool SetProperty<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
         {
-            if (EqualityComparer<T>.Default.Equals(field, value))
-            {
-                return false;
-            }
-
-            field = value;
-            NotifyPropertyChanged(propertyName);
-            return true;
+            return BindingHelper.SetProperty(ref field, value, PropertyChanged, this, propertyName);
         }
 
         /// <summary>

@@ -32,10 +32,8 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers.AppHandlers
         private bool GetValue<T>(ReadOnlyRegistrySubKey readRegistryEntry, string entry, out T value) where T : IComparable
         {
             value = default(T);
-            var dictionary = Environment.Is64BitOperatingSystem
-                ? CoreDictionaries.Dictionaries?.RegistrySubKeyDictionary_64
-                : CoreDictionaries.Dictionaries?.RegistrySubKeyDictionary_86;
-            if (cnwwapiWrapper == null || dictionary == null || !dictionary.TryGetValue(RegistrySubKey.INSTALL_APP, out var appsKey))
+            var appsKey = CoreDictionaries.GetRegistrySubKey(RegistrySubKey.INSTALL_APP);
+            if (cnwwapiWrapper == null || appsKey == null)
             {
                 return false;
             }
