@@ -196,15 +196,25 @@ namespace Selnevel.Tests.Routes
             }
         }
 
+        /// <summary>
+        /// A command on a screen leads to the screen its navigator names: another printer than those listed, the
+        /// way on from a failed search, the connection chosen, another connection from the location setting.
+        /// </summary>
         [Theory]
-        [InlineData("UsSearchFullPrinterSuccessViewModel", "SelectIFForCommonProductsViewModel")]
-        [InlineData("UsSearchWirelessPrinterSuccessViewModel", "UsSearchWirelessPrinterFailViewModel")]
-        [InlineData("UsSearchWiredPrinterSuccessViewModel", "UsSearchWiredPrinterFailViewModel")]
-        public async Task SearchResults_OtherPrinter_LeadsOnAsTheListHadNoneOfTheUsers(string screen, string expected)
+        [InlineData("", "UsSearchFullPrinterSuccessViewModel", "OtherPrinterCommand", "SelectIFForCommonProductsViewModel")]
+        [InlineData("", "UsSearchWirelessPrinterSuccessViewModel", "OtherPrinterCommand", "UsSearchWirelessPrinterFailViewModel")]
+        [InlineData("", "UsSearchWiredPrinterSuccessViewModel", "OtherPrinterCommand", "UsSearchWiredPrinterFailViewModel")]
+        [InlineData("", "UsSearchWirelessPrinterFailViewModel", "DefaultNextButtonCommand", "WebTRLManualViewModel")]
+        [InlineData("", "UsSearchWiredPrinterFailViewModel", "OtherConnectIFCommand", "SelectIFForCommonProductsViewModel")]
+        [InlineData(Pc, "SelectIFForCommonProductsViewModel", "InnerGotoNextCommand", "UsConnectionCheckForUSBPrinterViewModel")]
+        [InlineData(Pc, "SelectIFForCommonProductsViewModel", "SelectWifiIfInnerCommand", "WirelessRouterCheckViewModel")]
+        [InlineData(WiredPc, "SelectIFForCommonProductsViewModel", "SelectWifiIfInnerCommand", "WebTRLManualWithBackButtonViewModel")]
+        [InlineData("", "InductionLocationServiceViewModel", "OtherConnectIFCommand", "SelectIFForCommonProductsViewModel")]
+        public async Task Command_LeadsToTheScreenItsNavigatorNames(string devices, string screen, string command, string expected)
         {
-            using (var wizard = new Wizard(string.Empty))
+            using (var wizard = new Wizard(devices))
             {
-                Assert.Equal(expected, await wizard.Walker.StepAsync(screen, Run("OtherPrinterCommand")));
+                Assert.Equal(expected, await wizard.Walker.StepAsync(screen, Run(command)));
             }
         }
 
@@ -253,17 +263,6 @@ namespace Selnevel.Tests.Routes
         }
 
         [Theory]
-        [InlineData("UsSearchWirelessPrinterFailViewModel", "DefaultNextButtonCommand", "WebTRLManualViewModel")]
-        [InlineData("UsSearchWiredPrinterFailViewModel", "OtherConnectIFCommand", "SelectIFForCommonProductsViewModel")]
-        public async Task SearchFailure_LeadsToTheNetworksManual_OrToTheChoiceOfConnection(string screen, string command, string expected)
-        {
-            using (var wizard = new Wizard(string.Empty))
-            {
-                Assert.Equal(expected, await wizard.Walker.StepAsync(screen, Run(command)));
-            }
-        }
-
-        [Theory]
         [InlineData(MessageBoxReturnType.OK, true)]
         [InlineData(MessageBoxReturnType.Cancel, false)]
         public async Task SearchFailure_LeavingTheConnectionMenu_EndsTheSetupOnOk(MessageBoxReturnType answer, bool expectedClosed)
@@ -276,18 +275,6 @@ namespace Selnevel.Tests.Routes
 
                 Assert.Equal(MessageBoxType.LeaveConnectionMenu, Assert.Single(wizard.Walker.Shown));
                 Assert.Equal(expectedClosed, wizard.Walker.IsClosed);
-            }
-        }
-
-        [Theory]
-        [InlineData(Pc, "InnerGotoNextCommand", "UsConnectionCheckForUSBPrinterViewModel")]
-        [InlineData(Pc, "SelectWifiIfInnerCommand", "WirelessRouterCheckViewModel")]
-        [InlineData(WiredPc, "SelectWifiIfInnerCommand", "WebTRLManualWithBackButtonViewModel")]
-        public async Task ChoiceOfConnection_LeadsToTheWayChosen(string devices, string command, string expected)
-        {
-            using (var wizard = new Wizard(devices))
-            {
-                Assert.Equal(expected, await wizard.Walker.StepAsync("SelectIFForCommonProductsViewModel", Run(command)));
             }
         }
 
@@ -369,15 +356,6 @@ namespace Selnevel.Tests.Routes
 
                 Assert.Equal(expected, await wizard.Walker.NextAsync());
                 Assert.Equal(expectedCommand, RouteNavigatorBase.LastCommand.CommandName);
-            }
-        }
-
-        [Fact]
-        public async Task LocationSetting_OtherConnection_LeadsToTheCommonChoiceWithoutATarget()
-        {
-            using (var wizard = new Wizard(string.Empty))
-            {
-                Assert.Equal("SelectIFForCommonProductsViewModel", await wizard.Walker.StepAsync("InductionLocationServiceViewModel", Run("OtherConnectIFCommand")));
             }
         }
 

@@ -11,8 +11,7 @@ namespace Selnevel.IJ.USetup.AppModel.Properties
         /// </summary>
         Unknown,
         /// <summary>
-        /// The misspelled name is the key consumers look up in the exit dictionary; renaming it
-        /// breaks every caller that names it.
+        /// The key consumers look up in the exit dictionary for the integration folder's name.
         /// </summary>
         IntegrationFolderName
     }

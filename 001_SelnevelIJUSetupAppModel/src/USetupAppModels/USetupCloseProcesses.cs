@@ -391,7 +391,7 @@ namespace Selnevel.IJ.USetup.AppModel.USetupAppModels
                 || USetupViewModelSettings.CurrentArc != CpuArchitecture.X86X64
                 || USetupViewModelSettings.IsSetupHelperExecutedWithAdmAuth != true)
             {
-                // All three must hold: USetup OS mode, 32-bit architecture, and a helper run with
+                // All three must hold: normal OS mode, x86/x64 architecture, and a helper run with
                 // admin rights. A null admin flag fails the check.
                 return false;
             }

@@ -35,7 +35,7 @@ namespace Selnevel.IJ.USetup.AppModel.USetupObject
             }
 
             // Classification is lazy here, in DeviceID and in CheckIsSupportModel. The first call
-            // that gets a result other than NotDefined fixes the type, and a NotDefined result is
+            // that gets a result other than Empty fixes the type, and an Empty result is
             // retried later.
             if (this.PrinterType == PrinterType.Empty)
             {
@@ -112,7 +112,7 @@ namespace Selnevel.IJ.USetup.AppModel.USetupObject
                     return printer.DeviceID;
                 }
 
-                // A printer still NotDefined has no device ID.
+                // A printer still Empty has no device ID.
                 return string.Empty;
             }
         }
@@ -177,7 +177,7 @@ namespace Selnevel.IJ.USetup.AppModel.USetupObject
             if (this.PrinterType == PrinterType.EP)
             {
                 // Both prefix directions are accepted, so CLS-style and USB-style IDs match the
-                // same list. Every type other than Pixma or Selphy, NotDefined included, is
+                // same list. Every type other than IJ or EP, Empty included, is
                 // unsupported.
                 string epSupportedId = USetupAppModelConstants.EPSupportedDevIDList.FirstOrDefault(id =>
                     id.StartsWith(printer.DeviceID) || printer.DeviceID.StartsWith(id));
@@ -200,11 +200,11 @@ namespace Selnevel.IJ.USetup.AppModel.USetupObject
         {
             // The interfaces are checked in else-if order, so a printer implementing several is
             // classified only by the first one that matches. A null SSID, device type or CID gives
-            // NotDefined.
+            // Empty.
             if (printer is IClsPrinter clsPrinter)
             {
                 // The IJ prefix is tested first, so a value matching both prefixes counts as
-                // Pixma.
+                // IJ.
                 if (clsPrinter.Ssid?.StartsWith(USetupAppModelConstants.ClsSsidIj) == true)
                 {
                     return PrinterType.IJ;

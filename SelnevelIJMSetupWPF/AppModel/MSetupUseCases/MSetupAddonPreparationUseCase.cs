@@ -207,10 +207,8 @@ namespace Selnevel.IJ.MSetup.WPF.AppModel.MSetupUseCases
         {
             get
             {
-                var table = AppModelDictionaries.Dictionaries?.DriverAppDictionary;
-                var driverApp = table == null ? null : StorageFactory.GetSharedInstanceAsReadOnly<Setup.Core.ICoreObjects.IDLFileFullPathInfos.IAppDLFilePathInfo>()
-                    .ListAllAsReadOnly().LastOrDefault(info => table.ContainsKey(info.AppID));
-                return driverApp == null ? null : table[driverApp.AppID];
+                var driverApp = DriverApp;
+                return driverApp == null ? null : AppModelDictionaries.Dictionaries.DriverAppDictionary[driverApp.AppID];
             }
         }
     }

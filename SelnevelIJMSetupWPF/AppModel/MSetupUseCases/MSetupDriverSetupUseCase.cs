@@ -52,7 +52,7 @@ namespace Selnevel.IJ.MSetup.WPF.AppModel.MSetupUseCases
         {
             get
             {
-                var driverApp = this.DriverApp;
+                var driverApp = DriverApp;
                 return driverApp != null && (AppModelDictionaries.Dictionaries?.DriverAppDictionary?.TryGetValue(driverApp.AppID, out var category) ?? false)
                     && Enum.TryParse(category, out PrinterCategory printerCategory) ? printerCategory : PrinterCategory.Other;
             }
@@ -74,19 +74,6 @@ namespace Selnevel.IJ.MSetup.WPF.AppModel.MSetupUseCases
         /// The installer of the last install, or null.
         /// </summary>
         private static IDrvInstaller LastInstaller => StorageFactory.GetSharedInstanceAsReadOnly<IDrvInstaller>().ListAllAsReadOnly().LastOrDefault();
-
-        /// <summary>
-        /// The downloaded driver application (one of the required applications the driver table names).
-        /// </summary>
-        private Setup.Core.ICoreObjects.IDLFileFullPathInfos.IAppDLFilePathInfo DriverApp
-        {
-            get
-            {
-                var driverAppIDs = AppModelDictionaries.Dictionaries?.DriverAppDictionary?.Keys ?? Enumerable.Empty<string>();
-                return StorageFactory.GetSharedInstanceAsReadOnly<Setup.Core.ICoreObjects.IDLFileFullPathInfos.IAppDLFilePathInfo>()
-                    .ListAllAsReadOnly().LastOrDefault(info => driverAppIDs.Contains(info.AppID));
-            }
-        }
 
         /// <summary>
         /// Install, connection check and the end of the install, one after the other while each succeeds; the step
@@ -113,7 +100,7 @@ namespace Selnevel.IJ.MSetup.WPF.AppModel.MSetupUseCases
         public ViewProcessResult InstallDriver()
         {
             var printer = StoredPrinter;
-            var driverApp = this.DriverApp;
+            var driverApp = DriverApp;
             if (printer == null || driverApp == null)
             {
                 return ViewProcessResult.Failure;

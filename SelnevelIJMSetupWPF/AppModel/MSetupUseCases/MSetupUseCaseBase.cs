@@ -57,6 +57,18 @@ namespace Selnevel.IJ.MSetup.WPF.AppModel.MSetupUseCases
             StorageFactory.GetSharedInstanceAsReadOnly<IAppDLFilePathInfo>().ListAllAsReadOnly().LastOrDefault(info => info.AppID == appID)?.AppFileFullPath;
 
         /// <summary>
+        /// The downloaded driver application (one of the required applications the driver table names), or null.
+        /// </summary>
+        protected static IAppDLFilePathInfo DriverApp
+        {
+            get
+            {
+                var driverAppIDs = AppModelDictionaries.Dictionaries?.DriverAppDictionary?.Keys ?? Enumerable.Empty<string>();
+                return StorageFactory.GetSharedInstanceAsReadOnly<IAppDLFilePathInfo>().ListAllAsReadOnly().LastOrDefault(info => driverAppIDs.Contains(info.AppID));
+            }
+        }
+
+        /// <summary>
         /// The web manual URL of the page: the redirect server with the page's parameters, the language and
         /// (when asked) the printer's device ID.
         /// </summary>
