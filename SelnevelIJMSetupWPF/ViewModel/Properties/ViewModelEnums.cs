@@ -9,10 +9,7 @@ namespace Selnevel.IJ.MSetup.WPF.ViewModel.Properties
         Success,
         Failure,
         Cancel,
-        GoToCLS,
-        NeedToInduct,
         ExecuteQuickSetup,
-        SupportAppear,
         UnsupportNic,
     }
 

@@ -69,12 +69,7 @@ namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
                 return ViewProcessResult.Success;
             }
 
-            ConnectionUseCase.CheckNicState();
-            var induction = ConnectionUseCase.IsInductionToCLSAfterSelectIF();
-            var method = induction == AppCLSInductionResult.Success ? AppCLSInductionResult.ExecuteQuickSetup
-                : induction == AppCLSInductionResult.Failure ? AppCLSInductionResult.UnsupportNic
-                : induction;
-            return new object[] { method, ConnectionUseCase.CountConnectedWifiNic > 0, ConnectionUseCase.IsAdminAccount() };
+            return SelectIFForCommonProductsViewModel.CheckConnectionMethod(ConnectionUseCase);
         }
 
         private void SelectIF(ConnectAllIF connectIF)

@@ -1,34 +1,27 @@
-using System.Collections.ObjectModel;
-using System.Linq;
 using Selnevel.IJ.Common.ViewModel.Base;
 using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.MSetup.WPF.ViewModel.AppModelInterfaces;
 using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
+using Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels.Common;
 
 namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 {
     /// <summary>
     /// The view model of screen "2-3-1", wrapped by UsSearchFullPrinterSuccessViewModel: the supported printers the
-    /// full search found, the first one chosen. The USetup screen gives the Next button and the manual; the other
-    /// printer command goes on to the connection choice, and a printer in cableless setup mode is confirmed in the
-    /// popup (Connect sets it up cableless).
+    /// full search found, the first one chosen, as in the LAN searches' list; the other printer command goes on to
+    /// the connection choice, and a printer in cableless setup mode is confirmed in the popup (Connect sets it up
+    /// cableless).
     /// </summary>
-    public class SearchFullPrinterSuccessViewModel : ViewModelBase<MessageBoxReturnType, MessageBoxType, PopupType>
+    public class SearchFullPrinterSuccessViewModel : SearchNetworkPrinterSuccessViewModelBase
     {
         private readonly IMSetupConnectionUseCase connectionUseCase;
-
-        private IMSetupPrinter selectedPrinter;
 
         private string targetClsSerialNum;
 
         public SearchFullPrinterSuccessViewModel(object[] objectArgs)
-            : base(objectArgs, SkipBackState.Normal, ExitButtonState.Visible)
+            : base(objectArgs)
         {
             this.connectionUseCase = this.ExtractAppUseCase<IMSetupConnectionUseCase>();
-            this.ListedPrinters = new ObservableCollection<IMSetupPrinter>(this.connectionUseCase.DetectedAllPrinters.Where(p => !p.IsUnsupported));
-            this.SelectedPrinter = this.ListedPrinters.FirstOrDefault();
-
-            this.OtherPrinterCommand = this.RegisterCommand(this.GoToNext, nameof(this.OtherPrinterCommand), ViewCommandType.Forward);
 
             // The chosen printer, found in cableless setup mode, becomes the target and is shown in the popup.
             this.ShowCofirmPopupCommand = this.RegisterCommand(
@@ -76,26 +69,6 @@ namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
         public string TargetSsidName { get; set; }
 
         public CommandExecutor OpenWebManualInPopupCommand { get; set; }
-
-        public ObservableCollection<IMSetupPrinter> ListedPrinters { get; set; }
-
-        public IMSetupPrinter SelectedPrinter
-        {
-            get => this.selectedPrinter;
-            set => this.SetProperty(ref this.selectedPrinter, value);
-        }
-
-        /// <summary>
-        /// Given by the USetup screen.
-        /// </summary>
-        public CommandExecutor NextButtonCommand { get; set; }
-
-        public CommandExecutor OtherPrinterCommand { get; set; }
-
-        /// <summary>
-        /// Given by the USetup screen.
-        /// </summary>
-        public CommandExecutor OpenWebManualCommand { get; set; }
 
         public CommandExecutor ShowCofirmPopupCommand { get; set; }
     }
