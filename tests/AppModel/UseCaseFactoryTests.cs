@@ -19,19 +19,12 @@ namespace Selnevel.Tests.AppModel
             "[printer]\nname=Desk\nmodel=Model 300\nport=USB001\nusbvid=1193\nusbpid=4096\nserial=AB000003\n" +
             "deviceid=MFG:Vendor;MDL:Model 300;SOJ:CHMPu;CID:VENDOR_IJP;SER:AB000003;\n";
 
-        private static USetupUseCaseFactory CreateFactory()
-        {
-            ServicesWiring.CreateFactory();
-            return new USetupUseCaseFactory(AppDictionaries.USetupUseCaseTypeDictionary, AppDictionaries.BaseMsUseCaseTypeDictionary,
-                AppDictionaries.UseCaseServiceTypeDictionary, AppDictionaries.ServiceDllWrapperTypeDictionary, AppDictionaries.DllWrapperArgsDictionary);
-        }
-
         [Fact]
         public void ConnectionUseCase_SearchesThroughItsMSetupAndCoreUseCases()
         {
             using (new WrappersDevices(UsbPrinter))
             {
-                var factory = CreateFactory();
+                var factory = ServicesWiring.CreateUSetupFactory();
                 var useCase = (USetupConnectionUseCase)factory.GetAppUseCase(typeof(USetupConnectionUseCase));
 
                 Assert.Equal(ViewProcessResult.Success, useCase.SearchUsbPrinters());
@@ -46,7 +39,7 @@ namespace Selnevel.Tests.AppModel
         [Fact]
         public void EachWrappedUseCase_GetsItsOwnMSetupUseCase()
         {
-            var factory = CreateFactory();
+            var factory = ServicesWiring.CreateUSetupFactory();
 
             foreach (var pair in AppDictionaries.BaseMsUseCaseTypeDictionary)
             {

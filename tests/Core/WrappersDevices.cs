@@ -22,6 +22,17 @@ namespace Selnevel.Tests.Core
 
         public string Folder { get; }
 
+        /// <summary>
+        /// Writes the description again; its time, <paramref name="version"/> seconds ahead, tells the stand-ins
+        /// to read it again.
+        /// </summary>
+        public void Change(string description, int version)
+        {
+            var file = Path.Combine(this.Folder, "devices.txt");
+            File.WriteAllText(file, description);
+            File.SetLastWriteTimeUtc(file, DateTime.UtcNow.AddSeconds(version));
+        }
+
         public void Dispose()
         {
             Environment.SetEnvironmentVariable("SELNEVEL_DEVICES", this.previous);

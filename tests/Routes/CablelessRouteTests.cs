@@ -71,14 +71,6 @@ namespace Selnevel.Tests.Routes
             return sent;
         }
 
-        /// <summary>The devices change while the wizard waits (what the stand-ins changed is kept).</summary>
-        private static void ChangeDevices(WrappersDevices devices, string description, int version)
-        {
-            var file = Path.Combine(devices.Folder, "devices.txt");
-            File.WriteAllText(file, description);
-            File.SetLastWriteTimeUtc(file, DateTime.UtcNow.AddSeconds(version));
-        }
-
         /// <summary>
         /// The printer does not see the PC's network: the user chooses another from the printer's list. Set to it,
         /// the printer is not found from the PC's network, so the PC joins the other one for a while and finds it
@@ -108,7 +100,7 @@ namespace Selnevel.Tests.Routes
                 Assert.Equal(("OfficeAP", "office123"), (sent.Dot11InfraSsid, sent.Dot11InfraWpaPasskey));
 
                 // The printer on the other network does not answer from the PC's.
-                ChangeDevices(devices, Devices(true, OfficeAp + ClsAp + HomeAp, string.Empty), 1);
+                devices.Change(Devices(true, OfficeAp + ClsAp + HomeAp, string.Empty), 1);
                 Assert.Equal("CLSChangePCSsidViewModel", await walker.StepAsync("SearchPrinterAfterCLSViaSelectSsidViewModel"));
 
                 var changePCSsid = await walker.OpenAsync<CLSChangePCSsidViewModel>("CLSChangePCSsidViewModel");
@@ -116,7 +108,7 @@ namespace Selnevel.Tests.Routes
                 changePCSsid.DefaultNextButtonCommand.Execute(null);
                 Assert.Equal("CLSSearchPrinterAfterChangePCSsidViewModel", await walker.NextAsync());
 
-                ChangeDevices(devices, description, 2);
+                devices.Change(description, 2);
                 var search = await walker.OpenAsync<CLSSearchPrinterAfterChangePCSsidViewModel>("CLSSearchPrinterAfterChangePCSsidViewModel");
                 Assert.True(search.IsInternetEnabled);
                 (choice == "ContinueCommand" ? search.ContinueCommand : search.ReturnToOriginalSsidCommand).Execute(null);

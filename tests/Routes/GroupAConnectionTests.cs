@@ -31,10 +31,7 @@ namespace Selnevel.Tests.Routes
     public class GroupAConnectionTests
     {
         /// <summary>This PC on the Wi-Fi network HomeAP, whose key is stored.</summary>
-        private const string Pc =
-            "[nic]\nindex=1\nname=wlan0\nmac=AABBCCDDEEFF\nip=127.0.0.5\nmask=255.0.0.0\ngateway=127.0.0.1\nwlan=1\nssid=HomeAP\nchannel=6\nauth=9\nenc=4\nsignal=80\n" +
-            "[ap]\nssid=HomeAP\nbssid=001122AABBCC\nchannel=6\nsignal=80\nsecurity=wpa\npassword=secret123\nauth=9\nenc=4\nfrequency=2437000\n" +
-            "[profile]\nname=HomeAP\nssid=HomeAP\nkey=secret123\nauth=9\nenc=4\nnic=1\n";
+        private const string Pc = SmartGSRouteTests.HomeWifi;
 
         /// <summary>This PC on the wired LAN, its Wi-Fi adapter disabled in Windows.</summary>
         private const string WiredPc =

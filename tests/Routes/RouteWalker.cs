@@ -55,7 +55,7 @@ namespace Selnevel.Tests.Routes
         /// <param name="isAdminAuth">Whether the user has an administrator's rights, as the core's DLL calls see it.</param>
         public RouteWalker(bool isAdminAuth = false)
         {
-            ServicesWiring.CreateFactory(isAdminAuth);
+            this.UseCases = ServicesWiring.CreateUSetupFactory(isAdminAuth);
             CommonAppModelSettings.Settings = new English();
             USetupViewModelSettings.Settings = null;
             USetupViewModelSettings.FuncGetSetupHelperExeWithAdmAuthResult = () => null;
@@ -63,8 +63,6 @@ namespace Selnevel.Tests.Routes
             MSetupCoreHandlers.DLSrcDstMakeHandler = new MSetupDLSrcDstMakeHandler(this.folder, "LATEST_XML", "SendDetails", "APP_XML",
                 "APP_MODULE", "SmartGS", null, null, null, new AppConstants().SMARTGS_CONTENTS_URL_STR, "EN", "america");
             MSetupCoreHandlers.GetApplicationUniqueInfoHandler = new MSetupGetApplicationUniqueInfoHandler("RouteTests", null, null, null);
-            this.UseCases = new USetupUseCaseFactory(AppDictionaries.USetupUseCaseTypeDictionary, AppDictionaries.BaseMsUseCaseTypeDictionary,
-                AppDictionaries.UseCaseServiceTypeDictionary, AppDictionaries.ServiceDllWrapperTypeDictionary, AppDictionaries.DllWrapperArgsDictionary);
             this.Factory = new ViewModelFactory(AppDictionaries.ViewModelUSetupUseCaseTypeDictionary, AppDictionaries.ViewModelRouteNavigatorTypeDictionary,
                 this.UseCases.GetAppUseCase);
             ViewModelBase.ViewHandler = this;
@@ -138,9 +136,7 @@ namespace Selnevel.Tests.Routes
         /// <summary>Changes the devices of a started wizard (a printer plugged in or gone); the stand-ins read them again.</summary>
         public void SetDevices(string devices)
         {
-            var file = Path.Combine(this.Folder, "devices.txt");
-            File.WriteAllText(file, Package + devices);
-            File.SetLastWriteTimeUtc(file, DateTime.UtcNow.AddSeconds(2 * ++this.deviceChanges));
+            this.devices.Change(Package + devices, 2 * ++this.deviceChanges);
         }
 
         /// <summary>

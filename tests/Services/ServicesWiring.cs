@@ -5,6 +5,7 @@ using Selnevel.IJ.Common.AppModel.Factories;
 using Selnevel.IJ.Common.Core.Storage;
 using Selnevel.IJ.Setup.Core.Properties;
 using Selnevel.IJ.USetup.App.Properties;
+using Selnevel.IJ.USetup.AppModel.Factories;
 
 namespace Selnevel.Tests.Services
 {
@@ -29,6 +30,14 @@ namespace Selnevel.Tests.Services
             StorageFactory.Cleanup();
             return new AppUseCaseFactory(new Dictionary<Type, Type>(), AppDictionaries.UseCaseServiceTypeDictionary,
                 AppDictionaries.ServiceDllWrapperTypeDictionary, AppDictionaries.DllWrapperArgsDictionary);
+        }
+
+        /// <summary>The program's USetup use-case factory over the wiring of <see cref="CreateFactory"/>.</summary>
+        public static USetupUseCaseFactory CreateUSetupFactory(bool isAdminAuth = false)
+        {
+            CreateFactory(isAdminAuth);
+            return new USetupUseCaseFactory(AppDictionaries.USetupUseCaseTypeDictionary, AppDictionaries.BaseMsUseCaseTypeDictionary,
+                AppDictionaries.UseCaseServiceTypeDictionary, AppDictionaries.ServiceDllWrapperTypeDictionary, AppDictionaries.DllWrapperArgsDictionary);
         }
 
         /// <summary>The core use case of the given type, built by the factory with its services and wrappers.</summary>
