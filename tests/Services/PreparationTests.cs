@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using Selnevel.IJ.Setup.Core.IDllWrappers;
 using Selnevel.IJ.Setup.Core.IUseCases;
 using Selnevel.IJ.Setup.Core.Properties;
@@ -27,6 +28,13 @@ namespace Selnevel.Tests.Services
         }
 
         /// <summary>
+        /// Waits until no setup helper of this process listens on its pipe (under Mono a socket file in the temporary
+        /// folder): a helper another test closed removes that file when it ends, even after a new helper made it anew.
+        /// </summary>
+        private static void WaitUntilNoHelperListens() =>
+            SpinWait.SpinUntil(() => !File.Exists(Path.Combine(Path.GetTempPath(), "CoreFxPipe_" + CoreConstants.PipeBaseName + CoreConstants.AppProcessID)), 10000);
+
+        /// <summary>
         /// A standard user's preparation: the setup helper started once, the consents and the ESP install made
         /// through it (its pipe), then the helper ended.
         /// </summary>
@@ -40,6 +48,7 @@ namespace Selnevel.Tests.Services
                 installer.ExePath = Script(Path.Combine(devices.Folder, "esp"), "setup.sh");
                 installer.DeviceName = "Model 100";
 
+                WaitUntilNoHelperListens();
                 Assert.True(useCase.LaunchSetupHelper());
                 try
                 {
@@ -56,6 +65,7 @@ namespace Selnevel.Tests.Services
                 finally
                 {
                     useCase.CloseSetupHelper();
+                    WaitUntilNoHelperListens();
                 }
             }
         }
