@@ -1,8 +1,10 @@
 // Stand-in for WinRT's Windows.Storage.ApplicationData: the package's folders live under
-// ~/.local/share/SelnevelStub/<package name>/ and its local settings in memory.
+// ~/.local/share/SelnevelStub/<package name>/ and its local settings, which last across processes as the
+// real ones do, in the file LocalSettings.txt there: one "name=value" a line, values given back as text.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace Windows.Storage
 {
@@ -14,7 +16,7 @@ namespace Windows.Storage
 
         public static ApplicationData Current { get; } = new ApplicationData();
 
-        public ApplicationDataContainer LocalSettings { get; } = new ApplicationDataContainer();
+        public ApplicationDataContainer LocalSettings { get; } = new ApplicationDataContainer(Path.Combine(root, "LocalSettings.txt"));
 
         public StorageFolder LocalFolder { get; } = new StorageFolder(Path.Combine(root, "LocalState"));
 
@@ -25,7 +27,51 @@ namespace Windows.Storage
 
     public sealed class ApplicationDataContainer
     {
-        public IDictionary<string, object> Values { get; } = new Dictionary<string, object>();
+        internal ApplicationDataContainer(string path)
+        {
+            Values = new SettingsFile(path);
+        }
+
+        public IDictionary<string, object> Values { get; }
+    }
+
+    /// <summary>The settings file, read again before each value is read or written, written after each write.</summary>
+    internal sealed class SettingsFile : Dictionary<string, object>, IDictionary<string, object>
+    {
+        private readonly string path;
+
+        internal SettingsFile(string path)
+        {
+            this.path = path;
+        }
+
+        object IDictionary<string, object>.this[string key]
+        {
+            get
+            {
+                Load();
+                return this[key];
+            }
+            set
+            {
+                Load();
+                this[key] = value;
+                File.WriteAllLines(path, this.Select(setting => $"{setting.Key}={setting.Value}"));
+            }
+        }
+
+        private void Load()
+        {
+            Clear();
+            foreach (string line in File.Exists(path) ? File.ReadAllLines(path) : new string[0])
+            {
+                int split = line.IndexOf('=');
+                if (split > 0)
+                {
+                    this[line.Substring(0, split)] = line.Substring(split + 1);
+                }
+            }
+        }
     }
 
     public sealed class StorageFolder

@@ -5,7 +5,7 @@
  * (the last part with needContinue 0) is answered from the printer's key "ivec.<operation>"; the
  * answer is read back with pu2Read in parts of at most the buffer size, needContinue 1 while more
  * follows. A read with nothing to read gives NoContent; with the master port option set and no
- * request, the read gives the printer's deviceid.
+ * request, the read gives the printer's deviceid. Reads of a connection to no printer give Fatal.
  * Result codes (the wizard's Cnmpu2Error): 0 Ok, -1 Fatal (no such printer), -2 NoContent,
  * -3 TimeoutError.
  */
@@ -97,8 +97,8 @@ int pu2Read(void *handle, char *buffer, int *size, int *needContinue)
     pu_t *h = handle;
     size_t n;
     int printer;
-    if (!h || !buffer || !size || !needContinue) return PU_FATAL;
-    if (!h->answer && h->master && !h->sent && (printer = pu_printer(h)) >= 0) {
+    if (!h || !buffer || !size || !needContinue || (printer = pu_printer(h)) < 0) return PU_FATAL;
+    if (!h->answer && h->master && !h->sent) {
         const char *id = dev_get("printer", printer, "deviceid");
         h->answer = strdup(id ? id : "");
         h->answer_len = strlen(h->answer);

@@ -4,15 +4,17 @@
  * A request goes to the [printer] whose ip (or ipv6) is the comm instance's send address; none
  * gives CNWIDCS_ERROR_CODE_RECV_TIMEOUT. The printer answers each OID from its key
  * "oid.<oid>" (value "int:<n>" = INTEGER, "hex:<bytes>" = OCTET STRING of those bytes, other
- * text = OCTET STRING of the text); an OID it lacks is noSuchObject (0x80), or NULL (5) with
- * error status noSuchName in SNMPv1. A SetRequest stores its values for the printer (state file).
+ * text = OCTET STRING of the text, "int:hex:<bytes>" = INTEGER of those content bytes); an OID it
+ * lacks is noSuchObject (0x80), or NULL (5) with error status noSuchName in SNMPv1. A GetNextRequest
+ * answers the printer's first OID after the one asked (in OID order), and past its last one
+ * endOfMibView (0x82), or that NULL in SNMPv1. A SetRequest stores its values for the printer (state file).
  * With a "community" key the printer answers v1 requests only under that community name.
  * The SNMPv3 passwords given to CNWIDCS_SetUsm are not read (the two programs pass them differently).
  */
 #include "stubutil.h"
 
 enum { ERR_SUCCESS = 0, ERR_PARAM = -1, ERR_OTHER = -2, ERR_SNMP_VERSION = -3, ERR_RECV_TIMEOUT = -5 };
-enum { SYNTAX_INT = 2, SYNTAX_OCTETS = 4, SYNTAX_NULL = 5, SYNTAX_NOSUCHOBJECT = 0x80 };
+enum { SYNTAX_INT = 2, SYNTAX_OCTETS = 4, SYNTAX_NULL = 5, SYNTAX_NOSUCHOBJECT = 0x80, SYNTAX_ENDOFMIBVIEW = 0x82 };
 enum { PDU_GET = 0xA0, PDU_GETNEXT = 0xA1, PDU_RESPONSE = 0xA2, PDU_SET = 0xA3 };
 
 typedef struct { uint32_t len; uint8_t *ptr; } octets_t;              /* TagSnmpOctets */
@@ -22,6 +24,7 @@ typedef struct { char *send; char *host; uint32_t nic; } ipinfo_t;      /* TagIp
 typedef struct {
     int version, msgid, reqid, reportable, status, index, nvars, nconv;
     uint8_t command;
+    char command_text[4]; /* the PDU type as the callers of GetCommand read it: text (hex digits, "A0") */
     char community[256];
     oidval_t *vars;
     octets_t **conv;
@@ -72,18 +75,20 @@ static int hexval(char c)
     return c >= '0' && c <= '9' ? c - '0' : (c | 0x20) >= 'a' && (c | 0x20) <= 'f' ? (c | 0x20) - 'a' + 10 : -1;
 }
 
-/* Adds the value text of the description ("int:", "hex:" or text) as a variable. */
+/* Adds the value text of the description ("int:", "hex:", "int:hex:" or text) as a variable. */
 static void add_value(packet_t *p, const char *oid, const char *text)
 {
     uint8_t buf[8];
-    if (strncmp(text, "int:", 4) == 0) {
-        add_var(p, oid, SYNTAX_INT, buf, int_bytes(strtol(text + 4, NULL, 0), buf));
-    } else if (strncmp(text, "hex:", 4) == 0) {
-        size_t n = strlen(text + 4) / 2;
+    int is_int = strncmp(text, "int:", 4) == 0;
+    const char *hex = strncmp(text + (is_int ? 4 : 0), "hex:", 4) == 0 ? text + (is_int ? 8 : 4) : NULL;
+    if (hex) {
+        size_t n = strlen(hex) / 2;
         uint8_t *bytes = malloc(n + 1);
-        for (size_t i = 0; i < n; i++) bytes[i] = (uint8_t)(hexval(text[4 + i * 2]) * 16 + hexval(text[5 + i * 2]));
-        add_var(p, oid, SYNTAX_OCTETS, bytes, (uint32_t)n);
+        for (size_t i = 0; i < n; i++) bytes[i] = (uint8_t)(hexval(hex[i * 2]) * 16 + hexval(hex[i * 2 + 1]));
+        add_var(p, oid, is_int ? SYNTAX_INT : SYNTAX_OCTETS, bytes, (uint32_t)n);
         free(bytes);
+    } else if (is_int) {
+        add_var(p, oid, SYNTAX_INT, buf, int_bytes(strtol(text + 4, NULL, 0), buf));
     } else {
         add_var(p, oid, SYNTAX_OCTETS, (const uint8_t *)text, (uint32_t)strlen(text));
     }
@@ -129,7 +134,14 @@ int CNWIDCS_EnableReportableFlag(void *packet, int enable) { if (!packet) return
 int CNWIDCS_SetContextName(void *packet, const char *name) { return packet && name ? ERR_SUCCESS : ERR_PARAM; }
 
 int CNWIDCS_GetMsgId(void *packet, intptr_t *out) { if (!packet || !out) return ERR_PARAM; *out = ((packet_t *)packet)->msgid; return ERR_SUCCESS; }
-int CNWIDCS_GetCommand(void *packet, intptr_t *out) { if (!packet || !out) return ERR_PARAM; *out = ((packet_t *)packet)->command; return ERR_SUCCESS; }
+int CNWIDCS_GetCommand(void *packet, intptr_t *out)
+{
+    packet_t *p = packet;
+    if (!p || !out) return ERR_PARAM;
+    snprintf(p->command_text, sizeof p->command_text, "%02X", p->command);
+    *out = (intptr_t)p->command_text;
+    return ERR_SUCCESS;
+}
 int CNWIDCS_GetRequestId(void *packet, intptr_t *out) { if (!packet || !out) return ERR_PARAM; *out = ((packet_t *)packet)->reqid; return ERR_SUCCESS; }
 int CNWIDCS_GetErrorStatus(void *packet, intptr_t *out) { if (!packet || !out) return ERR_PARAM; *out = ((packet_t *)packet)->status; return ERR_SUCCESS; }
 int CNWIDCS_GetErrorIndex(void *packet, intptr_t *out) { if (!packet || !out) return ERR_PARAM; *out = ((packet_t *)packet)->index; return ERR_SUCCESS; }
@@ -220,6 +232,35 @@ int CNWIDCS_DiscoveryV3(void *comm)
     return ERR_SUCCESS;
 }
 
+/* Compares two OIDs number by number: below 0 when a comes first. */
+static int oid_cmp(const char *a, const char *b)
+{
+    while (*a && *b) {
+        char *end_a, *end_b;
+        unsigned long x = strtoul(a, &end_a, 10), y = strtoul(b, &end_b, 10);
+        if (x != y) return x < y ? -1 : 1;
+        a = *end_a ? end_a + 1 : end_a;
+        b = *end_b ? end_b + 1 : end_b;
+    }
+    return (*a != 0) - (*b != 0);
+}
+
+/* The printer's first OID after oid, among its description's "oid.<oid>" keys and the values set on it
+   (malloc'd), or NULL past its last one. */
+static char *next_oid(int printer, const char *area, const char *oid)
+{
+    char **set, *next = NULL;
+    int nset = state_keys(area, &set), ndesc = dev_key_count("printer", printer);
+    for (int i = 0; i < ndesc + nset; i++) {
+        const char *key = i < ndesc ? dev_key_at("printer", printer, i) : set[i - ndesc];
+        if (i < ndesc && strncmp(key, "oid.", 4) != 0) continue;
+        if (i < ndesc) key += 4;
+        if (oid_cmp(key, oid) > 0 && (!next || oid_cmp(key, next) < 0)) { free(next); next = strdup(key); }
+    }
+    free_keys(set, nset);
+    return next;
+}
+
 int CNWIDCS_Comm(void *comm, void *sendPacket, void *recvPacket)
 {
     comm_t *c = comm;
@@ -241,7 +282,8 @@ int CNWIDCS_Comm(void *comm, void *sendPacket, void *recvPacket)
     r->status = r->index = 0;
     for (int i = 0; i < s->nvars; i++) {
         oidval_t *v = &s->vars[i];
-        const char *text;
+        char *next = s->command == PDU_GETNEXT ? next_oid(printer, area, v->oid) : NULL;
+        const char *name = next ? next : v->oid, *text;
         char *stored;
         if (s->command == PDU_SET) {
             sbuf_t b = { 0 };
@@ -250,18 +292,19 @@ int CNWIDCS_Comm(void *comm, void *sendPacket, void *recvPacket)
             state_set(area, v->oid, b.s);
             free(b.s);
         }
-        snprintf(key, sizeof key, "oid.%s", v->oid);
-        stored = state_get(area, v->oid);
-        text = stored ? stored : dev_get("printer", printer, key);
+        snprintf(key, sizeof key, "oid.%s", name);
+        stored = state_get(area, name);
+        text = s->command == PDU_GETNEXT && !next ? NULL : stored ? stored : dev_get("printer", printer, key);
         if (text) {
-            add_value(r, v->oid, text);
+            add_value(r, name, text);
         } else if (s->version == 1) {
             add_var(r, v->oid, SYNTAX_NULL, NULL, 0);
             if (r->status == 0) { r->status = 2; r->index = i + 1; }
         } else {
-            add_var(r, v->oid, SYNTAX_NOSUCHOBJECT, NULL, 0);
+            add_var(r, v->oid, s->command == PDU_GETNEXT ? SYNTAX_ENDOFMIBVIEW : SYNTAX_NOSUCHOBJECT, NULL, 0);
         }
         free(stored);
+        free(next);
     }
     return ERR_SUCCESS;
 }

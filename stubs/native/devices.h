@@ -44,7 +44,8 @@
  *                     cnwiius (device list), cnwwapi (EnumPorts), cnwiimm (queue of a connected USB printer)
  *   usbvid, usbpid, manufacturer (default "Vendor"), usbinstance, usbparent, usbpath   USB device (cnwiius, cnmpu3)
  *   community         the v1 community it answers (cnwidcs; default: any)
- *   oid.<oid>         SNMP value (cnwidcs, as above); ivec.<operation> the IVEC answer (cnmpu2, cnmpu3)
+ *   oid.<oid>         SNMP value (cnwidcs, as above, and "int:hex:<hex digits>" an INTEGER of those content
+ *                     bytes; a GetNext walks these keys in OID order); ivec.<operation> the IVEC answer (cnmpu2, cnmpu3)
  *   driverversion     version of the queues cnwiimm creates (default 3); pnp (plug and play type, 0)
  *   cnwidss.<Name>    the printer's advanced settings by ICnwidssSetup* member name (cnwidss), e.g.
  *                     cnwidss.Dot11InfraSupportFrequencyBand=3; byte arrays "hex:<hex digits>"

@@ -47,7 +47,12 @@ eisurl=http://127.0.0.1/eis
             Process.Start("chmod", $"+x {link}").WaitForExit();
             Windows.Storage.ApplicationData.Current.LocalSettings.Values["NotifURI"] = link;
 
-            Assert.True(System.Threading.Tasks.Task.Run(() => ProgramRunner.Run("Selnevel.IJ.SmartConnect.FullTrust.Library", "Redirect")).Wait(30000));
+            // The store app saved the link earlier; the process started with Redirect is another one.
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Selnevel.IJ.SmartConnect.FullTrust.Library.exe");
+            using (var redirect = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" Redirect") { UseShellExecute = false }))
+            {
+                Assert.True(redirect.WaitForExit(30000));
+            }
 
             for (int i = 0; i < 100 && !File.Exists(opened); i++)
             {
@@ -80,6 +85,8 @@ eisurl=http://127.0.0.1/eis
                 Assert.Equal(0, session.Call("CHMP", "Write", Input(("handle", handle), ("request", GetStatus))));
                 Assert.Equal("<ivec:response>OK</ivec:response>", Encoding.ASCII.GetString((byte[])session.Call("CHMP", "Read", handle)));
                 Assert.Equal(0, session.Call("CHMP", "Close", handle));
+                // A channel to no printer fails its read: the request is answered.
+                Assert.Empty((byte[])session.Call("CHMP", "GetDeviceID", Input(("PrinterName", ""), ("IPAddress", "127.0.0.9"), ("URL", "/selnevel/ij/command1/port1"))));
             }
         }
 
@@ -164,15 +171,25 @@ eisurl=http://127.0.0.1/eis
         public void Cnwidcs_ReadsThePrintersSnmpValues()
         {
             var ip = Input(("sendAddrSrt", "127.0.0.2"), ("hostAddrSrt", "127.0.0.1"), ("hostNicIndex", "1"), ("useSnmpV3", false));
-            using (var session = new FullTrustSession(Devices("oid.1.3.6.1.2.1.2.2.1.6.1=hex:001A2B3C4D5E\noid.1.3.6.1.4.1.1602.1.3.1.12.0=int:2")))
+            var ipV3 = Input(("sendAddrSrt", "127.0.0.2"), ("hostAddrSrt", "127.0.0.1"), ("hostNicIndex", "1"), ("useSnmpV3", true));
+            // The alert table (GET-NEXT walk): a value on its root, two rows, then nothing after them.
+            const string alerts = "oid.1.3.6.1.4.1.1602.1.5.5.3.1.1.4=int:0\noid.1.3.6.1.4.1.1602.1.5.5.3.1.1.4.1=int:hex:0000012C\n" +
+                "oid.1.3.6.1.4.1.1602.1.5.5.3.1.1.4.2=int:hex:000007D0\n";
+            using (var session = new FullTrustSession(Devices("oid.1.3.6.1.2.1.2.2.1.6.1=hex:001A2B3C4D5E\noid.1.3.6.1.4.1.1602.1.3.1.12.0=int:2\n" +
+                "oid.1.3.6.1.4.1.1602.1.3.3.1.100.50.1.3.1=office-printer\n" + alerts)))
             {
                 var serial = (Dictionary<string, string>)session.Call("Cnwidcs", "GetSerialNumAndFirmVersion", ip);
                 var connectivity = (Dictionary<string, object>)session.Call("Cnwidcs", "GetPrinterConnectivityInfo", ip);
+                var connectivityV3 = (Dictionary<string, object>)session.Call("Cnwidcs", "GetPrinterConnectivityInfo", ipV3);
+                var llmnr = (Dictionary<string, object>)session.Call("Cnwidcs", "GetPrinterLlmnrInfo", ip);
 
                 Assert.Equal("1.050", serial["1.3.6.1.4.1.1602.1.1.1.4.0"]);
                 Assert.Equal("AB123456", serial["1.3.6.1.2.1.43.5.1.1.17.1"]);
                 Assert.Equal("00:1A:2B:3C:4D:5E", session.Call("Cnwidcs", "GetMacAddress", ip));
                 Assert.Equal((byte)2, connectivity["1.3.6.1.4.1.1602.1.3.1.12.0"]);
+                Assert.Equal((byte)2, connectivityV3["1.3.6.1.4.1.1602.1.3.1.12.0"]);
+                Assert.Equal("office-printer", llmnr["1.3.6.1.4.1.1602.1.3.3.1.100.50.1.3.1"]);
+                Assert.Equal(new List<int> { 300, 2000 }, session.Call("Cnwidcs", "GetAlertInfo", ip));
             }
         }
 
