@@ -73,6 +73,8 @@ namespace Selnevel.IJ.Setup.UseCase.InitialSetup
         /// </summary>
         public ObservableCollection<IParamSmartGsStatus> SmartGsStatusInfo { get; }
 
+        public bool IsConnectionError => this.smartGSService.IsConnectionError;
+
         public IScenesData ScenesDataInfo
         {
             get { return sceneData; }
@@ -516,14 +518,18 @@ namespace Selnevel.IJ.Setup.UseCase.InitialSetup
 
         private void SmartGSService_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            // The whole scene data is copied from the service whatever property changed, so
-            // e.PropertyName is not consulted.
+            // The whole scene data is copied from the service whatever property changed; a change of
+            // the connection is passed on.
             if (sender == null)
             {
                 return;
             }
 
             ScenesDataInfo = this.smartGSService.ScenesDataInfo;
+            if (e.PropertyName == nameof(ISmartGSService.IsConnectionError))
+            {
+                PropertyChanged?.Invoke(this, e);
+            }
         }
 
         private void ParamReciveFromPrinterInfoList_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
@@ -545,6 +551,7 @@ namespace Selnevel.IJ.Setup.UseCase.InitialSetup
                     // only the third remains. Items of other types leave it unchanged.
                     SmartGsStatusInfo.Clear();
                     SmartGsStatusInfo.Add(paramSmartGsStatus);
+                    PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(SmartGsStatusInfo)));
                 }
             }
         }

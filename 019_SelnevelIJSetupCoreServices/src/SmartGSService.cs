@@ -32,8 +32,10 @@ namespace Selnevel.IJ.Setup.Core.Services
         private IScenesData scenesData;
         private Thread pollingThread;
         private volatile bool isRunning;
+        private bool isConnectionError;
         private string mainStatus;
         private string currentSupportCode;
+        private (bool, int, int) processing;
 
         /// <summary>
         /// Constructor
@@ -63,6 +65,13 @@ namespace Selnevel.IJ.Setup.Core.Services
 
         /// <summary>Printerから受信したEDL情報の格納場所</summary>
         public ObservableCollection<IParamSmartGsStatus> ParamReciveFromPrinterInfoList { get; } = new ObservableCollection<IParamSmartGsStatus>();
+
+        /// <summary>Whether the printer's state could not be read the last time (it stopped answering).</summary>
+        public bool IsConnectionError
+        {
+            get { return this.isConnectionError; }
+            private set { BindingHelper.SetProperty(ref this.isConnectionError, value, this.PropertyChanged, this, nameof(this.IsConnectionError)); }
+        }
 
         /// <summary>
         /// Whether an IVEC reply of the printer setup carries its main status (PrinterCommunicationService's
@@ -169,35 +178,51 @@ namespace Selnevel.IJ.Setup.Core.Services
         }
 
         /// <summary>
-        /// Reads the printer's main status and support code; a new state shows its scenes and is added to the
-        /// received list.
+        /// Reads the printer's main status, support code and processing (its total and remaining); a new state is
+        /// added to the received list, and a new status or support code shows its scenes. Notes whether the
+        /// printer answered.
         /// </summary>
         private bool ReadPrinterState()
         {
-            var tags = new List<string> { CoreConstants.IvecTagMainStatus, CoreConstants.IvecTagCurrentSupportCode };
-            if (!this.GetIvecHandler().GetDeviceServiceStatus(tags, out var readData, IsSmartGSReceiveProcessSuccess))
+            var tags = new List<string>
+            {
+                CoreConstants.IvecTagMainStatus, CoreConstants.IvecTagCurrentSupportCode,
+                CoreConstants.IvecTagProcessingStatus, CoreConstants.IvecTagProcessingTotal, CoreConstants.IvecTagProcessingRemain,
+            };
+            this.IsConnectionError = !this.GetIvecHandler().GetDeviceServiceStatus(tags, out var readData, IsSmartGSReceiveProcessSuccess);
+            if (this.IsConnectionError)
             {
                 return false;
             }
 
-            var status = readData[CoreConstants.IvecTagMainStatus].FirstOrDefault();
-            readData.TryGetValue(CoreConstants.IvecTagCurrentSupportCode, out var codes);
-            var code = codes?.FirstOrDefault() ?? string.Empty;
+            string Value(string tag) => readData.TryGetValue(tag, out var values) ? values.FirstOrDefault() : null;
+            int Number(string tag) => int.TryParse(Value(tag), out var number) ? number : 0;
+            var status = Value(CoreConstants.IvecTagMainStatus);
+            var code = Value(CoreConstants.IvecTagCurrentSupportCode) ?? string.Empty;
+            var processing = (readData.ContainsKey(CoreConstants.IvecTagProcessingStatus), Number(CoreConstants.IvecTagProcessingTotal), Number(CoreConstants.IvecTagProcessingRemain));
+            bool isNewStatus;
             lock (this.stateLock)
             {
-                if (status == this.mainStatus && code == this.currentSupportCode)
+                isNewStatus = status != this.mainStatus || code != this.currentSupportCode;
+                if (!isNewStatus && processing == this.processing)
                 {
                     return true;
                 }
 
                 this.mainStatus = status;
                 this.currentSupportCode = code;
+                this.processing = processing;
             }
 
-            var scenes = this.ContentsXMLInfo?.ScenesDataList?.FirstOrDefault(s => s.StatusName == status);
-            scenes?.ResetIndex();
-            this.ScenesDataInfo = scenes;
-            this.ParamReciveFromPrinterInfoList.Add(new ParamSmartGsStatus(status, code));
+            // The state first: its scenes are shown (and answered) for it.
+            this.ParamReciveFromPrinterInfoList.Add(new ParamSmartGsStatus(status, code, processing));
+            if (isNewStatus)
+            {
+                var scenes = this.ContentsXMLInfo?.ScenesDataList?.FirstOrDefault(s => s.StatusName == status);
+                scenes?.ResetIndex();
+                this.ScenesDataInfo = scenes;
+            }
+
             return true;
         }
 
@@ -224,15 +249,22 @@ namespace Selnevel.IJ.Setup.Core.Services
         /// </summary>
         private sealed class ParamSmartGsStatus : IParamSmartGsStatus
         {
-            public ParamSmartGsStatus(string statusName, string currentSupportCode)
+            public ParamSmartGsStatus(string statusName, string currentSupportCode, (bool, int, int) processing)
             {
                 this.StatusName = statusName;
                 this.CurrentSupportCode = currentSupportCode;
+                (this.IsProcessing, this.ProcessingTotal, this.ProcessingRemain) = processing;
             }
 
             public string StatusName { get; }
 
             public string CurrentSupportCode { get; }
+
+            public bool IsProcessing { get; }
+
+            public int ProcessingTotal { get; }
+
+            public int ProcessingRemain { get; }
         }
     }
 }

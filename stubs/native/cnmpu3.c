@@ -3,7 +3,8 @@
  * wizard (SelnevelIJSetupNetCnmpu3). USB printers are the [printer] sections whose port is named
  * "USB..." (e.g. USB001); keys read also: model (else name), usbparent, usbinstance, deviceid,
  * ivec.<operation> (as for cnmpu2). pu3SetPortName, pu3SetDeviceInfo and pu3SetPrinterName give
- * Fatal (-1) for a printer that is not there. Result codes: 0 success, -1 fatal, -2 no content.
+ * Fatal (-1) for a printer that is not there; so do pu3Write and pu3Read once the printer is taken
+ * out of the description (unplugged). Result codes: 0 success, -1 fatal, -2 no content.
  */
 #include "stubutil.h"
 
@@ -99,7 +100,7 @@ int pu3Write(void *handle, const char *buffer, int size, int needContinue)
 {
     pu3_t *h = handle;
     const char *answer;
-    if (!h || !buffer || size < 0 || h->printer < 0) return PU_FATAL;
+    if (!h || !buffer || size < 0 || !usb_port(h->printer)) return PU_FATAL;
     sb_add(&h->request, "%.*s", size, buffer);
     if (!needContinue) {
         free(h->answer);
@@ -120,7 +121,7 @@ int pu3Read(void *handle, char *buffer, int *size, int *needContinue)
     if (!h->answer) {
         *size = 0;
         *needContinue = 0;
-        return PU_NOCONTENT;
+        return usb_port(h->printer) ? PU_NOCONTENT : PU_FATAL;
     }
     n = h->answer_len - h->answer_pos;
     if (n > (size_t)*size) n = (size_t)*size;

@@ -45,6 +45,11 @@
  *   usbvid, usbpid, manufacturer (default "Vendor"), usbinstance, usbparent, usbpath   USB device (cnwiius, cnmpu3)
  *   community         the v1 community it answers (cnwidcs; default: any)
  *   oid.<oid>         SNMP value (cnwidcs, as above); ivec.<operation> the IVEC answer (cnmpu2, cnmpu3)
+ *                     e.g. the printer setup's state that SmartGS follows, in ivec.GetStatus's device param_set:
+ *                     <vcn:printer_setup><vcn:main_status>, <vcn:sub_status><ivec:current_support_code>, and
+ *                     while the printer processes <vcn:sub_status><vcn:processing_status> holding
+ *                     <vcn:processing_total>, <vcn:processing_remain> (numbers) and <vcn:processing_unit>;
+ *                     a printer taken out of the file answers no more IVEC exchange (Fatal)
  *   driverversion     version of the queues cnwiimm creates (default 3); pnp (plug and play type, 0)
  *   cnwidss.<Name>    the printer's advanced settings by ICnwidssSetup* member name (cnwidss), e.g.
  *                     cnwidss.Dot11InfraSupportFrequencyBand=3; byte arrays "hex:<hex digits>"

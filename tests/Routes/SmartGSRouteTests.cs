@@ -66,13 +66,13 @@ namespace Selnevel.Tests.Routes
         /// <summary>
         /// A USB printer: isu 1 while its initial setup is to do, the support code of its error (or setup step),
         /// whether it reports the setup state SmartGS follows, whether it offers SmartGS, its automatic firmware
-        /// update setting.
+        /// update setting, its processing in that state.
         /// </summary>
-        private static string UsbPrinter(string isu = "1", string supportCode = "1000", bool inSetup = true, bool offersSmartGS = true, string romUpdate = "not_set") =>
+        private static string UsbPrinter(string isu = "1", string supportCode = "1000", bool inSetup = true, bool offersSmartGS = true, string romUpdate = "not_set", string processing = "") =>
             "[printer]\nname=Desk\nmodel=Model 300\nport=USB001\nusbvid=1193\nusbpid=4096\nserial=AB000003\n" +
             "deviceid=MFG:Vendor;MDL:Model 300;SOJ:CHMPu;CID:VENDOR_IJP;SER:AB000003;\n" +
             Ivec("GetStatus", inSetup ? "<vcn:printer_setup><vcn:main_status>processing_registration</vcn:main_status><vcn:sub_status><ivec:current_support_code>"
-                    + supportCode + "</ivec:current_support_code></vcn:sub_status></vcn:printer_setup>" : string.Empty,
+                    + supportCode + "</ivec:current_support_code>" + processing + "</vcn:sub_status></vcn:printer_setup>" : string.Empty,
                 "<vcn:pdr>9</vcn:pdr><vcn:isu>" + isu + "</vcn:isu><ivec:current_support_code>" + supportCode + "</ivec:current_support_code>") +
             Ivec("GetCapability", (offersSmartGS ? "<vcn:printer_setup>1</vcn:printer_setup>" : string.Empty) + "<vcn:auto_printer_rom_update>1</vcn:auto_printer_rom_update>") +
             Ivec("GetConfiguration", "<vcn:auto_printer_rom_update>" + romUpdate + "</vcn:auto_printer_rom_update>") +
@@ -201,6 +201,55 @@ namespace Selnevel.Tests.Routes
                 Assert.True(await Task.WhenAny(navigated, Task.Delay(10000)) == navigated);
                 Assert.Equal(("StartupProcess", (object)ViewProcessResult.Success), (ActivityHistory.LastProcessAsClone.ProcessName, ActivityHistory.LastProcessAsClone.ProcessResult));
                 Assert.False(walker.HasAskedForNext);
+            }
+        }
+
+        /// <summary>
+        /// The SmartGS screen ("3-4u-1") shows the processing overlay with the total and remaining the printer
+        /// reports while it processes, or the connection error once the printer is taken out of the description;
+        /// when the printer reports its state again, the scene.
+        /// </summary>
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public async Task SmartGSScreen_ShowsThePrintersProcessingOrTheLostConnection_ThenTheScene(bool processesFirst)
+        {
+            const string Processing = "<vcn:processing_status><vcn:processing_total>60</vcn:processing_total>" +
+                "<vcn:processing_remain>45</vcn:processing_remain><vcn:processing_unit>sec</vcn:processing_unit></vcn:processing_status>";
+            var devices = new WrappersDevices(UsbPrinter(processing: processesFirst ? Processing : string.Empty));
+            try
+            {
+                using (var server = new ContentServer())
+                using (var walker = new RouteWalker())
+                {
+                    server.Files["/rd.cgi"] = ContentServer.Zip("SGS", ("contents.xml", Contents), ("strings/en.xml", Strings));
+                    TargetUsbPrinter(walker);
+                    Assert.Equal(ViewProcessResult.Success, walker.UseCase<MSetupInitialSetupUseCase>().ExecuteSmartGSDLProcess());
+
+                    var navigated = walker.OpenAsync<UsSmartGSViewModel>("UsSmartGSViewModel");
+                    var smartGS = (UsSmartGSViewModel)walker.Current;
+                    Assert.True(SpinWait.SpinUntil(() => smartGS.ViewData != null, 10000));
+                    if (processesFirst)
+                    {
+                        Assert.Equal((true, false, 60, 45), (smartGS.IsProcessingStatus, smartGS.IsConnectionError, smartGS.ProcessingTotalTime, smartGS.ProcessingRemainTime));
+                    }
+                    else
+                    {
+                        devices = Replace(devices, string.Empty);
+                        Assert.True(SpinWait.SpinUntil(() => smartGS.IsConnectionError == true, 10000));
+                        Assert.False(smartGS.IsProcessingStatus);
+                    }
+
+                    devices = Replace(devices, UsbPrinter());
+                    Assert.True(SpinWait.SpinUntil(() => smartGS.IsProcessingStatus == false && smartGS.IsConnectionError == false, 10000));
+                    Assert.Equal("Registering", smartGS.ViewData.Title);
+                    walker.Current.Dispose();
+                    await navigated;
+                }
+            }
+            finally
+            {
+                devices.Dispose();
             }
         }
 

@@ -26,6 +26,9 @@ namespace Selnevel.IJ.Setup.Core.IServices
         /// <summary>Printerから受信したEDL情報の格納場所</summary>
         ObservableCollection<IParamSmartGsStatus> ParamReciveFromPrinterInfoList { get; }
 
+        /// <summary>Whether the printer's state could not be read the last time (the printer stopped answering).</summary>
+        bool IsConnectionError { get; }
+
         /// <summary>smartGsの開始</summary>
         bool StartSmartGS();
 

@@ -24,6 +24,10 @@ namespace Selnevel.IJ.Setup.Core.IUseCases
         /// </summary>
         ObservableCollection<IParamSmartGsStatus> SmartGsStatusInfo { get; }
         /// <summary>
+        /// Whether the printer's state could not be read the last time SmartGS asked (it stopped answering)
+        /// </summary>
+        bool IsConnectionError { get; }
+        /// <summary>
         /// SmartGS情報(インク色情報)
         /// </summary>
         List<IInkColorData> InkColorDataInfo { get; set; }

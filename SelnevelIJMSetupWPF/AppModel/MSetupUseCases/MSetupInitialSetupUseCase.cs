@@ -8,6 +8,7 @@ using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.MSetup.WPF.AppModel.CoreHandlers;
 using Selnevel.IJ.MSetup.WPF.AppModel.Properties;
 using Selnevel.IJ.MSetup.WPF.ViewModel.AppModelInterfaces;
+using Selnevel.IJ.Setup.Core.ICoreObjects;
 using Selnevel.IJ.Setup.Core.ICoreObjects.IXMLInfos.ISmartGS.IContentXMLData;
 using Selnevel.IJ.Setup.Core.IUseCases;
 using Selnevel.IJ.Setup.Core.Properties;
@@ -68,6 +69,16 @@ namespace Selnevel.IJ.MSetup.WPF.AppModel.MSetupUseCases
         /// </summary>
         public IScenesData ScenesDataInfo => this.initialSetupUseCase.ScenesDataInfo;
 
+        /// <summary>
+        /// The state the printer reports now while the guided setup runs (its status, support code and processing).
+        /// </summary>
+        public IParamSmartGsStatus SmartGsStatusInfo => this.initialSetupUseCase.SmartGsStatusInfo.LastOrDefault();
+
+        /// <summary>
+        /// Whether the printer stopped answering while the guided setup runs.
+        /// </summary>
+        public bool IsConnectionError => this.initialSetupUseCase.IsConnectionError;
+
         public List<IInkColorData> InkColorDataInfo => this.initialSetupUseCase.InkColorDataInfo;
 
         public List<IInkStatusData> InkStatusDataInfo => this.initialSetupUseCase.InkStatusDataInfo;
@@ -118,7 +129,7 @@ namespace Selnevel.IJ.MSetup.WPF.AppModel.MSetupUseCases
         /// </summary>
         public void ButtonClick(string sendData)
         {
-            var status = this.initialSetupUseCase.SmartGsStatusInfo.LastOrDefault();
+            var status = this.SmartGsStatusInfo;
             this.initialSetupUseCase.ButtonClick(status?.StatusName, status?.CurrentSupportCode, sendData);
         }
 
@@ -127,7 +138,7 @@ namespace Selnevel.IJ.MSetup.WPF.AppModel.MSetupUseCases
         /// </summary>
         public void SendProperty(string sendPropertyString)
         {
-            var status = this.initialSetupUseCase.SmartGsStatusInfo.LastOrDefault();
+            var status = this.SmartGsStatusInfo;
             this.initialSetupUseCase.SendProperty(status?.StatusName, status?.CurrentSupportCode, sendPropertyString);
         }
 

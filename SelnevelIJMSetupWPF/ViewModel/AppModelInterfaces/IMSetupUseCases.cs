@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
+using Selnevel.IJ.Setup.Core.ICoreObjects;
 using Selnevel.IJ.Setup.Core.IDllWrappers;
 using Selnevel.IJ.Setup.Core.ICoreObjects.IXMLInfos.ISmartGS.IContentXMLData;
 
@@ -147,6 +148,10 @@ namespace Selnevel.IJ.MSetup.WPF.ViewModel.AppModelInterfaces
         ViewProcessResult StartSmartGS();
 
         IScenesData ScenesDataInfo { get; }
+
+        IParamSmartGsStatus SmartGsStatusInfo { get; }
+
+        bool IsConnectionError { get; }
 
         List<IInkColorData> InkColorDataInfo { get; }
 

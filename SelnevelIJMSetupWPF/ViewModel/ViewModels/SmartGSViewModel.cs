@@ -73,10 +73,14 @@ namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
 
         public ISmartGSViewData ViewData { get => viewData; set => SetProperty(ref viewData, value); }
 
+        /// <summary>
+        /// Whether the printer stopped answering (the connection error shows instead of the scene).
+        /// </summary>
         public bool? IsConnectionError { get => isConnectionError; set => SetProperty(ref isConnectionError, value); }
 
         /// <summary>
-        /// Whether the screen waits for a scene of the printer's state.
+        /// Whether the processing overlay shows: the printer reports processing (ProcessingTotalTime and
+        /// ProcessingRemainTime its total and remaining), or the screen waits for a scene of its state.
         /// </summary>
         public bool? IsProcessingStatus { get => isProcessingStatus; set => SetProperty(ref isProcessingStatus, value); }
 
@@ -177,6 +181,10 @@ namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
             {
                 ShowScene();
             }
+            else if (e.PropertyName == nameof(IMSetupInitialSetupUseCase.SmartGsStatusInfo) || e.PropertyName == nameof(IMSetupInitialSetupUseCase.IsConnectionError))
+            {
+                ShowPrinterState();
+            }
         }
 
         /// <summary>
@@ -223,7 +231,7 @@ namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
             {
                 var scenes = initialSetupUseCase.ScenesDataInfo;
                 var scene = scenes?.CurrentScene;
-                IsProcessingStatus = scene == null;
+                ShowPrinterState();
                 if (scene == null)
                 {
                     return;
@@ -265,6 +273,19 @@ namespace Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels
                     initialSetupUseCase.SendProperty(scene.AutoReplyParam);
                 }
             }
+        }
+
+        /// <summary>
+        /// Shows the connection error while the printer does not answer; else the processing overlay while it
+        /// processes or no scene is known, with the processing's total and remaining.
+        /// </summary>
+        private void ShowPrinterState()
+        {
+            var status = initialSetupUseCase.SmartGsStatusInfo;
+            IsConnectionError = initialSetupUseCase.IsConnectionError;
+            IsProcessingStatus = IsConnectionError == false && (initialSetupUseCase.ScenesDataInfo?.CurrentScene == null || status?.IsProcessing == true);
+            ProcessingTotalTime = status?.ProcessingTotal ?? 0;
+            ProcessingRemainTime = status?.ProcessingRemain ?? 0;
         }
 
         private static ISmartGSButtonData FindButton(IViewData scene, ButtonPosition position, CommandExecutor command)
