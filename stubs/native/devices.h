@@ -58,6 +58,8 @@
  * [profile]  name, ssid, key, passphrase (1), keysize, wepkeypid, auth, enc, nic   stored Wi-Fi keys (cnwidif, cnwidss)
  * [proxy]    user, password, save: what the proxy dialog answers; no section: cancelled (cnwwapi)
  * [package] fullname: the full name of the package the program runs in; no section: none (appmodel.c)
+ * [os]       version (major.minor, e.g. 10.0), build (e.g. 19045): the Windows version RtlGetVersion gives; no
+ *            section: 0.0, build 0 (ntdll.c)
  * [pc]       browser, internet (1), osdefaultprinter (1), locationdenied (0), locationdeniedother (0), reboot (0)
  *            (cnwwapi, cnwiimm)
  * What the stubs change (Wi-Fi connections, registry, queues, proxy credentials, firewall exceptions, the default

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.InteropServices;
 using Selnevel.IJ.Setup.Core.ICoreHandlers;
 
 namespace Selnevel.IJ.MSetup.WPF.AppModel.CoreHandlers
@@ -40,17 +41,34 @@ namespace Selnevel.IJ.MSetup.WPF.AppModel.CoreHandlers
         }
 
         /// <summary>
-        /// Windows10 or Windows11 (build 22000 on); null on other systems.
+        /// Windows10 or Windows11 (build 22000 on), from the version Windows gives whatever the program's manifest
+        /// (ntdll's RtlGetVersion; Environment.OSVersion tells a program without a manifest 6.2 on Windows 10 and 11).
         /// </summary>
         private static string CurrentOSName()
         {
-            var os = Environment.OSVersion;
-            if (os.Platform != PlatformID.Win32NT)
+            var os = new OSVersionInfo { Size = Marshal.SizeOf(typeof(OSVersionInfo)) };
+            if (RtlGetVersion(ref os) != 0)
             {
                 return null;
             }
 
-            return os.Version.Major >= 10 && os.Version.Build >= 22000 ? "Windows11" : "Windows" + os.Version.Major;
+            return os.Major >= 10 && os.Build >= 22000 ? "Windows11" : "Windows" + os.Major;
+        }
+
+        [DllImport("ntdll.dll")]
+        private static extern int RtlGetVersion(ref OSVersionInfo versionInfo);
+
+        /// <summary>RTL_OSVERSIONINFOW.</summary>
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+        private struct OSVersionInfo
+        {
+            public int Size;
+            public int Major;
+            public int Minor;
+            public int Build;
+            public int PlatformId;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 128)]
+            public string CSDVersion;
         }
     }
 }
