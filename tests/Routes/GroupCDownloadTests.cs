@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -9,7 +10,6 @@ using System.Threading.Tasks;
 using Selnevel.IJ.Common.Core.Storage;
 using Selnevel.IJ.Common.ViewModel.Properties;
 using Selnevel.IJ.MSetup.WPF.AppModel.CoreHandlers;
-using Selnevel.IJ.Setup.Core.CoreObjects.DLFileFullPathInfos;
 using Selnevel.IJ.Setup.Core.ICoreObjects.IDLFileFullPathInfos;
 using Selnevel.IJ.USetup.AppModel.USetupUseCases;
 using Selnevel.Tests.Services;
@@ -93,8 +93,9 @@ namespace Selnevel.Tests.Routes
         }
 
         /// <summary>
-        /// The master setup branch of a business printer: its download (which moves on whatever it gives), then
-        /// its run in the integration folder, after which the wizard closes.
+        /// The master setup branch of a business printer: its download (which moves on whatever it gives; here the
+        /// common catalogue lists it: a program that notes its arguments), then its run in the integration folder,
+        /// after which the wizard closes.
         /// </summary>
         [Fact]
         public void EPMasterSetupBranch_DownloadsThenRunsTheMasterSetup_AndCloses()
@@ -103,21 +104,17 @@ namespace Selnevel.Tests.Routes
             using (var walker = CreateWalkerForUsbPrinter())
             {
                 // The common products come first.
-                server.Put(GroupCStartTests.CommonCatalogue, "<Latest></Latest>");
+                server.PutCatalogue(GroupCStartTests.CommonCatalogue, "Windows10", ("EPMS", new[] { ("win/ESetup.exe", "#!/bin/sh\necho \"$@\" > \"$(dirname \"$0\")/args.txt\"\n") }));
                 walker.Walk("UsCommonProductsDLViewModel", "LaunchSetupHelperViewModel");
 
                 walker.Walk("EPMasterSetupDownloadViewModel", "EPMasterSetupExecuteViewModel");
 
-                // The master setup as the download leaves it (not downloaded for this system): a program that
-                // notes its arguments.
-                var program = Path.Combine(walker.Folder, "epms", "win", "ESetup.exe");
-                Directory.CreateDirectory(Path.GetDirectoryName(program));
-                File.WriteAllText(program, "#!/bin/sh\necho \"$@\" > \"$(dirname \"$0\")/args.txt\"\n");
+                // Unpacked without mode bits (Windows needs none), the program is made runnable here.
+                var program = Path.Combine(StorageFactory.GetSharedInstance<IAppDLFilePathInfo>().ListAllAsReadOnly().Last(app => app.AppID == "EPMS").AppFileFullPath, "win", "ESetup.exe");
                 Process.Start("chmod", $"+x \"{program}\"").WaitForExit();
-                StorageFactory.GetSharedInstance<IAppDLFilePathInfo>().Add(new AppDLFilePathInfo("EPMS", Path.Combine(walker.Folder, "epms")));
 
                 Assert.Equal("Close", walker.Show("EPMasterSetupExecuteViewModel"));
-                Assert.StartsWith("/U ADMIN /INTEGRATIONFOLDERNAME:routetest-", File.ReadAllText(Path.Combine(walker.Folder, "epms", "win", "args.txt")));
+                Assert.StartsWith("/U ADMIN /INTEGRATIONFOLDERNAME:routetest-", File.ReadAllText(Path.Combine(Path.GetDirectoryName(program), "args.txt")));
                 Assert.Null(walker.Factory.CreateRouteNavigator("EPMasterSetupExecuteViewModel"));
             }
         }

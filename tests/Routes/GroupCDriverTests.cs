@@ -1,8 +1,4 @@
-using System.IO;
-using Selnevel.IJ.Common.Core.Storage;
 using Selnevel.IJ.Common.ViewModel.Properties;
-using Selnevel.IJ.Setup.Core.CoreObjects.DLFileFullPathInfos;
-using Selnevel.IJ.Setup.Core.ICoreObjects.IDLFileFullPathInfos;
 using Selnevel.IJ.USetup.AppModel.USetupUseCases;
 using Xunit;
 
@@ -24,17 +20,8 @@ namespace Selnevel.Tests.Routes
         /// <summary>Where the catalogue of a model is (MODEL_LATEST_XML_URL's path).</summary>
         internal static string ModelCatalogue(string model) => $"/rmds/ij/ijs/cd/{model}/msu/win/0/cd_comp.xml";
 
-        /// <summary>
-        /// The driver among the downloaded products, as the download leaves it (no application downloads for
-        /// this system's catalogue): a folder with the installer's library.
-        /// </summary>
-        internal static void AddDownloadedDriver(RouteWalker walker)
-        {
-            var folder = Path.Combine(walker.Folder, "driver");
-            Directory.CreateDirectory(Path.Combine(folder, "LIB64"));
-            File.WriteAllBytes(Path.Combine(folder, "LIB64", "cnwiimm6.dll"), new byte[0]);
-            StorageFactory.GetSharedInstance<IAppDLFilePathInfo>().Add(new AppDLFilePathInfo("MD__", folder));
-        }
+        /// <summary>The driver application (ID and module files) as its install loads it: a folder with the installer's library.</summary>
+        internal static readonly (string, (string, string)[]) Driver = ("MD__", new[] { ("LIB64/cnwiimm6.dll", string.Empty) });
 
         [Fact]
         public void DriverInstall_WithoutTheDriver_ShowsTheInstallErrorPopup_WhoseInterruptEndsTheSetup()

@@ -1,3 +1,6 @@
+using Selnevel.IJ.Common.Core.Storage;
+using Selnevel.IJ.Setup.Core.ICoreObjects.IDLFileFullPathInfos;
+using Selnevel.Tests.Services;
 using Xunit;
 
 namespace Selnevel.Tests.Routes
@@ -11,15 +14,24 @@ namespace Selnevel.Tests.Routes
         /// <summary>Where the common catalogue is (COMMON_LATEST_XML_URL's path).</summary>
         internal const string CommonCatalogue = "/rmds/ij/ijs/cd/commonapplist_1/msu/win/0/cd_comp.xml";
 
+        /// <summary>The setup helper application (ID and module files; the helper run is the one beside the wizard).</summary>
+        internal static readonly (string, (string, string)[]) SetupHelper = ("NSPH", new[] { ("SetupHelper.txt", "setup helper") });
+
         /// <summary>
-        /// The helper launched without administrator rights (it is not among the downloads): an administrator is
-        /// asked whether to cancel the setup (a standard user is told the setup goes on: WholeRouteTests).
+        /// A PC on Windows 11, whose system the common catalogue's entry does not list (Windows10 only): the helper is
+        /// not downloaded, so it is launched without administrator rights and an administrator is asked whether to
+        /// cancel (a standard user is told the setup goes on: WholeRouteTests).
         /// </summary>
         [Fact]
-        public void LaunchSetupHelper_WithoutAdministratorRights_AsksAnAdministratorWhetherToCancel()
+        public void LaunchSetupHelper_NotDownloadedForThisSystem_AsksAnAdministratorWhetherToCancel()
         {
-            using (var walker = RouteWalker.StartWizard(helperWithAdmAuth: null))
+            using (var server = new ContentServer())
+            using (var walker = RouteWalker.StartWizard(helperWithAdmAuth: null, os: "[os]\nversion=10.0\nbuild=22631\n"))
             {
+                server.PutCatalogue(CommonCatalogue, "Windows10", SetupHelper);
+                walker.Walk("UsCommonProductsDLViewModel", "LaunchSetupHelperViewModel");
+                Assert.Empty(StorageFactory.GetSharedInstance<IAppDLFilePathInfo>().ListAllAsReadOnly());
+
                 Assert.Equal("Popup:ConfirmCancelSetup", walker.Show("LaunchSetupHelperViewModel"));
             }
         }

@@ -40,6 +40,9 @@ namespace Selnevel.Tests.Routes
     {
         private const string Package = "[package]\nfullname=SmartConnect_1.0.0.0_x64__stub\n";
 
+        /// <summary>This PC's Windows in the device description: Windows 10, whose applications the catalogues list for "Windows10".</summary>
+        internal const string Windows10 = "[os]\nversion=10.0\nbuild=19045\n";
+
         private readonly BlockingCollection<string> requests = new BlockingCollection<string>();
 
         private readonly string folder = Path.Combine(Path.GetTempPath(), "selnevel-routes-" + Guid.NewGuid().ToString("N"));
@@ -47,6 +50,9 @@ namespace Selnevel.Tests.Routes
         private readonly string integrationFolderName;
 
         private WrappersDevices devices;
+
+        /// <summary>The sections of a started wizard's description besides the devices: the package and the system.</summary>
+        private string pc;
 
         private int deviceChanges;
 
@@ -103,17 +109,18 @@ namespace Selnevel.Tests.Routes
 
         /// <summary>
         /// Starts the wizard as the companion app does (its /U mode, the integration file's values) over the devices
-        /// (sections of the description file besides the package).
+        /// (sections of the description file besides the package and the system).
         /// </summary>
         /// <param name="arch">"x86-x64" or "ARM64".</param>
         /// <param name="mode">"NORMAL" or "SMODE".</param>
         /// <param name="user">"ADMIN" or "STANDARD".</param>
         /// <param name="helperWithAdmAuth">Whether the setup helper runs with administrator rights (null: not known), until its launch screen tells.</param>
         /// <param name="clsDeviceId">The model of the printer the companion app found in cableless setup mode ("" for none).</param>
+        /// <param name="os">This PC's Windows (the section [os]).</param>
         public static RouteWalker StartWizard(string devices = "", string arch = "x86-x64", string mode = "NORMAL", string user = "ADMIN",
-            bool? helperWithAdmAuth = true, string clsDeviceId = "Model 300")
+            bool? helperWithAdmAuth = true, string clsDeviceId = "Model 300", string os = Windows10)
         {
-            var wrappersDevices = new WrappersDevices(Package + devices);
+            var wrappersDevices = new WrappersDevices(Package + os + devices);
             var name = "routetest-" + Guid.NewGuid().ToString("N");
             var folder = Path.Combine(Windows.Storage.ApplicationData.Current.LocalFolder.Path, name);
             Directory.CreateDirectory(folder);
@@ -127,7 +134,7 @@ namespace Selnevel.Tests.Routes
             OnlineProcessUseCase.ModelReuseDLInfo.Clear();
             StartChainTests.CreateApp().Run(new[] { "/U", "/INTEGRATIONFOLDERNAME:" + name });
             USetupViewModelSettings.FuncGetSetupHelperExeWithAdmAuthResult = () => helperWithAdmAuth;
-            return new RouteWalker(name) { devices = wrappersDevices };
+            return new RouteWalker(name) { devices = wrappersDevices, pc = Package + os };
         }
 
         /// <summary>The use case of the type, as the screens get it.</summary>
@@ -136,7 +143,7 @@ namespace Selnevel.Tests.Routes
         /// <summary>Changes the devices of a started wizard (a printer plugged in or gone); the stand-ins read them again.</summary>
         public void SetDevices(string devices)
         {
-            this.devices.Change(Package + devices, 2 * ++this.deviceChanges);
+            this.devices.Change(this.pc + devices, 2 * ++this.deviceChanges);
         }
 
         /// <summary>

@@ -19,9 +19,8 @@ namespace Selnevel.Tests.Routes
 {
     /// <summary>
     /// Each job's route walked as the window walks it, from the wizard's first screen (the common products download,
-    /// "1-2-1") to its close, over the wizard started by its own /U mode, the device stand-ins and the content server.
-    /// Under Mono the catalogues list no application for this system, so what the downloads would leave (the setup
-    /// helper, the driver) is put into the storage before the walk.
+    /// "1-2-1") to its close, over the wizard started by its own /U mode, the device stand-ins and the content server,
+    /// whose catalogues list the setup helper and the driver for this PC's Windows 10.
     /// </summary>
     public class WholeRouteTests
     {
@@ -90,9 +89,9 @@ namespace Selnevel.Tests.Routes
         };
 
         /// <summary>
-        /// Starts the wizard (x86/x64, normal mode) over the devices, with the catalogues and SmartGS contents on the
-        /// content server, the driver and (for an administrator) the setup helper downloaded, and walks the route
-        /// from its first screen; gives the screens walked and what they showed, "Close" last.
+        /// Starts the wizard (x86/x64, normal mode) over the devices, with the catalogues (the setup helper in the common
+        /// one, the driver in the models'), the applications and the SmartGS contents on the content server, and walks
+        /// the route from its first screen; gives the screens walked and what they showed, "Close" last.
         /// </summary>
         private static List<string> WalkFromTheFirstScreen(string devices, Action<Dictionary<string, Action<RouteWalker>>> routeActions,
             bool isAdmin = true, string clsDeviceId = "", Action<RouteWalker> atTheEnd = null)
@@ -100,17 +99,11 @@ namespace Selnevel.Tests.Routes
             using (var server = new ContentServer())
             using (var walker = RouteWalker.StartWizard(Session(isAdmin) + devices, user: isAdmin ? "ADMIN" : "STANDARD", helperWithAdmAuth: null, clsDeviceId: clsDeviceId))
             {
-                server.Put(GroupCStartTests.CommonCatalogue, "<Latest></Latest>");
-                server.Put(GroupCDriverTests.ModelCatalogue("TS100"), "<Latest></Latest>");
-                server.Put(GroupCDriverTests.ModelCatalogue("TS200"), "<Latest></Latest>");
+                // A standard user gives no administrator's rights (runas asks for none here): no helper is listed to run with them.
+                server.PutCatalogue(GroupCStartTests.CommonCatalogue, "Windows10", isAdmin ? new[] { GroupCStartTests.SetupHelper } : Array.Empty<(string, (string, string)[])>());
+                server.PutCatalogue(GroupCDriverTests.ModelCatalogue("TS100"), "Windows10", GroupCDriverTests.Driver);
+                server.PutCatalogue(GroupCDriverTests.ModelCatalogue("TS200"), "Windows10", GroupCDriverTests.Driver);
                 server.Files["/rd.cgi"] = ContentServer.Zip("SGS", ("contents.xml", SmartGSRouteTests.Contents), ("strings/en.xml", SmartGSRouteTests.Strings));
-                if (isAdmin)
-                {
-                    // A standard user gives no administrator's rights: the helper does not run.
-                    StorageFactory.GetSharedInstance<IAppDLFilePathInfo>().Add(new AppDLFilePathInfo("NSPH", walker.Folder));
-                }
-
-                GroupCDriverTests.AddDownloadedDriver(walker);
                 var actions = UserActions();
                 routeActions?.Invoke(actions);
                 var walked = walker.WalkRoute("UsCommonProductsDLViewModel", actions);

@@ -33,6 +33,27 @@ namespace Selnevel.Tests.Services
 
         public void Put(string path, string text) => this.Files[path] = Encoding.UTF8.GetBytes(text);
 
+        /// <summary>
+        /// A catalogue at the path listing the applications in English for the system (e.g. Windows10), each with its
+        /// application XML (for every model, the same system) and its module: a zip archive of one folder, named after
+        /// the application, holding the files given (name, text).
+        /// </summary>
+        public void PutCatalogue(string path, string system, params (string AppID, (string Name, string Text)[] Files)[] apps)
+        {
+            var entries = new StringBuilder();
+            foreach (var app in apps)
+            {
+                var appPath = "/app/" + app.AppID;
+                entries.Append($"<AppInfo><AppID>{app.AppID}</AppID><AppCoverLang><AppInfoByLang><LangID>EN</LangID><AppUrl>{this.Url}{appPath}/app.xml</AppUrl>" +
+                    $"<AppCoverOS><SupportedOSInfo>{system}</SupportedOSInfo></AppCoverOS></AppInfoByLang></AppCoverLang></AppInfo>");
+                this.Put(appPath + "/app.xml", "<Application><RecordInfo><RecordVer>1.2.0</RecordVer><TargetInfo><TargetModel>all</TargetModel></TargetInfo>" +
+                    $"<CoverOSInfo>{system}</CoverOSInfo><DownloadInfo><ID>full</ID><URL>{this.Url}{appPath}/module.zip</URL></DownloadInfo></RecordInfo></Application>");
+                this.Files[appPath + "/module.zip"] = Zip(app.AppID, app.Files);
+            }
+
+            this.Put(path, $"<Latest>{entries}</Latest>");
+        }
+
         /// <summary>A zip archive of one folder holding the given files (name, text).</summary>
         public static byte[] Zip(string folder, params (string Name, string Text)[] files)
         {

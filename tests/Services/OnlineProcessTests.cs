@@ -18,15 +18,6 @@ namespace Selnevel.Tests.Services
     {
         private const string CatalogueUrl = "http://content.example/rmds/cd/cd_comp.xml";
 
-        private static string Catalogue(string server) =>
-            "<Latest><AppInfo><AppID>MD__</AppID><AppCoverLang><AppInfoByLang><LangID>EN</LangID>" +
-            $"<AppUrl>{server}/app/md/app.xml</AppUrl><AppCoverOS><SupportedOSInfo>Windows10</SupportedOSInfo></AppCoverOS>" +
-            "</AppInfoByLang></AppCoverLang></AppInfo></Latest>";
-
-        private static string AppXml(string server) =>
-            "<Application><RecordInfo><RecordVer>1.2.0</RecordVer><TargetInfo><TargetModel>all</TargetModel></TargetInfo>" +
-            $"<CoverOSInfo>Windows10</CoverOSInfo><DownloadInfo><ID>full</ID><URL>{server}/app/md/md.zip</URL></DownloadInfo></RecordInfo></Application>";
-
         private static IOnlineProcessUseCase CreateUseCase(string downloadFolder)
         {
             var useCase = ServicesWiring.Create<IOnlineProcessUseCase>(typeof(OnlineProcessUseCase));
@@ -45,9 +36,7 @@ namespace Selnevel.Tests.Services
             using (var devices = new WrappersDevices(string.Empty))
             using (var server = new ContentServer())
             {
-                server.Put("/rmds/cd/cd_comp.xml", Catalogue(server.Url));
-                server.Put("/app/md/app.xml", AppXml(server.Url));
-                server.Files["/app/md/md.zip"] = ContentServer.Zip("MD", ("Setup.exe", "driver installer"));
+                server.PutCatalogue("/rmds/cd/cd_comp.xml", "Windows10", ("MD__", new[] { ("Setup.exe", "driver installer") }));
                 server.Put("/privacy/version.xml", "<SendDetails><Version>3</Version></SendDetails>");
                 var reuse = OnlineProcessUseCase.CommonReuseDLInfo;
                 (reuse.LatestFullPath, reuse.LatestXMLInfo, reuse.AppDownloadList) = (null, null, null);
