@@ -111,10 +111,9 @@ namespace Selnevel.Tests.AppModel
             Assert.Throws<InvalidOperationException>(() => CreateApp().Run(new[] { "/U", "/INTEGRATIONFOLDERNAME:" + this.folderName }));
         }
 
-        [Fact]
-        public void Close_WritesTheHandBackFileAndCallsTheCompanionApp()
+        /// <summary>Runs the wizard's close steps as its end does; gives the file it hands back and what it printed.</summary>
+        internal static (IntegrationDataFromUSetupToUluru HandBack, string Output) Close(string integrationFolder)
         {
-            this.RunWizard();
             var output = new StringWriter();
             var console = Console.Out;
             Console.SetOut(output);
@@ -128,15 +127,21 @@ namespace Selnevel.Tests.AppModel
                 Console.SetOut(console);
             }
 
-            IntegrationDataFromUSetupToUluru handBack;
-            using (var stream = File.OpenRead(Path.Combine(this.IntegrationFolder, "UStoCP.json")))
+            using (var stream = File.OpenRead(Path.Combine(integrationFolder, "UStoCP.json")))
             {
-                handBack = (IntegrationDataFromUSetupToUluru)new DataContractJsonSerializer(typeof(IntegrationDataFromUSetupToUluru)).ReadObject(stream);
+                return ((IntegrationDataFromUSetupToUluru)new DataContractJsonSerializer(typeof(IntegrationDataFromUSetupToUluru)).ReadObject(stream), output.ToString());
             }
+        }
+
+        [Fact]
+        public void Close_WritesTheHandBackFileAndCallsTheCompanionApp()
+        {
+            this.RunWizard();
+            var (handBack, output) = Close(this.IntegrationFolder);
 
             Assert.Equal(("FAIL", true), (handBack.RESULT, handBack.ISLIMITED));
-            Assert.Contains("LaunchUri selnevel-winportalapp:/U", output.ToString());
-            Assert.Contains("/INTEGRATIONFOLDERNAME=" + this.folderName, output.ToString());
+            Assert.Contains("LaunchUri selnevel-winportalapp:/U", output);
+            Assert.Contains("/INTEGRATIONFOLDERNAME=" + this.folderName, output);
         }
     }
 }

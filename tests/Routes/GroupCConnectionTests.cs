@@ -106,6 +106,7 @@ namespace Selnevel.Tests.Routes
                 {
                     Assert.Equal("MessageBox:ConfirmConnectUsbPrinter", walker.Show("UsWaitConnectUSBViewModel"));
                     Assert.Equal("Close", walker.NextRequest());
+                    Assert.Equal("FAIL", walker.HandBack());
                 }
                 finally
                 {

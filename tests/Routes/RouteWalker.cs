@@ -133,6 +133,10 @@ namespace Selnevel.Tests.Routes
         /// <summary>The use case of the type, as the screens get it.</summary>
         public T UseCase<T>() => (T)this.UseCases.GetAppUseCase(typeof(T));
 
+        /// <summary>Runs the close steps of a started wizard, as its end does; gives the RESULT it hands back (UStoCP.json).</summary>
+        public string HandBack() =>
+            StartChainTests.Close(Path.Combine(Windows.Storage.ApplicationData.Current.LocalFolder.Path, this.integrationFolderName)).HandBack.RESULT;
+
         /// <summary>Changes the devices of a started wizard (a printer plugged in or gone); the stand-ins read them again.</summary>
         public void SetDevices(string devices)
         {

@@ -46,7 +46,7 @@ namespace Selnevel.Tests.Routes
 
         private static readonly string[] SearchAndQueue = { "SearchPrinterAfterDriverInstallViewModel", "UsQueueCreatingViewModel" };
 
-        private static readonly string[] Finish = { "GetDeviceStatusFirstViewModel", "GetDeviceStatusForAutoRomUpdateViewModel", "UsFinishSetupViewModel", "Close" };
+        private static readonly string[] Finish = { "GetDeviceStatusFirstViewModel", "GetDeviceStatusForAutoRomUpdateViewModel", "UsFinishSetupViewModel", "Close", "UStoCP:SUCCESS" };
 
         private static readonly string[] ClsSettings = { "CLSSendSettingsViewModel", "SearchPrinterAfterCLSViewModel", "CLSConnectionSuccessViewModel" };
 
@@ -92,7 +92,7 @@ namespace Selnevel.Tests.Routes
         /// <summary>
         /// Starts the wizard (x86/x64, normal mode) over the devices, with the catalogues and SmartGS contents on the
         /// content server, the driver and (for an administrator) the setup helper downloaded, and walks the route
-        /// from its first screen; gives the screens walked and what they showed, "Close" last.
+        /// from its first screen; gives the screens walked and what they showed, "Close", then the RESULT the close hands back.
         /// </summary>
         private static List<string> WalkFromTheFirstScreen(string devices, Action<Dictionary<string, Action<RouteWalker>>> routeActions,
             bool isAdmin = true, string clsDeviceId = "", Action<RouteWalker> atTheEnd = null)
@@ -115,6 +115,7 @@ namespace Selnevel.Tests.Routes
                 routeActions?.Invoke(actions);
                 var walked = walker.WalkRoute("UsCommonProductsDLViewModel", actions);
                 atTheEnd?.Invoke(walker);
+                walked.Add("UStoCP:" + walker.HandBack());
                 return walked;
             }
         }
@@ -311,7 +312,7 @@ namespace Selnevel.Tests.Routes
 
             Assert.Equal(Route(Start, FullSearch, ListedPrinter, "Popup:WirelessConfirmConnectMethodPopup", NetworkCheck, "UsUniqueProductsDLViewModel",
                 "GetDeviceCapabilityViewModel", "SmartGSDownloadViewModel", "UsSmartGSStarterViewModel", "UsSmartGSViewModel", "GetDeviceStatusFirstViewModel",
-                "ArrivalErrorNotifyFirstViewModel", "GetDeviceStatusForAutoRomUpdateViewModel", "HeadAlignmentGuideViewModel", "UsFinishSetupViewModel", "Close"), walked);
+                "ArrivalErrorNotifyFirstViewModel", "GetDeviceStatusForAutoRomUpdateViewModel", "HeadAlignmentGuideViewModel", "UsFinishSetupViewModel", "Close", "UStoCP:SUCCESS"), walked);
         }
     }
 }

@@ -70,13 +70,16 @@ namespace Selnevel.IJ.Common.ViewModel.Base
         }
 
         /// <summary>
-        /// Records the command in the owner's activity and runs its action.
+        /// Records the command in the owner's activity and runs its action. A command that idles or closes the
+        /// wizard (the finish screen's) is recorded as the wizard's end by the user on its last screen,
+        /// <see cref="ViewCommandType.ForceTerminateOnUSetup"/>, which the wizard's close counts as a success.
         /// </summary>
         public void Execute()
         {
             if (isRecorded)
             {
-                ActivityHistory.AddCommand(new ViewCommand(CommandName, commandType), owner.Activity);
+                var recordedType = commandType == ViewCommandType.IdleOrClose ? ViewCommandType.ForceTerminateOnUSetup : commandType;
+                ActivityHistory.AddCommand(new ViewCommand(CommandName, recordedType), owner.Activity);
             }
 
             action?.Invoke();

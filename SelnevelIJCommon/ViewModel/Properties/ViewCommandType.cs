@@ -3,7 +3,8 @@ namespace Selnevel.IJ.Common.ViewModel.Properties
     /// <summary>
     /// Kinds of view commands, recorded with each executed command in the activity history.
     /// The framework records <see cref="ViewModelInternalCommand"/> for inner commands registered
-    /// without a kind and <see cref="ViewClosingCommand"/> when the user closes the window.
+    /// without a kind, <see cref="ViewClosingCommand"/> when the user closes the window and
+    /// <see cref="ForceTerminateOnUSetup"/> for a command registered <see cref="IdleOrClose"/>.
     /// </summary>
     public enum ViewCommandType
     {
