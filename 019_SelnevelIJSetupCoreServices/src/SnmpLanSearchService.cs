@@ -353,11 +353,6 @@ namespace Selnevel.IJ.Setup.Core.Services
         /// <param name="filter">filter</param>
         private void SearchCallBack(NotifyCollectionChangedEventArgs e, Func<IPrinter, bool> filter)
         {
-            // The list is replaced with a new instance on each notification, so it holds only the
-            // printers from the latest notification, and readers holding the old list are not
-            // affected.
-            this.detectedPrinters = new List<IPrinter>();
-
             // Only Add notifications carry newly found printers; other actions and null arguments
             // are ignored.
             if (e == null || e.Action != NotifyCollectionChangedAction.Add)
@@ -372,7 +367,7 @@ namespace Selnevel.IJ.Setup.Core.Services
                 {
                     var printer = PrinterFactory.CreateInfraPrinter(printerBasicInfo);
                     // The user callback is raised only for printers that pass the filter, and only
-                    // those are kept.
+                    // those are kept, with every printer of the search's earlier notifications.
                     if (filter(printer))
                     {
                         this.SearchCallBackAction?.Invoke(printer);
@@ -438,7 +433,7 @@ namespace Selnevel.IJ.Setup.Core.Services
             while (true)
             {
                 var isCompleted = searchTask.IsCompleted;
-                // A copy is iterated because the callback may replace or fill the list on another
+                // A copy is iterated because the callback may fill the list on another
                 // thread during the loop.
                 foreach (var target in new List<IPrinter>(this.detectedPrinters))
                 {

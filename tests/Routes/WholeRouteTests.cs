@@ -124,13 +124,13 @@ namespace Selnevel.Tests.Routes
 
         /// <summary>
         /// Download and driver install: a printer on the PC's Wi-Fi LAN, found by the full search and chosen in its
-        /// list, is connected by Wi-Fi; its products are downloaded, the driver installed, the printer searched and
-        /// its queue made.
+        /// list (it answers before another printer there), is connected by Wi-Fi; its products are downloaded, the
+        /// driver installed, the printer searched and its queue made.
         /// </summary>
         [Fact]
         public void PrinterOnTheWifiLan_DownloadsItsProducts_InstallsTheDriver_SearchesThePrinter_MakesTheQueue()
         {
-            var walked = WalkFromTheFirstScreen(Pc + Printer("WR000031", "ip=127.0.0.2\nconnection=wireless\n"),
+            var walked = WalkFromTheFirstScreen(Pc + Printer("WR000031", "ip=127.0.0.2\nconnection=wireless\n") + Printer("WR000036", "ip=127.0.0.3\nconnection=wireless\n"),
                 actions => actions["UsPrinterInfoDLViewModel"] = w => w.Press("ConnectByWirelessCommand"));
 
             Assert.Equal(Route(Start, FullSearch, ListedPrinter, "Popup:WirelessConfirmConnectMethodPopup", NetworkCheck, DriverInstall, SearchAndQueue, Finish), walked);
