@@ -7,6 +7,7 @@ namespace Selnevel.IJ.Setup.Net.Evroro
     using System.Runtime.InteropServices;
     using Selnevel.IJ.Common.Core.ModelBase;
     using Selnevel.IJ.Setup.Core.IDllWrappers;
+    using Selnevel.IJ.Setup.Core.Properties;
     using Selnevel.IJ.Setup.Net.Evroro.Properties;
 
     /// <summary>
@@ -55,9 +56,9 @@ namespace Selnevel.IJ.Setup.Net.Evroro
         private readonly object syncObjectV6 = new object();
 
         /// <summary>
-        /// Which printers the search reports (the IJ type is 4, EP is 3).
+        /// The device types the search reports, as the core's constants name them (the IJ type is 4, EP is 3).
         /// </summary>
-        private readonly PrinterSearchType searchType = PrinterSearchType.IJOnly;
+        private readonly List<int> deviceTypes = CoreConstants.InfraDeviceType;
 
         public IntPtr CreateInstance()
         {
@@ -212,17 +213,7 @@ namespace Selnevel.IJ.Setup.Net.Evroro
 
         private bool IsTargetType(int deviceType)
         {
-            switch (this.searchType)
-            {
-                case PrinterSearchType.IJOnly:
-                    return deviceType == 4;
-                case PrinterSearchType.EPOnly:
-                    return deviceType == 3;
-                case PrinterSearchType.IJEP:
-                    return deviceType == 4 || deviceType == 3;
-                default:
-                    return true;
-            }
+            return this.deviceTypes.Contains(deviceType);
         }
     }
 }

@@ -25,7 +25,7 @@ namespace Selnevel.Tests.Core
 
         public List<string> CidEnd { get; } = new List<string> { "_IJ" };
 
-        public List<int> InfraDeviceType { get; } = new List<int> { 1 };
+        public List<int> InfraDeviceType { get; } = new List<int> { 4, 3 };
 
         public string EPMasterSetupAppIDForOtherLayer => "EPMS";
 

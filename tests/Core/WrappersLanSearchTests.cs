@@ -9,6 +9,8 @@ namespace Selnevel.Tests.Core
 {
     public class WrappersLanSearchTests
     {
+        public WrappersLanSearchTests() => CoreSettings.Apply();
+
         [Fact]
         public void SearchByIpV4_OnTheWholeLan_ReportsEachDescribedPrinter()
         {

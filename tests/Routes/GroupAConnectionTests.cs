@@ -226,6 +226,23 @@ namespace Selnevel.Tests.Routes
             }
         }
 
+        /// <summary>A business inkjet printer on the Wi-Fi LAN is listed beside the inkjet; chosen, it leads to its master setup.</summary>
+        [Fact]
+        public async Task WifiSearch_FindsABusinessInkjet_ChosenItGoesToTheMasterSetup()
+        {
+            const string BusinessPrinter = "[printer]\nname=Business\nmodel=Model 120\nip=127.0.0.3\nmac=001122330120\nserial=AB012001\nconnection=wireless\ndevicetype=3\n";
+            using (var wizard = new Wizard(Pc + WifiPrinter + BusinessPrinter, settings => (settings.CurrentArc, settings.CurrentOsMode) = (CpuArchitecture.X86X64, OsMode.Normal)))
+            {
+                USetupAppModelConstants.EPSupportedDevIDList.Add("Model 120");
+                Assert.Equal("UsSearchWirelessPrinterSuccessViewModel", await wizard.Walker.StepAsync("SearchWirelessPrinterViewModel"));
+                var list = await wizard.Walker.OpenAsync<UsSearchWirelessPrinterSuccessViewModel>("UsSearchWirelessPrinterSuccessViewModel");
+                list.SelectedPrinter = list.ListedPrinters.Single(p => p.SerialNumberForView == "AB012001");
+                list.NextButtonCommand.Execute();
+
+                Assert.Equal("EPMasterSetupDownloadViewModel", await wizard.Walker.NextAsync());
+            }
+        }
+
         [Fact]
         public async Task WiredSetup_FromTheChoiceToTheManual_AndBackToItWhenTheSearchFindsNothing()
         {
