@@ -736,7 +736,8 @@ namespace Selnevel.IJ.Setup.UseCase.Connection
                         }
                         else if (designatedAPSearchResult == DesignatedCLSApSearchResult.FrequencyMismatched)
                         {
-                            // A timeout ends CLS setup at once and skips the full AP search below.
+                            // A band the printer does not support ends CLS setup at once and skips the
+                            // full AP search below.
                             return CLSProcessResult.SearchApFailed;
                         }
                         else if (designatedAPSearchResult == DesignatedCLSApSearchResult.Failed)
@@ -745,8 +746,8 @@ namespace Selnevel.IJ.Setup.UseCase.Connection
                         }
                         else if (designatedAPSearchResult == DesignatedCLSApSearchResult.UnsupportedForTargetApSearch)
                         {
-                            // A printer state error only stops the designated search; the full AP
-                            // search below still runs.
+                            // A printer that cannot search by SSID only stops the designated search; the
+                            // full AP search below still runs.
                             break;
                         }
                     }

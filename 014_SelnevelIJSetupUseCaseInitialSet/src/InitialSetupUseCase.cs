@@ -145,7 +145,7 @@ namespace Selnevel.IJ.Setup.UseCase.InitialSetup
             // SmartGSファイル格納解凍用ディレクトリ作成
             if (!this.smartGSDLProcessService.CreatSmartGSDLFolder())
             {
-                // Every failing step maps to Network, so callers cannot tell which stage failed.
+                // Every failing step maps to Failure, so callers cannot tell which stage failed.
                 // Nothing is written to shared storage before the parse succeeds.
                 return DownloadSetupResult.Failure;
             }

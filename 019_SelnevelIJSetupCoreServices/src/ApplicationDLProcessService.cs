@@ -150,7 +150,7 @@ namespace Selnevel.IJ.Setup.Core.Services
         {
             if (latestType == LatestType.New)
             {
-                // Model level
+                // Common level (no printer)
                 src = appDownloadInfo?.AppXMLURL;
                 // appDownloadInfo must be non-null because AppID is read without a null check. A
                 // null DLSrcDstMakeHandler leaves dst null and the method returns false.
@@ -189,7 +189,7 @@ namespace Selnevel.IJ.Setup.Core.Services
         {
             if (latestType == LatestType.New)
             {
-                // Model level
+                // Common level (no printer)
                 src = appDownloadInfo?.AppModuleURL;
                 dst = this.DLSrcDstMakeHandler?.GetAppModuleFilePath(appDownloadInfo.AppID);
             }

@@ -436,7 +436,7 @@ namespace Selnevel.IJ.USetup.AppModel.USetupUseCases
         {
             #region タスク_1192213（T20 テスト失敗）　EPMasterSetup_071
 
-            // Arcが「x64」かつOSが「64bit」の場合のみtrue
+            // Arcが「x86/x64」かつOSが「Normal」（Sモードでない）の場合のみtrue
             if (USetupViewModelSettings.CurrentArc == CpuArchitecture.X86X64 &&
                 USetupViewModelSettings.CurrentOsMode == OsMode.Normal)
                 return true;

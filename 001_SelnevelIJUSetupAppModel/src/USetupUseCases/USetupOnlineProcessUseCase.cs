@@ -162,14 +162,14 @@ namespace Selnevel.IJ.USetup.AppModel.USetupUseCases
             DownloadSetupResult result =
                 _onlineProcessUseCase.ExecuteOnlyModelLatestDLAndParse(USetupViewModelSettings.CLSDeviceID);
 
-            // Only DownloadFailed sends analytics events here. Other non-success results go back
+            // Only Failure sends analytics events here. Other non-success results go back
             // as Cancel with no event.
             if (result.Equals(DownloadSetupResult.Failure))
             {
                 SendAppAnalyzeDlFailEvent(LatestDlFailDictionary);
                 SendAppAnalyzeDlFailEvent(AppDlFailDictionary);
             }
-            // The view sees every non-success, DownloadFailed included, as Cancel.
+            // The view sees every non-success, Failure included, as Cancel.
             return result.Equals(DownloadSetupResult.Success) ? ViewProcessResult.Success : ViewProcessResult.Cancel;
         }
 
