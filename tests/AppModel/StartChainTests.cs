@@ -6,6 +6,7 @@ using System.Runtime.Serialization.Json;
 using Selnevel.IJ.Common.App;
 using Selnevel.IJ.Common.AppModel.Base;
 using Selnevel.IJ.Common.AppModel.Properties;
+using Selnevel.IJ.Common.ViewModel.Activity;
 using Selnevel.IJ.Common.ViewModel.FactoryInterfaces;
 using Selnevel.IJ.USetup.App;
 using Selnevel.IJ.USetup.App.Launch;
@@ -137,6 +138,8 @@ namespace Selnevel.Tests.AppModel
         public void Close_WritesTheHandBackFileAndCallsTheCompanionApp()
         {
             this.RunWizard();
+            // The window closed on its first screen (the history is the process's: another test's screens came before).
+            ActivityHistory.Add("UsCommonProductsDLViewModel");
             var (handBack, output) = Close(this.IntegrationFolder);
 
             Assert.Equal(("FAIL", true), (handBack.RESULT, handBack.ISLIMITED));
