@@ -45,7 +45,7 @@ namespace Selnevel.Tests.Routes
 
         private static readonly string[] SearchAndQueue = { "SearchPrinterAfterDriverInstallViewModel", "UsQueueCreatingViewModel" };
 
-        private static readonly string[] Finish = { "GetDeviceStatusFirstViewModel", "GetDeviceStatusForAutoRomUpdateViewModel", "UsFinishSetupViewModel", "Close" };
+        private static readonly string[] Finish = { "GetDeviceStatusFirstViewModel", "GetDeviceStatusForAutoRomUpdateViewModel", "UsFinishSetupViewModel", "Close", "UStoCP:SUCCESS" };
 
         private static readonly string[] ClsSettings = { "CLSSendSettingsViewModel", "SearchPrinterAfterCLSViewModel", "CLSConnectionSuccessViewModel" };
 
@@ -91,7 +91,8 @@ namespace Selnevel.Tests.Routes
         /// <summary>
         /// Starts the wizard (x86/x64, normal mode) over the devices, with the catalogues (the setup helper in the common
         /// one, the driver in the models'), the applications and the SmartGS contents on the content server, and walks
-        /// the route from its first screen; gives the screens walked and what they showed, "Close" last.
+        /// the route from its first screen; gives the screens walked and what they showed, "Close", then the RESULT the
+        /// close hands back.
         /// </summary>
         private static List<string> WalkFromTheFirstScreen(string devices, Action<Dictionary<string, Action<RouteWalker>>> routeActions,
             bool isAdmin = true, string clsDeviceId = "", Action<RouteWalker> atTheEnd = null)
@@ -108,6 +109,7 @@ namespace Selnevel.Tests.Routes
                 routeActions?.Invoke(actions);
                 var walked = walker.WalkRoute("UsCommonProductsDLViewModel", actions);
                 atTheEnd?.Invoke(walker);
+                walked.Add("UStoCP:" + walker.HandBack());
                 return walked;
             }
         }
@@ -116,13 +118,13 @@ namespace Selnevel.Tests.Routes
 
         /// <summary>
         /// Download and driver install: a printer on the PC's Wi-Fi LAN, found by the full search and chosen in its
-        /// list, is connected by Wi-Fi; its products are downloaded, the driver installed, the printer searched and
-        /// its queue made.
+        /// list (it answers before another printer there), is connected by Wi-Fi; its products are downloaded, the
+        /// driver installed, the printer searched and its queue made.
         /// </summary>
         [Fact]
         public void PrinterOnTheWifiLan_DownloadsItsProducts_InstallsTheDriver_SearchesThePrinter_MakesTheQueue()
         {
-            var walked = WalkFromTheFirstScreen(Pc + Printer("WR000031", "ip=127.0.0.2\nconnection=wireless\n"),
+            var walked = WalkFromTheFirstScreen(Pc + Printer("WR000031", "ip=127.0.0.2\nconnection=wireless\n") + Printer("WR000036", "ip=127.0.0.3\nconnection=wireless\n"),
                 actions => actions["UsPrinterInfoDLViewModel"] = w => w.Press("ConnectByWirelessCommand"));
 
             Assert.Equal(Route(Start, FullSearch, ListedPrinter, "Popup:WirelessConfirmConnectMethodPopup", NetworkCheck, DriverInstall, SearchAndQueue, Finish), walked);
@@ -304,7 +306,7 @@ namespace Selnevel.Tests.Routes
 
             Assert.Equal(Route(Start, FullSearch, ListedPrinter, "Popup:WirelessConfirmConnectMethodPopup", NetworkCheck, "UsUniqueProductsDLViewModel",
                 "GetDeviceCapabilityViewModel", "SmartGSDownloadViewModel", "UsSmartGSStarterViewModel", "UsSmartGSViewModel", "GetDeviceStatusFirstViewModel",
-                "ArrivalErrorNotifyFirstViewModel", "GetDeviceStatusForAutoRomUpdateViewModel", "HeadAlignmentGuideViewModel", "UsFinishSetupViewModel", "Close"), walked);
+                "ArrivalErrorNotifyFirstViewModel", "GetDeviceStatusForAutoRomUpdateViewModel", "HeadAlignmentGuideViewModel", "UsFinishSetupViewModel", "Close", "UStoCP:SUCCESS"), walked);
         }
     }
 }
