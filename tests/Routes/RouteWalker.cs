@@ -87,9 +87,6 @@ namespace Selnevel.Tests.Routes
 
         public USetupUseCaseFactory UseCases { get; }
 
-        /// <summary>The folder of the device description (of a started wizard), for the files a test puts beside it.</summary>
-        public string Folder => this.devices.Folder;
-
         public MessageBoxReturnType Answer { get; set; } = MessageBoxReturnType.OK;
 
         /// <summary>The message box and popup types shown, in order.</summary>
