@@ -156,7 +156,7 @@ namespace Selnevel.Tests.Routes
         [Fact]
         public async Task InitialSetupViaUsb_DownloadsSmartGS_FollowsThePrintersScenes_ThenOffersTheSetup()
         {
-            using (new WrappersDevices(UsbPrinter()))
+            using (new WrappersDevices(RouteWalker.Windows10 + UsbPrinter()))
             using (var server = new ContentServer())
             using (var walker = new RouteWalker())
             {
@@ -166,6 +166,7 @@ namespace Selnevel.Tests.Routes
                 Assert.Equal("SmartGSViaUsbDownloadViewModel", await walker.StepAsync("GetDeviceStatusForInitialSetupViewModel"));
                 Assert.Equal("SmartGSViaUsbStarterViewModel", await walker.StepAsync("SmartGSViaUsbDownloadViewModel"));
                 Assert.Equal(ViewProcessResult.Success, ActivityHistory.LastProcessAsClone.ProcessResult);
+                Assert.Contains(server.Requests, request => request.StartsWith("/rd.cgi?") && request.Contains("&OSV=W10&"));
                 Assert.Equal("SmartGSViaUsbViewModel", await walker.StepAsync("SmartGSViaUsbStarterViewModel", vm => ((SmartGSStarterViewModel)vm).DefaultNextButtonCommand.Execute()));
 
                 var navigated = walker.OpenAsync<SmartGSViaUsbViewModel>("SmartGSViaUsbViewModel");

@@ -31,6 +31,9 @@ namespace Selnevel.Tests.Services
 
         public ConcurrentDictionary<string, byte[]> Files { get; } = new ConcurrentDictionary<string, byte[]>();
 
+        /// <summary>The paths asked for, each with its query, in order.</summary>
+        public ConcurrentQueue<string> Requests { get; } = new ConcurrentQueue<string>();
+
         public void Put(string path, string text) => this.Files[path] = Encoding.UTF8.GetBytes(text);
 
         /// <summary>
@@ -101,6 +104,7 @@ namespace Selnevel.Tests.Services
                     {
                         var reader = new StreamReader(stream, Encoding.ASCII);
                         var path = reader.ReadLine()?.Split(' ')[1] ?? string.Empty;
+                        this.Requests.Enqueue(path);
                         while (!string.IsNullOrEmpty(reader.ReadLine()))
                         {
                         }

@@ -140,12 +140,13 @@ namespace Selnevel.IJ.MSetup.WPF.AppModel.CoreHandlers
         public string GetAppModuleFilePath(string deviceID, string appID) => Path.Combine(this.appModuleFolder, FileNamePart(deviceID) + "_" + appID + ".zip");
 
         /// <summary>
-        /// The contents of the printer: the device is its PDR, or its model name while the PDR is unknown.
+        /// The contents of the printer: the device is its PDR, or its model name while the PDR is unknown; the
+        /// system is the major version Windows gives whatever the program's manifest (e.g. 10).
         /// </summary>
         public string GetSmartGSContentsUrl(string deviceID, string pdr)
         {
             var device = string.IsNullOrEmpty(pdr) ? ModelName(deviceID) : pdr;
-            return ToContentServer(Format(this.smartGSContentsUrl, Uri.EscapeDataString(device ?? string.Empty), Environment.OSVersion.Version.Major, this.langID, this.residence));
+            return ToContentServer(Format(this.smartGSContentsUrl, Uri.EscapeDataString(device ?? string.Empty), MSetupXMLCheckHandler.WindowsVersion()?.Major, this.langID, this.residence));
         }
 
         public string GetSmartGSFilePath() => Path.Combine(this.smartGSFolder, "SmartGS.zip");

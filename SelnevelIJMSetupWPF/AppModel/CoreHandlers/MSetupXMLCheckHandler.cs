@@ -46,13 +46,20 @@ namespace Selnevel.IJ.MSetup.WPF.AppModel.CoreHandlers
         /// </summary>
         private static string CurrentOSName()
         {
-            var os = new OSVersionInfo { Size = Marshal.SizeOf(typeof(OSVersionInfo)) };
-            if (RtlGetVersion(ref os) != 0)
+            var os = WindowsVersion();
+            if (os == null)
             {
                 return null;
             }
 
-            return os.Major >= 10 && os.Build >= 22000 ? "Windows11" : "Windows" + os.Major;
+            return os.Value.Major >= 10 && os.Value.Build >= 22000 ? "Windows11" : "Windows" + os.Value.Major;
+        }
+
+        /// <summary>The version Windows gives whatever the program's manifest (ntdll's RtlGetVersion); null when it fails.</summary>
+        internal static OSVersionInfo? WindowsVersion()
+        {
+            var os = new OSVersionInfo { Size = Marshal.SizeOf(typeof(OSVersionInfo)) };
+            return RtlGetVersion(ref os) == 0 ? os : (OSVersionInfo?)null;
         }
 
         [DllImport("ntdll.dll")]
@@ -60,7 +67,7 @@ namespace Selnevel.IJ.MSetup.WPF.AppModel.CoreHandlers
 
         /// <summary>RTL_OSVERSIONINFOW.</summary>
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-        private struct OSVersionInfo
+        internal struct OSVersionInfo
         {
             public int Size;
             public int Major;
