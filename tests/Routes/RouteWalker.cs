@@ -300,6 +300,9 @@ namespace Selnevel.Tests.Routes
         public void Dispose()
         {
             this.Current?.Dispose();
+
+            // The screen left ends its startup first: what it asks of the window then comes here, not to the next walk.
+            Task.WhenAny(this.navigated, Task.Delay(20000)).Wait();
             ViewModelBase.ViewHandler = null;
 
             // The settings a test gave the screens go with it (the close of the wizard reads the helper's run).
