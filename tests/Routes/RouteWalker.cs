@@ -125,7 +125,8 @@ namespace Selnevel.Tests.Routes
                 $"{{\"MODE\":\"{mode}\",\"ARCH\":\"{arch}\",\"USER\":\"{user}\",\"ELEVATE\":true,\"LANGID\":1033,\"ISGATARGET\":false," +
                 $"\"SERVICEAGREE\":false,\"ANALYSISAGREE\":false,\"AGREEVERSION\":\"3\",\"USERLOCALE\":\"US\",\"CLSDEVICEID\":\"{clsDeviceId}\"," +
                 "\"CLSLAST5OFSERIAL\":\"00003\",\"CLSPRINTERTYPE\":\"IJ\",\"LAUNCHFROM\":\"Welcome\",\"VERSION\":\"1.2.3\",\"FAMILYNAME\":\"\",\"GAUSERID\":\"\"}");
-            // A fresh wizard downloads anew: nothing is reused from another walk's downloads.
+            // A fresh wizard downloads anew: nothing is reused from another walk's or test's downloads or printers.
+            Selnevel.IJ.Common.Core.Storage.StorageFactory.Cleanup();
             var reuse = OnlineProcessUseCase.CommonReuseDLInfo;
             (reuse.LatestFullPath, reuse.LatestXMLInfo, reuse.AppDownloadList) = (null, null, null);
             OnlineProcessUseCase.ModelReuseDLInfo.Clear();
