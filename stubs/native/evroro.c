@@ -6,6 +6,8 @@
  * Keys read: ip, ipv6, mac, serial, model (else name), devicetype (4 = IJ, 3 = EP; default 4),
  * connection (wired 3, wireless 5, ap 6, direct 7, wiredap 8; default wireless) or mode (number),
  * deviceid, bonjour (else name), nic (default 1), samesegment (default 1).
+ * Destroying an instance cancels its running searches and waits for them; a call on an instance
+ * that is not live answers ERR_PARAM or does nothing.
  */
 #include "stubutil.h"
 
@@ -23,15 +25,26 @@ typedef struct {
 
 typedef void (*search_cb)(void *arg, search_info_t *info);
 
-typedef struct {
+typedef struct instance {
     volatile int cancel;
-    int n;
+    int n, running;
+    struct instance *next;
     search_info_t *found;
     uint32_t settings[9];
     char community[64];
 } instance_t;
 
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
+static pthread_cond_t ended = PTHREAD_COND_INITIALIZER;
+static instance_t *live;
+
+/* The instance if it is live, else NULL; called under the lock. */
+static instance_t *live_instance(void *instance)
+{
+    instance_t *in = live;
+    while (in && in != instance) in = in->next;
+    return in;
+}
 
 static void copy(char *dst, size_t cap, const char *src)
 {
@@ -53,39 +66,66 @@ void *CNWNSCH_CreateInstance(void)
 {
     instance_t *in = calloc(1, sizeof *in);
     copy(in->community, sizeof in->community, "public");
+    pthread_mutex_lock(&lock);
+    in->next = live;
+    live = in;
+    pthread_mutex_unlock(&lock);
     return in;
 }
 
 void *CNWNSCH_DestroyInstance(void *instance)
 {
-    if (instance) { free(((instance_t *)instance)->found); free(instance); }
+    instance_t **p = &live, *in;
+    pthread_mutex_lock(&lock);
+    while (*p && *p != instance) p = &(*p)->next;
+    if ((in = *p)) {
+        *p = in->next;
+        in->cancel = 1;
+        while (in->running) pthread_cond_wait(&ended, &lock);
+        free(in->found);
+        free(in);
+    }
+    pthread_mutex_unlock(&lock);
     return NULL;
 }
 
 int CNWNSCH_OptSetting(void *instance, int flag, uint32_t value)
 {
-    if (!instance || flag < 1 || flag > 8 || flag == 2) return ERR_PARAM;
-    ((instance_t *)instance)->settings[flag] = value;
-    return ERR_SUCCESS;
+    instance_t *in;
+    if (flag < 1 || flag > 8 || flag == 2) return ERR_PARAM;
+    pthread_mutex_lock(&lock);
+    if ((in = live_instance(instance))) in->settings[flag] = value;
+    pthread_mutex_unlock(&lock);
+    return in ? ERR_SUCCESS : ERR_PARAM;
 }
 
 int CNWNSCH_SetCommunityName(void *instance, const char *name)
 {
-    if (!instance || !name) return ERR_PARAM;
-    copy(((instance_t *)instance)->community, sizeof ((instance_t *)instance)->community, name);
-    return ERR_SUCCESS;
+    instance_t *in;
+    if (!name) return ERR_PARAM;
+    pthread_mutex_lock(&lock);
+    if ((in = live_instance(instance))) copy(in->community, sizeof in->community, name);
+    pthread_mutex_unlock(&lock);
+    return in ? ERR_SUCCESS : ERR_PARAM;
 }
 
 int CNWNSCH_SetCommunityNameByFile(void *instance)
 {
-    return instance ? ERR_SUCCESS : ERR_PARAM;
+    instance_t *in;
+    pthread_mutex_lock(&lock);
+    in = live_instance(instance);
+    pthread_mutex_unlock(&lock);
+    return in ? ERR_SUCCESS : ERR_PARAM;
 }
 
-static int search(instance_t *in, const char *address, search_cb cb, void *arg, const char *family)
+static int search(void *instance, const char *address, search_cb cb, void *arg, const char *family)
 {
     int n = dev_count("printer");
+    instance_t *in;
+    pthread_mutex_lock(&lock);
+    if ((in = live_instance(instance))) { in->cancel = 0; in->running++; }
+    pthread_mutex_unlock(&lock);
     if (!in) return ERR_PARAM;
-    in->cancel = 0;
     for (int i = 0; i < n && !in->cancel; i++) {
         const char *ip = dev_get("printer", i, family);
         const char *name = dev_get("printer", i, "name");
@@ -109,6 +149,9 @@ static int search(instance_t *in, const char *address, search_cb cb, void *arg, 
         pthread_mutex_unlock(&lock);
         if (cb) cb(arg, &info);
     }
+    pthread_mutex_lock(&lock);
+    if (--in->running == 0) pthread_cond_broadcast(&ended);
+    pthread_mutex_unlock(&lock);
     return ERR_SUCCESS;
 }
 
@@ -124,16 +167,20 @@ int CNWNSCH_SearchByIpv6(void *instance, const char *ipv6Address, search_cb cb, 
 
 void CNWNSCH_CancelSearch(void *instance)
 {
-    if (instance) ((instance_t *)instance)->cancel = 1;
+    instance_t *in;
+    pthread_mutex_lock(&lock);
+    if ((in = live_instance(instance))) in->cancel = 1;
+    pthread_mutex_unlock(&lock);
 }
 
 int CNWNSCH_EnumSearchInfo(void *instance, void *list, uint32_t *ioSize)
 {
-    instance_t *in = instance;
+    instance_t *in;
     uint32_t need;
     int result = ERR_SUCCESS;
-    if (!in || !ioSize) return ERR_PARAM;
+    if (!ioSize) return ERR_PARAM;
     pthread_mutex_lock(&lock);
+    if (!(in = live_instance(instance))) { pthread_mutex_unlock(&lock); return ERR_PARAM; }
     need = (uint32_t)(in->n * sizeof(search_info_t));
     if (!list || *ioSize < need) result = need ? ERR_PARAM : ERR_SUCCESS;
     else memcpy(list, in->found, need);
