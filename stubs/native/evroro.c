@@ -38,12 +38,12 @@ static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 static pthread_cond_t ended = PTHREAD_COND_INITIALIZER;
 static instance_t *live;
 
-/* The instance if it is live, else NULL; called under the lock. */
-static instance_t *live_instance(void *instance)
+/* The link to the instance in the live list (to NULL when it is not live); called under the lock. */
+static instance_t **live_link(void *instance)
 {
-    instance_t *in = live;
-    while (in && in != instance) in = in->next;
-    return in;
+    instance_t **p = &live;
+    while (*p && *p != instance) p = &(*p)->next;
+    return p;
 }
 
 static void copy(char *dst, size_t cap, const char *src)
@@ -75,10 +75,9 @@ void *CNWNSCH_CreateInstance(void)
 
 void *CNWNSCH_DestroyInstance(void *instance)
 {
-    instance_t **p = &live, *in;
+    instance_t **p, *in;
     pthread_mutex_lock(&lock);
-    while (*p && *p != instance) p = &(*p)->next;
-    if ((in = *p)) {
+    if ((in = *(p = live_link(instance)))) {
         *p = in->next;
         in->cancel = 1;
         while (in->running) pthread_cond_wait(&ended, &lock);
@@ -94,7 +93,7 @@ int CNWNSCH_OptSetting(void *instance, int flag, uint32_t value)
     instance_t *in;
     if (flag < 1 || flag > 8 || flag == 2) return ERR_PARAM;
     pthread_mutex_lock(&lock);
-    if ((in = live_instance(instance))) in->settings[flag] = value;
+    if ((in = *live_link(instance))) in->settings[flag] = value;
     pthread_mutex_unlock(&lock);
     return in ? ERR_SUCCESS : ERR_PARAM;
 }
@@ -104,7 +103,7 @@ int CNWNSCH_SetCommunityName(void *instance, const char *name)
     instance_t *in;
     if (!name) return ERR_PARAM;
     pthread_mutex_lock(&lock);
-    if ((in = live_instance(instance))) copy(in->community, sizeof in->community, name);
+    if ((in = *live_link(instance))) copy(in->community, sizeof in->community, name);
     pthread_mutex_unlock(&lock);
     return in ? ERR_SUCCESS : ERR_PARAM;
 }
@@ -113,7 +112,7 @@ int CNWNSCH_SetCommunityNameByFile(void *instance)
 {
     instance_t *in;
     pthread_mutex_lock(&lock);
-    in = live_instance(instance);
+    in = *live_link(instance);
     pthread_mutex_unlock(&lock);
     return in ? ERR_SUCCESS : ERR_PARAM;
 }
@@ -123,7 +122,7 @@ static int search(void *instance, const char *address, search_cb cb, void *arg, 
     int n = dev_count("printer");
     instance_t *in;
     pthread_mutex_lock(&lock);
-    if ((in = live_instance(instance))) { in->cancel = 0; in->running++; }
+    if ((in = *live_link(instance))) { in->cancel = 0; in->running++; }
     pthread_mutex_unlock(&lock);
     if (!in) return ERR_PARAM;
     for (int i = 0; i < n && !in->cancel; i++) {
@@ -169,7 +168,7 @@ void CNWNSCH_CancelSearch(void *instance)
 {
     instance_t *in;
     pthread_mutex_lock(&lock);
-    if ((in = live_instance(instance))) in->cancel = 1;
+    if ((in = *live_link(instance))) in->cancel = 1;
     pthread_mutex_unlock(&lock);
 }
 
@@ -180,7 +179,7 @@ int CNWNSCH_EnumSearchInfo(void *instance, void *list, uint32_t *ioSize)
     int result = ERR_SUCCESS;
     if (!ioSize) return ERR_PARAM;
     pthread_mutex_lock(&lock);
-    if (!(in = live_instance(instance))) { pthread_mutex_unlock(&lock); return ERR_PARAM; }
+    if (!(in = *live_link(instance))) { pthread_mutex_unlock(&lock); return ERR_PARAM; }
     need = (uint32_t)(in->n * sizeof(search_info_t));
     if (!list || *ioSize < need) result = need ? ERR_PARAM : ERR_SUCCESS;
     else memcpy(list, in->found, need);
