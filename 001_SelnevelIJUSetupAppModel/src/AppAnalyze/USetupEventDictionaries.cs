@@ -898,7 +898,8 @@ namespace Selnevel.IJ.USetup.AppModel.AppAnalyze
                     ijResult = ExtractUsageInfoValueAsNumber("SearchResultsListCountIJ");
                     epResult = ExtractUsageInfoValueAsNumber("SearchResultsListCountEP");
                     break;
-                case "UsSearchNetworkPrinterSuccessViewModelBase":
+                case "UsSearchWirelessPrinterSuccessViewModel":
+                case "UsSearchWiredPrinterSuccessViewModel":
                     // 有線・無線用
                     ijResult = ExtractUsageInfoValueAsNumber("NetworkSearchResultsListCountIJ");
                     epResult = ExtractUsageInfoValueAsNumber("NetworkSearchResultsListCountEP");
