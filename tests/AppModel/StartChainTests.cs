@@ -8,12 +8,15 @@ using Selnevel.IJ.Common.AppModel.Base;
 using Selnevel.IJ.Common.AppModel.Properties;
 using Selnevel.IJ.Common.ViewModel.Activity;
 using Selnevel.IJ.Common.ViewModel.FactoryInterfaces;
+using Selnevel.IJ.Common.Core.Storage;
+using Selnevel.IJ.Setup.Core.ICoreObjects;
 using Selnevel.IJ.USetup.App;
 using Selnevel.IJ.USetup.App.Launch;
 using Selnevel.IJ.USetup.App.Properties;
 using Selnevel.IJ.USetup.AppModel.Factories;
 using Selnevel.IJ.USetup.AppModel.Properties;
 using Selnevel.IJ.USetup.AppModel.USetupAppModels;
+using Selnevel.IJ.USetup.AppModel.USetupObject;
 using Selnevel.IJ.USetup.AppModel.USetupObject.JsonFile;
 using Selnevel.IJ.USetup.ViewModel.Properties;
 using Selnevel.Tests.Core;
@@ -73,10 +76,10 @@ namespace Selnevel.Tests.AppModel
             File.WriteAllText(Path.Combine(this.IntegrationFolder, "CPtoUS.json"), json);
         }
 
-        private void RunWizard()
+        private void RunWizard(string consents = "\"SERVICEAGREE\":false,\"ANALYSISAGREE\":false,")
         {
             this.WriteIntegrationFile("{\"MODE\":\"SMODE\",\"ARCH\":\"ARM64\",\"USER\":\"ADMIN\",\"ELEVATE\":true,\"LANGID\":1036,\"ISGATARGET\":false," +
-                "\"SERVICEAGREE\":false,\"ANALYSISAGREE\":false,\"AGREEVERSION\":\"3\",\"USERLOCALE\":\"FR\",\"CLSDEVICEID\":\"Model 300\",\"CLSLAST5OFSERIAL\":\"00003\",\"CLSPRINTERTYPE\":\"IJ\",\"LAUNCHFROM\":\"Welcome\",\"VERSION\":\"1.2.3\",\"FAMILYNAME\":\"\",\"GAUSERID\":\"\"}");
+                consents + "\"AGREEVERSION\":\"3\",\"USERLOCALE\":\"FR\",\"CLSDEVICEID\":\"Model 300\",\"CLSLAST5OFSERIAL\":\"00003\",\"CLSPRINTERTYPE\":\"IJ\",\"LAUNCHFROM\":\"Welcome\",\"VERSION\":\"1.2.3\",\"FAMILYNAME\":\"\",\"GAUSERID\":\"\"}");
             CreateApp().Run(new[] { "/U", "/INTEGRATIONFOLDERNAME:" + this.folderName });
         }
 
@@ -91,6 +94,25 @@ namespace Selnevel.Tests.AppModel
             Assert.Equal(Windows.Storage.ApplicationData.Current.LocalFolder.Path, USetupAppModelConstants.LocalStateFolder);
             Assert.False(File.Exists(Path.Combine(this.IntegrationFolder, "CPtoUS.json")));
             Assert.NotNull(WindowlessNormalMode.ViewModelFactory);
+        }
+
+        [Fact]
+        public void NormalRun_WithTheConsentsUnanswered_KeepsTheStoredConsents()
+        {
+            var stored = StorageFactory.GetSharedInstance<ISendDataInfo>();
+            stored.RemoveAll();
+            stored.Add(new USetupSendDataInfo { Version = "2", IsAgreeService = true, IsAgreeAnalysis = true });
+            try
+            {
+                this.RunWizard(string.Empty);
+
+                var consents = Assert.Single(stored.ListAllAsReadOnly());
+                Assert.Equal(("2", true, true), (consents.Version, consents.IsAgreeService, consents.IsAgreeAnalysis));
+            }
+            finally
+            {
+                stored.RemoveAll();
+            }
         }
 
         [Theory]

@@ -41,7 +41,7 @@ namespace Selnevel.IJ.USetup.AppModel.Properties
             // The default of bool? is null, so consent that is missing or unassigned stays
             // "unknown" rather than becoming false. The other consent flags below follow the same
             // rule.
-            get { return Settings?.GATarget ?? default; }
+            get { return Settings?.GATarget ?? default(bool?); }
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace Selnevel.IJ.USetup.AppModel.Properties
         /// </summary>
         public static bool? ServiceAgree
         {
-            get { return Settings?.ServiceAgree ?? default; }
+            get { return Settings?.ServiceAgree ?? default(bool?); }
         }
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace Selnevel.IJ.USetup.AppModel.Properties
         /// </summary>
         public static bool? AnalysisAgree
         {
-            get { return Settings?.AnalysisAgree ?? default; }
+            get { return Settings?.AnalysisAgree ?? default(bool?); }
         }
 
         /// <summary>
@@ -65,7 +65,7 @@ namespace Selnevel.IJ.USetup.AppModel.Properties
         /// </summary>
         public static bool? Over14Agree
         {
-            get { return Settings?.Over14Agree ?? default; }
+            get { return Settings?.Over14Agree ?? default(bool?); }
         }
 
         /// <summary>
