@@ -368,7 +368,7 @@ namespace Selnevel.IJ.USetup.AppModel.USetupAppModels
                 .FirstOrDefault();
             // The result depends only on whether any app installer and any driver installer report
             // IsNeedReboot, not on how many do.
-            var isNeedReboot = appInstaller == null && drvInstaller != null;
+            var isNeedReboot = appInstaller != null || drvInstaller != null;
             IsNeedRebootForUsageInfo?.UpdateByValue(isNeedReboot);
             return isNeedReboot;
         }
