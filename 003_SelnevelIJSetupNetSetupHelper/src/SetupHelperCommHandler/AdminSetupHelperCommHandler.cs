@@ -258,6 +258,8 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper.SetupHelperCommHandler
             // The parameters are quoted as one token so that spaces inside the joined values are
             // not split apart; a quote character inside a value would still break this quoting.
             var strParams = SetupHelperConstants.SETUP_HELPER_EXEPARAM_PARAMS + ":" + GeneralPurposeOperator.JoinString(args, CoreConstants.ApiArgsDelimiters);
+            // Trailing backslashes are doubled so that they stay literal before the closing quote.
+            strParams += new string('\\', strParams.Length - strParams.TrimEnd('\\').Length);
             return $"{strPid} {strType} {strApi} \"{strParams}\" {strGenericType}";
         }
     }
