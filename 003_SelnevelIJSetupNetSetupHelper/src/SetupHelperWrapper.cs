@@ -429,9 +429,8 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper
             object[] args = {cnwwapiKey, subKey, entry, null};
             var result = this.ExecuteWrapperAPI<bool, T>(ref args);
             // This is a hard cast, not an "as". If slot 3 holds a different type, it throws
-            // InvalidCastException. If T is a value type and the slot is null, it throws
-            // NullReferenceException.
-            getValue = (T)args?.ElementAtOrDefault(3);
+            // InvalidCastException. If the slot is null, getValue is default(T).
+            getValue = args?.ElementAtOrDefault(3) == null ? default : (T)args[3];
             return result;
         }
 
@@ -1722,9 +1721,9 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper
             object[] args = { instance, null };
 
             var result = this.ExecuteWrapperAPI<CnwiimmErrorCode?>(ref args) ?? CnwiimmErrorCode.CNWIIMM_ERROR_INNER_MOST;
-            // This is an unguarded cast. It throws if slot 1 is null or of another type, and it
-            // throws if args came back null.
-            pnpType = (CnwiimmPlugAndPlayType)args[1];
+            // This cast throws if slot 1 is of another type. If slot 1 is null or args came back
+            // null, pnpType is left at its default value.
+            pnpType = args?.ElementAtOrDefault(1) == null ? default : (CnwiimmPlugAndPlayType)args[1];
             return result;
         }
 
