@@ -552,6 +552,11 @@ namespace Selnevel.IJ.Setup.UseCase.OnlineProcess
                             AppID = CoreConstants.EPMasterSetupAppID,
                             AppXMLURL = CoreConstants.EPMasterSetupAppXMLURL
                         };
+                        if (CommonReuseDLInfo.AppDownloadList == null)
+                        {
+                            CommonReuseDLInfo.AppDownloadList = new List<IAppDownloadInfo>();
+                        }
+
                         CommonReuseDLInfo.AppDownloadList.Add(appDownloadInfo);
                     }
 
