@@ -142,7 +142,7 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
                 SelnevelPrintSchemaProperty sp = option.GetProperty(propName);
                 // Options with an empty value are skipped. A non-numeric value makes int.Parse
                 // throw FormatException and aborts the whole lookup.
-                if (sp.Value.Count() != 0 && int.Parse(sp.Value) == value)
+                if (sp != null && sp.Value.Count() != 0 && int.Parse(sp.Value) == value)
                 {
                     optDisplayName = option.DisplayName;
                 }
@@ -185,7 +185,7 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
                 int optValue = 0;
                 // Non-numeric values are skipped here instead of throwing. This differs from
                 // GetOptionPropertyFromValue.
-                if (int.TryParse(sp.Value, out optValue))
+                if (sp != null && int.TryParse(sp.Value, out optValue))
                 {
                     // The strict greater-than means that among options with equal values, the
                     // first in option order wins.
@@ -320,7 +320,7 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
                 {
                     SelnevelPrintSchemaProperty ct = option.GetProperty(propName);
                     // An empty value leaves the result 0. A non-numeric one makes int.Parse throw.
-                    if (ct.Value.Count() != 0)
+                    if (ct != null && ct.Value.Count() != 0)
                     {
                         intValue = int.Parse(ct.Value);
                     }
@@ -359,7 +359,7 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
                 if (option.DisplayName.Equals(optDispName))
                 {
                     SelnevelPrintSchemaProperty property = option.GetProperty(propName);
-                    if (property.Value.Count() != 0)
+                    if (property != null && property.Value.Count() != 0)
                     {
                         // A non-numeric property value throws FormatException instead of returning
                         // 0.
