@@ -63,9 +63,13 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
                 //連番対応する際はファイルパス再格納
                 if (isNumbering)
                 {
-                    // Without numbering, the path has no ".url" extension added, and WriteAllText
+                    // Without numbering, ".url" is appended directly, and WriteAllText
                     // overwrites any existing file of that name.
                     urlPath = GetAvailableShortcutPath(urlPath);
+                }
+                else
+                {
+                    urlPath += ".url";
                 }
                 //URLファイルデータ構築
                 var sb = new StringBuilder();

@@ -279,7 +279,7 @@ eisurl=http://127.0.0.1/eis
         }
 
         [Fact]
-        public void Shortcut_NumbersAShortcutWhoseNameIsTaken()
+        public void Shortcut_WritesAnInternetShortcut_AndNumbersOneWhoseNameIsTaken()
         {
             string desktop = Environment.GetEnvironmentVariable("XDG_DESKTOP_DIR");
             Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", _dir);
@@ -290,9 +290,11 @@ eisurl=http://127.0.0.1/eis
                     var input = Input(("name", "Printer/manual"), ("url", "http://127.0.0.1/manual"), ("isNumbering", true));
                     session.Call("Shortcut", "MakeShortcut", input);
                     session.Call("Shortcut", "MakeShortcut", input);
+                    session.Call("Shortcut", "MakeShortcut", Input(("name", "Printer guide"), ("url", "http://127.0.0.1/guide"), ("isNumbering", false)));
                 }
                 Assert.Equal("[InternetShortcut]\nURL=http://127.0.0.1/manual\n", File.ReadAllText(Path.Combine(_dir, "Printer_manual 2.url")));
                 Assert.True(File.Exists(Path.Combine(_dir, "Printer_manual.url")));
+                Assert.True(File.Exists(Path.Combine(_dir, "Printer guide.url")));
             }
             finally
             {
