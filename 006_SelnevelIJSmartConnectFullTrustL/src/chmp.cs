@@ -127,6 +127,7 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
                 Marshal.Copy(pszRequest, 0, pointerRequest, pszRequest.Length);
 
                 int result = NativeMethods.pu2Write(handle, pointerRequest, iBufSizeRequest, 0);
+                Marshal.FreeHGlobal(pointerRequest);
 
                 FullTrustTrace.TraceInfo("pu2Write result - " + result);
                 return result;
