@@ -373,7 +373,7 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
             {
                 FullTrustTrace.TraceInfo("Start");
                 _instance = NativeMethods.CNWIDIF_CreateInstance();
-                if (_instance == null)
+                if (_instance == IntPtr.Zero)
                 {
                     FullTrustTrace.TraceError("instance could not be Initialize");
                     return false;
@@ -669,6 +669,7 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
             try
             {
 				if (Initialize() == false) { return null; }
+				DestroyInstance(ref _instance);
 				
                 // GetWiFiInfo creates and destroys its own native instance. This works because
                 // each later helper initializes again on its own.
@@ -704,10 +705,9 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
                             // the SSID, not just at the start.
                             if (apInfos[cnt].GetSsidString().Contains("Selnevel_ij_") || apInfos[cnt].GetSsidString().Contains("Selnevel_ep_"))
                             {
-                                // Dictionary.Add throws if the same SSID appears twice on one
-                                // interface. The catch then ends the scan and returns the printers
-                                // collected so far.
-                                printer.Add(apInfos[cnt].GetSsidString(), apInfos[cnt].Rssi);
+                                // If the same SSID appears twice on one interface, the Rssi of the
+                                // later entry is kept.
+                                printer[apInfos[cnt].GetSsidString()] = apInfos[cnt].Rssi;
                                 FullTrustTrace.TraceInfo($"Detected CLS mode printer SSID: {apInfos[cnt].GetSsidString()} Rssi: {apInfos[cnt].Rssi} by NicIndex: {_activeInterfaces[i].IfIndex.ToString()}");
                             }
                         }
@@ -764,6 +764,7 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
                 byte[] ssid = Encoding.UTF8.GetBytes(ssidStr + "\0");
                 // A non-numeric or negative ifIndex makes uint.Parse throw. The catch below then
                 // leaves the result at 0.
+                DestroyInstance(ref _instance);
                 int result = GetSignalQuality(uint.Parse(ifIndex), ssid, out signalQualityList);
 
                 // A negative native return is an error code. It is cast to CnwidifError only so

@@ -154,7 +154,7 @@ eisurl=http://127.0.0.1/eis
         public void Cnwidif_ReportsTheInterfacesAndTheCableLessPrintersInReach()
         {
             using (var session = new FullTrustSession("[nic]\nindex=3\nmac=00:11:22:33:44:55\nip=127.0.0.5\nwlan=1\nssid=Home\n"
-                + "[ap]\nssid=Home\nrssi=-50\n[ap]\nssid=Selnevel_ij_TS7430\nrssi=-40\n"))
+                + "[ap]\nssid=Home\nrssi=-50\n[ap]\nssid=Selnevel_ij_TS7430\nrssi=-45\n[ap]\nssid=Selnevel_ij_TS7430\nrssi=-40\n"))
             {
                 var nic = ((List<Dictionary<string, object>>)session.Call("Cnwidif", "GetIfInfo")).Single();
                 var printers = (Dictionary<string, Dictionary<string, object>>)session.Call("Cnwidif", "SearchClsModePrinter");
@@ -162,6 +162,7 @@ eisurl=http://127.0.0.1/eis
                 Assert.Equal(3u, nic["IfIndex"]);
                 Assert.Equal("127.0.0.5", nic["Ipv4AddressList[0]_Ipv4AddressStr"]);
                 Assert.Equal(1, session.Call("Cnwidif", "GetWiFiInfo"));
+                // The printer seen twice: its later reading is kept.
                 Assert.Equal(-40, printers["3"]["Selnevel_ij_TS7430"]);
                 Assert.Single(printers["3"]);
             }
