@@ -270,7 +270,7 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
         private void Terminate()
         {
             //IJSCANLIB_Terminateで1分くらい戻ってこないので先にキャンセルを発行しておく
-            _scanLib.Cancel();
+            this.Cancel();
             lock (this._apiLock)
             {
                 FullTrustTrace.TraceInfo("in");
