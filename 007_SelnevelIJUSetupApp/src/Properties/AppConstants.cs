@@ -515,7 +515,7 @@ namespace Selnevel.IJ.USetup.App.Properties
                 }
                 else
                 {
-                    return Path.Combine(Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName), @"x86\cnwidnc.ini");
+                    return Path.Combine(Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName), @"x86\cnwidcn.ini");
                 }
             }
 
