@@ -85,19 +85,20 @@ int CNWIIMM_InstallDriver(void *instance)
     return state_set("driver", m->model, m->folder) ? IMM_OK : IMM_UNKNOWN;
 }
 
-int CNWIIMM_CreateNetworkPort(void *instance, const uint16_t *ip, const uint16_t *hostName, const uint16_t *mac, int type, int unBlockFirewall)
+int CNWIIMM_CreateNetworkPort(void *instance, const char *ip, const uint16_t *hostName, const char *mac, int type, int unBlockFirewall)
 {
     imm_t *m = instance;
     char address[256] = "";
     (void)mac; (void)type; (void)unBlockFirewall;
     if (!m || m->cancel) return IMM_UNKNOWN;
-    u16_to_utf8(address, sizeof address, ip && ip[0] ? ip : hostName);
+    if (ip && ip[0]) snprintf(address, sizeof address, "%s", ip);
+    else u16_to_utf8(address, sizeof address, hostName);
     if (!address[0]) return IMM_UNKNOWN;
     snprintf(m->port, sizeof m->port, "IP_%s", address);
     return state_set("port", m->port, address) ? IMM_OK : IMM_UNKNOWN;
 }
 
-int CNWIIMM_InstallDriverAndCheckPortType(void *instance, const uint16_t *ip, const uint16_t *hostName, const uint16_t *mac, int type, int unBlockFirewall)
+int CNWIIMM_InstallDriverAndCheckPortType(void *instance, const char *ip, const uint16_t *hostName, const char *mac, int type, int unBlockFirewall)
 {
     int result = CNWIIMM_InstallDriver(instance);
     return result == IMM_OK ? CNWIIMM_CreateNetworkPort(instance, ip, hostName, mac, type, unBlockFirewall) : result;

@@ -61,12 +61,12 @@ namespace Selnevel.IJ.Setup.Net.Cnwiimm.Properties
         // int CNWIIMM_API CNWIIMM_InstallDriverAndCheckPortType(IntPtr instance, const char* ipAddressStr,
         // const wchar_t* hostName, const char* macAddressStr, TpPortType type, bool unBlockFirewall);
         [UnmanagedFunctionPointer(CallingConvention.StdCall, CharSet = CharSet.Unicode)]
-        internal delegate int CNWIIMM_InstallDriverAndCheckPortType(IntPtr instance, string ipAddressStr, string hostName, string macAddressStr, int type, bool unBlockFirewall);
+        internal delegate int CNWIIMM_InstallDriverAndCheckPortType(IntPtr instance, [MarshalAs(UnmanagedType.LPStr)] string ipAddressStr, string hostName, [MarshalAs(UnmanagedType.LPStr)] string macAddressStr, int type, bool unBlockFirewall);
 
         // int CNWIIMM_API CNWIIMM_CreateNetworkPort(IntPtr instance, const char* ipAddressStr, 
         // const wchar* hostName, const char* macAddressStr, TpPortType type, bool unBlockFirewall)
         [UnmanagedFunctionPointer(CallingConvention.StdCall, CharSet = CharSet.Unicode)]
-        internal delegate int CNWIIMM_CreateNetworkPort(IntPtr instance, string ipAddressStr, string hostName, string macAddressStr, int type, bool unBlockFirewall);
+        internal delegate int CNWIIMM_CreateNetworkPort(IntPtr instance, [MarshalAs(UnmanagedType.LPStr)] string ipAddressStr, string hostName, [MarshalAs(UnmanagedType.LPStr)] string macAddressStr, int type, bool unBlockFirewall);
 
         // CNWIIMM_API int CNWIIMM_ExecuteAfterInstallAndCreatePort(IntPtr instance, bool connected, void **printerFriendlyNameInfos);
         [UnmanagedFunctionPointer(CallingConvention.StdCall, CharSet = CharSet.Unicode)]
