@@ -18,12 +18,14 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers {
             if (Stream != null)
                 return false;
             try {
+                // Every account may read and write, as the elevated helper may run under an administrator's
+                // account that is not the user's; none may change the pipe's permissions.
                 var identity = new SecurityIdentifier(
                     WellKnownSidType.WorldSid, null);
                 var security = new PipeSecurity();
                 security.AddAccessRule(
                     new PipeAccessRule(
-                        identity, PipeAccessRights.FullControl,
+                        identity, PipeAccessRights.ReadWrite | PipeAccessRights.Synchronize,
                         AccessControlType.Allow
                     )
                 );
