@@ -400,7 +400,7 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers
                 return false;
             }
 
-            if (!Regex.IsMatch(communityName, "^[a-zA-Z0-9]+$"))
+            if (!Regex.IsMatch(communityName, @"^[a-zA-Z0-9]+\z"))
             {
                 return false;
             }
