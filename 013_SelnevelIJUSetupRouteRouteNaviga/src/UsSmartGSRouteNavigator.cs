@@ -21,7 +21,7 @@ namespace Selnevel.IJ.USetup.Route.RouteNavigators
             if (LastCommand.CommandName == "AutoNavigateCommand")
             {
                 // The result is treated as the set of driver-install steps the process reported.
-                var result = LastProcess?.ProcessResult as object[];
+                var result = LastProcess?.ProcessResult as object[] ?? new object[0];
 
                 // If the SetupHelper is executed without administrator privileges
                 if (result.Contains(DriverInstallProcessStep.SetPnPFlags) ||
