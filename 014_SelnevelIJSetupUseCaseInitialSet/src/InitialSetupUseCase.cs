@@ -181,7 +181,7 @@ namespace Selnevel.IJ.Setup.UseCase.InitialSetup
             {
                 return DownloadSetupResult.Failure;
             }
-            // InitializeForSmartGS reads this storage back with FirstOrDefault, so StartSmartGS
+            // InitializeForSmartGS reads this storage back with LastOrDefault, so StartSmartGS
             // returns false until a download has reached this point.
             StorageFactory.GetSharedInstance<ISmartGSContentsXMLInfo>().Add(smartGsInfo);
 
@@ -473,7 +473,7 @@ namespace Selnevel.IJ.Setup.UseCase.InitialSetup
             // The content XML is checked before the printer. A missing download fails here even
             // when a printer is stored.
             this.smartGSService.ContentsXMLInfo = StorageFactory.GetSharedInstance<ISmartGSContentsXMLInfo>().ListAllAsReadOnly()
-                .FirstOrDefault();
+                .LastOrDefault();
 
             if (smartGSService.ContentsXMLInfo == null)
             {
