@@ -31,7 +31,8 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
         {
             // objectArgs is wrapped in another array so the whole array reaches T's constructor as
             // one argument instead of being spread across parameters.
-            BaseMsViewModel = Activator.CreateInstance(typeof(T), new object[] { objectArgs }) as T;
+            BaseMsViewModel = Activator.CreateInstance(typeof(T), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic,
+                                                       null, new object[] { objectArgs }, null) as T;
             if (BaseMsViewModel == null)
             {
                 // When creation fails, event wiring and screen-id setup are skipped; every
