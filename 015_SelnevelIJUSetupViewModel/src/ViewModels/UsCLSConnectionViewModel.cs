@@ -31,12 +31,13 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels {
 
 			// When the access point search succeeds, the network connected before CLS is
 			// preselected and the password popup opens directly. If no detected access point has a
-			// matching SSID, SelectedAccessPoint becomes null, and the popup command then
-			// dereferences it.
+			// matching SSID, SelectedAccessPoint becomes null, and the popup is not opened.
 			BaseMsViewModel.ActionAtApSearchSuccess = () => {
 				SSIDString = msUseCase.ApConnectedBeforeCls?.Ssid ?? string.Empty;
 				SelectedAccessPoint = msUseCase.ApsDetectedByPrinter?.Find(ap => ap.Ssid == msUseCase.ApConnectedBeforeCls?.Ssid);
-				ShowInputPasswordPopupCommand?.Execute();
+				if (SelectedAccessPoint != null) {
+					ShowInputPasswordPopupCommand?.Execute();
+				}
 			};
 
 			var msProcess = BaseMsViewModel.StartupProcess;
