@@ -36,7 +36,7 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
 				var retObject = msProcess.Invoke();
 				// A null or short result falls back to StatusCheckFailed and false, so isEndSetup
 				// stays false and setup goes on.
-				var retObjects = retObject as object[];
+				var retObjects = retObject as object[] ?? new object[0];
 				var state = retObjects.ElementAtOrDefault(0) as SubScriptionState? ?? SubScriptionState.StatusCheckFailed;
 				var resendUrl = retObjects.ElementAtOrDefault(1) as bool? ?? false;
 				// Setup ends early only when retries are used up and no URL resend was asked for.
