@@ -28,8 +28,8 @@ namespace Selnevel.IJ.USetup.ViewModel.ViewModels
 					// PreNextProcess runs before shortcuts are made, so its work is done before
 					// the window closes.
 					PreNextProcess?.Invoke();
-					usUseCase.CreateAllShortcut();
-					usUseCase.SaveEIRUrlToOnlyStorageOrRegistry();
+					usUseCase?.CreateAllShortcut();
+					usUseCase?.SaveEIRUrlToOnlyStorageOrRegistry();
 					CloseWindow();
 				}, "DefaultNextButtonCommand", ViewCommandType.NavigateCyclic);
 			}
