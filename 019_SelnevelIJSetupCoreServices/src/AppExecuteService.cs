@@ -184,6 +184,7 @@ namespace Selnevel.IJ.Setup.Core.Services
                 // Records that another instance holds the mutex, so callers can tell this false
                 // result apart from a failed launch.
                 IsEPMsetupAlreadyExecuted.UpdateByValue(true);
+                mu.Dispose();
 
                 return false;
             }
@@ -206,6 +207,8 @@ namespace Selnevel.IJ.Setup.Core.Services
             // Waits with the infinite timeout constant, so this call returns only when the master
             // setup process ends or fails to start.
             var ret = ExecuteCommandLineForLongTime(commandLine, out _, CnwwapiDefine.ProcessTimeoutInfinite);
+            mu.ReleaseMutex();
+            mu.Dispose();
             var execInfo = CreateAppExecuteInfo();
             execInfo.AppID = CoreConstants.EPMasterSetupAppID;
             execInfo.ExePath = Path;
@@ -293,7 +296,7 @@ namespace Selnevel.IJ.Setup.Core.Services
             // Quoted path, then six space-separated arguments: the first exe parameter, the mode
             // switch (left unquoted), and the quoted device ID, printer name, language and
             // registry key name. Null fields become "" so the argument positions never shift.
-            var cmdLine = FormattedString(appInfo?.ExePath) + cmdLineSpacer + "{0} {1} {2} {3} {4} {5}";
+            var cmdLine = "{0} {1} {2} {3} {4} {5}";
             // InvariantCulture keeps the formatted arguments independent of the user's locale.
             var formatString = string.Format(System.Globalization.CultureInfo.InvariantCulture, cmdLine,
                 CoreConstants.EisFirstExeParam,
@@ -303,7 +306,7 @@ namespace Selnevel.IJ.Setup.Core.Services
                 FormattedString(appInfo?.LangID_ISO),
                 FormattedString(appInfo?.RegKeyName));
 
-            return formatString;
+            return FormattedString(appInfo?.ExePath) + cmdLineSpacer + formatString;
         }
     }
 }

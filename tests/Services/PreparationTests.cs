@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using Selnevel.IJ.Setup.Core.Factories;
 using Selnevel.IJ.Setup.Core.IDllWrappers;
 using Selnevel.IJ.Setup.Core.IUseCases;
 using Selnevel.IJ.Setup.Core.Properties;
@@ -90,6 +91,22 @@ namespace Selnevel.Tests.Services
                 Assert.True(useCase.IsNeedExecuteEIR());
                 Assert.True(useCase.GetEIRExecutePath(out var path));
                 Assert.Equal("/opt/eir/eir.sh", path);
+            }
+        }
+
+        [Fact]
+        public void ExecuteEirSilentMode_FromAFolderNamedWithBraces_RunsTheRegistration()
+        {
+            using (var devices = new WrappersDevices(string.Empty))
+            {
+                var useCase = (IAddonPreparationUseCase)ServicesWiring.CreateFactory(isAdminAuth: true).CreateUseCase(typeof(AddonPreparationUseCase));
+                var eir = AppExecuteInfoFactory.CreateEIRExecuteInfo();
+                eir.ExePath = Script(Path.Combine(devices.Folder, "{4D36E979-E325-11CE-BFC1-08002BE10318}"), "eir.sh");
+                eir.DeviceID = "Model 100";
+                eir.ExecuteTimeout = 10000;
+
+                Assert.True(useCase.ExecuteEIR_SilentMode(eir));
+                Assert.StartsWith("/EIS -REG2 Model 100 ", File.ReadAllText(Path.Combine(Path.GetDirectoryName(eir.ExePath), "args.txt")));
             }
         }
 
