@@ -388,10 +388,9 @@ namespace Selnevel.IJ.Setup.Core.Services
             // returns false without an entry.
             if (dlResult == DownloadResult.TimeoutError || dlResult == DownloadResult.OtherError)
             {
-                // Dictionary.Add throws ArgumentException if this URL is already recorded, so each
-                // URL can be logged as failed only once until the dictionary is replaced. The
-                // value is the handler's HTTP state code.
-                this.AppDlFailDictionary.Add(url, dlHandler.HttpStateCode);
+                // A repeated failure of the same URL replaces its earlier entry. The value is the
+                // handler's HTTP state code.
+                this.AppDlFailDictionary[url] = dlHandler.HttpStateCode;
             }
             dlHandler.RemovePropertyChanged(ref this.PropertyChanged);
 
