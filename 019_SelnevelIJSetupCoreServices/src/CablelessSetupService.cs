@@ -2307,6 +2307,7 @@ namespace Selnevel.IJ.Setup.Core.Services
             this.IsBSSIDCompareNeeded = false;
             this.wpa3PasswordLengthMin = CoreConstants.WPA3PasswordLengthMinDefault;
             this.wpa3PasswordLengthMax = CoreConstants.WPA3PasswordLengthMaxDefault;
+            this.frequencyOfPrinter = SupportFrequencyBand.Unknown;
         }
     }
 }
