@@ -132,6 +132,13 @@ namespace Selnevel.IJ.Setup.Core.Services
                 // Any other catalog type is fetched for the last printer in shared storage, using
                 // its DeviceID.
                 IPrinter printer = StorageFactory.GetSharedInstanceAsReadOnly<IPrinter>().ListAllAsReadOnly().LastOrDefault();
+                if (printer == null)
+                {
+                    src = null;
+                    dst = null;
+                    return false;
+                }
+
                 src = this.DLSrcDstMakeHandler?.GetLatestXMLUrl(printer.DeviceID);
                 dst = this.DLSrcDstMakeHandler?.GetLatestFilePath(printer.DeviceID);
             }
@@ -433,7 +440,7 @@ namespace Selnevel.IJ.Setup.Core.Services
             if (result == DownloadResult.TimeoutError || result == DownloadResult.OtherError)
             {
                 // Add fail list
-                this.LatestDlFailDictionary.Add(url, downloadHandler.HttpStateCode);
+                this.LatestDlFailDictionary[url] = downloadHandler.HttpStateCode;
             }
 
             return result;
