@@ -509,7 +509,7 @@ namespace Selnevel.IJ.Setup.Core.Services
                 return true;
             }
 
-            var currentSupportCodeLength = currentSupportCode.Length;
+            var currentSupportCodeLength = currentSupportCode?.Length ?? 0;
 
             // when completed printer initial set up
             if (currentSupportCodeLength == 0)
