@@ -180,7 +180,7 @@ namespace Selnevel.IJ.Setup.Core.Services
                 || downloadResult == Properties.DownloadResult.OtherError)
             {
                 // Add fail list
-                this.SmartGsDlFailDictionary.Add(url, downloadHandler.HttpStateCode);
+                this.SmartGsDlFailDictionary[url] = downloadHandler.HttpStateCode;
             }
 
             return false;
