@@ -123,6 +123,8 @@ namespace Selnevel.IJ.Setup.Net.Cnmpu2
             // multi-chunk reply shares one budget.
             var stopwatch = new Stopwatch();
             stopwatch.Start();
+            // One decoder is kept across chunks so a character split between two reads is joined.
+            var decoder = Encoding.UTF8.GetDecoder();
             while (needContinue == Cnmpu2Bool.True)
             {
                 // A fresh buffer is used on every pass because the library overwrites bufSize, and
@@ -169,7 +171,9 @@ namespace Selnevel.IJ.Setup.Net.Cnmpu2
                         break;
                     }
                     Marshal.Copy(buffPtr, buffer, 0, bufSize);
-                    recvString += Encoding.UTF8.GetString(buffer, 0, bufSize);
+                    var chars = new char[Encoding.UTF8.GetMaxCharCount(bufSize)];
+                    var charCount = decoder.GetChars(buffer, 0, bufSize, chars, 0, needContinue != Cnmpu2Bool.True);
+                    recvString += new string(chars, 0, charCount);
                 }
                 finally
                 {
