@@ -16,7 +16,7 @@ using Selnevel.IJ.Setup.UseCase.AppComm;
 namespace Selnevel.IJ.Setup.SetupHelperApp
 {
     /// <summary>
-    /// The setup helper, started elevated by the setup (003's SetupHelperCommHandler):
+    /// The setup helper, started elevated by the setup (SelnevelIJSetupNetSetupHelper's SetupHelperCommHandler):
     /// <c>/ADMIN /ID:pid /TYPE:type /API:api "/PARAMS:..." /GENERIC:type /LOGOUTPATH:folder</c> runs one wrapper
     /// API and sends its result to the setup's pipe; <c>/STANDARD /ID:pid /LOGOUTPATH:folder</c> serves the
     /// setup's requests on the helper's pipe until the setup asks it to end.

@@ -1,5 +1,5 @@
 /*
- * Stand-in for the older analytics library AppAnalyze.dll (ANSI strings), which 006's AppAnalyze class
+ * Stand-in for the older analytics library AppAnalyze.dll (ANSI strings), which SelnevelIJSmartConnectFullTrustLibrary's AppAnalyze class
  * calls: nothing leaves the machine; the screens and events a tracker sends are written to stderr unless
  * the manager is opted out.
  */

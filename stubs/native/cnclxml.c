@@ -1,6 +1,6 @@
 /*
  * Stand-in for cnclxml.dll / cnclxml6.dll (CLXML_*: finds parameters in an IVEC XML document),
- * P/Invoked by the setup wizard (020). This is plain computing and is done for real: each target
+ * P/Invoked by the setup wizard (SelnevelIJSetupNetCnclxml). This is plain computing and is done for real: each target
  * is a path of elements from the root, "cmd/ivec:contents/ivec:param_set servicetype=\"device\"/..."
  * (a step may require attributes), and every element at that path gives one read parameter: the
  * offset and size of its content in the stream. Results: 0 none, -1 invalid parameter, -2 the

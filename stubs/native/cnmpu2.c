@@ -1,6 +1,6 @@
 /*
  * Stand-in for cnmpu2.dll (pu2*: IVEC exchanges with a network printer), P/Invoked by the setup
- * wizard (021) and the full-trust library (006). The connection's printer is the [printer] named
+ * wizard (SelnevelIJSetupNetCnmpu2) and the full-trust library (SelnevelIJSmartConnectFullTrustLibrary). The connection's printer is the [printer] named
  * by pu2SetPrinterName (its name) or pu2SetIP (its ip or ipv6). A request written with pu2Write
  * (the last part with needContinue 0) is answered from the printer's key "ivec.<operation>"; the
  * answer is read back with pu2Read in parts of at most the buffer size, needContinue 1 while more

@@ -1,6 +1,6 @@
 /*
  * Stand-in for cnwidcs.dll / cnwidcs6.dll (SNMP v1/v3 packets and exchanges with one printer),
- * P/Invoked by the setup wizard (008) and the full-trust library (006).
+ * P/Invoked by the setup wizard (SelnevelIJSetupNetCnwidcs) and the full-trust library (SelnevelIJSmartConnectFullTrustLibrary).
  * A request goes to the [printer] whose ip (or ipv6) is the comm instance's send address; none
  * gives CNWIDCS_ERROR_CODE_RECV_TIMEOUT. The printer answers each OID from its key
  * "oid.<oid>" (value "int:<n>" = INTEGER, "hex:<bytes>" = OCTET STRING of those bytes, other
@@ -49,7 +49,7 @@ static void add_var(packet_t *p, const char *oid, uint8_t syntax, const uint8_t 
     oidval_t *v;
     p->vars = realloc(p->vars, sizeof *p->vars * (p->nvars + 1));
     v = &p->vars[p->nvars++];
-    memset(v, 0, sizeof *v); /* 006 reads the syntax as a 32-bit int: the padding after it must be 0 */
+    memset(v, 0, sizeof *v); /* SelnevelIJSmartConnectFullTrustLibrary reads the syntax as a 32-bit int: the padding after it must be 0 */
     v->oid = strdup(oid ? oid : "");
     v->syntax = syntax;
     v->value.len = len;

@@ -1,6 +1,6 @@
 /*
  * Stand-in for cnwidss.dll (CNWIDSS_*: a printer's advanced settings, cableless setup, and this
- * PC's network interfaces, access points and Wi-Fi profiles), P/Invoked by the setup wizard (022).
+ * PC's network interfaces, access points and Wi-Fi profiles), P/Invoked by the setup wizard (SelnevelIJSetupNetCnwidss).
  * Records go as UTF-16 text, "Name=value" lines, records separated by an empty line.
  * A printer's settings are its keys "cnwidss.<Name>" (the names of the ICnwidssSetup* members,
  * e.g. cnwidss.Dot11InfraSupportFrequencyBand=3, cnwidss.Dot11SupportInfoData=hex:0004...),

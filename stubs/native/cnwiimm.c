@@ -1,6 +1,6 @@
 /*
  * Stand-in for cnwiimm.dll / cnwiimm6.dll (CNWIIMM_*: printer driver install, network port and
- * printer queue), which the setup wizard (010) loads from the driver folder with kernel32's
+ * printer queue), which the setup wizard (SelnevelIJSetupNetCnwiimm) loads from the driver folder with kernel32's
  * LoadLibraryEx/GetProcAddress/FreeLibrary; those three are here too (the wizard's App.config
  * maps them): LoadLibraryEx gives this library for an existing file named cnwiimm.dll or
  * cnwiimm6.dll (Windows '\' separators taken as '/'), and fails like Windows for a missing file.

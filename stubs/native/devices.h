@@ -12,7 +12,7 @@
  *   ip=127.0.0.2
  *   oid.1.3.6.1.2.1.1.5.0=Office printer
  *
- * [printer] keys read by the stubs of the full-trust process's DLLs (006):
+ * [printer] keys read by the stubs of the full-trust process's DLLs (SelnevelIJSmartConnectFullTrustLibrary):
  *   name              print queue name (winspool, cnmpu, cnmbidi64, CRGCollector, EISRegistration, cnmhttpusb)
  *   ip                IPv4 address (the IJScanLib stand-in)
  *   port              port name; a port named "USB..." is on USB (cnmpu, cnwidus, winspool's EnumPorts)
@@ -30,7 +30,7 @@
  *   scanimage, adf, adf_pages, adf_direction, fb_origin, fb_size_type   the scanner (the IJScanLib stand-in)
  * [session] admin=1|0: whether the session's account is an administrator (SessionInfo; default: euid 0)
  *
- * Keys read by the stubs of the setup wizard's DLLs (and of the four 006 shares: cnwidcs, cnwidif,
+ * Keys read by the stubs of the setup wizard's DLLs (and of the four SelnevelIJSmartConnectFullTrustLibrary shares: cnwidcs, cnwidif,
  * evroro, cnmpu2):
  * [printer]
  *   name, model       queue/product name; model defaults to name (evroro, cnwiimm, cnmpu3, cnwiius, cnwidss)

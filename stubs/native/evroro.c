@@ -1,6 +1,6 @@
 /*
  * Stand-in for evroro.dll (CNWNSCH_*: the printer search on the LAN), P/Invoked by the setup
- * wizard (023) and the full-trust library (006). A search reports the [printer] sections that have
+ * wizard (SelnevelIJSetupNetEvroro) and the full-trust library (SelnevelIJSmartConnectFullTrustLibrary). A search reports the [printer] sections that have
  * an ip (CNWNSCH_Search) or an ipv6 (CNWNSCH_SearchByIpv6) - only the one with the given address
  * when an address is given - through the callback, and keeps them for CNWNSCH_EnumSearchInfo.
  * Keys read: ip, ipv6, mac, serial, model (else name), devicetype (4 = IJ, 3 = EP; default 4),

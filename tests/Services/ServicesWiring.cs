@@ -11,7 +11,7 @@ namespace Selnevel.Tests.Services
 {
     /// <summary>
     /// The core side as the program builds it: the app's core dictionaries and the use-case factory over the
-    /// wiring tables of AppDictionaries (the app use cases of 001 come with the app model).
+    /// wiring tables of AppDictionaries (the app use cases of SelnevelIJUSetupAppModel come with the app model).
     /// </summary>
     internal sealed class ServicesWiring : ICoreConstants
     {

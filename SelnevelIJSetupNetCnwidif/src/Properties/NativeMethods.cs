@@ -5,7 +5,7 @@ namespace Selnevel.IJ.Setup.Net.Cnwidif.Properties
     using Selnevel.IJ.Setup.Core.IDllWrappers;
 
     /// <summary>
-    /// Native methods and structures of cnwidif.dll, as the full-trust library (006) declares them.
+    /// Native methods and structures of cnwidif.dll, as the full-trust library (SelnevelIJSmartConnectFullTrustLibrary) declares them.
     /// Lists and strings the DLL returns belong to the instance and are valid until it is destroyed.
     /// </summary>
     internal static class NativeMethods

@@ -1,7 +1,7 @@
 namespace Selnevel.IJ.Setup.Core.IDllWrappers
 {
     /// <summary>
-    /// Result codes of evroro.dll (CNWNSCH_ERROR_CODE in the full-trust library 006).
+    /// Result codes of evroro.dll (CNWNSCH_ERROR_CODE in the full-trust library SelnevelIJSmartConnectFullTrustLibrary).
     /// </summary>
     public enum EvroroError
     {
@@ -18,7 +18,7 @@ namespace Selnevel.IJ.Setup.Core.IDllWrappers
     }
 
     /// <summary>
-    /// Settings of an evroro.dll instance (CNWNSCH_SETTING_FLAGS in the full-trust library 006).
+    /// Settings of an evroro.dll instance (CNWNSCH_SETTING_FLAGS in the full-trust library SelnevelIJSmartConnectFullTrustLibrary).
     /// </summary>
     public enum EvroroSettingFlag
     {

@@ -5,7 +5,7 @@ namespace Selnevel.IJ.Setup.Net.Evroro.Properties
     using Selnevel.IJ.Setup.Core.IDllWrappers;
 
     /// <summary>
-    /// Native methods of evroro.dll, as the full-trust library (006) declares them.
+    /// Native methods of evroro.dll, as the full-trust library (SelnevelIJSmartConnectFullTrustLibrary) declares them.
     /// </summary>
     internal static class NativeMethods
     {

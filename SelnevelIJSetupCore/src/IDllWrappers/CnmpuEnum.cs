@@ -13,7 +13,7 @@ namespace Selnevel.IJ.Setup.Core.IDllWrappers
     }
 
     /// <summary>
-    /// Interface of a cnmpu2.dll connection (the codes of Cnmpu2InterfaceType in 006).
+    /// Interface of a cnmpu2.dll connection (the codes of Cnmpu2InterfaceType in SelnevelIJSmartConnectFullTrustLibrary).
     /// </summary>
     public enum Cnmpu2IfType
     {

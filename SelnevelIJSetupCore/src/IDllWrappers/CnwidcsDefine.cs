@@ -1,7 +1,7 @@
 namespace Selnevel.IJ.Setup.Core.IDllWrappers
 {
     /// <summary>
-    /// Result codes of cnwidcs.dll (the values the full-trust library 006 declares for the same DLL).
+    /// Result codes of cnwidcs.dll (the values the full-trust library SelnevelIJSmartConnectFullTrustLibrary declares for the same DLL).
     /// </summary>
     public enum CNWIDCS_ERROR_CODE
     {
