@@ -246,7 +246,7 @@ namespace Selnevel.IJ.Setup.Core.Services
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1720:IdentifiersShouldNotContainTypeNames", MessageId = "Cls", Justification = "Cls is printer name")]
         public IAccessPoint TargetClsAp =>
             this.ApSelectedForCls ??
-            (this.ApConnectedBeforeCls ?? null);
+            this.ApConnectedBeforeCls;
 
         /// <summary>
         /// Gets InitialSetup State(this value will be null, when CLS connection is failed).

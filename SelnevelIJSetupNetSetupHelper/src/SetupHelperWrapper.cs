@@ -316,7 +316,7 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper
             var result = this.ExecuteWrapperAPI<bool>(ref args);
             // The out value is null when the slot holds anything other than a List<string>,
             // whatever the returned bool says.
-            portName = args?.ElementAtOrDefault(0) as List<string> ?? null;
+            portName = args?.ElementAtOrDefault(0) as List<string>;
             return result;
         }
 
@@ -334,7 +334,7 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper
             // A single empty slot that receives the adapter list.
             object[] args = new object[1];
             var result = this.ExecuteWrapperAPI<bool>(ref args);
-            nicInfo = args?.ElementAtOrDefault(0) as List<ICnwwapiNicInfo> ?? null;
+            nicInfo = args?.ElementAtOrDefault(0) as List<ICnwwapiNicInfo>;
             return result;
         }
 
@@ -352,7 +352,7 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper
             // A single empty slot that receives the browser path.
             object[] args = new object[1];
             var result = this.ExecuteWrapperAPI<bool>(ref args);
-            path = args?.ElementAtOrDefault(0) as string ?? null;
+            path = args?.ElementAtOrDefault(0) as string;
             return result;
         }
 
@@ -370,7 +370,7 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper
             // A single empty slot that receives the printer name.
             object[] args = new object[1];
             var result = this.ExecuteWrapperAPI<bool>(ref args);
-            printerName = args?.ElementAtOrDefault(0) as string ?? null;
+            printerName = args?.ElementAtOrDefault(0) as string;
             return result;
         }
 
@@ -397,7 +397,7 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper
             // Slot 3 receives the multi-string value.
             object[] args = {cnwwapiKey, subKey, entry, null};
             var result = this.ExecuteWrapperAPI<bool>(ref args);
-            getString = args?.ElementAtOrDefault(3) as string[] ?? null;
+            getString = args?.ElementAtOrDefault(3) as string[];
             return result;
         }
 
@@ -457,7 +457,7 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper
             // Slot 3 receives the INI string.
             object[] args = { iniPath, section, key, null };
             var result = this.ExecuteWrapperAPI<bool>(ref args);
-            retString = args?.ElementAtOrDefault(3) as string ?? null;
+            retString = args?.ElementAtOrDefault(3) as string;
             return result;
         }
 
@@ -474,7 +474,7 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper
         {
             object[] args = new object[1];
             var result = this.ExecuteWrapperAPI<bool>(ref args);
-            timeStr = args?.ElementAtOrDefault(0) as string ?? null;
+            timeStr = args?.ElementAtOrDefault(0) as string;
             return result;
         }
        
@@ -529,8 +529,8 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper
             // Slots 1 and 2 receive the stored user name and password.
             object[] args = { target, null, null };
             var result = this.ExecuteWrapperAPI<bool>(ref args);
-            userName = args?.ElementAtOrDefault(1) as string ?? null;
-            password = args?.ElementAtOrDefault(2) as string ?? null;
+            userName = args?.ElementAtOrDefault(1) as string;
+            password = args?.ElementAtOrDefault(2) as string;
             return result;
         }
 
@@ -670,8 +670,8 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper
             // isSave is sent in slot 5 as input and read back from the same slot after the call.
             object[] args = { hWnd, caption, message, null, null, isSave };
             var result = this.ExecuteWrapperAPI<bool>(ref args);
-            userName = args?.ElementAtOrDefault(3) as string ?? null;
-            password = args?.ElementAtOrDefault(4) as string ?? null;
+            userName = args?.ElementAtOrDefault(3) as string;
+            password = args?.ElementAtOrDefault(4) as string;
             // If the slot does not hold a bool afterwards, isSave becomes false. The caller's
             // original value is not kept.
             isSave = (args?.ElementAtOrDefault(5) as bool?) ?? false;
@@ -869,7 +869,7 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper
             // Slot 3 receives the IP address obtained after connecting.
             object[] args = { nicIndex, ssid, bssid, null };
             var result = this.ExecuteWrapperAPI<CnwidssError?>(ref args) ?? CnwidssError.CNWIDSS_ERROR_EXTERNAL;
-            oIpAddress = args?.ElementAtOrDefault(3) as string ?? null;
+            oIpAddress = args?.ElementAtOrDefault(3) as string;
             return result;
         }
 
@@ -895,7 +895,7 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper
         {
             object[] args = { nicIndex, ssid, bssid, null };
             var result = this.ExecuteWrapperAPI<CnwidssError?>(ref args) ?? CnwidssError.CNWIDSS_ERROR_EXTERNAL;
-            oIpAddress = args?.ElementAtOrDefault(3) as string ?? null;
+            oIpAddress = args?.ElementAtOrDefault(3) as string;
             return result;
         }
 
@@ -945,7 +945,7 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper
             // CNWIDSS_ERROR_EXTERNAL. Callers can therefore compare the result against that enum
             // value.
             var result = this.ExecuteWrapperAPI<int?>(ref args) ?? (int)CnwidssError.CNWIDSS_ERROR_EXTERNAL;
-            oCnwidssInfoList = args?.ElementAtOrDefault(0) as List<ICnwidssSetupApInfo> ?? null;
+            oCnwidssInfoList = args?.ElementAtOrDefault(0) as List<ICnwidssSetupApInfo>;
             return result;
         }
 
@@ -962,7 +962,7 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper
         {
             object[] args = new object[1];
             var result = this.ExecuteWrapperAPI<int?>(ref args) ?? (int)CnwidssError.CNWIDSS_ERROR_EXTERNAL;
-            oCnwidssInfoList = args?.ElementAtOrDefault(0) as List<ICnwidssSetupNicInfo> ?? null;
+            oCnwidssInfoList = args?.ElementAtOrDefault(0) as List<ICnwidssSetupNicInfo>;
             return result;
         }
 
@@ -979,7 +979,7 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper
         {
             object[] args = new object[1];
             var result = this.ExecuteWrapperAPI<int?>(ref args) ?? (int)CnwidssError.CNWIDSS_ERROR_EXTERNAL;
-            oCnwidssInfoList = args?.ElementAtOrDefault(0) as List<ICnwidssSetupProfileInfo> ?? null;
+            oCnwidssInfoList = args?.ElementAtOrDefault(0) as List<ICnwidssSetupProfileInfo>;
             return result;
         }
 
@@ -997,7 +997,7 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper
             object[] args = new object[1];
             // Unlike the other Enum calls, this one returns bool. A missing result becomes false.
             var result = this.ExecuteWrapperAPI<bool>(ref args);
-            oCnwidssInfoList = args?.ElementAtOrDefault(0) as List<ICnwidssSetupProfileInfo> ?? null;
+            oCnwidssInfoList = args?.ElementAtOrDefault(0) as List<ICnwidssSetupProfileInfo>;
             return result;
         }
 
@@ -1014,7 +1014,7 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper
         {
             object[] args = new object[1];
             var result = this.ExecuteWrapperAPI<int?>(ref args) ?? (int)CnwidssError.CNWIDSS_ERROR_EXTERNAL;
-            oCnwidssInfoList = args?.ElementAtOrDefault(0) as List<ICnwidssSetupProfileInfo> ?? null;
+            oCnwidssInfoList = args?.ElementAtOrDefault(0) as List<ICnwidssSetupProfileInfo>;
             return result;
         }
 
@@ -1071,7 +1071,7 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper
             // Slot 4 receives the search results.
             object[] args = { ipAddressStr, macAddressStr, count, nicIndex, null };
             var result = this.ExecuteWrapperAPI<CnwidssError?>(ref args) ?? CnwidssError.CNWIDSS_ERROR_EXTERNAL;
-            apSearchResultInfoList = args?.ElementAtOrDefault(4) as List<ICnwidssSetupApSearchResultInfo> ?? null;
+            apSearchResultInfoList = args?.ElementAtOrDefault(4) as List<ICnwidssSetupApSearchResultInfo>;
             return result;
         }
 
@@ -1100,7 +1100,7 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper
         {
             object[] args = { ipAddressStr, macAddressStr, count, nicIndex, null };
             var result = this.ExecuteWrapperAPI<CnwidssError?>(ref args) ?? CnwidssError.CNWIDSS_ERROR_EXTERNAL;
-            apSearchResultInfoList = args?.ElementAtOrDefault(4) as List<ICnwidssSetupApSearchResultInfo> ?? null;
+            apSearchResultInfoList = args?.ElementAtOrDefault(4) as List<ICnwidssSetupApSearchResultInfo>;
             return result;
         }
       
@@ -1130,7 +1130,7 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper
             Type[] argTypes = { typeof(string), typeof(string), typeof(T) };
             var result = this.ExecuteWrapperAPI<CnwidssError?, T>(ref args, argTypes) ?? CnwidssError.CNWIDSS_ERROR_EXTERNAL;
             // The out value is null when the slot is not a T.
-            oInfo = args?.ElementAtOrDefault(2) as T ?? default;
+            oInfo = args?.ElementAtOrDefault(2) as T;
             return result;
         }
 
@@ -1162,7 +1162,7 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper
             object[] args = { ipAddressStr, macAddressStr, nicIndex, null };
             Type[] argTypes = { typeof(string), typeof(string), typeof(uint), typeof(T) };
             var result = this.ExecuteWrapperAPI<CnwidssError?, T>(ref args, argTypes) ?? CnwidssError.CNWIDSS_ERROR_EXTERNAL;
-            oInfo = args?.ElementAtOrDefault(3) as T ?? default;
+            oInfo = args?.ElementAtOrDefault(3) as T;
             return result;
         }
 
@@ -1190,7 +1190,7 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper
             object[] args = { ipAddressStr, macAddressStr, null };
             Type[] argTypes = { typeof(string), typeof(string), typeof(T) };
             var result = this.ExecuteWrapperAPI<CnwidssError?, T>(ref args, argTypes) ?? CnwidssError.CNWIDSS_ERROR_EXTERNAL;
-            oInfo = args?.ElementAtOrDefault(2) as T ?? default;
+            oInfo = args?.ElementAtOrDefault(2) as T;
             return result;
         }
 
@@ -1221,7 +1221,7 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper
             object[] args = { ipAddressStr, macAddressStr, nicIndex, null };
             Type[] argTypes = { typeof(string), typeof(string), typeof(uint), typeof(T) };
             var result = this.ExecuteWrapperAPI<CnwidssError?, T>(ref args, argTypes) ?? CnwidssError.CNWIDSS_ERROR_EXTERNAL;
-            oInfo = args?.ElementAtOrDefault(3) as T ?? default;
+            oInfo = args?.ElementAtOrDefault(3) as T;
             return result;
         }
 
@@ -1649,7 +1649,7 @@ namespace Selnevel.IJ.Setup.Net.SetupHelper
         {
             object[] args = { instance, connected, null };
             var result = this.ExecuteWrapperAPI<CnwiimmErrorCode?>(ref args) ?? CnwiimmErrorCode.CNWIIMM_ERROR_INNER_MOST;
-            printerInfoList = args?.ElementAtOrDefault(2) as List<ICnwiimmPrinterQueueInfo> ?? null;
+            printerInfoList = args?.ElementAtOrDefault(2) as List<ICnwiimmPrinterQueueInfo>;
             return result;
         }
 
