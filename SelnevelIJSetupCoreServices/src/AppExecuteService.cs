@@ -194,12 +194,12 @@ namespace Selnevel.IJ.Setup.Core.Services
             // FirstOrDefault returns null when no download path entry matches the master setup ID,
             // and reading AppFileFullPath then throws NullReferenceException, so that entry must
             // be stored before this runs.
-            var Path = System.IO.Path.Combine(StorageFactory.GetSharedInstanceAsReadOnly<IAppDLFilePathInfo>()
+            var exePath = System.IO.Path.Combine(StorageFactory.GetSharedInstanceAsReadOnly<IAppDLFilePathInfo>()
                 .ListAllAsReadOnly().Where(x => x.AppID == CoreConstants.EPMasterSetupAppID).
                 FirstOrDefault().AppFileFullPath, CoreConstants.EPMExePath);
 
             var commandLine = string.Join(cmdLineSpacer,
-                FormattedString(Path),
+                FormattedString(exePath),
                 FormattedString(CoreConstants.EPMFirstExeParam),
                 FormattedString(CoreConstants.EPMUserNameParam),
                 FormattedString(CoreConstants.EPMIntegrationFolderParam));
@@ -211,7 +211,7 @@ namespace Selnevel.IJ.Setup.Core.Services
             mu.Dispose();
             var execInfo = CreateAppExecuteInfo();
             execInfo.AppID = CoreConstants.EPMasterSetupAppID;
-            execInfo.ExePath = Path;
+            execInfo.ExePath = exePath;
             execInfo.IsSuccess = ret;
 
             // Update replaces the record matching the predicate and returns false when none
