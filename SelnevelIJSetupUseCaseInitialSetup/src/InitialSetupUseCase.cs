@@ -26,7 +26,7 @@ namespace Selnevel.IJ.Setup.UseCase.InitialSetup
 
         private readonly ISmartGSDLProcessService smartGSDLProcessService;
         private readonly ISmartGSService smartGSService;
-        private readonly IPrinterCommunicationService printerCommutioncationService;
+        private readonly IPrinterCommunicationService printerCommunicationService;
         private readonly IWebManualService webManualService;
 
         private List<IInkStatusData> inkStatusDataInfoList;
@@ -45,7 +45,7 @@ namespace Selnevel.IJ.Setup.UseCase.InitialSetup
         {
             this.smartGSDLProcessService = LoggerFactory.CreateAutoLogger(this.ExtractService(typeof(ISmartGSDLProcessService)) as ISmartGSDLProcessService);
             this.smartGSService = LoggerFactory.CreateAutoLogger(this.ExtractService(typeof(ISmartGSService)) as ISmartGSService);
-            this.printerCommutioncationService = LoggerFactory.CreateAutoLogger(this.ExtractService(typeof(IPrinterCommunicationService)) as IPrinterCommunicationService);
+            this.printerCommunicationService = LoggerFactory.CreateAutoLogger(this.ExtractService(typeof(IPrinterCommunicationService)) as IPrinterCommunicationService);
             this.webManualService = LoggerFactory.CreateAutoLogger(this.ExtractService(typeof(IWebManualService)) as IWebManualService);
 
             this.SmartGsStatusInfo = new ObservableCollection<IParamSmartGsStatus>();
@@ -202,7 +202,7 @@ namespace Selnevel.IJ.Setup.UseCase.InitialSetup
             {
                 return null;
             }
-            return this.printerCommutioncationService.IsPrinterInitialSetup();
+            return this.printerCommunicationService.IsPrinterInitialSetup();
         }
 
         /// <summary>
@@ -218,7 +218,7 @@ namespace Selnevel.IJ.Setup.UseCase.InitialSetup
             if (this.InitializeForPrinterCommunicationService())
             {
                 Dictionary<string, string> replacementCurrentSupportCode;
-                result = this.printerCommutioncationService.IsNotifyDeviceError(isSkipNotifyError, TargetPrinter?.CurrentSupportCode, out replacementCurrentSupportCode);
+                result = this.printerCommunicationService.IsNotifyDeviceError(isSkipNotifyError, TargetPrinter?.CurrentSupportCode, out replacementCurrentSupportCode);
 
                 // Notifyにて返却値にCurrentSupportCodeが含まれていればプロパティ保持用に差し替える（S2<->S2D,HS<->HSD）
                 string newCurrentSupportCode;
@@ -327,7 +327,7 @@ namespace Selnevel.IJ.Setup.UseCase.InitialSetup
             // Each of the three gates below returns false on failure, and the PDR is then not
             // fetched.
             Dictionary<string, List<string>> servicesBeforeSmartGS;
-            if (!printerCommutioncationService.GetDeviceServiceBeforeSmartGS(out servicesBeforeSmartGS))
+            if (!printerCommunicationService.GetDeviceServiceBeforeSmartGS(out servicesBeforeSmartGS))
             {
                 return false;
             }
@@ -362,7 +362,7 @@ namespace Selnevel.IJ.Setup.UseCase.InitialSetup
                 return null;
             }
 
-            return this.printerCommutioncationService.IsNeedSubScriptionActivate();
+            return this.printerCommunicationService.IsNeedSubScriptionActivate();
         }
 
         /// <summary>
@@ -383,7 +383,7 @@ namespace Selnevel.IJ.Setup.UseCase.InitialSetup
                 return null;
             }
 
-            return this.printerCommutioncationService.IsNeedSettingAutoRomUpdate();
+            return this.printerCommunicationService.IsNeedSettingAutoRomUpdate();
         }
 
         /// <summary>
@@ -398,7 +398,7 @@ namespace Selnevel.IJ.Setup.UseCase.InitialSetup
                 return;
             }
 
-            this.printerCommutioncationService.SetConfigurationAutoRomUpdate(isEnable);
+            this.printerCommunicationService.SetConfigurationAutoRomUpdate(isEnable);
         }
 
         /// <summary>
@@ -422,7 +422,7 @@ namespace Selnevel.IJ.Setup.UseCase.InitialSetup
             Dictionary<string, bool> capabilities;
             // Only tags present in the reply overwrite a flag. A missing tag leaves the earlier
             // value, and the method still returns true.
-            if (this.printerCommutioncationService.GetDeviceServiceCapability(out capabilities))
+            if (this.printerCommunicationService.GetDeviceServiceCapability(out capabilities))
             {
                 bool isSupportServiceCapability;
                 if (capabilities.TryGetValue(CoreConstants.IvecTagSubscriptionState, out isSupportServiceCapability))
@@ -454,10 +454,10 @@ namespace Selnevel.IJ.Setup.UseCase.InitialSetup
         {
             // The printer is re-read from shared storage on every call. It is independent of this
             // class's TargetPrinter, which callers check separately where they need it.
-            this.printerCommutioncationService.TargetPrinter = StorageFactory.GetSharedInstance<IPrinter>().ListAllAsReadOnly()
+            this.printerCommunicationService.TargetPrinter = StorageFactory.GetSharedInstance<IPrinter>().ListAllAsReadOnly()
                 .FirstOrDefault();
 
-            if (printerCommutioncationService.TargetPrinter == null)
+            if (printerCommunicationService.TargetPrinter == null)
             {
                 return false;
             }
@@ -508,7 +508,7 @@ namespace Selnevel.IJ.Setup.UseCase.InitialSetup
             // Pdr is null or empty.
             if (string.IsNullOrEmpty(TargetPrinter.Pdr) && InitializeForPrinterCommunicationService())
             {
-                TargetPrinter.Pdr = printerCommutioncationService.GetPDR();
+                TargetPrinter.Pdr = printerCommunicationService.GetPDR();
             }
         }
 

@@ -156,7 +156,7 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
 
                     byte[] readStore = new byte[4096];
                     byte[] currentStore = new byte[0];
-                    byte[] tempSotre = new byte[0];
+                    byte[] tempStore = new byte[0];
                     byte[] readBuffer = new byte[4096];
 
 
@@ -184,12 +184,12 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
                             // Each successful chunk is added to what came before by copying into a
                             // new array; after chunks of 4096 and 300 bytes, currentStore holds
                             // 4396 bytes.
-                            tempSotre = new byte[currentStore.Length + readSize];
-                            Buffer.BlockCopy(currentStore, 0, tempSotre, 0, currentStore.Length);
+                            tempStore = new byte[currentStore.Length + readSize];
+                            Buffer.BlockCopy(currentStore, 0, tempStore, 0, currentStore.Length);
 
                             Marshal.Copy(pointerRecv, readStore, 0, readSize);
-                            Buffer.BlockCopy(readStore, 0, tempSotre, currentStore.Length, readSize);
-                            currentStore = tempSotre;
+                            Buffer.BlockCopy(readStore, 0, tempStore, currentStore.Length, readSize);
+                            currentStore = tempStore;
                         }
                         else
                         {

@@ -984,8 +984,8 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
                         return result;
                     }
 
-                    var errorStattusLen = 0;
-                    IntPtr errorStatus = Marshal.AllocHGlobal(errorStattusLen);
+                    var errorStatusLen = 0;
+                    IntPtr errorStatus = Marshal.AllocHGlobal(errorStatusLen);
                     retCode = NativeMethods.CNWIDCS_GetErrorStatus(recvPacketInstance, out errorStatus);
                     if (retCode != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_CODE_SUCCESS)
                     {
@@ -1716,8 +1716,8 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
                     return result;
                 }
 
-                var errorStattusLen = 0;
-                IntPtr errorStatus = Marshal.AllocHGlobal(errorStattusLen);
+                var errorStatusLen = 0;
+                IntPtr errorStatus = Marshal.AllocHGlobal(errorStatusLen);
                 retCode = NativeMethods.CNWIDCS_GetErrorStatus(recvPacketInstance, out errorStatus);
                 if (retCode != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_CODE_SUCCESS)
                 {

@@ -421,8 +421,8 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
             {
                 if (Initialize() == false) { return interfaces; }
 
-                List<CnwidifIfInfo> cnwidifIfIfos;
-                int interfaceCount = GetIfInfo(out cnwidifIfIfos);
+                List<CnwidifIfInfo> cnwidifIfInfos;
+                int interfaceCount = GetIfInfo(out cnwidifIfInfos);
                 // A negative native return also reaches the loop below with an empty list, so it
                 // ends in the same empty result.
                 if (interfaceCount == 0)
@@ -430,13 +430,13 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
                     FullTrustTrace.TraceInfo("interfaceCount is 0");
                     return interfaces;
                 }
-                if (cnwidifIfIfos.Count == 0)
+                if (cnwidifIfInfos.Count == 0)
                 {
                     FullTrustTrace.TraceInfo("interfaceInfoList count is 0");
                     return interfaces;
                 }
 
-                foreach (var cnwidifIfInfo in cnwidifIfIfos)
+                foreach (var cnwidifIfInfo in cnwidifIfInfos)
                 {
                     var interfaceInfo = new Dictionary<string, object>();
                     //IfIndex
@@ -845,7 +845,7 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
                 // The empty SSID (a lone NUL: the library reads an SSID up to its NUL) is passed to
                 // ask for every visible access point, not one SSID. GetApInfo makes and destroys its
                 // own native instance.
-                var count = GetApInfo(uint.Parse(ifIndex.ToString()), new byte[1], out apInfos);
+                var count = GetApInfo(uint.Parse(ifIndex), new byte[1], out apInfos);
 
                 if (count == 0)
                 {

@@ -41,7 +41,7 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
 
         private readonly Object _apiLock = new Object();
 
-        private static String startJobHostEnvironmen = "windows";
+        private static String startJobHostEnvironment = "windows";
         private static String startJobHostApplicationId = "3110";
 
         public Scan()
@@ -234,7 +234,7 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
                 {
                     //IJSACNLIBの初期化
                     _scanLib.Initialize(usb_parent_name, usb_port_name, ip_address, nw_printer_name,
-                                Scan.startJobHostEnvironmen, Scan.startJobHostApplicationId, testImageFlg, testImageFlg, false,
+                                Scan.startJobHostEnvironment, Scan.startJobHostApplicationId, testImageFlg, testImageFlg, false,
                                 emulator.emulator, emulator.emulate_adf_mode, emulator.emulate_adf_pages,
                                 emulator.emulate_adf_direction, emulator.emulate_fb_origin, emulator.emulate_fb_size_type);
                     // A fresh job is created only after Initialize succeeds. _init is set last, so

@@ -265,24 +265,24 @@ namespace Selnevel.IJ.USetup.AppModel.USetupAppModels
                     ?.IsSuccess == true)
                 {
                     // 括弧併せを誤るのを防ぐためにローカル変数で処理
-                    var integatrationData = StorageFactory.GetSharedInstanceAsReadOnly<IIntegartionDataFromEPMasterSetupToUSetup>()
+                    var integrationData = StorageFactory.GetSharedInstanceAsReadOnly<IIntegartionDataFromEPMasterSetupToUSetup>()
                     .ListAllAsReadOnly().FirstOrDefault();
                     // If EPMasterSetup succeeded but left no integration data, RESULT and the
                     // other fields keep their defaults.
-                    if (integatrationData != null)
+                    if (integrationData != null)
                     {
                         // JSONファイルを更新
                         // 成功でなければ失敗として記録する
-                        json.RESULT = integatrationData.RESULT ?? USetupAppModelConstants.EPMPARAM_SETUPRESULT_VALUE_FAIL;
+                        json.RESULT = integrationData.RESULT ?? USetupAppModelConstants.EPMPARAM_SETUPRESULT_VALUE_FAIL;
                         // 各値も転記しておく
-                        json.RESTART = integatrationData.RESTART;
-                        json.PRTNAME = integatrationData.PRTNAME;
-                        json.SERIAL = integatrationData.SERIAL;
-                        json.USB = integatrationData.USB;
-                        json.PRTICONNAME = integatrationData.PRTICONNAME;
+                        json.RESTART = integrationData.RESTART;
+                        json.PRTNAME = integrationData.PRTNAME;
+                        json.SERIAL = integrationData.SERIAL;
+                        json.USB = integrationData.USB;
+                        json.PRTICONNAME = integrationData.PRTICONNAME;
 
                         // USBかネットワークかを判別させる
-                        if (integatrationData.USB == 1)
+                        if (integrationData.USB == 1)
                         {
                             // Only USB == 1 selects the USB end type. Any other value, including
                             // 0, selects the network end type.
@@ -294,18 +294,18 @@ namespace Selnevel.IJ.USetup.AppModel.USetupAppModels
                         }
 
                         // TESTPRINTが出ているか否か
-                        json.TESTPRINT = integatrationData.TESTPRINT;
+                        json.TESTPRINT = integrationData.TESTPRINT;
                     }
 
-                    // These two checks run even when integatrationData is null, so they use
+                    // These two checks run even when integrationData is null, so they use
                     // null-conditional access.
-                    if (integatrationData?.TESTPRINT == true)
+                    if (integrationData?.TESTPRINT == true)
                     {
                         AvailableTestPrint.UpdateByValue(TestPrintResult.Available);
                     }
 
                     // 再起動要否情報を赤外線通信用に渡してやる
-                    if (integatrationData?.RESTART == 1)
+                    if (integrationData?.RESTART == 1)
                     {
                         // Only RESTART == 1 sets the reboot usage info here. Other values leave it
                         // unchanged.
