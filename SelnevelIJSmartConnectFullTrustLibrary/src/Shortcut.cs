@@ -63,12 +63,12 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.Library
                 //連番対応する際はファイルパス再格納
                 if (isNumbering)
                 {
-                    // Without numbering, ".url" is appended directly, and WriteAllText
-                    // overwrites any existing file of that name.
                     urlPath = GetAvailableShortcutPath(urlPath);
                 }
                 else
                 {
+                    // Without numbering, ".url" is appended directly, and WriteAllText
+                    // overwrites any existing file of that name.
                     urlPath += ".url";
                 }
                 //URLファイルデータ構築
