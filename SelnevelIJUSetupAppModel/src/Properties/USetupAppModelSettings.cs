@@ -38,10 +38,10 @@ namespace Selnevel.IJ.USetup.AppModel.Properties
         /// </summary>
         public static bool? GATarget
         {
-            // The default of bool? is null, so consent that is missing or unassigned stays
-            // "unknown" rather than becoming false. The other consent flags below follow the same
-            // rule.
-            get { return Settings?.GATarget ?? default(bool?); }
+            // Without Settings the null-conditional read gives null, so consent that is missing or
+            // unassigned stays "unknown" rather than becoming false. The other consent flags below
+            // follow the same rule.
+            get { return Settings?.GATarget; }
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace Selnevel.IJ.USetup.AppModel.Properties
         /// </summary>
         public static bool? ServiceAgree
         {
-            get { return Settings?.ServiceAgree ?? default(bool?); }
+            get { return Settings?.ServiceAgree; }
         }
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace Selnevel.IJ.USetup.AppModel.Properties
         /// </summary>
         public static bool? AnalysisAgree
         {
-            get { return Settings?.AnalysisAgree ?? default(bool?); }
+            get { return Settings?.AnalysisAgree; }
         }
 
         /// <summary>
@@ -65,7 +65,7 @@ namespace Selnevel.IJ.USetup.AppModel.Properties
         /// </summary>
         public static bool? Over14Agree
         {
-            get { return Settings?.Over14Agree ?? default(bool?); }
+            get { return Settings?.Over14Agree; }
         }
 
         /// <summary>
