@@ -435,5 +435,15 @@ eisurl=http://127.0.0.1/eis
                 Assert.Null(closed["Library"]);
             }
         }
+
+        [Fact]
+        public void RequestHoldingATypeNoRequestCarries_IsNotRun_AndEndsTheConnection()
+        {
+            using (var session = new FullTrustSession())
+            {
+                Assert.Null(session.Reply("RuntimeInfo", "GetRuntimeInfo", new Uri("http://127.0.0.1/"), TimeSpan.FromSeconds(2)));
+                Assert.Throws<IOException>(() => session.Reply("RuntimeInfo", "GetRuntimeInfo", null, TimeSpan.FromSeconds(1)));
+            }
+        }
     }
 }

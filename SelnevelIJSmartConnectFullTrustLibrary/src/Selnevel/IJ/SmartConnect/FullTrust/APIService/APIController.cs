@@ -1,9 +1,11 @@
 using System;
 using System.IO;
 using System.IO.Pipes;
+using System.Linq;
 using System.Management;
 using System.Resources;
 using System.Runtime.InteropServices;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Security.Principal;
 using System.Threading;
@@ -198,7 +200,7 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.APIService
             MemoryStream memStream = new MemoryStream();
             try
             {
-                BinaryFormatter binForm = new BinaryFormatter();
+                BinaryFormatter binForm = new BinaryFormatter { Binder = new RequestBinder() };
                 memStream.Write(arrBytes, 0, arrBytes.Length);
                 memStream.Seek(0, SeekOrigin.Begin);
                 Dictionary<string, object> obj = (Dictionary<string, object>)binForm.Deserialize(memStream);
@@ -262,6 +264,31 @@ namespace Selnevel.IJ.SmartConnect.FullTrust.APIService
                 {
                     FreeSid(sid);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Lets only the types that the requests carry be deserialized: the basic system types and
+        /// collections of mscorlib, delegates left out.
+        /// </summary>
+        private sealed class RequestBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = Type.GetType(typeName + ", " + assemblyName, false);
+                if (type == null || !IsAllowedType(type))
+                    throw new SerializationException("Type is not allowed: " + typeName);
+                return type;
+            }
+
+            private static bool IsAllowedType(Type type)
+            {
+                if (type.IsArray)
+                    return IsAllowedType(type.GetElementType());
+                if (type.Assembly != typeof(object).Assembly || typeof(Delegate).IsAssignableFrom(type) || type.FullName == "System.DelegateSerializationHolder")
+                    return false;
+                return (type.Namespace == "System" || type.Namespace == "System.Collections" || type.Namespace == "System.Collections.Generic")
+                    && type.GetGenericArguments().All(IsAllowedType);
             }
         }
     }
