@@ -5,7 +5,10 @@ using System.Threading;
 using Selnevel.IJ.MSetup.WPF.ViewModel.Properties;
 using Selnevel.IJ.MSetup.WPF.ViewModel.ViewModels;
 using Selnevel.IJ.Setup.Core.IDllWrappers;
+using Selnevel.IJ.Setup.Core.Properties;
 using Selnevel.IJ.Setup.Net.Cnwidss;
+using Selnevel.IJ.Setup.Net.Cnwwapi;
+using Selnevel.IJ.USetup.App.Properties;
 using Selnevel.IJ.USetup.AppModel.USetupUseCases;
 using Selnevel.IJ.USetup.ViewModel.Properties;
 using Selnevel.IJ.USetup.ViewModel.ViewModels;
@@ -116,15 +119,19 @@ namespace Selnevel.Tests.Routes
         /// <summary>
         /// Download and driver install: a printer on the PC's Wi-Fi LAN, found by the full search and chosen in its
         /// list (it answers before another printer there), is connected by Wi-Fi; its products are downloaded, the
-        /// driver installed, the printer searched and its queue made.
+        /// driver installed (the date of the install kept for the printer's serial), the printer searched and its queue made.
         /// </summary>
         [Fact]
         public void PrinterOnTheWifiLan_DownloadsItsProducts_InstallsTheDriver_SearchesThePrinter_MakesTheQueue()
         {
+            string installDate = null;
             var walked = WalkFromTheFirstScreen(Pc + Printer("WR000031", "ip=127.0.0.2\nconnection=wireless\n") + Printer("WR000036", "ip=127.0.0.3\nconnection=wireless\n"),
-                actions => actions["UsPrinterInfoDLViewModel"] = w => w.Press("ConnectByWirelessCommand"));
+                actions => actions["UsPrinterInfoDLViewModel"] = w => w.Press("ConnectByWirelessCommand"),
+                atTheEnd: w => new CnwwapiWrapper().CnwwapiGetRegValue(CnwwapiHkeyFlag.CNWWAPI_HKEY_FLAG_HKLM,
+                    new AppDictionaries().RegistrySubKeyDictionary_64[RegistrySubKey.INSTALLED_DEVICE_SERIAL] + @"\MFP\TS100\WR000031", "DATE", out installDate));
 
             Assert.Equal(Route(Start, FullSearch, ListedPrinter, "Popup:WirelessConfirmConnectMethodPopup", NetworkCheck, DriverInstall, SearchAndQueue, Finish), walked);
+            Assert.Matches(@"^\d{4}-\d\d-\d\d_\d\d:\d\d:\d\d$", installDate);
         }
 
         /// <summary>

@@ -289,7 +289,7 @@ namespace Selnevel.IJ.USetup.AppModel.USetupUseCases
                 deviceInfo.DeviceID,
                 regValSerialnumber,
                 "DATE",
-                RegistryEntryType.REGENTRY_DWORD,
+                RegistryEntryType.REGENTRY_STRING,
                 regValDate);
         }
 
