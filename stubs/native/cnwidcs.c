@@ -9,6 +9,7 @@
  * answers the printer's first OID after the one asked (in OID order), and past its last one
  * endOfMibView (0x82), or that NULL in SNMPv1. A SetRequest stores its values for the printer (state file).
  * With a "community" key the printer answers v1 requests only under that community name.
+ * An SNMPv3 request on a comm instance that CNWIDCS_SetUsm gave no user fails (ERR_OTHER): the printer knows no such user.
  * The SNMPv3 passwords given to CNWIDCS_SetUsm are not read (the two programs pass them differently).
  */
 #include "stubutil.h"
@@ -273,6 +274,7 @@ int CNWIDCS_Comm(void *comm, void *sendPacket, void *recvPacket)
     if ((printer = printer_by_ip(c->send)) < 0) return ERR_RECV_TIMEOUT;
     community = dev_get("printer", printer, "community");
     if (s->version != 3 && community && strcmp(community, s->community) != 0) return ERR_RECV_TIMEOUT;
+    if (s->version == 3 && !c->user[0]) return ERR_OTHER;
 
     snprintf(area, sizeof area, "snmp %s", c->send);
     clear_vars(r);

@@ -90,17 +90,15 @@ namespace Selnevel.IJ.Setup.Core.CoreHandlers
                 // The comm instance is created even when the result of CreateCommInstance goes
                 // unchecked. The finally block destroys it either way.
                 commInstance = this.cnwidcsWrapper.CreateCommInstance(printerIP, hostIP, hostNicIndex);
-                // SetUsmWithInitSetupAndSHA2 is applied only for SHA2. For SHA1 the comm instance
-                // keeps its default USM setup, and it must be configured before DiscoveryV3 runs
-                // on it.
-                if (supportAuthBySNMPv1 == CNWIDCS_AUTH_ALG.CNWIDCS_AUTH_ALG_SHA2)
+                // The USM user "initsetup" is set with the authentication the printer supports
+                // (SHA2, else SHA1) before DiscoveryV3 runs on the comm instance.
+                dRet = supportAuthBySNMPv1 == CNWIDCS_AUTH_ALG.CNWIDCS_AUTH_ALG_SHA2
+                    ? this.cnwidcsWrapper.SetUsmWithInitSetupAndSHA2(commInstance)
+                    : this.cnwidcsWrapper.SetUsm(commInstance, "initsetup", (int)CNWIDCS_AUTH_ALG.CNWIDCS_AUTH_ALG_SHA1, null, 2, null);
+                if (dRet != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_CODE_SUCCESS)
                 {
-                    dRet = this.cnwidcsWrapper.SetUsmWithInitSetupAndSHA2(commInstance);
-                    if (dRet != CNWIDCS_ERROR_CODE.CNWIDCS_ERROR_CODE_SUCCESS)
-                    {
-                        CrossModelHandler.TraceLog("SetUsm:" + dRet.ToString(), "GetInitSetupStateOidInfoBySNMPV3");
-                        return null;
-                    }
+                    CrossModelHandler.TraceLog("SetUsm:" + dRet.ToString(), "GetInitSetupStateOidInfoBySNMPV3");
+                    return null;
                 }
 
                 // #57396, adding retry process.
